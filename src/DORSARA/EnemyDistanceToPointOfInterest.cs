@@ -1,0 +1,27 @@
+using Apex.AI;
+using Apex.Serialization;
+using UnityEngine;
+
+namespace DORSARA
+{
+	/// <summary>
+	/// Gets the score based on the distance to a point of interest.
+	/// </summary>
+	public class EnemyDistanceToPointOfInterest : OptionScorerBase<Vector3>
+	{
+		[FriendlyNameAttribute("Score", "How much this scorer can score at maximum")]
+		[ApexSerializationAttribute]
+		public float score;
+
+		/// <summary>
+		/// Adds the distance to the score, so farther options rate higher without any cap.
+		/// </summary>
+		public override float Score(IAIContext context, Vector3 option)
+		{
+			var context2 = (UnitBaseContext) context;
+			var distance = (context2.unit.position - option).magnitude;
+
+			return score + distance;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace DORSARA
+{
+	/// <summary>
+	/// No members yet.
+	/// </summary>
+	public class PlayerBasePickupItem : MonoBehaviour
+	{
+	}
+}

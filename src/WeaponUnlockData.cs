@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Asset listing the weapon entries that form one unlock set.
+/// </summary>
+[CreateAssetMenu()]
+public class WeaponUnlockData : ScriptableObject
+{
+    public WeaponItemData[] WeaponsToUnlock;
+}
