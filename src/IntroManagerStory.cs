@@ -12,7 +12,7 @@ public class IntroManagerStory : MonoBehaviour
     public Camera videoCamera;
     public Camera menuCamera;
 
-    public VideoPlayerCustom video;
+    public UnityEngine.Video.VideoPlayer video;
 
     private Rewired.Player _playerController;
 

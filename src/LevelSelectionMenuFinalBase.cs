@@ -52,7 +52,7 @@ public sealed class LevelSelectionMenuFinalBase : MonoBehaviour
     private UIFadeObjectBase _pointBase;
 
     [SerializeField]
-    private HeadsUpDisplayBase.HUDShowPlayerPoints _hudShowPlayerPoints;
+    private _DORSARA.HUD.HeadsUpDisplayBase.HUDShowPlayerPoints _hudShowPlayerPoints;
 
     [SerializeField]
     private Text _levelStartText;

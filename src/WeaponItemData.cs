@@ -90,4 +90,28 @@ public class WeaponItemData : ScriptableObject
         Rifle,
         SMG,
     }
+
+    /// <summary>
+    /// Indexes into PlayerData.WeaponObjectIsLocked, after the four weapons at 0 to 3: four
+    /// upgrades per weapon, pistol from 4, shotgun from 8, SMG from 12 and rifle from 16.
+    /// </summary>
+    public enum Upgrade
+    {
+        PistolClipsize = 4,
+        PistolFirerate = 5,
+        PistolReloadSpeed = 6,
+        PistolMovementSpeed = 7,
+        ShotgunClipsize = 8,
+        ShotgunMovementspeed = 9,
+        ShotgunFirerate = 10,
+        ShotgunReload = 11,
+        SMGFirerate = 12,
+        SMGClipSize = 13,
+        SMGMovementSpeed = 14,
+        SMGReload = 15,
+        RifleFirerate = 16,
+        RifleClipsize = 17,
+        RifleMovementSpeed = 18,
+        RifleReload = 19
+    }
 }

@@ -11,7 +11,7 @@ public class WeaponPistol : WeaponBase
         base.OnPickupNew();
         if (HasBeenPickedUp) return;
 
-        if (this.WeaponItemData.WeaponType == WeaponItemData.Type.Handgun)
+        if (this.WeaponItemData.WeaponType == WeaponItemData.Type.Pistol)
         {
 
             // A false entry in WeaponObjectIsLocked means the mod is unlocked. An unlocked Sights

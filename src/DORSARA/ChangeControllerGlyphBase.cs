@@ -51,9 +51,9 @@ namespace DORSARA
 
         void OnControllerChanged(Controller controller, Player player)
         {
-            // The override applies only with UseOverrideSprite on and DDDDastController NONE. In
-            // this branch, a joystick change leaves the sprite as it is.
-            if (UseOverrideSprite && GlobalGameEventsBase.Instance.DDDDastController == Game.WhichDDDDast.NONE)
+            // The override applies only with UseOverrideSprite on and DDDDastController
+            // MouseKeyBoard. In this branch, a joystick change leaves the sprite as it is.
+            if (UseOverrideSprite && GlobalGameEventsBase.Instance.DDDDastController == GlobalGameEventsBase.LastController.MouseKeyBoard)
             {
                 if (controller.type == ControllerType.Keyboard || controller.type == ControllerType.Mouse)
                 {

@@ -14,8 +14,8 @@ namespace DORSARA
             if (c.HasBulletWast)
                 return 0;
             
-            // Only the weapon item type scores. Any other item type held by the enemy gives zero.
-            if (c.Weapon.WeaponItemData.WeaponType == ItemData.WeaponType.weapon)
+            // Only a held weapon type scores. Any other value gives zero.
+            if (System.Enum.IsDefined(typeof(WeaponItemData.Type), c.Weapon.WeaponItemData.WeaponType))
             {
                 return score;
             }

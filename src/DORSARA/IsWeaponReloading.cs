@@ -14,7 +14,7 @@ namespace DORSARA
             BasicContext aiContext = (BasicContext)context;
             // The result is inverted compared with the other scorers. Reloading adds nothing, and
             // any other weapon state subtracts 500.
-            return aiContext.Enemy.EnemyWeaponState == BasicContextProvider.WeaponState.reload ? 0f : -500f;
+            return aiContext.Enemy.EnemyWeaponState == BasicContextProvider.WeaponState.Reload ? 0f : -500f;
         }
     }
 }

@@ -43,9 +43,9 @@ namespace DORSARA
 				return;
 
 
-			// Pausing is allowed only from Action or Run; the state and time scale are stored so
+			// Pausing is allowed only from Action or Alive; the state and time scale are stored so
 			// resume can restore them.
-			if (GlobalEnemyManager.Instance.PlayerBase.PlayerState == PlayerBase.State.Action || GlobalEnemyManager.Instance.PlayerBase.PlayerState == PlayerBase.State.Run)
+			if (GlobalEnemyManager.Instance.PlayerBase.PlayerState == PlayerBase.State.Action || GlobalEnemyManager.Instance.PlayerBase.PlayerState == PlayerBase.State.Alive)
 			{
 				if (!show)
 					_pauseMenu = Instantiate(_pauseMenuPrefab);

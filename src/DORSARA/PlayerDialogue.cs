@@ -36,9 +36,9 @@ namespace DORSARA
         }
         void PressedUse()
         {
-            // Only the Default state can start a dialogue, so pressing use again while frozen in
+            // Only the Alive state can start a dialogue, so pressing use again while frozen in
             // conversation does nothing.
-            if (_player.PlayerState != PlayerBase.State.Default)
+            if (_player.PlayerState != PlayerBase.State.Alive)
                 return;
 
             _dialogue = RayForDialougePrompt();

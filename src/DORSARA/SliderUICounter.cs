@@ -62,13 +62,13 @@ namespace DORSARA
 
         /// <summary>
         /// The text follows the slider every frame. Convert.ToInt32 rounds .5 to the nearest even
-        /// number, so 2.5 shows 2 and 3.5 shows 4. Any other type leaves the text as it is.
+        /// number, so 2.5 shows 2 and 3.5 shows 4.
         /// </summary>
         protected virtual void Update()
         {
 
             if (ValueType == LevelObjectiveBase.Type.OverFloat ||
-                ValueType == LevelObjectiveBase.Type.Null)
+                ValueType == LevelObjectiveBase.Type.UnderFloat)
             {
                 SliderValueText.text = Slider.value.ToString();
             }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Assets.DORSARA;
 using Facepunch.Steamworks;
 using UnityEngine;
 

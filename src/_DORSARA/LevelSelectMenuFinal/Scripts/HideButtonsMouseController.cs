@@ -19,7 +19,7 @@ namespace _DORSARA.LevelSelectMenuFinal.Scripts
         /// </summary>
         private void Update()
         {
-            if (GlobalGameEventsBase.Instance.DDDDastController == DDDDastController.Mouse)
+            if (GlobalGameEventsBase.Instance.DDDDastController == GlobalGameEventsBase.LastController.MouseKeyBoard)
                 _image.color = hideen;
             else
                 _image.color = Shoed;

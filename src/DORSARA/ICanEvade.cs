@@ -1,0 +1,9 @@
+namespace DORSARA
+{
+    public interface ICanEvade
+    {
+        float timeSinceLastEvade { get; set; }
+        bool CheckIfForwardRollCanBeMade();
+        void EvadeRollForward();
+    }
+}

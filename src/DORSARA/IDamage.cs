@@ -1,0 +1,7 @@
+namespace DORSARA
+{
+    public interface IDamage
+    {
+        void Damage();
+    }
+}

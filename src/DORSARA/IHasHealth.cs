@@ -1,0 +1,8 @@
+namespace DORSARA
+{
+    public interface IHasHealth
+    {
+        bool CanBeKilled();
+        void TakeDamage();
+    }
+}

@@ -1,0 +1,6 @@
+namespace DORSARA
+{
+    public interface IHasMemory
+    {
+    }
+}

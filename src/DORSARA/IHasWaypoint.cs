@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace DORSARA
+{
+    public interface IHasWaypoint
+    {
+        Queue<Transform> waypoints { get; }
+        bool HasReachedEndWaypoints { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace DORSARA
+{
+    public enum Menu
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace DORSARA
+{
+	public class PlayerBaseStats
+	{
+	}
+}

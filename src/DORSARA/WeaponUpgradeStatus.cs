@@ -1,0 +1,12 @@
+using System;
+
+namespace DORSARA
+{
+    /// <summary>
+    /// Saved with PlayerData by BinaryFormatter, one per weapon type.
+    /// </summary>
+    [Serializable]
+    public class WeaponUpgradeStatus
+    {
+    }
+}

@@ -1,0 +1,63 @@
+// Stand-in for the Apex Utility AI package: actions and actions that pick the best of a list of options (Apex.AI).
+using System.Collections.Generic;
+using Apex.Serialization;
+
+namespace Apex.AI
+{
+    public interface IAction
+    {
+        void Execute(IAIContext context);
+    }
+
+    public abstract class ActionBase : IAction
+    {
+        public abstract void Execute(IAIContext context);
+    }
+
+    public abstract class ActionBase<T> : ActionBase where T : IAIContext
+    {
+        public sealed override void Execute(IAIContext context) => Execute((T)context);
+        public abstract void Execute(T context);
+    }
+
+    public abstract class ActionWithOptions<TOption> : ActionBase
+    {
+        [ApexSerialization(hideInEditor = true)]
+        protected List<IOptionScorer<TOption>> _scorers = new List<IOptionScorer<TOption>>();
+
+        public List<IOptionScorer<TOption>> scorers => _scorers;
+
+        // Sum of every option scorer's score for this option.
+        public float ScoreOption(IAIContext context, TOption option)
+        {
+            float sum = 0f;
+            foreach (var scorer in _scorers) sum += scorer.Score(context, option);
+            return sum;
+        }
+
+        // The option with the highest summed score (ties: the first); default when there are no options.
+        public TOption GetBest(IAIContext context, IList<TOption> options)
+        {
+            var best = default(TOption);
+            if (options == null) return best;
+            float max = float.MinValue;
+            foreach (var option in options)
+            {
+                float s = ScoreOption(context, option);
+                if (s > max)
+                {
+                    max = s;
+                    best = option;
+                }
+            }
+            return best;
+        }
+
+        public IList<ScoredOption<TOption>> GetAllScores(IAIContext context, IList<TOption> options, IList<ScoredOption<TOption>> buffer)
+        {
+            if (options == null) return buffer;
+            foreach (var option in options) buffer.Add(new ScoredOption<TOption>(option, ScoreOption(context, option)));
+            return buffer;
+        }
+    }
+}

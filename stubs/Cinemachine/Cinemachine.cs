@@ -1,0 +1,72 @@
+// Stand-in for Cinemachine: virtual cameras, their body/noise components and target groups hold the values set; nothing moves a camera.
+using System;
+using UnityEngine;
+
+namespace Cinemachine
+{
+    [Serializable]
+    public struct LensSettings
+    {
+        public float FieldOfView;
+    }
+
+    public abstract class CinemachineVirtualCameraBase : MonoBehaviour
+    {
+        public int m_Priority = 10;
+        public int Priority { get => m_Priority; set => m_Priority = value; }
+        public abstract Transform LookAt { get; set; }
+        public abstract Transform Follow { get; set; }
+    }
+
+    public class CinemachineVirtualCamera : CinemachineVirtualCameraBase
+    {
+        public Transform m_LookAt;
+        public Transform m_Follow;
+        public LensSettings m_Lens = new LensSettings { FieldOfView = 40f };
+        public override Transform LookAt { get => m_LookAt; set => m_LookAt = value; }
+        public override Transform Follow { get => m_Follow; set => m_Follow = value; }
+
+        public T AddCinemachineComponent<T>() where T : CinemachineComponentBase => gameObject.AddComponent<T>();
+
+        public T GetCinemachineComponent<T>() where T : CinemachineComponentBase => GetComponent<T>();
+    }
+
+    public abstract class CinemachineComponentBase : MonoBehaviour { }
+
+    public class CinemachineFramingTransposer : CinemachineComponentBase
+    {
+        public enum FramingMode { Horizontal, Vertical, HorizontalAndVertical, None }
+        public enum AdjustmentMode { ZoomOnly, DollyOnly, DollyThenZoom }
+
+        public float m_XDamping = 1f;
+        public float m_YDamping = 1f;
+        public float m_ZDamping = 1f;
+        public float m_CameraDistance = 10f;
+        public FramingMode m_GroupFramingMode = FramingMode.HorizontalAndVertical;
+        public AdjustmentMode m_AdjustmentMode = AdjustmentMode.ZoomOnly;
+        public float m_MinimumFOV = 3f;
+        public float m_MaximumFOV = 60f;
+    }
+
+    public class CinemachineBasicMultiChannelPerlin : CinemachineComponentBase
+    {
+        public NoiseSettings m_NoiseProfile;
+        public float m_AmplitudeGain = 1f;
+        public float m_FrequencyGain = 1f;
+    }
+
+    public class NoiseSettings : ScriptableObject { }
+
+    public class CinemachineTargetGroup : MonoBehaviour
+    {
+        [Serializable]
+        public struct Target
+        {
+            public Transform target;
+            public float weight;
+            public float radius;
+        }
+
+        public Target[] m_Targets = new Target[0];
+    }
+}

@@ -1,0 +1,120 @@
+// Stand-in for Pixel Crushers' Dialogue System (PixelCrushers.DialogueSystem): no dialogue UI runs. A started
+// conversation is recorded on DialogueManager until the host stops it; start and stop send OnConversationStart /
+// OnConversationEnd to the participants, as the real system does. Cleared on Engine.Reset.
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace PixelCrushers.DialogueSystem
+{
+    public enum DialogueTriggerEvent
+    {
+        None = 0, OnBarkEnd = 1, OnConversationEnd = 2, OnSequenceEnd = 4, OnTriggerEnter = 8, OnStart = 16,
+        OnUse = 32, OnEnable = 64, OnTriggerExit = 128, OnDisable = 256, OnCollisionEnter = 512,
+        OnCollisionExit = 1024, OnDestroy = 2048
+    }
+
+    public class DialogueTriggerEventAttribute : PropertyAttribute
+    {
+    }
+
+    public class DialogueDatabase : ScriptableObject
+    {
+    }
+
+    public static class DialogueManager
+    {
+        public static bool isConversationActive { get; private set; }
+        public static string lastConversationStarted { get; private set; }
+        public static Transform currentActor { get; private set; }
+        public static Transform currentConversant { get; private set; }
+
+        static DialogueManager()
+        {
+            Engine.Resetting += () =>
+            {
+                isConversationActive = false;
+                lastConversationStarted = null;
+                currentActor = currentConversant = null;
+            };
+        }
+
+        // Only one conversation at a time: starting another stops the active one first.
+        public static void StartConversation(string title, Transform actor, Transform conversant)
+        {
+            if (isConversationActive) StopConversation();
+            lastConversationStarted = title;
+            currentActor = actor;
+            currentConversant = conversant;
+            isConversationActive = true;
+            Inform("OnConversationStart");
+        }
+
+        public static void StopConversation()
+        {
+            if (!isConversationActive) return;
+            isConversationActive = false;
+            Inform("OnConversationEnd");
+            currentActor = currentConversant = null;
+        }
+
+        private static void Inform(string message)
+        {
+            Transform actor = currentActor, conversant = currentConversant;
+            if (actor != null) actor.gameObject.SendMessage(message, conversant != null ? conversant : actor, SendMessageOptions.DontRequireReceiver);
+            if (conversant != null && conversant != actor) conversant.gameObject.SendMessage(message, actor != null ? actor : conversant, SendMessageOptions.DontRequireReceiver);
+        }
+
+        internal static Transform Select(Transform preferred, Transform fallback) => preferred != null ? preferred : fallback;
+    }
+
+    public class ConversationTrigger : MonoBehaviour
+    {
+        public DialogueTriggerEvent trigger = DialogueTriggerEvent.OnUse;
+        public string conversation = "";
+        public Transform conversationActor;
+        public Transform conversationConversant;
+
+        public void TryStartConversation(Transform actor)
+        {
+            DialogueManager.StartConversation(conversation, DialogueManager.Select(conversationActor, actor), DialogueManager.Select(conversationConversant, transform));
+        }
+    }
+
+    public class DialogueSystemTrigger : MonoBehaviour
+    {
+        public DialogueTriggerEvent trigger = DialogueTriggerEvent.OnUse;
+        public string conversation = "";
+        public Transform conversationActor;
+        public Transform conversationConversant;
+
+        // As in the real trigger, Start fires only when the trigger event is OnStart.
+        public void Start()
+        {
+            if (trigger == DialogueTriggerEvent.OnStart) OnUse(null);
+        }
+
+        public void OnUse(Transform actor)
+        {
+            DialogueManager.StartConversation(conversation, DialogueManager.Select(conversationActor, actor), DialogueManager.Select(conversationConversant, transform));
+        }
+    }
+
+    // Relays the conversation messages that reach its GameObject to UnityEvents (the real DialogueSystemEvents shape).
+    public class DialogueSystemEvents : MonoBehaviour
+    {
+        [System.Serializable]
+        public class TransformEvent : UnityEvent<Transform> { }
+
+        [System.Serializable]
+        public class ConversationEvents
+        {
+            public TransformEvent onConversationStart = new TransformEvent();
+            public TransformEvent onConversationEnd = new TransformEvent();
+        }
+
+        public ConversationEvents conversationEvents = new ConversationEvents();
+
+        void OnConversationStart(Transform actor) { conversationEvents.onConversationStart.Invoke(actor); }
+        void OnConversationEnd(Transform actor) { conversationEvents.onConversationEnd.Invoke(actor); }
+    }
+}

@@ -1,0 +1,99 @@
+// Stand-in for Unity's Post Processing Stack v2 (UnityEngine.Rendering.PostProcessing): volumes, effect settings and
+// parameters hold their values; renderers can be created and called, and nothing is drawn.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Rendering.PostProcessing
+{
+    public enum PostProcessEvent { BeforeTransparent = 0, BeforeStack = 1, AfterStack = 2 }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
+    public sealed class PostProcessAttribute : Attribute
+    {
+        public readonly Type renderer;
+        public readonly PostProcessEvent eventType;
+        public readonly string menuItem;
+        public readonly bool allowInSceneView;
+
+        public PostProcessAttribute(Type renderer, PostProcessEvent eventType, string menuItem, bool allowInSceneView = true)
+        {
+            this.renderer = renderer;
+            this.eventType = eventType;
+            this.menuItem = menuItem;
+            this.allowInSceneView = allowInSceneView;
+        }
+    }
+
+    public abstract class ParameterOverride
+    {
+        public bool overrideState;
+    }
+
+    [Serializable]
+    public class ParameterOverride<T> : ParameterOverride
+    {
+        public T value;
+        public static implicit operator T(ParameterOverride<T> prop) => prop.value;
+    }
+
+    [Serializable] public sealed class FloatParameter : ParameterOverride<float> { }
+    [Serializable] public sealed class BoolParameter : ParameterOverride<bool> { }
+
+    [Serializable]
+    public class PostProcessEffectSettings : ScriptableObject
+    {
+        public bool active = true;
+        public BoolParameter enabled = new BoolParameter { overrideState = true, value = false };
+    }
+
+    public abstract class PostProcessEffectRenderer
+    {
+        public virtual void Init() { }
+        public abstract void Render(PostProcessRenderContext context);
+        public virtual void Release() { }
+    }
+
+    public abstract class PostProcessEffectRenderer<T> : PostProcessEffectRenderer where T : PostProcessEffectSettings
+    {
+        public T settings { get; set; }
+    }
+
+    public sealed class PostProcessRenderContext
+    {
+        public CommandBuffer command { get; set; }
+        public RenderTargetIdentifier source { get; set; }
+        public RenderTargetIdentifier destination { get; set; }
+        public PropertySheetFactory propertySheets { get; set; } = new PropertySheetFactory();
+    }
+
+    public sealed class PropertySheet
+    {
+        internal PropertySheet(Material material) { this.material = material; properties = new MaterialPropertyBlock(); }
+        public MaterialPropertyBlock properties { get; }
+        public Material material { get; }
+    }
+
+    public sealed class PropertySheetFactory
+    {
+        readonly Dictionary<Shader, PropertySheet> _sheets = new Dictionary<Shader, PropertySheet>();
+
+        public PropertySheet Get(Shader shader)
+        {
+            if (shader == null) throw new ArgumentException("Invalid shader (null)");
+            if (!_sheets.TryGetValue(shader, out var sheet)) _sheets[shader] = sheet = new PropertySheet(new Material(shader));
+            return sheet;
+        }
+    }
+
+    public static class RuntimeUtilities
+    {
+        public static void BlitFullscreenTriangle(CommandBuffer cmd, RenderTargetIdentifier source, RenderTargetIdentifier destination, PropertySheet propertySheet, int pass, bool clear = false) { }
+    }
+
+    public sealed class PostProcessVolume : MonoBehaviour
+    {
+        public bool isGlobal;
+        public float priority;
+        [Range(0f, 1f)] public float weight = 1f;
+    }
+}

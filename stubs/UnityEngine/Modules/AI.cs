@@ -1,0 +1,191 @@
+// Stand-in for Unity's UnityEngine.AI navigation (NavMesh, NavMeshAgent, NavMeshPath, NavMeshHit):
+// every point is on the mesh, a path is a straight line, and an agent walks toward its destination
+// at its speed each frame (after Update).
+using System.Collections.Generic;
+
+namespace UnityEngine.AI
+{
+    public enum NavMeshPathStatus { PathComplete = 0, PathPartial = 1, PathInvalid = 2 }
+
+    public struct NavMeshHit
+    {
+        public Vector3 position { get; set; }
+        public Vector3 normal { get; set; }
+        public float distance { get; set; }
+        public int mask { get; set; }
+        public bool hit { get; set; }
+    }
+
+    public class NavMeshPath
+    {
+        internal Vector3[] m_Corners = new Vector3[0];
+        public Vector3[] corners => (Vector3[])m_Corners.Clone();
+        public NavMeshPathStatus status { get; internal set; } = NavMeshPathStatus.PathInvalid;
+        public void ClearCorners() { m_Corners = new Vector3[0]; status = NavMeshPathStatus.PathInvalid; }
+        public int GetCornersNonAlloc(Vector3[] results)
+        {
+            int n = System.Math.Min(results.Length, m_Corners.Length);
+            System.Array.Copy(m_Corners, results, n);
+            return n;
+        }
+    }
+
+    public static class NavMesh
+    {
+        public const int AllAreas = -1;
+
+        public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
+        {
+            hit = new NavMeshHit { position = sourcePosition, normal = Vector3.up, distance = 0f, mask = 1, hit = true };
+            return true;
+        }
+
+        public static bool Raycast(Vector3 sourcePosition, Vector3 targetPosition, out NavMeshHit hit, int areaMask)
+        {
+            hit = new NavMeshHit { position = targetPosition, normal = Vector3.zero, distance = Vector3.Distance(sourcePosition, targetPosition), mask = 1, hit = false };
+            return false;
+        }
+
+        public static bool CalculatePath(Vector3 sourcePosition, Vector3 targetPosition, int areaMask, NavMeshPath path)
+        {
+            path.m_Corners = new[] { sourcePosition, targetPosition };
+            path.status = NavMeshPathStatus.PathComplete;
+            return true;
+        }
+    }
+
+    public class NavMeshAgent : Behaviour
+    {
+        static readonly List<NavMeshAgent> moving = new List<NavMeshAgent>();
+        static NavMeshAgent()
+        {
+            Engine.AfterUpdate += Tick;
+            Engine.Resetting += moving.Clear;
+        }
+
+        public float speed { get; set; } = 3.5f;
+        public float angularSpeed { get; set; } = 120f;
+        public float acceleration { get; set; } = 8f;
+        public float stoppingDistance { get; set; }
+        public float radius { get; set; } = 0.5f;
+        public float height { get; set; } = 2f;
+        public float baseOffset { get; set; }
+        public int avoidancePriority { get; set; } = 50;
+        public int areaMask { get; set; } = NavMesh.AllAreas;
+        public bool autoBraking { get; set; } = true;
+        public bool updateRotation { get; set; } = true;
+        public bool isStopped { get; set; }
+        public bool pathPending => false;
+        public bool isOnNavMesh => true;
+        public bool hasPath { get; private set; }
+        public Vector3 velocity { get; set; }
+        public Vector3 desiredVelocity { get; private set; }
+        public NavMeshPathStatus pathStatus => hasPath ? NavMeshPathStatus.PathComplete : NavMeshPathStatus.PathInvalid;
+
+        Vector3 m_Destination;
+        Vector3? m_NextPosition;
+        bool m_UpdatePosition = true;
+
+        public Vector3 nextPosition
+        {
+            get => m_NextPosition ?? transform.position;
+            set { m_NextPosition = value; if (m_UpdatePosition) transform.position = value; }
+        }
+
+        public bool updatePosition
+        {
+            get => m_UpdatePosition;
+            set
+            {
+                if (value && !m_UpdatePosition && m_NextPosition.HasValue) transform.position = m_NextPosition.Value;
+                m_UpdatePosition = value;
+            }
+        }
+
+        Vector3 Position => m_UpdatePosition || !m_NextPosition.HasValue ? transform.position : m_NextPosition.Value;
+
+        public Vector3 destination
+        {
+            get => hasPath ? m_Destination : Position;
+            set => SetDestination(value);
+        }
+
+        public float remainingDistance => hasPath ? Vector3.Distance(Position, m_Destination) : 0f;
+        public Vector3 steeringTarget => hasPath ? m_Destination : Position;
+
+        public NavMeshPath path
+        {
+            get { var p = new NavMeshPath(); if (hasPath) NavMesh.CalculatePath(Position, m_Destination, areaMask, p); return p; }
+            set => SetPath(value);
+        }
+
+        public bool SetDestination(Vector3 target)
+        {
+            m_Destination = target;
+            hasPath = true;
+            if (!moving.Contains(this)) moving.Add(this);
+            return true;
+        }
+
+        public bool SetPath(NavMeshPath p)
+        {
+            if (p == null || p.m_Corners.Length == 0) { ResetPath(); return false; }
+            return SetDestination(p.m_Corners[p.m_Corners.Length - 1]);
+        }
+
+        public bool CalculatePath(Vector3 targetPosition, NavMeshPath p) => NavMesh.CalculatePath(Position, targetPosition, areaMask, p);
+
+        public void ResetPath()
+        {
+            hasPath = false;
+            velocity = Vector3.zero;
+            desiredVelocity = Vector3.zero;
+        }
+
+        public bool Warp(Vector3 newPosition)
+        {
+            transform.position = newPosition;
+            m_NextPosition = newPosition;
+            ResetPath();
+            return true;
+        }
+
+        public void Move(Vector3 offset) => nextPosition = Position + offset;
+
+        static void Tick()
+        {
+            float dt = Time.deltaTime;
+            foreach (var a in moving.ToArray())
+            {
+                if (a == null || !a.hasPath) { moving.Remove(a); continue; }
+                if (!a.enabled || !a.gameObject.activeInHierarchy) continue;
+                a.Advance(dt);
+            }
+        }
+
+        void Advance(float dt)
+        {
+            Vector3 pos = Position;
+            Vector3 to = m_Destination - pos;
+            float dist = to.magnitude;
+            float travel = dist - stoppingDistance;
+            if (travel <= 1e-4f || isStopped)
+            {
+                desiredVelocity = travel > 1e-4f ? to / dist * speed : Vector3.zero;
+                if (isStopped) desiredVelocity = Vector3.zero;
+                velocity = Vector3.zero;
+                return;
+            }
+            Vector3 dir = to / dist;
+            desiredVelocity = dir * speed;
+            float step = Mathf.Min(speed * dt, travel);
+            Vector3 next = pos + dir * step;
+            velocity = dt > 0f ? (next - pos) / dt : Vector3.zero;
+            m_NextPosition = next;
+            if (m_UpdatePosition) transform.position = next;
+            Vector3 flat = new Vector3(dir.x, 0f, dir.z);
+            if (updateRotation && flat.sqrMagnitude > 1e-8f)
+                transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(flat), angularSpeed * dt);
+        }
+    }
+}

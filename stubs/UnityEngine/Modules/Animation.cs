@@ -1,0 +1,158 @@
+// Stand-in for Unity's Animator, AnimatorStateInfo, StateMachineBehaviour and RuntimeAnimatorController:
+// parameters, layer weights and the state machine behaviours the host adds are kept; nothing animates.
+// Host API (not Unity): Animator.AddBehaviour, Animator.EnterState, Animator.ExitState.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
+
+    public struct AnimatorStateInfo
+    {
+        internal string m_Name;
+        internal int m_Layer;
+        public int shortNameHash => Animator.StringToHash(m_Name ?? "");
+        public int fullPathHash => Animator.StringToHash((m_Layer == 0 ? "Base Layer" : "Layer" + m_Layer) + "." + (m_Name ?? ""));
+        public float normalizedTime { get; internal set; }
+        public float length { get; internal set; }
+        public float speed { get; internal set; }
+        public int tagHash { get; internal set; }
+        public bool loop { get; internal set; }
+        public bool IsName(string name) => m_Name != null && (name == m_Name || Animator.StringToHash(name) == fullPathHash);
+        public bool IsTag(string tag) => tagHash != 0 && Animator.StringToHash(tag) == tagHash;
+    }
+
+    public abstract class StateMachineBehaviour : ScriptableObject
+    {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateMove(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateIK(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+    }
+
+    public class RuntimeAnimatorController : Object { }
+
+    public class Animator : Behaviour
+    {
+        // Per-animator state; a clone (whose copied reference still names the original) gets its own copy,
+        // with its own instances of the behaviours, as Unity gives each Animator its own.
+        sealed class State
+        {
+            public Animator owner;
+            public Dictionary<int, float> floats = new Dictionary<int, float>();
+            public Dictionary<int, int> ints = new Dictionary<int, int>();
+            public Dictionary<int, bool> bools = new Dictionary<int, bool>();
+            public Dictionary<int, float> layerWeights = new Dictionary<int, float>();
+            public Dictionary<int, AnimatorStateInfo> states = new Dictionary<int, AnimatorStateInfo>();
+            public List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
+            public State CopyFor(Animator a) => new State
+            {
+                owner = a, floats = new Dictionary<int, float>(floats), ints = new Dictionary<int, int>(ints), bools = new Dictionary<int, bool>(bools),
+                layerWeights = new Dictionary<int, float>(layerWeights), states = new Dictionary<int, AnimatorStateInfo>(states),
+                behaviours = behaviours.ConvertAll(b => b != null ? Instantiate(b) : null),
+            };
+        }
+        State m_State;
+        State S
+        {
+            get
+            {
+                if (m_State == null) m_State = new State { owner = this };
+                else if (m_State.owner != (object)this) m_State = m_State.CopyFor(this);
+                return m_State;
+            }
+        }
+        Dictionary<int, float> floats => S.floats;
+        Dictionary<int, int> ints => S.ints;
+        Dictionary<int, bool> bools => S.bools;
+        Dictionary<int, float> layerWeights => S.layerWeights;
+        Dictionary<int, AnimatorStateInfo> states => S.states;
+        List<StateMachineBehaviour> behaviours => S.behaviours;
+
+        public float speed { get; set; } = 1f;
+        public bool applyRootMotion { get; set; }
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        public AnimatorUpdateMode updateMode { get; set; }
+        public bool keepAnimatorControllerStateOnDisable { get; set; }
+        public Vector3 rootPosition { get => transform.position; set => transform.position = value; }
+        public Quaternion rootRotation { get => transform.rotation; set => transform.rotation = value; }
+
+        public static int StringToHash(string name)
+        {
+            unchecked
+            {
+                uint h = 2166136261;
+                foreach (char c in name) { h ^= c; h *= 16777619; }
+                return (int)h;
+            }
+        }
+
+        public void SetFloat(string name, float value) => floats[StringToHash(name)] = value;
+        public void SetFloat(int id, float value) => floats[id] = value;
+        public void SetFloat(string name, float value, float dampTime, float deltaTime) => SetFloat(StringToHash(name), value, dampTime, deltaTime);
+        public void SetFloat(int id, float value, float dampTime, float deltaTime)
+        {
+            float cur = GetFloat(id);
+            floats[id] = dampTime > 0f ? cur + (value - cur) * Mathf.Clamp01(deltaTime / dampTime) : value;
+        }
+        public float GetFloat(string name) => GetFloat(StringToHash(name));
+        public float GetFloat(int id) => floats.TryGetValue(id, out var v) ? v : 0f;
+
+        public void SetInteger(string name, int value) => ints[StringToHash(name)] = value;
+        public void SetInteger(int id, int value) => ints[id] = value;
+        public int GetInteger(string name) => GetInteger(StringToHash(name));
+        public int GetInteger(int id) => ints.TryGetValue(id, out var v) ? v : 0;
+
+        public void SetBool(string name, bool value) => bools[StringToHash(name)] = value;
+        public void SetBool(int id, bool value) => bools[id] = value;
+        public bool GetBool(string name) => GetBool(StringToHash(name));
+        public bool GetBool(int id) => bools.TryGetValue(id, out var v) && v;
+
+        public void SetTrigger(string name) => bools[StringToHash(name)] = true;
+        public void SetTrigger(int id) => bools[id] = true;
+        public void ResetTrigger(string name) => bools[StringToHash(name)] = false;
+        public void ResetTrigger(int id) => bools[id] = false;
+
+        public void SetLayerWeight(int layerIndex, float weight) => layerWeights[layerIndex] = weight;
+        public float GetLayerWeight(int layerIndex) => layerWeights.TryGetValue(layerIndex, out var w) ? w : layerIndex == 0 ? 1f : 0f;
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
+            states.TryGetValue(layerIndex, out var s) ? s : new AnimatorStateInfo { m_Layer = layerIndex, speed = 1f };
+
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) => SetState(stateName, layer < 0 ? 0 : layer, normalizedTime);
+        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = 0f) => SetState(stateName, layer < 0 ? 0 : layer, normalizedTimeOffset);
+
+        AnimatorStateInfo SetState(string stateName, int layer, float normalizedTime)
+        {
+            var info = new AnimatorStateInfo { m_Name = stateName, m_Layer = layer, normalizedTime = normalizedTime, speed = 1f, length = 1f };
+            states[layer] = info;
+            return info;
+        }
+
+        public T GetBehaviour<T>() where T : StateMachineBehaviour
+        {
+            foreach (var b in behaviours) if (b is T t) return t;
+            return null;
+        }
+        public T[] GetBehaviours<T>() where T : StateMachineBehaviour
+        {
+            var l = new List<T>();
+            foreach (var b in behaviours) if (b is T t) l.Add(t);
+            return l.ToArray();
+        }
+
+        // Host API (not Unity).
+        public void AddBehaviour(StateMachineBehaviour behaviour) => behaviours.Add(behaviour);
+        public void EnterState(string stateName, int layer = 0)
+        {
+            var info = SetState(stateName, layer, 0f);
+            foreach (var b in behaviours.ToArray()) b.OnStateEnter(this, info, layer);
+        }
+        public void ExitState(string stateName, int layer = 0)
+        {
+            var info = SetState(stateName, layer, 1f);
+            foreach (var b in behaviours.ToArray()) b.OnStateExit(this, info, layer);
+        }
+    }
+}

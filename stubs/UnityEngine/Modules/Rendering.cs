@@ -1,0 +1,253 @@
+// Stand-in for Unity's rendering types (Renderer, MeshRenderer, SkinnedMeshRenderer, Material, Shader, Texture,
+// Texture2D, RenderTexture, Sprite, Light, Camera, GeometryUtility) and the immediate-mode drawing APIs
+// (Gizmos, GL, Graphics, GUI, GUIStyle, GUIContent, GUISkin), MaterialPropertyBlock and UnityEngine.Rendering's
+// CommandBuffer and RenderTargetIdentifier. Values are kept; nothing is drawn.
+// Camera projects with a plain perspective (or orthographic) projection over Screen.width x Screen.height.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Shader : Object
+    {
+        static readonly Dictionary<string, int> ids = new Dictionary<string, int>();
+        public static Shader Find(string name) => new Shader { name = name };
+        public static int PropertyToID(string name)
+        {
+            if (!ids.TryGetValue(name, out int id)) ids[name] = id = ids.Count + 1;
+            return id;
+        }
+    }
+
+    public class Material : Object
+    {
+        readonly Dictionary<string, object> props = new Dictionary<string, object>();
+        public Shader shader { get; set; }
+        public Material(Shader shader) { this.shader = shader; }
+        public Material(Material source) { shader = source.shader; name = source.name; foreach (var kv in source.props) props[kv.Key] = kv.Value; }
+
+        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
+        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
+        public bool HasProperty(string name) => props.ContainsKey(name);
+        public void SetColor(string name, Color value) => props[name] = value;
+        public Color GetColor(string name) => props.TryGetValue(name, out var v) && v is Color c ? c : Color.white;
+        public void SetFloat(string name, float value) => props[name] = value;
+        public float GetFloat(string name) => props.TryGetValue(name, out var v) && v is float f ? f : 0f;
+        public void SetInt(string name, int value) => props[name] = (float)value;
+        public int GetInt(string name) => (int)GetFloat(name);
+        public void SetTexture(string name, Texture value) => props[name] = value;
+        public Texture GetTexture(string name) => props.TryGetValue(name, out var v) ? v as Texture : null;
+    }
+
+    public class MaterialPropertyBlock
+    {
+        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+        public void SetFloat(string name, float value) => floats[name] = value;
+        public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0f;
+    }
+
+    public class Texture : Object
+    {
+        public virtual int width { get; set; }
+        public virtual int height { get; set; }
+    }
+
+    public class Texture2D : Texture
+    {
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+    }
+
+    public class RenderTexture : Texture
+    {
+        public static RenderTexture active { get; set; }
+        public int depth { get; set; }
+        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
+    }
+
+    public class Sprite : Object { }
+
+    public class Renderer : Component
+    {
+        bool m_Enabled = true;
+        Material[] m_Materials = new Material[0];
+        public bool enabled { get => m_Enabled; set => m_Enabled = value; }
+        public bool isVisible => m_Enabled && gameObject.activeInHierarchy;
+        public Material sharedMaterial { get => m_Materials.Length > 0 ? m_Materials[0] : null; set => m_Materials = new[] { value }; }
+        public Material[] sharedMaterials { get => (Material[])m_Materials.Clone(); set => m_Materials = (Material[])value.Clone(); }
+        public Material material { get => sharedMaterial; set => sharedMaterial = value; }
+        public Material[] materials { get => sharedMaterials; set => sharedMaterials = value; }
+        public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
+    }
+
+    public class MeshRenderer : Renderer { }
+    public class SkinnedMeshRenderer : Renderer { }
+
+    public enum LightType { Spot = 0, Directional = 1, Point = 2, Area = 3 }
+
+    public class Light : Behaviour
+    {
+        public LightType type { get; set; } = LightType.Point;
+        public float intensity { get; set; } = 1f;
+        public Color color { get; set; } = Color.white;
+        public float range { get; set; } = 10f;
+        public float spotAngle { get; set; } = 30f;
+    }
+
+    public class Camera : Behaviour
+    {
+        static readonly List<Camera> cameras = new List<Camera>();
+        static Camera() { Engine.Resetting += cameras.Clear; }
+        internal override void CoreEnable() { if (!cameras.Contains(this)) cameras.Add(this); }
+        internal override void CoreDisable() => cameras.Remove(this);
+        internal override void CoreDestroy() => cameras.Remove(this);
+
+        public static Camera main
+        {
+            get
+            {
+                cameras.RemoveAll(c => c == null);
+                foreach (var c in cameras)
+                    if (c.CompareTag("MainCamera")) return c;
+                return null;
+            }
+        }
+
+        public float fieldOfView { get; set; } = 60f;
+        public bool orthographic { get; set; }
+        public float orthographicSize { get; set; } = 5f;
+        public float nearClipPlane { get; set; } = 0.3f;
+        public float farClipPlane { get; set; } = 1000f;
+        public float depth { get; set; }
+        public int cullingMask { get; set; } = -1;
+        public Color backgroundColor { get; set; }
+        public int pixelWidth => Screen.width;
+        public int pixelHeight => Screen.height;
+        public float aspect => (float)Screen.width / Screen.height;
+
+        float TanHalf => Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+
+        public Vector3 WorldToViewportPoint(Vector3 position)
+        {
+            Vector3 l = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float hy = orthographic ? orthographicSize : l.z * TanHalf;
+            if (Mathf.Abs(hy) < 1e-8f) hy = 1e-8f;
+            float hx = hy * aspect;
+            return new Vector3(0.5f + 0.5f * l.x / hx, 0.5f + 0.5f * l.y / hy, l.z);
+        }
+
+        public Vector3 ViewportToWorldPoint(Vector3 position)
+        {
+            float hy = orthographic ? orthographicSize : position.z * TanHalf;
+            float hx = hy * aspect;
+            var l = new Vector3((position.x - 0.5f) * 2f * hx, (position.y - 0.5f) * 2f * hy, position.z);
+            return transform.position + transform.rotation * l;
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 v = WorldToViewportPoint(position);
+            return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 position) =>
+            ViewportToWorldPoint(new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z));
+
+        public Vector3 ScreenToViewportPoint(Vector3 position) => new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z);
+        public Vector3 ViewportToScreenPoint(Vector3 position) => new Vector3(position.x * pixelWidth, position.y * pixelHeight, position.z);
+
+        public Ray ViewportPointToRay(Vector3 position)
+        {
+            Vector3 near = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
+            Vector3 far = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane + 1f));
+            return new Ray(orthographic ? near : transform.position, far - near);
+        }
+
+        public Ray ScreenPointToRay(Vector3 position) => ViewportPointToRay(ScreenToViewportPoint(position));
+    }
+
+    public static class GeometryUtility
+    {
+        public static Plane[] CalculateFrustumPlanes(Camera camera)
+        {
+            Vector3 p = camera.transform.position;
+            Vector3 fwd = camera.transform.forward;
+            float n = camera.nearClipPlane, f = camera.farClipPlane;
+            Vector3 bl = camera.ViewportToWorldPoint(new Vector3(0, 0, f)), br = camera.ViewportToWorldPoint(new Vector3(1, 0, f));
+            Vector3 tl = camera.ViewportToWorldPoint(new Vector3(0, 1, f)), tr = camera.ViewportToWorldPoint(new Vector3(1, 1, f));
+            Vector3 nbl = camera.ViewportToWorldPoint(new Vector3(0, 0, n)), nbr = camera.ViewportToWorldPoint(new Vector3(1, 0, n));
+            Vector3 ntl = camera.ViewportToWorldPoint(new Vector3(0, 1, n)), ntr = camera.ViewportToWorldPoint(new Vector3(1, 1, n));
+            Vector3 inside = p + fwd * ((n + f) * 0.5f);
+            var planes = new[] { new Plane(nbl, ntl, tl), new Plane(nbr, br, tr), new Plane(nbl, bl, br), new Plane(ntl, ntr, tr), new Plane(fwd, p + fwd * n), new Plane(-fwd, p + fwd * f) };
+            for (int i = 0; i < planes.Length; i++)
+                if (planes[i].GetDistanceToPoint(inside) < 0f) planes[i] = new Plane(-planes[i].normal, -planes[i].distance);
+            return planes;
+        }
+
+        public static bool TestPlanesAABB(Plane[] planes, Bounds bounds)
+        {
+            foreach (var pl in planes)
+            {
+                Vector3 n = pl.normal, c = bounds.center, e = bounds.extents;
+                float r = e.x * Mathf.Abs(n.x) + e.y * Mathf.Abs(n.y) + e.z * Mathf.Abs(n.z);
+                if (pl.GetDistanceToPoint(c) < -r) return false;
+            }
+            return true;
+        }
+    }
+
+    public static class Gizmos
+    {
+        public static Color color { get; set; } = Color.white;
+        public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
+        public static void DrawCube(Vector3 center, Vector3 size) { }
+        public static void DrawWireCube(Vector3 center, Vector3 size) { }
+        public static void DrawSphere(Vector3 center, float radius) { }
+        public static void DrawWireSphere(Vector3 center, float radius) { }
+        public static void DrawIcon(Vector3 center, string name, bool allowScaling = true) { }
+    }
+
+    public static class GL
+    {
+        public static void PushMatrix() { }
+        public static void PopMatrix() { }
+        public static void LoadPixelMatrix(float left, float right, float bottom, float top) { }
+    }
+
+    public static class Graphics
+    {
+        public static void Blit(Texture source, RenderTexture dest) { }
+        public static void Blit(Texture source, RenderTexture dest, Material mat) { }
+        public static void DrawTexture(Rect screenRect, Texture texture) { }
+    }
+
+    public class GUIContent
+    {
+        public string text { get; set; }
+        public GUIContent(string text) { this.text = text; }
+    }
+
+    public class GUIStyle
+    {
+        public GUIStyle() { }
+        public GUIStyle(GUIStyle other) { }
+        public Vector2 CalcSize(GUIContent content) => new Vector2((content?.text?.Length ?? 0) * 7f, 16f);
+    }
+
+    public class GUISkin : Object
+    {
+        public GUIStyle label { get; set; } = new GUIStyle();
+    }
+
+    public static class GUI
+    {
+        public static Color color { get; set; } = Color.white;
+        public static GUISkin skin { get; set; } = new GUISkin();
+        public static void Label(Rect position, GUIContent content) { }
+        public static void Label(Rect position, string text) { }
+    }
+}
+
+namespace UnityEngine.Rendering
+{
+    public class CommandBuffer { }
+    public struct RenderTargetIdentifier { }
+}

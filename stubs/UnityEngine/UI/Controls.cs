@@ -1,0 +1,181 @@
+// Stand-in for Unity's UnityEngine.UI.Slider, Toggle, Dropdown, ScrollRect and Scrollbar: values are kept
+// (Slider clamped to its range and rounded when wholeNumbers, Dropdown clamped to its options) and
+// onValueChanged is invoked whenever a value changes. Nothing is laid out or drawn.
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Slider : Selectable
+    {
+        [System.Serializable] public class SliderEvent : UnityEvent<float> { }
+
+        float m_MinValue, m_MaxValue = 1f, m_Value;
+        bool m_WholeNumbers;
+        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+
+        public float minValue { get => m_MinValue; set { if (m_MinValue == value) return; m_MinValue = value; Set(m_Value); } }
+        public float maxValue { get => m_MaxValue; set { if (m_MaxValue == value) return; m_MaxValue = value; Set(m_Value); } }
+        public bool wholeNumbers { get => m_WholeNumbers; set { if (m_WholeNumbers == value) return; m_WholeNumbers = value; Set(m_Value); } }
+        public virtual float value { get => m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; set => Set(value); }
+
+        public float normalizedValue
+        {
+            get => Mathf.Approximately(m_MinValue, m_MaxValue) ? 0f : Mathf.InverseLerp(m_MinValue, m_MaxValue, value);
+            set => this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value);
+        }
+
+        public virtual void SetValueWithoutNotify(float input) => Set(input, false);
+
+        protected virtual void Set(float input, bool sendCallback = true)
+        {
+            float v = Mathf.Clamp(input, m_MinValue, m_MaxValue);
+            if (m_WholeNumbers) v = Mathf.Round(v);
+            if (m_Value == v) return;
+            m_Value = v;
+            if (sendCallback) onValueChanged.Invoke(v);
+        }
+
+        public override void OnMove(AxisEventData eventData)
+        {
+            if (!IsActive() || !IsInteractable()) { base.OnMove(eventData); return; }
+            float step = m_WholeNumbers ? 1f : (m_MaxValue - m_MinValue) * 0.1f;
+            if (eventData.moveDir == MoveDirection.Left && FindSelectableOnLeft() == null) Set(value - step);
+            else if (eventData.moveDir == MoveDirection.Right && FindSelectableOnRight() == null) Set(value + step);
+            else base.OnMove(eventData);
+        }
+    }
+
+    public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
+    {
+        [System.Serializable] public class ToggleEvent : UnityEvent<bool> { }
+
+        bool m_IsOn;
+        public ToggleEvent onValueChanged = new ToggleEvent();
+        public Graphic graphic;
+
+        public bool isOn { get => m_IsOn; set => Set(value); }
+        public void SetIsOnWithoutNotify(bool value) => Set(value, false);
+
+        void Set(bool value, bool sendCallback = true)
+        {
+            if (m_IsOn == value) return;
+            m_IsOn = value;
+            if (sendCallback) onValueChanged.Invoke(m_IsOn);
+        }
+
+        void InternalToggle()
+        {
+            if (!IsActive() || !IsInteractable()) return;
+            isOn = !isOn;
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button == PointerEventData.InputButton.Left) InternalToggle();
+        }
+
+        public virtual void OnSubmit(BaseEventData eventData) => InternalToggle();
+    }
+
+    public class Dropdown : Selectable, IPointerClickHandler, ISubmitHandler, ICancelHandler
+    {
+        [System.Serializable]
+        public class OptionData
+        {
+            public string text;
+            public Sprite image;
+            public OptionData() { }
+            public OptionData(string text) { this.text = text; }
+            public OptionData(Sprite image) { this.image = image; }
+            public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
+        }
+
+        [System.Serializable] public class DropdownEvent : UnityEvent<int> { }
+
+        List<OptionData> m_Options = new List<OptionData>();
+        int m_Value;
+        public Text captionText;
+        public Image captionImage;
+        public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
+
+        public List<OptionData> options { get => m_Options; set { m_Options = value; RefreshShownValue(); } }
+        public int value { get => m_Value; set => Set(value); }
+        public void SetValueWithoutNotify(int input) => Set(input, false);
+
+        void Set(int input, bool sendCallback = true)
+        {
+            if (input == m_Value || m_Options.Count == 0) return;
+            m_Value = Mathf.Clamp(input, 0, m_Options.Count - 1);
+            RefreshShownValue();
+            if (sendCallback) onValueChanged.Invoke(m_Value);
+        }
+
+        public void RefreshShownValue()
+        {
+            OptionData data = m_Value >= 0 && m_Value < m_Options.Count ? m_Options[m_Value] : null;
+            if (captionText != null) captionText.text = data != null && data.text != null ? data.text : "";
+            if (captionImage != null) captionImage.sprite = data?.image;
+        }
+
+        public void AddOptions(List<OptionData> options) { m_Options.AddRange(options); RefreshShownValue(); }
+        public void AddOptions(List<string> options) { foreach (string s in options) m_Options.Add(new OptionData(s)); RefreshShownValue(); }
+        public void AddOptions(List<Sprite> options) { foreach (Sprite s in options) m_Options.Add(new OptionData(s)); RefreshShownValue(); }
+        public void ClearOptions() { m_Options.Clear(); m_Value = 0; RefreshShownValue(); }
+
+        public virtual void OnPointerClick(PointerEventData eventData) { }
+        public virtual void OnSubmit(BaseEventData eventData) { }
+        public virtual void OnCancel(BaseEventData eventData) { }
+    }
+
+    public class Scrollbar : Selectable
+    {
+        [System.Serializable] public class ScrollEvent : UnityEvent<float> { }
+
+        float m_Value, m_Size = 0.2f;
+        public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
+        public float value { get => m_Value; set => Set(value); }
+        public float size { get => m_Size; set => m_Size = Mathf.Clamp01(value); }
+        public void SetValueWithoutNotify(float input) => Set(input, false);
+
+        void Set(float input, bool sendCallback = true)
+        {
+            float v = Mathf.Clamp01(input);
+            if (m_Value == v) return;
+            m_Value = v;
+            if (sendCallback) onValueChanged.Invoke(v);
+        }
+    }
+
+    // The normalized position is kept as set (not clamped, as with elastic movement) and mirrored to the scrollbars.
+    public class ScrollRect : UIBehaviour
+    {
+        [System.Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
+
+        Vector2 m_Normalized = new Vector2(0f, 1f);
+        public RectTransform content;
+        public RectTransform viewport;
+        public bool horizontal = true, vertical = true;
+        public Scrollbar horizontalScrollbar, verticalScrollbar;
+        public Vector2 velocity;
+        public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
+
+        public Vector2 normalizedPosition
+        {
+            get => m_Normalized;
+            set
+            {
+                if (m_Normalized == value) return;
+                m_Normalized = value;
+                if (horizontalScrollbar != null) horizontalScrollbar.SetValueWithoutNotify(value.x);
+                if (verticalScrollbar != null) verticalScrollbar.SetValueWithoutNotify(value.y);
+                onValueChanged.Invoke(value);
+            }
+        }
+
+        public float horizontalNormalizedPosition { get => m_Normalized.x; set => normalizedPosition = new Vector2(value, m_Normalized.y); }
+        public float verticalNormalizedPosition { get => m_Normalized.y; set => normalizedPosition = new Vector2(m_Normalized.x, value); }
+        public void StopMovement() => velocity = new Vector2(0f, 0f);
+    }
+}
