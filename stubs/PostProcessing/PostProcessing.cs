@@ -75,12 +75,12 @@ namespace UnityEngine.Rendering.PostProcessing
 
     public sealed class PropertySheetFactory
     {
-        readonly Dictionary<Shader, PropertySheet> _sheets = new Dictionary<Shader, PropertySheet>();
+        readonly Dictionary<string, PropertySheet> _sheets = new Dictionary<string, PropertySheet>();
 
         public PropertySheet Get(Shader shader)
         {
             if (shader == null) throw new ArgumentException("Invalid shader (null)");
-            if (!_sheets.TryGetValue(shader, out var sheet)) _sheets[shader] = sheet = new PropertySheet(new Material(shader));
+            if (!_sheets.TryGetValue(shader.name, out var sheet)) _sheets[shader.name] = sheet = new PropertySheet(new Material(shader));
             return sheet;
         }
     }

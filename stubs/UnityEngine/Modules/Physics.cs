@@ -104,7 +104,6 @@ namespace UnityEngine
             if (d <= 0f) return position;
             return position - PhysicsWorld.Gradient(this, position) * d;
         }
-        public Vector3 ClosestPointOnBounds(Vector3 position) => bounds.ClosestPoint(position);
 
         internal static float MaxAbs(Vector3 v) => Mathf.Max(Mathf.Abs(v.x), Mathf.Max(Mathf.Abs(v.y), Mathf.Abs(v.z)));
         internal static Bounds BoundsOfPoints(Vector3[] pts)
@@ -263,7 +262,6 @@ namespace UnityEngine
         public void MoveRotation(Quaternion rot) => pendingRotation = rot;
         public void Sleep() { sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
         public void WakeUp() => sleeping = false;
-        public bool IsSleeping() => sleeping;
 
         static Vector3 Delta(Vector3 f, ForceMode mode, float mass)
         {
@@ -282,7 +280,6 @@ namespace UnityEngine
             sleeping = false;
             velocity += Delta(force, mode, mass);
         }
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) => AddForce(transform.TransformDirection(force), mode);
         public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
         {
             if (isKinematic) return;
@@ -356,13 +353,7 @@ namespace UnityEngine
             return n;
         }
 
-        static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
-        public static void IgnoreCollision(Collider a, Collider b, bool ignore = true)
-        {
-            if (ignore) { ignored.Add((a, b)); ignored.Add((b, a)); } else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
-        }
-        internal static bool Ignored(Collider a, Collider b) => ignored.Count > 0 && ignored.Contains((a, b));
-        internal static void ResetState() { ignored.Clear(); gravity = new Vector3(0f, -9.81f, 0f); queriesHitTriggers = true; }
+        internal static void ResetState() { gravity = new Vector3(0f, -9.81f, 0f); queriesHitTriggers = true; }
     }
 
     // Registry of live colliders and bodies, queries and the fixed-step simulation (not Unity API).
@@ -515,7 +506,7 @@ namespace UnityEngine
             w.Moved(self);
             foreach (var c in w.live)
             {
-                if (c == self || c.isTrigger || w.Same(self, c) || Physics.Ignored(self, c)) continue;
+                if (c == self || c.isTrigger || w.Same(self, c)) continue;
                 if (w.Overlap(self, c)) l.Add(c);
             }
             return l;
@@ -578,7 +569,7 @@ namespace UnityEngine
                 if (!aBody) continue;
                 foreach (var b in w.live)
                 {
-                    if (a == b || w.Same(a, b) || Physics.Ignored(a, b)) continue;
+                    if (a == b || w.Same(a, b)) continue;
                     bool bBody = w.Body(b) != null || b is CharacterController;
                     if (bBody && now.Contains((b, a))) continue;
                     if (w.Overlap(a, b, ContactOffset)) now.Add((a, b));

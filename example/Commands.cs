@@ -1,0 +1,153 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
+using DORSARA;
+using Rewired;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Debug = UnityEngine.Debug;
+
+namespace Example
+{
+    // The typed commands: frames N, press/release ACTION, axis ACTION VALUE, click NAME [N], aim X Z, state, quit.
+    public static class Commands
+    {
+        static string _quitBy;
+        static bool _quitShown;
+
+        // Remembers which game code asked Application.Quit (the first frame outside the engine stand-ins).
+        public static void WatchQuit()
+        {
+            Application.quitting += () =>
+            {
+                var frames = new StackTrace().GetFrames() ?? new StackFrame[0];
+                var caller = frames.Select(f => f.GetMethod()).FirstOrDefault(m => m?.DeclaringType != null
+                    && m.DeclaringType.Assembly == typeof(GlobalGameStatistics).Assembly);
+                _quitBy = caller == null ? "unknown" : caller.DeclaringType.FullName + "." + caller.Name;
+            };
+        }
+
+        public static bool StopIfQuit()
+        {
+            if (!Engine.QuitRequested || _quitShown) return Engine.QuitRequested;
+            _quitShown = true;
+            string why = _quitBy != null && _quitBy.Contains("SteamShitBase")
+                ? " (Steam launch check: Client.RestartIfNecessary answered true, the game was not started by Steam)" : "";
+            Console.WriteLine("> quit requested by the game: Application.Quit from " + (_quitBy ?? "unknown") + why);
+            return true;
+        }
+
+        static Rewired.Player P => ReInput.players.GetPlayer(0);
+
+        // Runs one command and prints what happened; false ends the session.
+        public static bool Run(string line)
+        {
+            var a = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            string cmd = a[0].ToLowerInvariant();
+            try
+            {
+                switch (cmd)
+                {
+                    case "frames":
+                        int n = a.Length > 1 ? int.Parse(a[1]) : 1, ran = 0;
+                        string before = SceneManager.GetActiveScene().name;
+                        for (; ran < n && !Engine.QuitRequested; ran++) Engine.Step();
+                        string after = SceneManager.GetActiveScene().name;
+                        Say("ran " + ran + " frames (t=" + F(Time.time) + "s)" + (before != after ? ", scene " + before + " -> " + after : ", scene " + after));
+                        return true;
+                    case "press": P.Press(a[1]); Say("pressed " + a[1]); return true;
+                    case "release": P.Release(a[1]); Say("released " + a[1]); return true;
+                    case "axis":
+                        P.SetAxis(a[1], float.Parse(a[2], CultureInfo.InvariantCulture));
+                        Say("axis " + a[1] + " = " + a[2]); return true;
+                    case "click": Click(string.Join(" ", a.Skip(1))); return true;
+                    case "aim": Aim(float.Parse(a[1], CultureInfo.InvariantCulture), float.Parse(a[2], CultureInfo.InvariantCulture)); return true;
+                    case "state": Say(State()); return true;
+                    case "quit": Say("quit"); return false;
+                    default: Say("unknown command: " + line); return true;
+                }
+            }
+            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException)
+            {
+                Say("bad command: " + line);
+                return true;
+            }
+        }
+
+        static void Say(string s) => Console.WriteLine("> " + s);
+        static string F(float f) => f.ToString("0.##", CultureInfo.InvariantCulture);
+        static string V(Vector3 v) => "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")";
+
+        // click NAME [N]: the Nth (default first) active Button whose object is named NAME or whose label reads NAME.
+        public static bool Click(string arg)
+        {
+            int index = 0;
+            var parts = arg.Split(' ');
+            if (parts.Length > 1 && int.TryParse(parts[parts.Length - 1], out var k)) { index = k; arg = string.Join(" ", parts.Take(parts.Length - 1)); }
+            var buttons = UnityEngine.Object.FindObjectsOfType<Button>();
+            var matches = buttons.Where(b => b.gameObject.name == arg).ToList();
+            if (matches.Count == 0)
+                matches = buttons.Where(b => b.GetComponentsInChildren<Text>().Any(t => string.Equals(t.text, arg, StringComparison.OrdinalIgnoreCase))).ToList();
+            if (index >= matches.Count) { Say("no active button " + arg); return false; }
+            var button = matches[index];
+            if (!button.interactable) { Say(arg + " is not interactable"); return false; }
+            string scene = SceneManager.GetActiveScene().name;
+            ExecuteEvents.Execute(button.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+            string now = SceneManager.GetActiveScene().name;
+            Say("clicked " + button.gameObject.name + (scene != now ? ", scene " + scene + " -> " + now : ""));
+            return true;
+        }
+
+        // aim X Z: the player's hardware-cursor mode (MouseMode 2) takes the point at depth nearClipPlane + 20 under
+        // Input.mousePosition (Camera.ScreenToWorldPoint); the mouse goes where that point lies straight above or below
+        // the ground point (X, 0, Z), and lands on it when the camera sits nearClipPlane + 20 above the ground.
+        public static void Aim(float x, float z)
+        {
+            var player = UnityEngine.Object.FindObjectOfType<PlayerBase>();
+            var cam = Camera.main;
+            if (player == null || cam == null) { Say("no player or camera to aim with"); return; }
+            PlayerPrefs.SetInt("MouseMode", 2);
+            player.IsHardwareMouse = true;
+            Vector3 c = cam.transform.position, f = cam.transform.forward;
+            float depth = cam.nearClipPlane + 20f;
+            float y = Mathf.Abs(f.y) > 1e-4f ? c.y + (depth - (x - c.x) * f.x - (z - c.z) * f.z) / f.y : 0f;
+            var target = new Vector3(x, y, z);
+            var screen = cam.WorldToScreenPoint(target);
+            Input.SetMousePosition(new Vector3(screen.x, screen.y, 0));
+            Say("mouse at screen (" + F(screen.x) + ", " + F(screen.y) + "), crosshair to " + V(target));
+        }
+
+        public static string State()
+        {
+            var s = "scene " + SceneManager.GetActiveScene().name + ", timeScale " + F(Time.timeScale);
+            var player = UnityEngine.Object.FindObjectOfType<PlayerBase>();
+            if (player != null)
+            {
+                s += ", player " + player.PlayerState + " at " + V(player.transform.position) + " crosshair " + V(player.CrosshairPosition);
+                var w = player.WeaponMain;
+                s += w != null && w.WeaponItemData != null ? ", weapon " + w.WeaponItemData.ItemName + " clip " + w.Clip + " ammo " + w.Ammo : ", no weapon";
+            }
+            var enemies = GlobalEnemyManager.Instance;
+            if (enemies != null)
+            {
+                s += ", enemies alive " + enemies.EnemiesAlive + "/" + enemies.TotalEnemies;
+                if (enemies.EnemiesAlive > 0) s += " at " + string.Join(" ", enemies._enemiesAlive.Where(e => e != null).Select(e => V(e.transform.position)));
+            }
+            var g = GlobalGameStatistics.Instance;
+            if (g != null)
+            {
+                s += ", points " + g.PlayerGamePoints + ", difficulty " + g.GetDiffuculty() + ", levels unlocked " + g._playerData.LevelsUnlocked;
+                var st = g._playerData.LevelData[Mathf.Clamp(g.CurrentLevel, 0, g._playerData.LevelData.Length - 1)];
+                if (st != null)
+                    s += ", level " + g.CurrentLevel + " [time " + F(st.TimeComplete) + " best " + F(st.BestTime) + " kills " + st.EnemiesKilled
+                         + " shots " + st.BulletsFired + " deaths " + st.TimesDied + " completed " + st.LevelCompleted + "]";
+            }
+            var sel = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
+            if (sel != null) s += ", selected " + sel.name;
+            return s;
+        }
+    }
+}

@@ -1,0 +1,251 @@
+using System.Collections.Generic;
+using _DORSARA.PropDetail.Scripts;
+using Apex.AI;
+using Apex.AI.Components;
+using DORSARA;
+using DORSARA.NewStuff.Scorer;
+using RootMotion.Dynamics;
+using RootMotion.FinalIK;
+using UnityEngine;
+using UnityEngine.AI;
+using UnityEngine.Audio;
+using UnityEngine.EventSystems;
+using UnityEngine.Playables;
+using UnityEngine.SceneManagement;
+
+namespace Example
+{
+    // The playable levels: one scene per LevelItemData.Scene of GameData.Levels, all from the same builder,
+    // and the Resources prefabs the level scripts load ("EffectsPool", "Pickup<Weapon>Base").
+    public static class LevelScenes
+    {
+        public static readonly Vector3 PlayerStart = new Vector3(0, 0, -6);
+        public static readonly Vector3[] EnemyStarts = { new Vector3(-4, 0, 6), new Vector3(4, 0, 6), new Vector3(0, 0, 9) };
+
+        public static void Register()
+        {
+            Layers.Name();
+            Engine.Build(() =>
+            {
+                var bullet = LevelPrefabs.Bullet();
+                var pickupUi = LevelPrefabs.PickupUi();
+                Resources.Register("EffectsPool", LevelPrefabs.EffectsPool());
+                foreach (var data in GameData.Weapons)
+                {
+                    var pickup = LevelPrefabs.Pickup(data, bullet, pickupUi);
+                    data.PrefabObject = pickup;
+                    Resources.Register(pickup.name, pickup);
+                }
+            });
+            foreach (var level in GameData.Levels.LevelItemData)
+            {
+                var l = level;
+                SceneManager.RegisterScene(l.Scene, () => Build(l));
+            }
+        }
+
+        public static void Build(LevelItemData level)
+        {
+            B.Go("Level " + level.LevelName);
+            var layers = B.Add<LayersHelper>(B.Go("LayersHelper"));
+            layers.playerLayer = Layers.Mask(Layers.Player);
+            layers.enemyLayer = Layers.Mask(Layers.Enemy);
+            layers.obstacleLayer = Layers.Mask(Layers.Obstacle);
+            layers.coverLayer = Layers.Mask(Layers.Obstacle);
+            layers.staticLayer = Layers.Mask(Layers.Obstacle, Layers.Floor);
+            layers.roomLayer = Layers.Mask(Layers.Room);
+            B.Add<LayersManagerComponent>(layers.gameObject, "unitsLayer", (LayerMask)Layers.Mask(Layers.Player, Layers.Enemy), "obstacleLayer", (LayerMask)Layers.Mask(Layers.Obstacle));
+            B.Add<GlobalEnemyManager>(B.Go("GlobalEnemyManager"));
+
+            var cam = B.Go("Main Camera", null, new Vector3(0, 20, 0));
+            cam.tag = "MainCamera";
+            cam.transform.rotation = Quaternion.Euler(90, 0, 0);
+            B.Add<Camera>(cam);
+            B.Add<CameraVisibility>(cam);
+            if (EventSystem.current == null)
+            {
+                var es = B.Go("EventSystem");
+                B.Add<EventSystem>(es);
+                B.Add<StandaloneInputModule>(es);
+            }
+
+            BuildRoom();
+            var data = B.Go("LevelData");
+            B.Add<LevelDataBase>(data);
+            B.Add<LevelObjectiveTime>(data, "ObjectiveDescription", "Finish in time", "ObjectictiveValueDescription", "TIME", "ValueLimit", level.LevelTime, "Score", 1, "ObjectiveType", LevelObjectiveBase.Type.UnderTimer);
+            B.Add<LevelObjectiveShootsFired>(data, "ObjectiveDescription", "Few shots", "ObjectictiveValueDescription", "SHOTS", "ValueLimit", 20f, "Score", 1, "ObjectiveType", LevelObjectiveBase.Type.UnderInt);
+            B.Add<LevelObjectiveTimesReloaded>(data, "ObjectiveDescription", "Few reloads", "ObjectictiveValueDescription", "RELOADS", "ValueLimit", 3f, "Score", 1, "ObjectiveType", LevelObjectiveBase.Type.UnderInt);
+            B.Add<LevelBase.LevelBaseChallenges>(data);
+
+            var player = BuildPlayer();
+            var ai = B.Add<AIManager>(B.Go("AIManager"), "_playerAi", player.GetComponent<PlayerAI>());
+            var room = B.Go("AIRoom", null, new Vector3(0, 1, 3));
+            room.layer = Layers.Room;
+            var roomBox = B.Add<BoxCollider>(room);
+            roomBox.isTrigger = true;
+            roomBox.size = new Vector3(20, 2, 20);
+            B.Add<AIRoom>(room, "AiManager", ai, "_nearbyRooms", new AIRoom[0], "characterLayers", (LayerMask)Layers.Mask(Layers.Player, Layers.Enemy));
+            var types = new[] { EnemyWeaponEquip.Type.Pistol, EnemyWeaponEquip.Type.SMG, EnemyWeaponEquip.Type.Shotgun };
+            for (int i = 0; i < EnemyStarts.Length; i++) BuildEnemy("Enemy" + (i + 1), EnemyStarts[i], types[i], ai, player.transform.position);
+        }
+
+        static GameObject Block(string name, Vector3 pos, Vector3 size, int layer)
+        {
+            var go = B.Go(name, null, pos);
+            go.layer = layer;
+            B.Add<BoxCollider>(go).size = size;
+            return go;
+        }
+
+        // Floor, walls, a cover, a door, a breakable prop and a window.
+        static void BuildRoom()
+        {
+            Block("Floor", new Vector3(0, -0.5f, 0), new Vector3(40, 1, 40), Layers.Floor);
+            Block("WallNorth", new Vector3(0, 1.5f, 14), new Vector3(30, 3, 1), Layers.Obstacle);
+            Block("WallSouth", new Vector3(0, 1.5f, -14), new Vector3(30, 3, 1), Layers.Obstacle);
+            Block("WallEast", new Vector3(14, 1.5f, 0), new Vector3(1, 3, 30), Layers.Obstacle);
+            Block("WallWest", new Vector3(-14, 1.5f, 0), new Vector3(1, 3, 30), Layers.Obstacle);
+            Block("Cover", new Vector3(8, 0.5f, -2), new Vector3(2, 1, 1), Layers.Obstacle);
+
+            var door = Block("Door", new Vector3(-13, 1.5f, -8), new Vector3(0.2f, 3, 2), Layers.Obstacle);
+            B.Add<AudioSource>(door);
+            var doorBody = B.Add<Rigidbody>(door);
+            doorBody.isKinematic = true;
+            var behavior = B.Add<DoorBehavior>(door, "Health", 3f, "_doorObject", door.transform, "_rigidBody", doorBody, "_isDestructible", true);
+            LevelPrefabs.Art(behavior, "UIPrompt", "_doorComplete", "_doorBroken", "_doorDestroyed", "_fxParticleSystem", "_doorRayBlocker");
+            B.Add<MeshRenderer>((GameObject)B.Get(behavior, "_doorComplete"));
+
+            var prop = Block("Crate", new Vector3(-8, 0.5f, 2), new Vector3(1, 1, 1), Layers.Obstacle);
+            prop.tag = "Destructible";
+            B.Add<AudioSource>(prop);
+            B.Add<DestructionSystem>(prop, "health", 1);
+
+            var window = B.Go("Window", null, new Vector3(6, 1.5f, 14));
+            var shatter = B.Add<WindowShatterSystemBase>(window, "MeshRenderer", new MeshRenderer[0], "effect", EffectPoolManager.EffectPool.Objects.DestroyWindowsGlass);
+            foreach (var side in new[] { "LeftSide", "RightSide", "MiddleSide", "BottomSide" })
+            {
+                var pane = Block("Window" + side, window.transform.position, new Vector3(1, 1, 0.1f), Layers.Obstacle);
+                pane.transform.SetParent(window.transform, true);
+                pane.tag = "ShatterGlass";
+                B.Add<WindowShatterSingleBase>(pane, "WindowShatterSystem", shatter, "_Alignenment",
+                    side == "LeftSide" ? WindowShatterSingleBase.Alignenment.Left : side == "RightSide" ? WindowShatterSingleBase.Alignenment.Right : WindowShatterSingleBase.Alignenment.Middle);
+                B.Set(shatter, side, pane.transform);
+            }
+        }
+
+        // The player and its PlayerBase* components, with the inspector fields they read.
+        static GameObject BuildPlayer()
+        {
+            var go = B.Go("Player", null, PlayerStart);
+            go.tag = "Player";
+            go.layer = Layers.Player;
+            var animator = B.Add<Animator>(go);
+            animator.AddBehaviour(ScriptableObject.CreateInstance<PlayerBaseReloadBehavior>());
+            var body = B.Add<Rigidbody>(go);
+            body.isKinematic = true;
+            var capsule = B.Add<CapsuleCollider>(go);
+            // the hit capsule reaches over the head: enemies aim past the player's chest height (BasicContextProvider.RotateLookAtTarget)
+            capsule.center = new Vector3(0, 1.5f, 0);
+            capsule.height = 3f;
+            var controller = B.Add<CharacterController>(go);
+            controller.center = new Vector3(0, 1, 0);
+            var player = B.Add<PlayerBase>(go, "MasterMix", new AudioMixer(), "_meshRenderer", B.Add<SkinnedMeshRenderer>(B.Go("Body", go.transform)),
+                "BloodMaterial", new Material((Shader)null));
+            B.Add<PlayerAI>(go, "_isAlive", true);
+            B.Add<PlayerBaseEffectPool>(go);
+            B.Add<DebugPlayerCharacterMovement>(go, "controller", controller, "_playerBase", player, "_animator", animator,
+                "_layermask", (LayerMask)Layers.Mask(Layers.Obstacle), "hitFirst", B.Go("HitFirst", go.transform).transform);
+            B.Add<PlayerBaseAiming>(go);
+            B.Add<PlayerBaseCrosshair>(go);
+            var attach = B.Go("WeaponAttach", go.transform, new Vector3(0.3f, 1.3f, 0.4f));
+            B.Add<PlayerBaseWeaponHandler>(go, "_weaponAttachRoot", attach.transform);
+            B.Add<PlayerBaseEquipWeapon>(go);
+            B.Add<PlayerBaseDamage>(go, "_playerBase", player);
+            B.Add<PlayerBaseDiveAction>(go, "_playerBase", player, "_animator", animator, "_rigidBody", body, "_collider", capsule,
+                "_layerMask", (LayerMask)Layers.Mask(Layers.Floor, Layers.Obstacle), "_playerColliders", new Collider[0]);
+            var fbik = B.Add<FullBodyBipedIK>(go);
+            fbik.solver.leftHandEffector.bone = B.Go("LeftHand", go.transform, new Vector3(-0.3f, 1.3f, 0.3f)).transform;
+            fbik.solver.rightHandEffector.bone = B.Go("RightHand", go.transform, new Vector3(0.3f, 1.3f, 0.3f)).transform;
+            B.Add<GrounderFBBIK>(go);
+            var ik = B.Add<PlayerBaseIKAiming>(go, "aim", B.Add<AimIK>(go), "lookAt", B.Add<LookAtIK>(go), "animator", animator, "_playerBase", player,
+                "_layerMask", (LayerMask)Layers.Mask(Layers.Obstacle), "_grounder", go.GetComponent<GrounderFBBIK>(),
+                "_rightHandBones", new IKSolver.Bone[0], "_leftHandBones", new IKSolver.Bone[0], "_recoilCurve", new AnimationCurve());
+            LevelPrefabs.Art(ik, "_leftHandTransform", "_rightHandTransform", "_dualPistolHandTransform");
+            B.Add<PlayerBaseCamera>(go, "_noiseSettings", ScriptableObject.CreateInstance<Cinemachine.NoiseSettings>());
+            LevelPrefabs.PostFx(B.Add<PlayerBasePostFx>(go));
+            LevelPrefabs.Hud(B.Add<PlayerBaseHUD>(go), player);
+            LevelPrefabs.KillCam(B.Add<PlayerBaseKillCam>(go), player);
+            var pause = B.Ui("PauseMenu");
+            B.Add<Canvas>(pause);
+            B.Add<PauseMenuFinalBase>(pause, "_rectMainLogo", (RectTransform)B.Ui("Logo", pause.transform).transform);
+            B.Add<PlayerBasePauseMenu>(go, "_pauseMenuPrefab", LevelPrefabs.Prefab(pause));
+            return go;
+        }
+
+        // An enemy: context provider, nav agent, animator with the behaviours the provider reads, a hit box on the
+        // enemy layer, the weapon (loaded from the Pickup prefab), puppet and aim controller, and its AI.
+        static void BuildEnemy(string name, Vector3 pos, EnemyWeaponEquip.Type weapon, AIManager ai, Vector3 lookAt)
+        {
+            var go = B.Go(name, null, pos);
+            go.transform.rotation = Quaternion.LookRotation((lookAt - pos).OnlyXZ());
+            var animator = B.Add<Animator>(go);
+            animator.AddBehaviour(ScriptableObject.CreateInstance<EvadeNewDodge>());
+            animator.AddBehaviour(ScriptableObject.CreateInstance<EvadeDone>());
+            animator.AddBehaviour(ScriptableObject.CreateInstance<EnemyReloadBehavior>());
+            var agent = B.Add<NavMeshAgent>(go);
+            B.Add<LocomotionSimpleAgent>(go, "ChangeUpdate", true);
+            var puppet = B.Add<PuppetMaster>(B.Go("PuppetMaster", go.transform));
+            var visible = B.Add<EnemyIsVisible>(B.Go("Visible", go.transform));
+            var visibleBig = B.Add<EnemyIsVisible>(B.Go("VisibleBig", go.transform));
+            var aim = B.Add<AimController>(go);
+            aim.ik = B.Add<AimIK>(go);
+            var hips = B.Go("Hips", go.transform, new Vector3(0, 1, 0));
+            hips.layer = Layers.Enemy;
+            hips.tag = "HitBox";
+            var hipsBody = B.Add<Rigidbody>(hips);
+            hipsBody.isKinematic = true;
+            B.Add<BoxCollider>(hips).size = new Vector3(0.6f, 1.8f, 0.6f);
+            var attach = B.Go("PistolAttach", go.transform, new Vector3(0.3f, 1.3f, 0.4f));
+            var context = B.Add<BasicContextProvider>(go, "_animator", animator, "_aiManager", ai, "_puppetMaster", puppet,
+                "_enemyIsVisible", visible, "_enemyIsVisibleBig", visibleBig, "_aggressiveness", 0.5f, "difficulty", 1f,
+                "_patrolPath", new Transform[0], "_pointOfInterest", new Transform[0], "_Rigidbody", hipsBody, "KillCamFollow", hips.transform,
+                "_aimController", aim, "_PlayableDirector", B.Add<PlayableDirector>(go), "navMeshAgent", agent,
+                "_materialRandom", new Material[0], "_materialRandomBlood", new Material[0]);
+            B.Add<EnemyHitBoxBroadcast>(hips, "Enemy", context, "RigidBody", hipsBody);
+            context._weaponEquio = B.Add<EnemyWeaponEquip>(go, "_weaponType", weapon, "_attach", attach.transform, "_context", context);
+            var utility = B.Add<UtilityAIComponent>(go);
+            foreach (var (brain, interval) in EnemyAI()) utility.AddAI(brain, interval);
+        }
+
+        // A plain AI from the project's scorers and actions: scan for positions, move to a good one,
+        // go to attack when the player is in sight, fire at the player, reload when the clip is empty.
+        public static IEnumerable<(UtilityAI, float)> EnemyAI()
+        {
+            yield return (new UtilityAI("Scan") { defaultAction = new ScanForPositions { samplingRange = 12f, samplingDensity = 1.5f } }, 1f);
+            var move = new MoveToBestPosition();
+            move.scorers.Add(new BestDistanceToPlayer { minDistance = 3f, maxDistance = 15f, score = 20f });
+            move.scorers.Add(new LOSToPlayer { score = 10f });
+            yield return (new UtilityAI("Move") { defaultAction = move }, 1f);
+            var empty = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.01f, 0f), new Keyframe(1f, 0f));
+            var combat = new UtilityAI("Combat");
+            combat.Add(new SetState { state = BasicContextProvider.State.Attack },
+                new CanSeePlayer { score = 50f }, new IsInState { state = BasicContextProvider.State.Attack, not = true, score = 50f });
+            combat.Add(new ReloadWeapon(), new AmmoCurve { curve = empty, score = 90f });
+            combat.Add(new FireAtTarget(), new CanSeePlayer { score = 60f }, new IsInState { state = BasicContextProvider.State.Attack, score = 20f });
+            yield return (combat, 0.1f);
+        }
+    }
+
+    // What Unity's renderers do for the top-down camera: the level is one room in its view, so every
+    // EnemyIsVisible gets OnBecameVisible once it is in the scene.
+    public class CameraVisibility : MonoBehaviour
+    {
+        readonly HashSet<EnemyIsVisible> _seen = new HashSet<EnemyIsVisible>();
+
+        void Update()
+        {
+            foreach (var v in FindObjectsOfType<EnemyIsVisible>())
+                if (_seen.Add(v)) v.gameObject.SendMessage("OnBecameVisible", null, SendMessageOptions.DontRequireReceiver);
+        }
+    }
+}
