@@ -140,7 +140,10 @@ namespace Example
             go.tag = "Player";
             go.layer = Layers.Player;
             var animator = B.Add<Animator>(go);
-            animator.AddBehaviour(ScriptableObject.CreateInstance<PlayerBaseReloadBehavior>());
+            // each weapon's reload trigger plays its reload state for a second; leaving it ends the reload
+            var reload = ScriptableObject.CreateInstance<PlayerBaseReloadBehavior>();
+            foreach (var weapon in new[] { "Pistol", "Shotgun", "Rifle", "SMG" })
+                animator.AddState("Reload" + weapon, "Reload" + weapon, 1f, 1, reload);
             var body = B.Add<Rigidbody>(go);
             body.isKinematic = true;
             var capsule = B.Add<CapsuleCollider>(go);
@@ -189,9 +192,11 @@ namespace Example
             var go = B.Go(name, null, pos);
             go.transform.rotation = Quaternion.LookRotation((lookAt - pos).OnlyXZ());
             var animator = B.Add<Animator>(go);
-            animator.AddBehaviour(ScriptableObject.CreateInstance<EvadeNewDodge>());
-            animator.AddBehaviour(ScriptableObject.CreateInstance<EvadeDone>());
-            animator.AddBehaviour(ScriptableObject.CreateInstance<EnemyReloadBehavior>());
+            // the three dodges, each with its EvadeNewDodge and the shared EvadeDone, and the reload on layer 1
+            var evadeDone = ScriptableObject.CreateInstance<EvadeDone>();
+            foreach (var dodge in new[] { "EvadeLeft", "EvadeRight", "EvadeForward" })
+                animator.AddState(dodge, dodge, 0.8f, 0, ScriptableObject.CreateInstance<EvadeNewDodge>(), evadeDone);
+            animator.AddState("Reload", "Reloading", 1.5f, 1, ScriptableObject.CreateInstance<EnemyReloadBehavior>());
             var agent = B.Add<NavMeshAgent>(go);
             B.Add<LocomotionSimpleAgent>(go, "ChangeUpdate", true);
             var puppet = B.Add<PuppetMaster>(B.Go("PuppetMaster", go.transform));

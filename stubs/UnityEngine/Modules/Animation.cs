@@ -1,6 +1,7 @@
 // Stand-in for Unity's Animator, AnimatorStateInfo, StateMachineBehaviour and RuntimeAnimatorController:
 // parameters, layer weights and the state machine behaviours the host adds are kept; nothing animates.
-// Host API (not Unity): Animator.AddBehaviour, Animator.EnterState, Animator.ExitState.
+// Host API (not Unity): Animator.AddBehaviour, Animator.AddState, Animator.EnterState, Animator.ExitState.
+// A state added with AddState is entered by its trigger and left after its length in scaled time.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -46,12 +47,26 @@ namespace UnityEngine
             public Dictionary<int, float> layerWeights = new Dictionary<int, float>();
             public Dictionary<int, AnimatorStateInfo> states = new Dictionary<int, AnimatorStateInfo>();
             public List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
+            public List<(string state, int index)> bindings = new List<(string, int)>();
+            public List<(string trigger, string state, float length, int layer)> transitions = new List<(string, string, float, int)>();
             public State CopyFor(Animator a) => new State
             {
                 owner = a, floats = new Dictionary<int, float>(floats), ints = new Dictionary<int, int>(ints), bools = new Dictionary<int, bool>(bools),
                 layerWeights = new Dictionary<int, float>(layerWeights), states = new Dictionary<int, AnimatorStateInfo>(states),
                 behaviours = behaviours.ConvertAll(b => b != null ? Instantiate(b) : null),
+                bindings = new List<(string, int)>(bindings), transitions = new List<(string, string, float, int)>(transitions),
             };
+        }
+
+        static readonly List<(Animator animator, string state, int layer, float at)> s_Exits = new List<(Animator, string, int, float)>();
+        static Animator()
+        {
+            Engine.FrameStarted += () =>
+            {
+                foreach (var e in s_Exits.ToArray())
+                    if (Time.time >= e.at && s_Exits.Remove(e) && e.animator != null) e.animator.ExitState(e.state, e.layer);
+            };
+            Engine.Resetting += s_Exits.Clear;
         }
         State m_State;
         State S
@@ -109,7 +124,16 @@ namespace UnityEngine
         public bool GetBool(string name) => GetBool(StringToHash(name));
         public bool GetBool(int id) => bools.TryGetValue(id, out var v) && v;
 
-        public void SetTrigger(string name) => bools[StringToHash(name)] = true;
+        public void SetTrigger(string name)
+        {
+            bools[StringToHash(name)] = true;
+            foreach (var t in S.transitions.ToArray())
+            {
+                if (t.trigger != name) continue;
+                EnterState(t.state, t.layer);
+                s_Exits.Add((this, t.state, t.layer, Time.time + t.length));
+            }
+        }
         public void SetTrigger(int id) => bools[id] = true;
         public void ResetTrigger(string name) => bools[StringToHash(name)] = false;
         public void ResetTrigger(int id) => bools[id] = false;
@@ -144,15 +168,28 @@ namespace UnityEngine
 
         // Host API (not Unity).
         public void AddBehaviour(StateMachineBehaviour behaviour) => behaviours.Add(behaviour);
+        public void AddState(string stateName, string trigger, float length, int layer, params StateMachineBehaviour[] stateBehaviours)
+        {
+            foreach (var b in stateBehaviours)
+            {
+                if (!behaviours.Contains(b)) behaviours.Add(b);
+                S.bindings.Add((stateName, behaviours.IndexOf(b)));
+            }
+            if (trigger != null) S.transitions.Add((trigger, stateName, length, layer));
+        }
+        IEnumerable<StateMachineBehaviour> BehavioursOf(string stateName)
+        {
+            foreach (var (state, index) in S.bindings.ToArray()) if (state == stateName) yield return behaviours[index];
+        }
         public void EnterState(string stateName, int layer = 0)
         {
             var info = SetState(stateName, layer, 0f);
-            foreach (var b in behaviours.ToArray()) b.OnStateEnter(this, info, layer);
+            foreach (var b in BehavioursOf(stateName)) b.OnStateEnter(this, info, layer);
         }
         public void ExitState(string stateName, int layer = 0)
         {
             var info = SetState(stateName, layer, 1f);
-            foreach (var b in behaviours.ToArray()) b.OnStateExit(this, info, layer);
+            foreach (var b in BehavioursOf(stateName)) b.OnStateExit(this, info, layer);
         }
     }
 }

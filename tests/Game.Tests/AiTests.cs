@@ -1,0 +1,201 @@
+using System.Collections.Generic;
+using System.Linq;
+using Apex.AI.Components;
+using DORSARA;
+using Example;
+using Rewired;
+using UnityEngine;
+using UnityEngine.AI;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The enemy-AI jobs (Apex stand-in, the missing AI classes), on the level that example/ builds.
+    public class AiTests : GameTest
+    {
+        static void LoadLevel()
+        {
+            GameManager.Instance.LastSelectedWeapon = null;
+            GameManager.Instance.SelectWeaponOnLevelLoad = true;
+            LevelScenes.Register();
+            Scenes.StartAt(GameData.Levels.LevelItemData[0].Scene);
+        }
+
+        // The level with the pistol picked, the player immortal and the enemies at work.
+        static PlayerBase StartLevel()
+        {
+            LoadLevel();
+            GlobalGameStatistics.Instance._playerData.DEBUG_Godmode = true;
+            Engine.Run(2);
+            GameObject.Find("Pistol").GetComponent<Button>().onClick.Invoke();
+            Engine.Run(90);
+            return GlobalEnemyManager.Instance.PlayerBase;
+        }
+
+        static BasicContextProvider Enemy => Object.FindObjectsOfType<BasicContextProvider>().First();
+        static BasicContext Context(BasicContextProvider e) => (BasicContext)e.GetContext(System.Guid.Empty);
+        static void PauseAI(BasicContextProvider e) => e.GetComponent<UtilityAIComponent>().Pause();
+
+        // --- Apex stand-in: the project's scorers and actions ---
+
+        [Fact]
+        public void MoveToBestPositionPicksThePositionBestDistanceToPlayerRanksFirst()
+        {
+            LoadLevel();
+            var enemy = Enemy;
+            var move = enemy.GetComponent<UtilityAIComponent>().ais.First(a => a.name == "Move").defaultAction as MoveToBestPosition;
+            Vector3 player = LevelScenes.PlayerStart, toEnemy = (enemy.Position - player).normalized;
+            // Aggressiveness 0.5 wants 10.5 m from the player, on the enemy's side of it.
+            var preferred = player + toEnemy * 10.5f;
+            var farSide = player + new Vector3(10.5f, 0, 0);
+            // The far-side point would tie with the preferred one (and win, being first) without the side rule.
+            var options = new List<Vector3> { player + toEnemy * 6f, farSide, preferred };
+            Assert.Equal(preferred, move.GetBest(Context(enemy), options));
+        }
+
+        [Fact]
+        public void WhileTheReloadStateRunsTheAIWaitsAndReloadsWhenItEnds()
+        {
+            StartLevel();
+            var enemy = Enemy;
+            var animator = enemy.GetComponent<Animator>();
+            var reloading = new IsWeaponReloading();
+            enemy.Weapon.Clip = 0;
+            animator.ResetTrigger("Reloading");
+
+            animator.EnterState("Reload", 1);
+            Engine.Run(30);
+            Assert.Equal(0f, reloading.Score(Context(enemy)));
+            Assert.Equal(0, enemy.Ammo);
+            Assert.False(animator.GetBool("Reloading"));
+
+            animator.ExitState("Reload", 1);
+            Engine.Run(10);
+            Assert.True(animator.GetBool("Reloading"));
+            Assert.True(enemy.Ammo > 0);
+            // the trigger plays the reload state again; when it ends the weapon is back to Fire
+            Engine.Run(100);
+            Assert.Equal(-500f, reloading.Score(Context(enemy)));
+        }
+
+        [Fact]
+        public void HasWeaponScoresForAnArmedEnemyButNotOneThatWastesBullets()
+        {
+            StartLevel();
+            var enemy = Enemy;
+            var hasWeapon = new HasWeapon { score = 7f };
+            Assert.Equal(7f, hasWeapon.Score(Context(enemy)));
+            enemy.HasBulletWast = true;
+            Assert.Equal(0f, hasWeapon.Score(Context(enemy)));
+        }
+
+        // --- The missing classes: CooldownTimer, EvadeNewDodge, EvadeDone, EvadeDoneBoss ---
+
+        [Fact]
+        public void TheAttackCooldownOpensAfter15sFromAwakeAndRestartsOnAttack()
+        {
+            LoadLevel();
+            var enemy = Enemy;
+            foreach (var e in Object.FindObjectsOfType<BasicContextProvider>()) PauseAI(e);
+            var cooldown = new AlertCoolDown { state = BasicContextProvider.State.Attack, score = 1f };
+            Assert.False(enemy.AttackCoolDown);
+            Engine.Run(60 * 15 - 6);
+            Assert.Equal(BasicContextProvider.State.Idle, enemy.EnemyState);
+            Assert.Equal(1f, cooldown.Score(Context(enemy)));
+            Engine.Run(12);
+            Assert.True(enemy.AttackCoolDown);
+            Assert.Equal(0f, cooldown.Score(Context(enemy)));
+
+            enemy.EnemyState = BasicContextProvider.State.Attack;
+            Assert.False(enemy.AttackCoolDown);
+            Engine.Run(60 * 20);
+            Assert.True(enemy.AttackCoolDown);
+        }
+
+        [Fact]
+        public void EnteringTheDodgeStateReturnsToAttackWithAimAfter055s()
+        {
+            StartLevel();
+            var enemy = Enemy;
+            PauseAI(enemy);
+            var aim = enemy._aimController;
+            enemy.Dodge();
+            Assert.Equal(BasicContextProvider.State.Dodge, enemy.EnemyState);
+            Assert.Equal(0f, aim.weight);
+
+            enemy.GetComponent<Animator>().EnterState("EvadeLeft");
+            Engine.Run(30);
+            Assert.Equal(BasicContextProvider.State.Dodge, enemy.EnemyState);
+            Engine.Run(6);
+            Assert.Equal(BasicContextProvider.State.Attack, enemy.EnemyState);
+            Assert.Equal(1f, aim.weight);
+            Assert.True(aim.DoRotation);
+        }
+
+        [Fact]
+        public void LeavingTheEvadeStateRestoresSpeedAndAim()
+        {
+            StartLevel();
+            var enemy = Enemy;
+            PauseAI(enemy);
+            enemy.EnemyState = BasicContextProvider.State.Alert; // speed 2, no aim
+            enemy.Dodge();
+            enemy.GetComponent<Animator>().ExitState("EvadeLeft");
+            Assert.Equal(3f, enemy.navMeshAgent.speed);
+            Assert.Equal(1f, enemy._aimController.weight);
+            Assert.True(enemy._aimController.DoRotation);
+        }
+
+        // The level has no boss: one stands next to the player, its own body the hit box (IHasHealth).
+        static EnemyBossContextProvider Boss(Transform player, int health)
+        {
+            var go = B.Go("Boss", null, player.position + new Vector3(-5, 0, 0));
+            go.SetActive(false);
+            go.layer = Layers.Enemy;
+            go.tag = "HitBox";
+            var box = B.Add<BoxCollider>(go);
+            box.center = new Vector3(0, 1, 0);
+            box.size = new Vector3(0.8f, 2f, 0.8f);
+            var animator = B.Add<Animator>(go);
+            animator.AddState("EvadeBoss", "EvadeBoss", 1f, 0, ScriptableObject.CreateInstance<EvadeDoneBoss>());
+            var ui = B.Ui("BossUI");
+            B.Add<CanvasGroup>(ui);
+            LevelPrefabs.Ui<Slider>("Health", ui.transform);
+            LevelPrefabs.Ui<Text>("Name", ui.transform);
+            var boss = B.Add<EnemyBossContextProvider>(go, "_animator", animator, "_navMeshAgent", B.Add<NavMeshAgent>(go),
+                "_waypoints", new List<Transform>(), "_uiBossPrefab", LevelPrefabs.Prefab(ui), "_player", player, "_health", health);
+            go.SetActive(true);
+            Engine.Step();
+            return boss;
+        }
+
+        [Fact]
+        public void TheBossCannotBeShotWhileEvadingAndTakesDamageAfter()
+        {
+            var player = StartLevel();
+            var boss = Boss(player.transform, 3);
+            var animator = boss.GetComponent<Animator>();
+            var input = ReInput.players.GetPlayer(0);
+            void Shoot()
+            {
+                Engine.Run(30);
+                player.CrosshairPosition = boss.position;
+                input.Press("Fire01");
+                Engine.Step();
+                input.Release("Fire01");
+                Engine.Step();
+            }
+
+            animator.EnterState("EvadeBoss");
+            Assert.False(boss.CanBeKilled());
+            Shoot();
+            Assert.Equal(3, boss.health);
+
+            animator.ExitState("EvadeBoss");
+            Assert.Equal(EnemyBossContextProvider.State.Attack, boss.EnemyState);
+            Shoot();
+            Assert.Equal(2, boss.health);
+        }
+    }
+}
