@@ -20,9 +20,13 @@ namespace DORSARA
 			_player.TimeScale = Time.timeScale;
 		}
 
+		/// <summary>
+		/// The recovery steps can take the player's scale a little past 1; the engine runs at
+		/// most at normal speed.
+		/// </summary>
 		public void Update()
 		{
-			Time.timeScale = _player.TimeScale;
+			Time.timeScale = Mathf.Min(_player.TimeScale, 1f);
 		}
 	}
 }

@@ -448,7 +448,8 @@ namespace UnityEngine
                 var b = c.bounds;
                 b.Expand(2f * radius + 0.002f);
                 if (!RayBox(origin, dir, b, out float t0, out float t1) || t0 > maxDistance) continue;
-                if (c.Distance(origin) - radius <= 0f) continue;
+                // as in Unity, a cast that starts inside a collider (or on its surface) does not hit it
+                if (c.Distance(origin) - radius <= 1e-3f) continue;
                 float t = t0, end = Mathf.Min(t1, maxDistance);
                 bool hit = false;
                 for (int i = 0; i < 200 && t <= end; i++)
