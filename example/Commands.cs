@@ -78,7 +78,7 @@ namespace Example
         }
 
         static void Say(string s) => Console.WriteLine("> " + s);
-        static string F(float f) => f.ToString("0.##", CultureInfo.InvariantCulture);
+        static string F(float f) => ((float)Math.Round(f, 2) + 0f).ToString("0.##", CultureInfo.InvariantCulture);
         static string V(Vector3 v) => "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")";
 
         // click NAME [N]: the Nth (default first) active Button whose object is named NAME or whose label reads NAME.
@@ -93,7 +93,7 @@ namespace Example
                 matches = buttons.Where(b => b.GetComponentsInChildren<Text>().Any(t => string.Equals(t.text, arg, StringComparison.OrdinalIgnoreCase))).ToList();
             if (index >= matches.Count) { Say("no active button " + arg); return false; }
             var button = matches[index];
-            if (!button.interactable) { Say(arg + " is not interactable"); return false; }
+            if (!button.IsInteractable()) { Say(arg + " is not interactable"); return false; }
             string scene = SceneManager.GetActiveScene().name;
             ExecuteEvents.Execute(button.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
             string now = SceneManager.GetActiveScene().name;
@@ -103,7 +103,7 @@ namespace Example
 
         // aim X Z: the player's hardware-cursor mode (MouseMode 2) takes the point at depth nearClipPlane + 20 under
         // Input.mousePosition (Camera.ScreenToWorldPoint); the mouse goes where that point lies straight above or below
-        // the ground point (X, 0, Z), and lands on it when the camera sits nearClipPlane + 20 above the ground.
+        // the ground point (X, 0, Z), and lands on it: the level camera sits nearClipPlane + 20 above the ground.
         public static void Aim(float x, float z)
         {
             var player = UnityEngine.Object.FindObjectOfType<PlayerBase>();
@@ -134,7 +134,7 @@ namespace Example
             if (enemies != null)
             {
                 s += ", enemies alive " + enemies.EnemiesAlive + "/" + enemies.TotalEnemies;
-                if (enemies.EnemiesAlive > 0) s += " at " + string.Join(" ", enemies._enemiesAlive.Where(e => e != null).Select(e => V(e.transform.position)));
+                if (enemies.EnemiesAlive > 0) s += " at " + string.Join(" ", enemies._enemiesAlive.Where(e => e != null).Select(e => e.name + " " + e.EnemyState + " " + V(e.transform.position)));
             }
             var g = GlobalGameStatistics.Instance;
             if (g != null)
@@ -143,7 +143,16 @@ namespace Example
                 var st = g._playerData.LevelData[Mathf.Clamp(g.CurrentLevel, 0, g._playerData.LevelData.Length - 1)];
                 if (st != null)
                     s += ", level " + g.CurrentLevel + " [time " + F(st.TimeComplete) + " best " + F(st.BestTime) + " kills " + st.EnemiesKilled
-                         + " shots " + st.BulletsFired + " deaths " + st.TimesDied + " completed " + st.LevelCompleted + "]";
+                         + " shots " + st.BulletsFired + " deaths " + st.TimesDied + " completed " + st.LevelCompleted
+                         + ", challenges time " + st.IsChallengeTimeComplete + " slowmo " + st.IsChallengeSlowMoComplete + " one-shot " + st.IsChallengeAimComplete + "]";
+            }
+            // the level end screen: its stat rows as they read, and the three challenges with the points they gave
+            var end = UnityEngine.Object.FindObjectOfType<LevelDataBaseUI>();
+            if (end != null)
+            {
+                var rows = end.GetComponentsInChildren<SliderLevelStats>().Where(r => r._nameText != null && r._nameText.text != "")
+                    .Select(r => r._nameText.text + r._valueText.text);
+                s += ", end screen [" + string.Join(", ", rows) + "]";
             }
             var sel = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
             if (sel != null) s += ", selected " + sel.name;

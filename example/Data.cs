@@ -4,17 +4,19 @@ using UnityEngine;
 namespace Example
 {
     // The game's data assets, made in code: the four weapons and the list of playable levels.
+    // A weapon's MovementSpeed is ten times the player's speed in m/s (DebugPlayerCharacterMovement divides by 10).
     public static class GameData
     {
         static WeaponItemData _pistol, _shotgun, _rifle, _smg;
         static LevelPlayerListBase _levels;
+        public const int Count = 35;
 
         static GameData() { Engine.Resetting += Clear; }
 
-        public static WeaponItemData Pistol => _pistol ?? (_pistol = Weapon("Pistol", WeaponItemData.Type.Pistol, false, 0, 12, 15, 1.2f, 6f, 12, 16, 0.25f, 0.18f, 1f, 0));
-        public static WeaponItemData Shotgun => _shotgun ?? (_shotgun = Weapon("Shotgun", WeaponItemData.Type.Shotgun, false, 200, 6, 8, 1.6f, 5f, 6, 8, 0.8f, 0.6f, 1f, 1000));
-        public static WeaponItemData Rifle => _rifle ?? (_rifle = Weapon("Rifle", WeaponItemData.Type.Rifle, true, 500, 30, 40, 1.8f, 4.5f, 30, 40, 0.12f, 0.09f, 1f, 3000));
-        public static WeaponItemData SMG => _smg ?? (_smg = Weapon("SMG", WeaponItemData.Type.SMG, true, 300, 25, 35, 1.4f, 5.5f, 25, 35, 0.08f, 0.06f, 1f, 2000));
+        public static WeaponItemData Pistol => _pistol ?? (_pistol = Weapon("Pistol", WeaponItemData.Type.Pistol, false, 0, 12, 15, 1.2f, 60f, 12, 16, 0.25f, 0.18f, 1f, 0));
+        public static WeaponItemData Shotgun => _shotgun ?? (_shotgun = Weapon("Shotgun", WeaponItemData.Type.Shotgun, false, 200, 6, 8, 1.6f, 50f, 6, 8, 0.8f, 0.6f, 1f, 1000));
+        public static WeaponItemData Rifle => _rifle ?? (_rifle = Weapon("Rifle", WeaponItemData.Type.Rifle, true, 500, 30, 40, 1.8f, 45f, 30, 40, 0.12f, 0.09f, 1f, 3000));
+        public static WeaponItemData SMG => _smg ?? (_smg = Weapon("SMG", WeaponItemData.Type.SMG, true, 300, 25, 35, 1.4f, 55f, 25, 35, 0.08f, 0.06f, 1f, 2000));
 
         public static WeaponItemData[] Weapons => new[] { Pistol, Shotgun, Rifle, SMG };
 
@@ -29,12 +31,17 @@ namespace Example
                 if (_levels != null) return _levels;
                 _levels = ScriptableObject.CreateInstance<LevelPlayerListBase>();
                 _levels.name = "LevelPlayerList";
-                _levels.LevelItemData = new[]
+                // the level select has five chapters of seven levels, and the game counts up to 35 (PlayerData.LevelData,
+                // LastLevelUnlocked up to 34): one entry per level, each its own scene "LevelNN"
+                _levels.LevelItemData = new LevelItemData[Count];
+                _levels.LevelItemData[0] = Level(0, "Level01", "Warehouse", "Warehouse, Docks", 120f);
+                _levels.LevelItemData[1] = Level(1, "Level02", "Nightclub", "Nightclub, Downtown", 150f);
+                _levels.LevelItemData[2] = Level(2, "Level03", "Penthouse", "Penthouse, Uptown", 180f);
+                for (int i = 3; i < Count; i++)
                 {
-                    Level(0, "Level01", "Warehouse", "Warehouse, Docks", 120f),
-                    Level(1, "Level02", "Nightclub", "Nightclub, Downtown", 150f),
-                    Level(2, "Level03", "Penthouse", "Penthouse, Uptown", 180f),
-                };
+                    string n = (i + 1).ToString("00");
+                    _levels.LevelItemData[i] = Level(i, "Level" + n, "Level " + n, "Chapter " + (i / 7 + 1), 120f + 30f * (i % 3));
+                }
                 return _levels;
             }
         }

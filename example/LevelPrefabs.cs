@@ -301,6 +301,7 @@ namespace Example
                 if (first == null) first = w;
             }
             menu.StartButton = first;
+            LevelMenus.WeaponSelectDialogs(go);
             return Prefab(go);
         }
 

@@ -20,7 +20,10 @@ namespace Example
     public static class LevelScenes
     {
         public static readonly Vector3 PlayerStart = new Vector3(0, 0, -6);
-        public static readonly Vector3[] EnemyStarts = { new Vector3(-4, 0, 6), new Vector3(4, 0, 6), new Vector3(0, 0, 9) };
+        // One enemy in each of the three back rooms, facing its doorway: none sees the player's start, so they
+        // keep their posts while the weapon is picked, until the player comes into their line of sight.
+        public static readonly Vector3[] EnemyStarts = { new Vector3(-9, 0, 10), new Vector3(9, 0, 10), new Vector3(2, 0, 11) };
+        public static readonly Vector3[] Doorways = { new Vector3(-9, 0, 4), new Vector3(9, 0, 4), new Vector3(0, 0, 4) };
 
         public static void Register()
         {
@@ -57,10 +60,12 @@ namespace Example
             B.Add<LayersManagerComponent>(layers.gameObject, "unitsLayer", (LayerMask)Layers.Mask(Layers.Player, Layers.Enemy), "obstacleLayer", (LayerMask)Layers.Mask(Layers.Obstacle));
             B.Add<GlobalEnemyManager>(B.Go("GlobalEnemyManager"));
 
-            var cam = B.Go("Main Camera", null, new Vector3(0, 20, 0));
+            // the hardware cursor (MouseMode 2) takes the point at depth nearClipPlane + 20 under the mouse:
+            // the top-down camera sits that high, so the point lands on the ground
+            var cam = B.Go("Main Camera", null, new Vector3(0, 20.3f, 0));
             cam.tag = "MainCamera";
             cam.transform.rotation = Quaternion.Euler(90, 0, 0);
-            B.Add<Camera>(cam);
+            B.Add<Camera>(cam).nearClipPlane = 0.3f;
             B.Add<CameraVisibility>(cam);
             if (EventSystem.current == null)
             {
@@ -86,7 +91,7 @@ namespace Example
             roomBox.size = new Vector3(20, 2, 20);
             B.Add<AIRoom>(room, "AiManager", ai, "_nearbyRooms", new AIRoom[0], "characterLayers", (LayerMask)Layers.Mask(Layers.Player, Layers.Enemy));
             var types = new[] { EnemyWeaponEquip.Type.Pistol, EnemyWeaponEquip.Type.SMG, EnemyWeaponEquip.Type.Shotgun };
-            for (int i = 0; i < EnemyStarts.Length; i++) BuildEnemy("Enemy" + (i + 1), EnemyStarts[i], types[i], ai, player.transform.position);
+            for (int i = 0; i < EnemyStarts.Length; i++) BuildEnemy("Enemy" + (i + 1), EnemyStarts[i], types[i], ai, Doorways[i]);
         }
 
         static GameObject Block(string name, Vector3 pos, Vector3 size, int layer)
@@ -97,7 +102,7 @@ namespace Example
             return go;
         }
 
-        // Floor, walls, a cover, a door, a breakable prop and a window.
+        // Floor, walls, three back rooms, a cover, a door, a breakable prop and a window.
         static void BuildRoom()
         {
             Block("Floor", new Vector3(0, -0.5f, 0), new Vector3(40, 1, 40), Layers.Floor);
@@ -106,6 +111,13 @@ namespace Example
             Block("WallEast", new Vector3(14, 1.5f, 0), new Vector3(1, 3, 30), Layers.Obstacle);
             Block("WallWest", new Vector3(-14, 1.5f, 0), new Vector3(1, 3, 30), Layers.Obstacle);
             Block("Cover", new Vector3(8, 0.5f, -2), new Vector3(2, 1, 1), Layers.Obstacle);
+            // the back of the room: a wall at z = 4 with three 2 m doorways (x = -9, 0, 9) into three rooms
+            Block("WallInnerWest", new Vector3(-12, 1.5f, 4), new Vector3(4, 3, 1), Layers.Obstacle);
+            Block("WallInnerMidWest", new Vector3(-4.5f, 1.5f, 4), new Vector3(7, 3, 1), Layers.Obstacle);
+            Block("WallInnerMidEast", new Vector3(4.5f, 1.5f, 4), new Vector3(7, 3, 1), Layers.Obstacle);
+            Block("WallInnerEast", new Vector3(12, 1.5f, 4), new Vector3(4, 3, 1), Layers.Obstacle);
+            Block("WallRoomsWest", new Vector3(-4, 1.5f, 9), new Vector3(0.5f, 3, 9), Layers.Obstacle);
+            Block("WallRoomsEast", new Vector3(4, 1.5f, 9), new Vector3(0.5f, 3, 9), Layers.Obstacle);
 
             var door = Block("Door", new Vector3(-13, 1.5f, -8), new Vector3(0.2f, 3, 2), Layers.Obstacle);
             B.Add<AudioSource>(door);
@@ -178,10 +190,7 @@ namespace Example
             LevelPrefabs.PostFx(B.Add<PlayerBasePostFx>(go));
             LevelPrefabs.Hud(B.Add<PlayerBaseHUD>(go), player);
             LevelPrefabs.KillCam(B.Add<PlayerBaseKillCam>(go), player);
-            var pause = B.Ui("PauseMenu");
-            B.Add<Canvas>(pause);
-            B.Add<PauseMenuFinalBase>(pause, "_rectMainLogo", (RectTransform)B.Ui("Logo", pause.transform).transform);
-            B.Add<PlayerBasePauseMenu>(go, "_pauseMenuPrefab", LevelPrefabs.Prefab(pause));
+            B.Add<PlayerBasePauseMenu>(go, "_pauseMenuPrefab", LevelMenus.PauseMenu());
             return go;
         }
 
@@ -230,9 +239,14 @@ namespace Example
             var move = new MoveToBestPosition();
             move.scorers.Add(new BestDistanceToPlayer { minDistance = 3f, maxDistance = 15f, score = 20f });
             move.scorers.Add(new LOSToPlayer { score = 10f });
-            yield return (new UtilityAI("Move") { defaultAction = move }, 1f);
+            // out of combat an enemy keeps its post (a qualifier without an action); once it attacks it moves
+            var moving = new UtilityAI("Move") { defaultAction = move };
+            moving.Add(null, new IsInState { state = BasicContextProvider.State.Attack, not = true, score = 1f });
+            yield return (moving, 1f);
             var empty = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.01f, 0f), new Keyframe(1f, 0f));
-            var combat = new UtilityAI("Combat");
+            // a qualifier acts only when it scores above 60: attack when the player is seen and the enemy is not
+            // attacking yet (50 + 50), reload an empty clip (90), fire while attacking and seeing the player (60 + 20)
+            var combat = new UtilityAI("Combat") { defaultScore = 60f };
             combat.Add(new SetState { state = BasicContextProvider.State.Attack },
                 new CanSeePlayer { score = 50f }, new IsInState { state = BasicContextProvider.State.Attack, not = true, score = 50f });
             combat.Add(new ReloadWeapon(), new AmmoCurve { curve = empty, score = 90f });

@@ -36,6 +36,7 @@ namespace Example
             SceneManager.RegisterScene(First, BuildFirst);
             SceneManager.RegisterScene(MainMenu, BuildMenu);
             foreach (var name in Cutscenes) { var n = name; SceneManager.RegisterScene(n, () => BuildCutscene(n, MainMenu)); }
+            Conversations.Register(); // the two bar scenes hold a conversation instead of a video
             SceneManager.RegisterScene("Menu", BuildMenu);
             LevelScenes.Register();
         }
@@ -66,6 +67,7 @@ namespace Example
                 B.Set(events, f, new GlobalGameEventsBase.GlyphSpriteBase { SpriteXbox360 = new Sprite(), SpriteXboxOne = new Sprite(), SpritePS4 = new Sprite(), KeyBoard = new Sprite() });
             events.ControllerDisconnectAlertPrefab = Engine.MakePrefab(B.Ui("ControllerDisconnectAlert"));
             B.Add<GlobalEventsBase>(root);
+            InputMaps.Set();
             var es = B.Go("EventSystem", root.transform);
             B.Add<EventSystem>(es);
             B.Add<StandaloneInputModule>(es);

@@ -55,6 +55,7 @@ namespace DORSARA
 
 			_playerBase.WeaponMain = weapon;
 			_playerBase.AutoFire = weapon.IsAutomatic;
+			GlobalGameStatistics.Instance.Stats.WeaponUsed++;
 			_playerBase.Events.EventOnAmmoUpdate(weapon.Ammo, weapon.Clip);
 		}
 
@@ -84,6 +85,7 @@ namespace DORSARA
 			_nextFire = Time.time + weapon.FireRate(true);
 			weapon.Fire(_playerBase.CrosshairPosition.OnlyXZHeight(), transform.position.OnlyXZHeight());
 
+			GlobalGameStatistics.Instance.Stats.BulletsFired++;
 			_playerBase.Events.EventOnWeaponIsFired();
 			_playerBase.Events.EventOnAmmoUpdate(weapon.Ammo, weapon.Clip);
 		}
@@ -98,6 +100,7 @@ namespace DORSARA
 				return;
 
 			_playerBase.IsReloading = true;
+			GlobalGameStatistics.Instance.Stats.TimesReloadedWeapon++;
 			_animator.SetTrigger(_playerBase.WeaponMain.AnimReloadString);
 			_playerBase.Events.EventOnAmmoUpdate(_playerBase.WeaponMain.Ammo, _playerBase.WeaponMain.Clip);
 		}
@@ -108,6 +111,7 @@ namespace DORSARA
 				return;
 
 			_playerBase.WeaponMain.Drop();
+			GlobalGameStatistics.Instance.Stats.TimesWeaponDroped++;
 			_playerBase.WeaponMain = null;
 		}
 	}

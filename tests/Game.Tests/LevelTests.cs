@@ -41,6 +41,13 @@ namespace Game.Tests
             Engine.Step();
         }
 
+        // The enemies keep their posts in the three back rooms; the player steps in front of an enemy's doorway to see it.
+        void StepIntoView(BasicContextProvider enemy)
+        {
+            int i = int.Parse(enemy.name.Substring("Enemy".Length)) - 1;
+            Player.transform.position = LevelScenes.Doorways[i] + new Vector3(0, 0, -3);
+        }
+
         [Fact]
         public void FiringThePistolTakesOneRoundAndRaisesOnAmmoUpdate()
         {
@@ -78,6 +85,7 @@ namespace Game.Tests
             var player = StartLevel();
             var enemies = Object.FindObjectsOfType<BasicContextProvider>().ToList();
             int killed = GlobalGameStatistics.Instance.Stats.EnemiesKilled;
+            StepIntoView(enemies[0]);
             Engine.Run(30);
             Fire(enemies[0].transform.position);
             Assert.Single(enemies, e => !e.isAlive);
@@ -91,6 +99,7 @@ namespace Game.Tests
             var player = StartLevel();
             foreach (var enemy in Object.FindObjectsOfType<BasicContextProvider>().ToList())
             {
+                StepIntoView(enemy);
                 Engine.Run(30);
                 Fire(enemy.transform.position);
             }
@@ -112,10 +121,18 @@ namespace Game.Tests
             GlobalGameStatistics.Instance._playerData.DEBUG_Godmode = false;
             int hits = 0;
             player.Events.OnTakingDamage += pos => hits++;
+            // out of sight at the start, every enemy keeps its post
             Engine.Run(240);
             var enemies = Object.FindObjectsOfType<BasicContextProvider>();
-            Assert.All(enemies, e => Assert.Equal(BasicContextProvider.State.Attack, e.EnemyState));
-            Assert.Contains(enemies, e => !LevelScenes.EnemyStarts.Contains(e.transform.position));
+            Assert.All(enemies, e => Assert.Equal(BasicContextProvider.State.Idle, e.EnemyState));
+            Assert.All(enemies, e => Assert.Contains(e.transform.position, LevelScenes.EnemyStarts));
+            Assert.Equal(0, hits);
+            // in front of the middle doorway the enemy behind it sees the player, attacks, moves and fires
+            var seen = enemies.Single(e => e.name == "Enemy3");
+            StepIntoView(seen);
+            Engine.Run(240);
+            Assert.Equal(BasicContextProvider.State.Attack, seen.EnemyState);
+            Assert.DoesNotContain(seen.transform.position, LevelScenes.EnemyStarts);
             Assert.True(hits > 0);
             Assert.Equal(PlayerBase.State.Dead, player.PlayerState);
         }

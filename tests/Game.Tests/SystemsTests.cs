@@ -158,6 +158,7 @@ namespace Game.Tests
             LoadLevel();
             Stats._playerData.DEBUG_Godmode = false;
             var player = Pick("Pistol", 1);
+            player.transform.position = LevelScenes.Doorways[0] + new Vector3(0, 0, -3);
             var pools = Object.FindObjectsOfType<WeaponBase>().Where(w => w.IsEnemyOwned)
                 .Select(w => PoolManager.Pools["BulletProjectile" + w.UID].GetPrefabPool(w.BulletProjectile[0])).ToList();
             Assert.Equal(3, pools.Count);
@@ -188,9 +189,10 @@ namespace Game.Tests
         {
             LoadLevel();
             var player = Pick("Pistol");
+            player.transform.position = LevelScenes.Doorways[0] + new Vector3(0, 0, -3);
             var enemies = Object.FindObjectsOfType<BasicContextProvider>().ToList();
             Engine.Run(30);
-            FireAt(enemies[0].transform.position);
+            FireAt(GameObject.Find("Enemy1").transform.position);
             var body = enemies.Single(e => !e.isAlive)._Rigidbody;
             Tap("Options");
             Assert.Equal(0f, Time.timeScale);

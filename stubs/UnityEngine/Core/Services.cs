@@ -26,7 +26,13 @@ namespace UnityEngine
         public static void LogError(object message, Object context) => LogError(message);
         public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void LogErrorFormat(Object context, string format, params object[] args) => LogError(string.Format(format, args));
-        public static void LogException(Exception exception) => Console.Out.WriteLine("Exception: " + exception);
+        // Without the runtime's reflection frames under the script's own: those change from run to run (interpreted or emitted invoke).
+        public static void LogException(Exception exception)
+        {
+            string s = exception.ToString();
+            int cut = s.IndexOf(Environment.NewLine + "   at System.Reflection.", StringComparison.Ordinal);
+            Console.Out.WriteLine("Exception: " + (cut < 0 ? s : s.Substring(0, cut)));
+        }
         public static void LogException(Exception exception, Object context) => LogException(exception);
         public static void LogAssertion(object message) => LogError(message);
         public static void DrawRay(Vector3 start, Vector3 dir) { }

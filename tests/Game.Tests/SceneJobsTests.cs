@@ -1,0 +1,161 @@
+using DORSARA;
+using Example;
+using InventoryBase;
+using PixelCrushers.DialogueSystem;
+using Rewired;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The scene pieces example/ builds for the scripts: the pause menu's buttons, the weapon-select dialogs and
+    // upgrade buttons, the input map categories and the bar conversation scene.
+    public class SceneJobsTests : GameTest
+    {
+        static PlayerBase Player => GlobalEnemyManager.Instance.PlayerBase;
+        static Rewired.Player Input => ReInput.players.GetPlayer(0);
+        static GlobalGameStatistics Stats => GlobalGameStatistics.Instance;
+        static string Scene => SceneManager.GetActiveScene().name;
+
+        static void Click(string name) => Assert.True(Commands.Click(name), "click " + name);
+
+        static void LoadLevel(int points)
+        {
+            GameManager.Instance.LastSelectedWeapon = null;
+            GameManager.Instance.SelectWeaponOnLevelLoad = true;
+            Scenes.RegisterAll();
+            Scenes.StartAt(GameData.Levels.LevelItemData[0].Scene);
+            Stats._playerData.DEBUG_Godmode = true;
+            Stats.PlayerGamePoints = points;
+            Engine.Run(2);
+        }
+
+        static void Tap(string action)
+        {
+            Input.Press(action);
+            Engine.Step();
+            Input.Release(action);
+            Engine.Step();
+        }
+
+        static float Alpha(string dialog) => GameObject.Find(dialog).GetComponent<WeaponItemUnlockConfirmBase>().CanvasGroup.alpha;
+
+        [Fact]
+        public void ThePauseMenusResumeButtonResumesAndItsExitButtonLoadsTheMenu()
+        {
+            LoadLevel(0);
+            Click("Pistol");
+            Engine.Run(90);
+            Tap("Options");
+            Assert.Equal(0f, Time.timeScale);
+            Assert.Equal("Resume", UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name);
+            Click("Resume");
+            Engine.Step();
+            Assert.Equal(PlayerBase.State.Alive, Player.PlayerState);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Null(Object.FindObjectOfType<PauseMenuFinalBase>());
+
+            Tap("Options");
+            Click("ExitToMenu");
+            Engine.Run(2);
+            Assert.Equal(Scenes.MainMenu, Scene);
+            Assert.Equal(1f, Time.timeScale);
+        }
+
+        [Fact]
+        public void ALockedWeaponIsRefusedWithTooFewPointsAndUnlockedThroughTheConfirmDialog()
+        {
+            LoadLevel(500);
+            var shotgun = GameData.Shotgun.UnlockCost;
+            Click("Shotgun");
+            Assert.Equal(1f, Alpha("NotEnoughPoints"));
+            Click("UnlockYes"); // the hidden confirm dialog's button does nothing
+            Click("NotEnoughPointsOk");
+            Assert.Equal(0f, Alpha("NotEnoughPoints"));
+            Assert.True(Stats.IsWeaponLocked(1));
+            Assert.Equal(500, Stats.PlayerGamePoints);
+
+            Stats.PlayerGamePoints = shotgun + 50;
+            Click("Shotgun");
+            Assert.Equal(1f, Alpha("UnlockConfirm"));
+            Click("UnlockYes");
+            Assert.False(Stats.IsWeaponLocked(1));
+            Assert.Equal(50, Stats.PlayerGamePoints);
+            Assert.Equal(0f, Alpha("UnlockConfirm"));
+
+            Click("Shotgun");
+            Engine.Run(90);
+            Assert.Equal("Shotgun", Player.WeaponMain.WeaponItemData.ItemName);
+        }
+
+        [Fact]
+        public void AnUpgradeSlotButtonBuysThatUpgradeAtItsSlotsCost()
+        {
+            LoadLevel(120);
+            Click("PistolUpgrades");
+            Click("PistolFirerate");
+            Assert.Equal(1f, Alpha("NotEnoughPoints"));
+            Click("NotEnoughPointsOk");
+            Assert.True(Stats.IsWeaponLocked((int)WeaponItemData.Upgrade.PistolFirerate));
+
+            Click("PistolClipsize");
+            Click("UpgradeYes");
+            Assert.False(Stats.IsWeaponLocked((int)WeaponItemData.Upgrade.PistolClipsize));
+            Assert.Equal(20, Stats.PlayerGamePoints);
+            Click("PistolUpgradeBack");
+            Click("Pistol");
+            Engine.Run(90);
+            Assert.Equal(GameData.Pistol.ClipSizeUpgraded, Player.WeaponMain.Clip);
+        }
+
+        [Fact]
+        public void GameplayInputIsIgnoredInTheMenuMapButOptionsStillResumes()
+        {
+            LoadLevel(0);
+            Input.Press("SlowMotion");
+            Engine.Run(30);
+            Assert.Equal(0f, Input.GetAxis("SlowMotion"));
+            Input.Release("SlowMotion");
+            Click("Pistol");
+            Engine.Run(90);
+            Input.SetAxis("MoveX", 1f);
+            Engine.Run(10);
+            Assert.NotEqual(0f, Player.InputMove.x);
+
+            Tap("Options");
+            Assert.True(Input.controllers.maps.IsEnabled("Menu"));
+            Engine.Step();
+            Assert.Equal(0f, Player.InputMove.x);
+            Input.Press("Fire01");
+            Assert.False(Input.GetButton("Fire01"));
+            Input.Release("Fire01");
+            Tap("Options");
+            Assert.Equal(PlayerBase.State.Alive, Player.PlayerState);
+            Engine.Step();
+            Assert.NotEqual(0f, Player.InputMove.x);
+        }
+
+        [Fact]
+        public void TheBarConversationStartsForTheLevelAndItsEndLoadsTheLevelSelect()
+        {
+            Scenes.RegisterAll();
+            Scenes.StartAt("BarConversations");
+            Engine.Run(2);
+            Assert.False(DialogueManager.isConversationActive);
+
+            Stats.CurrentLevel = 4;
+            SceneManager.LoadScene("BarConversations");
+            Engine.Run(2);
+            Assert.True(DialogueManager.isConversationActive);
+            Assert.Equal("Bar Level5", DialogueManager.lastConversationStarted);
+
+            DialogueManager.StopConversation();
+            Engine.Run(60);
+            Assert.Equal("BarConversations", Scene);
+            Engine.Run(100);
+            Assert.Equal(Scenes.MainMenu, Scene);
+            Assert.True(Stats.ReturnToLevelMenu);
+        }
+    }
+}
