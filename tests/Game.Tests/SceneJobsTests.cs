@@ -70,7 +70,7 @@ namespace Game.Tests
             var shotgun = GameData.Shotgun.UnlockCost;
             Click("Shotgun");
             Assert.Equal(1f, Alpha("NotEnoughPoints"));
-            Click("UnlockYes"); // the hidden confirm dialog's button does nothing
+            Assert.False(Commands.Click("UnlockYes")); // the hidden confirm dialog is not interactable
             Click("NotEnoughPointsOk");
             Assert.Equal(0f, Alpha("NotEnoughPoints"));
             Assert.True(Stats.IsWeaponLocked(1));
