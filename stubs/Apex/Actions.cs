@@ -1,6 +1,5 @@
 // Stand-in for the Apex Utility AI package: actions and actions that pick the best of a list of options (Apex.AI).
 using System.Collections.Generic;
-using Apex.Serialization;
 
 namespace Apex.AI
 {
@@ -14,15 +13,8 @@ namespace Apex.AI
         public abstract void Execute(IAIContext context);
     }
 
-    public abstract class ActionBase<T> : ActionBase where T : IAIContext
-    {
-        public sealed override void Execute(IAIContext context) => Execute((T)context);
-        public abstract void Execute(T context);
-    }
-
     public abstract class ActionWithOptions<TOption> : ActionBase
     {
-        [ApexSerialization(hideInEditor = true)]
         protected List<IOptionScorer<TOption>> _scorers = new List<IOptionScorer<TOption>>();
 
         public List<IOptionScorer<TOption>> scorers => _scorers;
@@ -51,13 +43,6 @@ namespace Apex.AI
                 }
             }
             return best;
-        }
-
-        public IList<ScoredOption<TOption>> GetAllScores(IAIContext context, IList<TOption> options, IList<ScoredOption<TOption>> buffer)
-        {
-            if (options == null) return buffer;
-            foreach (var option in options) buffer.Add(new ScoredOption<TOption>(option, ScoreOption(context, option)));
-            return buffer;
         }
     }
 }

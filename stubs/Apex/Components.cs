@@ -36,8 +36,6 @@ namespace Apex.AI.Components
 
         public void Pause() => isPaused = true;
 
-        public void Resume() => isPaused = false;
-
         private void Update()
         {
             if (isPaused) return;

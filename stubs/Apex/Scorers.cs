@@ -25,12 +25,6 @@ namespace Apex.AI
         public abstract float Score(IAIContext context);
     }
 
-    public abstract class ContextualScorerBase<T> : ContextualScorerBase where T : IAIContext
-    {
-        public sealed override float Score(IAIContext context) => Score((T)context);
-        public abstract float Score(T context);
-    }
-
     public abstract class OptionScorerBase<TOption> : IOptionScorer<TOption>
     {
         public abstract float Score(IAIContext context, TOption option);
@@ -49,24 +43,11 @@ namespace Apex.AI
     {
         public TOption option;
         public float score;
-
-        public ScoredOption(TOption option, float score)
-        {
-            this.option = option;
-            this.score = score;
-        }
     }
 
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Field | AttributeTargets.Property)]
     public sealed class FriendlyNameAttribute : Attribute
     {
-        public FriendlyNameAttribute(string name, string description = null)
-        {
-            this.name = name;
-            this.description = description;
-        }
-
-        public string name { get; }
-        public string description { get; }
+        public FriendlyNameAttribute(string name, string description = null) { }
     }
 }

@@ -7,6 +7,5 @@ namespace Apex.Serialization
     public sealed class ApexSerializationAttribute : Attribute
     {
         public object defaultValue { get; set; }
-        public bool hideInEditor { get; set; }
     }
 }

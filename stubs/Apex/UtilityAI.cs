@@ -10,8 +10,6 @@ namespace Apex.AI
         public List<IContextualScorer> scorers = new List<IContextualScorer>();
         public IAction action;
 
-        public Qualifier() { }
-
         public Qualifier(IAction action, params IContextualScorer[] scorers)
         {
             this.action = action;
@@ -66,15 +64,6 @@ namespace Apex.AI
         public void Execute(IAIContext context)
         {
             Select(context)?.Execute(context);
-        }
-
-        public IEnumerable<IAction> actions
-        {
-            get
-            {
-                foreach (var q in qualifiers) if (q.action != null) yield return q.action;
-                if (defaultAction != null) yield return defaultAction;
-            }
         }
     }
 }

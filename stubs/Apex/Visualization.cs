@@ -1,8 +1,6 @@
 // Stand-in for the Apex Utility AI package: the options visualizer base (Apex.AI.Visualization).
-// Draws nothing itself: when OnGUI/OnDrawGizmos is called it scores the options of the AI's action of type T
-// and hands them to the project's DrawGUI/DrawGizmos.
+// Draws nothing: the engine stand-in sends no OnGUI/OnDrawGizmos, so the project's DrawGUI/DrawGizmos are never called.
 using System.Collections.Generic;
-using Apex.AI.Components;
 using UnityEngine;
 
 namespace Apex.AI.Visualization
@@ -14,36 +12,5 @@ namespace Apex.AI.Visualization
         protected virtual void DrawGUI(IList<ScoredOption<TOption>> scoredOptions) { }
 
         protected virtual void DrawGizmos(IList<ScoredOption<TOption>> scoredOptions) { }
-
-        public void OnGUI()
-        {
-            var data = GetScoredOptions();
-            if (data != null) DrawGUI(data);
-        }
-
-        public void OnDrawGizmos()
-        {
-            var data = GetScoredOptions();
-            if (data != null) DrawGizmos(data);
-        }
-
-        private IList<ScoredOption<TOption>> GetScoredOptions()
-        {
-            var component = GetComponent<UtilityAIComponent>();
-            var provider = GetComponent<IContextProvider>();
-            if (component == null || provider == null) return null;
-            foreach (var ai in component.ais)
-            {
-                foreach (var action in ai.actions)
-                {
-                    if (action is T withOptions)
-                    {
-                        var context = provider.GetContext(ai.id);
-                        return withOptions.GetAllScores(context, GetOptions(context), new List<ScoredOption<TOption>>());
-                    }
-                }
-            }
-            return null;
-        }
     }
 }

@@ -11,8 +11,6 @@ namespace BitStrap
         readonly List<Action> actions = new List<Action>();
 
         public void Register(Action action) { if (action != null && !actions.Contains(action)) actions.Add(action); }
-        public void Unregister(Action action) => actions.Remove(action);
-        public void UnregisterAll() => actions.Clear();
 
         public void Call()
         {

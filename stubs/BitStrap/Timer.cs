@@ -16,7 +16,6 @@ namespace BitStrap
         public Timer(float length) { this.length = length; }
 
         public bool IsRunning => counter >= 0f;
-        public float ElapsedTime => IsRunning ? counter : 0f;
         public float RemainingTime => IsRunning ? Mathf.Max(length - counter, 0f) : 0f;
 
         public void Start() => counter = 0f;

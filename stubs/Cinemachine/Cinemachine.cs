@@ -14,8 +14,6 @@ namespace Cinemachine
     {
         public int m_Priority = 10;
         public int Priority { get => m_Priority; set => m_Priority = value; }
-        public abstract Transform LookAt { get; set; }
-        public abstract Transform Follow { get; set; }
     }
 
     public class CinemachineVirtualCamera : CinemachineVirtualCameraBase
@@ -23,20 +21,18 @@ namespace Cinemachine
         public Transform m_LookAt;
         public Transform m_Follow;
         public LensSettings m_Lens = new LensSettings { FieldOfView = 40f };
-        public override Transform LookAt { get => m_LookAt; set => m_LookAt = value; }
-        public override Transform Follow { get => m_Follow; set => m_Follow = value; }
+        public Transform LookAt { get => m_LookAt; set => m_LookAt = value; }
+        public Transform Follow { get => m_Follow; set => m_Follow = value; }
 
         public T AddCinemachineComponent<T>() where T : CinemachineComponentBase => gameObject.AddComponent<T>();
-
-        public T GetCinemachineComponent<T>() where T : CinemachineComponentBase => GetComponent<T>();
     }
 
     public abstract class CinemachineComponentBase : MonoBehaviour { }
 
     public class CinemachineFramingTransposer : CinemachineComponentBase
     {
-        public enum FramingMode { Horizontal, Vertical, HorizontalAndVertical, None }
-        public enum AdjustmentMode { ZoomOnly, DollyOnly, DollyThenZoom }
+        public enum FramingMode { HorizontalAndVertical, None }
+        public enum AdjustmentMode { ZoomOnly }
 
         public float m_XDamping = 1f;
         public float m_YDamping = 1f;
@@ -52,7 +48,6 @@ namespace Cinemachine
     {
         public NoiseSettings m_NoiseProfile;
         public float m_AmplitudeGain = 1f;
-        public float m_FrequencyGain = 1f;
     }
 
     public class NoiseSettings : ScriptableObject { }

@@ -1,20 +1,11 @@
-// Stand-in for DOTween's (DG.Tweening) enums and callback delegates: Ease, LoopType, UpdateType, RotateMode, TweenCallback, DOGetter/DOSetter.
+// Stand-in for DOTween's (DG.Tweening) enums and callback delegates: Ease, UpdateType, TweenCallback, DOGetter/DOSetter.
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public delegate void TweenCallback<in T>(T value);
 
-    public enum Ease
-    {
-        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
-        InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo,
-        InCirc, OutCirc, InOutCirc, InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack,
-        InBounce, OutBounce, InOutBounce, Flash, InFlash, OutFlash, InOutFlash
-    }
+    public enum Ease { Unset, Linear, OutQuad, InOutBounce }
 
-    public enum LoopType { Restart, Yoyo, Incremental }
-    public enum UpdateType { Normal, Late, Fixed, Manual }
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum UpdateType { Normal }
 }
 
 namespace DG.Tweening.Core

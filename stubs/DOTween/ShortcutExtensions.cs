@@ -27,14 +27,14 @@ namespace DG.Tweening
         public static Tweener DOLocalMoveZ(this Transform target, float endValue, float duration, bool snapping = false)
             => Tweens.Float(() => target.localPosition.z, z => { var p = target.localPosition; p.z = z; target.localPosition = p; }, endValue, duration, target, snapping);
 
-        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration)
             => Tweens.Rot(() => target.localRotation, q => target.localRotation = q, Quaternion.Euler(endValue), duration, target);
 
         public static Tweener DOPunchPosition(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1, bool snapping = false)
         {
             float waves = 2 * Math.Max(vibrato, 0) + 1;
             return new ValueTweener<Vector3>(() => target.localPosition, v => target.localPosition = v, Vector3.zero, duration,
-                (a, b, t) => a + punch * ((float)Math.Sin(t * Math.PI * waves) * (1f - t)), null) { target = target, easeType = Ease.OutQuad };
+                (a, b, t) => a + punch * ((float)Math.Sin(t * Math.PI * waves) * (1f - t))) { target = target, easeType = Ease.OutQuad };
         }
 
         public static Tweener DOShakePosition(this Transform target, float duration, float strength = 1, int vibrato = 10, float randomness = 90, bool snapping = false, bool fadeOut = true)
@@ -50,14 +50,14 @@ namespace DG.Tweening
                     if (t >= 1f) return a;
                     float k = fadeOut ? 1f - t : 1f;
                     return a + new Vector3(strength.x * r() * k, strength.y * r() * k, strength.z * r() * k);
-                }, null) { target = target, easeType = Ease.Linear };
+                }) { target = target, easeType = Ease.Linear };
         }
 
         public static Tweener DOFieldOfView(this Camera target, float endValue, float duration)
             => Tweens.Float(() => target.fieldOfView, x => target.fieldOfView = x, endValue, duration, target);
 
-        public static int DOKill(this Component target, bool complete = false)
-            => TweenManager.Kill(t => Equals(t.target, target), complete);
+        public static int DOKill(this Component target)
+            => TweenManager.Kill(t => Equals(t.target, target));
     }
 
     public static class DOTweenModuleUI

@@ -10,41 +10,27 @@ namespace DG.Tweening
     {
         public object id;
         public object target;
-        public TweenCallback onStart, onPlay, onUpdate, onStepComplete, onComplete, onKill;
+        public TweenCallback onComplete;
 
         internal bool isIndependentUpdate;
         internal Ease easeType;
-        internal float delay;
-        internal int loops = 1;
-        internal LoopType loopType;
-        internal bool autoKill = true, isRelative;
 
-        internal bool active = true, isPlaying = true, startupDone, isComplete;
-        internal float delayElapsed, elapsed, posInLoop;
-        internal int completedLoops;
+        internal bool active = true, startupDone, isComplete;
+        internal float elapsed;
         internal bool needsFresh = true;
         internal Sequence sequenceParent;
 
-        internal abstract float LoopDuration { get; }
-        internal float FullDuration => loops < 0 ? float.PositiveInfinity : LoopDuration * Math.Max(loops, 1);
+        internal abstract float Duration { get; }
         internal virtual void Startup() { }
-        internal abstract void Render(float from, float to, int loop, bool fresh);
-        internal abstract void RenderRewind();
+        internal abstract void Render(float from, float to, bool fresh);
 
         internal void Step(float dt)
         {
             if (dt < 1e-6f && dt > -1e-6f) return; // DOTween skips updates with ~0 delta
-            if (delayElapsed < delay)
-            {
-                delayElapsed += dt;
-                if (delayElapsed < delay) return;
-                dt = delayElapsed - delay;
-                delayElapsed = delay;
-            }
             Goto(elapsed + dt);
         }
 
-        // Moves forward to total time t (loops included), firing callbacks in order.
+        // Moves forward to time t, firing callbacks in order.
         internal void Goto(float t)
         {
             if (!active || isComplete) return;
@@ -52,63 +38,35 @@ namespace DG.Tweening
             {
                 startupDone = true;
                 Startup();
-                onStart?.Invoke();
-                if (!active) return;
             }
-            float d = LoopDuration, full = FullDuration;
+            float d = Duration;
             if (t < elapsed) t = elapsed;
-            bool completes = t >= full;
-            int loop; float pos;
-            if (completes) { t = full; loop = Math.Max(loops, 1) - 1; pos = d; }
-            else if (d <= 0) { loop = completedLoops; pos = 0; }
-            else { loop = (int)(t / d); pos = t - loop * d; if (loop < completedLoops) { loop = completedLoops; pos = d; } }
-
-            float from = posInLoop;
-            while (completedLoops < loop)
-            {
-                Render(from, d, completedLoops, needsFresh);
-                if (!active) return;
-                completedLoops++;
-                onStepComplete?.Invoke();
-                if (!active) return;
-                from = 0; needsFresh = true;
-            }
-            Render(from, pos, loop, needsFresh);
+            bool completes = t >= d;
+            if (completes) t = d;
+            Render(elapsed, t, needsFresh);
             needsFresh = false;
             if (!active) return;
-            elapsed = t; posInLoop = pos;
-            onUpdate?.Invoke();
-            if (completes && active && !isComplete)
+            elapsed = t;
+            if (completes && !isComplete)
             {
                 isComplete = true;
-                isPlaying = false;
-                completedLoops = Math.Max(loops, 1);
-                onStepComplete?.Invoke();
                 onComplete?.Invoke();
-                if (autoKill && sequenceParent == null) DoKill();
+                if (sequenceParent == null) DoKill();
             }
-        }
-
-        internal void ResetTo0()
-        {
-            if (startupDone) RenderRewind();
-            elapsed = 0; posInLoop = 0; completedLoops = 0; isComplete = false; needsFresh = true;
         }
 
         internal void DoKill()
         {
             if (!active) return;
             active = false;
-            isPlaying = false;
             if (this is Sequence s) s.KillNested();
-            onKill?.Invoke();
         }
     }
 
     public abstract class Tweener : Tween
     {
         internal float duration;
-        internal override float LoopDuration => duration;
+        internal override float Duration => duration;
     }
 
     internal sealed class ValueTweener<T> : Tweener
@@ -116,31 +74,26 @@ namespace DG.Tweening
         readonly Func<T> getter;
         readonly Action<T> setter;
         readonly Func<T, T, float, T> lerp; // must return exactly b at t == 1
-        readonly Func<T, T, T> add;
         T start, end;
 
-        public ValueTweener(Func<T> getter, Action<T> setter, T end, float duration, Func<T, T, float, T> lerp, Func<T, T, T> add)
+        public ValueTweener(Func<T> getter, Action<T> setter, T end, float duration, Func<T, T, float, T> lerp)
         {
-            this.getter = getter; this.setter = setter; this.end = end; this.duration = duration; this.lerp = lerp; this.add = add;
-            easeType = DOTween.defaultEaseType;
+            this.getter = getter; this.setter = setter; this.end = end; this.duration = duration; this.lerp = lerp;
+            easeType = Ease.OutQuad; // DOTween's default ease
             TweenManager.Add(this);
         }
 
         internal override void Startup()
         {
             start = getter();
-            if (isRelative && add != null) end = add(start, end);
         }
 
-        internal override void Render(float from, float to, int loop, bool fresh)
+        internal override void Render(float from, float to, bool fresh)
         {
             float p = duration > 0 ? to / duration : 1f;
             if (p > 1f) p = 1f;
-            if (loopType == LoopType.Yoyo && loop % 2 == 1) p = 1f - p;
             Apply(EaseCurves.Evaluate(easeType, p));
         }
-
-        internal override void RenderRewind() => Apply(0f);
 
         void Apply(float e)
         {
@@ -154,7 +107,7 @@ namespace DG.Tweening
         sealed class Item { public float start; public Tween tween; public TweenCallback callback; }
 
         readonly List<Item> items = new List<Item>();
-        float duration, lastInsert;
+        float duration;
 
         internal Sequence()
         {
@@ -162,61 +115,28 @@ namespace DG.Tweening
             TweenManager.Add(this);
         }
 
-        internal override float LoopDuration => duration;
+        internal override float Duration => duration;
 
-        internal void InsertTween(float at, Tween t, bool prepend = false)
+        internal void AddTween(Tween t)
         {
             if (t == null || t == this || t.sequenceParent != null || !t.active) return;
             TweenManager.Remove(t);
             t.sequenceParent = this;
-            at += t.delay;
-            t.delay = 0;
-            float len = t.FullDuration;
-            if (prepend)
-            {
-                foreach (var i in items) i.start += len;
-                duration += len;
-                items.Insert(0, new Item { start = 0, tween = t });
-                lastInsert = 0;
-                return;
-            }
-            Place(new Item { start = at, tween = t });
-            lastInsert = at;
-            duration = Math.Max(duration, at + len);
+            items.Add(new Item { start = duration, tween = t });
+            duration += t.Duration;
         }
 
-        internal void InsertCallback(float at, TweenCallback cb, bool prepend = false)
-        {
-            if (prepend) { items.Insert(0, new Item { start = 0, callback = cb }); return; }
-            Place(new Item { start = at, callback = cb });
-            duration = Math.Max(duration, at);
-        }
+        internal void AddCallback(TweenCallback cb) => items.Add(new Item { start = duration, callback = cb });
 
-        internal void AddInterval(float interval, bool prepend)
-        {
-            if (prepend) foreach (var i in items) i.start += interval;
-            else lastInsert = duration;
-            duration += interval;
-        }
+        internal void AddInterval(float interval) => duration += interval;
 
-        internal float AppendPosition => duration;
-        internal float LastInsert => lastInsert;
-
-        void Place(Item it)
-        {
-            int idx = items.Count;
-            while (idx > 0 && items[idx - 1].start > it.start) idx--;
-            items.Insert(idx, it);
-        }
-
-        internal override void Render(float from, float to, int loop, bool fresh)
+        internal override void Render(float from, float to, bool fresh)
         {
             if (easeType != Ease.Linear && duration > 0)
             {
                 from = duration * EaseCurves.Evaluate(easeType, from / duration);
                 to = duration * EaseCurves.Evaluate(easeType, to / duration);
             }
-            if (fresh && loop > 0) RenderRewind();
             foreach (var it in items.ToArray())
             {
                 if (!active) return;
@@ -229,12 +149,6 @@ namespace DG.Tweening
                     it.tween.Goto(to - it.start);
                 }
             }
-        }
-
-        internal override void RenderRewind()
-        {
-            for (int i = items.Count - 1; i >= 0; i--)
-                if (items[i].tween != null && items[i].tween.active) items[i].tween.ResetTo0();
         }
 
         internal void KillNested()

@@ -20,8 +20,6 @@ namespace PathologicalGames
         private readonly Dictionary<string, SpawnPool> pools = new Dictionary<string, SpawnPool>();
 
         public SpawnPool this[string key] => pools[key];
-        public bool ContainsKey(string poolName) => pools.ContainsKey(poolName);
-        public bool TryGetValue(string poolName, out SpawnPool spawnPool) => pools.TryGetValue(poolName, out spawnPool);
 
         public SpawnPool Create(string poolName)
         {
@@ -49,7 +47,6 @@ namespace PathologicalGames
         public readonly List<Transform> spawned = new List<Transform>();
         public readonly List<Transform> despawned = new List<Transform>();
 
-        public PrefabPool() { }
         public PrefabPool(Transform prefab) { this.prefab = prefab; }
 
         public int totalCount => spawned.Count + despawned.Count;
@@ -87,8 +84,6 @@ namespace PathologicalGames
         }
 
         public PrefabPool GetPrefabPool(Transform prefab) => prefabPoolList.Find(p => p.prefab == prefab);
-
-        public Transform Spawn(Transform prefab) => Spawn(prefab, prefab.position, prefab.rotation);
 
         public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot)
         {

@@ -6,12 +6,7 @@ using UnityEngine.Events;
 
 namespace PixelCrushers.DialogueSystem
 {
-    public enum DialogueTriggerEvent
-    {
-        None = 0, OnBarkEnd = 1, OnConversationEnd = 2, OnSequenceEnd = 4, OnTriggerEnter = 8, OnStart = 16,
-        OnUse = 32, OnEnable = 64, OnTriggerExit = 128, OnDisable = 256, OnCollisionEnter = 512,
-        OnCollisionExit = 1024, OnDestroy = 2048
-    }
+    public enum DialogueTriggerEvent { OnStart = 16, OnUse = 32 }
 
     public class DialogueTriggerEventAttribute : PropertyAttribute
     {
@@ -69,7 +64,6 @@ namespace PixelCrushers.DialogueSystem
 
     public class ConversationTrigger : MonoBehaviour
     {
-        public DialogueTriggerEvent trigger = DialogueTriggerEvent.OnUse;
         public string conversation = "";
         public Transform conversationActor;
         public Transform conversationConversant;
@@ -99,7 +93,7 @@ namespace PixelCrushers.DialogueSystem
         }
     }
 
-    // Relays the conversation messages that reach its GameObject to UnityEvents (the real DialogueSystemEvents shape).
+    // Relays the OnConversationEnd message that reaches its GameObject to a UnityEvent (the real DialogueSystemEvents shape).
     public class DialogueSystemEvents : MonoBehaviour
     {
         [System.Serializable]
@@ -108,13 +102,11 @@ namespace PixelCrushers.DialogueSystem
         [System.Serializable]
         public class ConversationEvents
         {
-            public TransformEvent onConversationStart = new TransformEvent();
             public TransformEvent onConversationEnd = new TransformEvent();
         }
 
         public ConversationEvents conversationEvents = new ConversationEvents();
 
-        void OnConversationStart(Transform actor) { conversationEvents.onConversationStart.Invoke(actor); }
         void OnConversationEnd(Transform actor) { conversationEvents.onConversationEnd.Invoke(actor); }
     }
 }

@@ -5,52 +5,31 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Rendering.PostProcessing
 {
-    public enum PostProcessEvent { BeforeTransparent = 0, BeforeStack = 1, AfterStack = 2 }
+    public enum PostProcessEvent { AfterStack = 2 }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
     public sealed class PostProcessAttribute : Attribute
     {
-        public readonly Type renderer;
-        public readonly PostProcessEvent eventType;
-        public readonly string menuItem;
-        public readonly bool allowInSceneView;
-
-        public PostProcessAttribute(Type renderer, PostProcessEvent eventType, string menuItem, bool allowInSceneView = true)
-        {
-            this.renderer = renderer;
-            this.eventType = eventType;
-            this.menuItem = menuItem;
-            this.allowInSceneView = allowInSceneView;
-        }
-    }
-
-    public abstract class ParameterOverride
-    {
-        public bool overrideState;
+        public PostProcessAttribute(Type renderer, PostProcessEvent eventType, string menuItem, bool allowInSceneView = true) { }
     }
 
     [Serializable]
-    public class ParameterOverride<T> : ParameterOverride
+    public class ParameterOverride<T>
     {
         public T value;
         public static implicit operator T(ParameterOverride<T> prop) => prop.value;
     }
 
     [Serializable] public sealed class FloatParameter : ParameterOverride<float> { }
-    [Serializable] public sealed class BoolParameter : ParameterOverride<bool> { }
 
     [Serializable]
     public class PostProcessEffectSettings : ScriptableObject
     {
-        public bool active = true;
-        public BoolParameter enabled = new BoolParameter { overrideState = true, value = false };
     }
 
     public abstract class PostProcessEffectRenderer
     {
-        public virtual void Init() { }
         public abstract void Render(PostProcessRenderContext context);
-        public virtual void Release() { }
     }
 
     public abstract class PostProcessEffectRenderer<T> : PostProcessEffectRenderer where T : PostProcessEffectSettings
@@ -68,9 +47,8 @@ namespace UnityEngine.Rendering.PostProcessing
 
     public sealed class PropertySheet
     {
-        internal PropertySheet(Material material) { this.material = material; properties = new MaterialPropertyBlock(); }
+        internal PropertySheet() { properties = new MaterialPropertyBlock(); }
         public MaterialPropertyBlock properties { get; }
-        public Material material { get; }
     }
 
     public sealed class PropertySheetFactory
@@ -80,7 +58,7 @@ namespace UnityEngine.Rendering.PostProcessing
         public PropertySheet Get(Shader shader)
         {
             if (shader == null) throw new ArgumentException("Invalid shader (null)");
-            if (!_sheets.TryGetValue(shader.name, out var sheet)) _sheets[shader.name] = sheet = new PropertySheet(new Material(shader));
+            if (!_sheets.TryGetValue(shader.name, out var sheet)) _sheets[shader.name] = sheet = new PropertySheet();
             return sheet;
         }
     }
@@ -92,8 +70,6 @@ namespace UnityEngine.Rendering.PostProcessing
 
     public sealed class PostProcessVolume : MonoBehaviour
     {
-        public bool isGlobal;
-        public float priority;
         [Range(0f, 1f)] public float weight = 1f;
     }
 }

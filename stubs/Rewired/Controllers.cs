@@ -6,21 +6,17 @@ namespace Rewired
 {
     public enum ControllerType { Keyboard = 0, Mouse = 1, Joystick = 2, Custom = 20 }
 
-    public enum AxisSensitivityType { Multiplier = 0, Power = 1, Curve = 2 }
+    public enum AxisSensitivityType { Multiplier = 0, Curve = 2 }
 
     public abstract class Controller
     {
-        protected Controller(ControllerType type, int id, string name) { this.type = type; this.id = id; this.name = name; }
+        protected Controller(ControllerType type) { this.type = type; }
         public ControllerType type { get; }
-        public int id { get; }
-        public string name { get; }
-        public bool isConnected { get; internal set; } = true;
-        public bool enabled { get; set; } = true;
     }
 
     public abstract class ControllerWithAxes : Controller
     {
-        protected ControllerWithAxes(ControllerType type, int id, string name, int axisCount) : base(type, id, name)
+        protected ControllerWithAxes(ControllerType type, int axisCount) : base(type)
         {
             calibrationMap = new CalibrationMap(axisCount);
         }
@@ -29,17 +25,17 @@ namespace Rewired
 
     public sealed class Keyboard : Controller
     {
-        public Keyboard() : base(ControllerType.Keyboard, 0, "Keyboard") { }
+        public Keyboard() : base(ControllerType.Keyboard) { }
     }
 
     public sealed class Mouse : ControllerWithAxes
     {
-        public Mouse() : base(ControllerType.Mouse, 0, "Mouse", 3) { }
+        public Mouse() : base(ControllerType.Mouse, 3) { }
     }
 
     public sealed class Joystick : ControllerWithAxes
     {
-        public Joystick(int id, string name, Guid hardwareTypeGuid) : base(ControllerType.Joystick, id, name, 6)
+        public Joystick(Guid hardwareTypeGuid) : base(ControllerType.Joystick, 6)
         {
             this.hardwareTypeGuid = hardwareTypeGuid;
         }
@@ -48,7 +44,7 @@ namespace Rewired
 
     public sealed class CustomController : ControllerWithAxes
     {
-        public CustomController() : base(ControllerType.Custom, 0, "Custom Controller", 2) { }
+        public CustomController() : base(ControllerType.Custom, 2) { }
     }
 
     public sealed class CalibrationMap

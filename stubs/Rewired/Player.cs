@@ -1,7 +1,6 @@
 // Stand-in for Rewired.Player: buttons and axes per action name that the host sets; Down/Up/LongPressDown hold for one frame;
 // map categories keep their enabled state and gate the actions the host assigned to them; vibration is recorded.
-// Host API (not Rewired): Press, Release, SetAxis, SetActionCategories, LongPressTime, Vibrations.
-using System;
+// Host API (not Rewired): Press, Release, SetAxis, SetActionCategories, Vibrations.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -20,17 +19,15 @@ namespace Rewired
         }
 
         readonly Dictionary<string, ActionState> _actions = new Dictionary<string, ActionState>();
-        public static float LongPressTime = 1f;
+        const float LongPressTime = 1f;
 
         internal Player(int id)
         {
             this.id = id;
-            name = "Player" + id;
             controllers = new ControllerHelper(this);
         }
 
         public int id { get; }
-        public string name { get; }
         public ControllerHelper controllers { get; }
         public readonly List<(int motorIndex, float motorLevel, float duration)> Vibrations = new List<(int, float, float)>();
 

@@ -1,5 +1,5 @@
 // Stand-in for Rewired's ReInput: players and controllers that the host drives, and the controller events.
-// Host API (not Rewired): ConnectJoystick, DisconnectJoystick, SetLastActiveController.
+// Host API (not Rewired): ConnectJoystick, SetLastActiveController.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -15,12 +15,11 @@ namespace Rewired
         public static event Action<ControllerStatusChangedEventArgs> ControllerPreDisconnectEvent;
 
         internal static int Frame;
-        internal static bool InFrame;
 
         static ReInput()
         {
-            Engine.FrameStarted += () => { Frame++; InFrame = true; foreach (var p in players.Players) p.OnFrameStarted(); };
-            Engine.FrameEnded += () => { foreach (var p in players.Players) p.OnFrameEnded(); InFrame = false; };
+            Engine.FrameStarted += () => { Frame++; foreach (var p in players.Players) p.OnFrameStarted(); };
+            Engine.FrameEnded += () => { foreach (var p in players.Players) p.OnFrameEnded(); };
             Engine.Resetting += () =>
             {
                 players.Players.Clear();
@@ -33,21 +32,11 @@ namespace Rewired
 
         public static Joystick ConnectJoystick(Guid hardwareTypeGuid = default, int playerId = 0)
         {
-            var joystick = new Joystick(controllers.joysticks.Count, "Joystick " + controllers.joysticks.Count, hardwareTypeGuid);
+            var joystick = new Joystick(hardwareTypeGuid);
             controllers.joysticks.Add(joystick);
             players.GetPlayer(playerId).controllers.joysticks.Add(joystick);
             ControllerConnectedEvent?.Invoke(new ControllerStatusChangedEventArgs(joystick));
             return joystick;
-        }
-
-        public static void DisconnectJoystick(Joystick joystick)
-        {
-            var args = new ControllerStatusChangedEventArgs(joystick);
-            ControllerPreDisconnectEvent?.Invoke(args);
-            controllers.joysticks.Remove(joystick);
-            foreach (var p in players.Players) p.controllers.joysticks.Remove(joystick);
-            joystick.isConnected = false;
-            ControllerDisconnectedEvent?.Invoke(args);
         }
 
         // Joystick: the player's first joystick, else the first connected one, else a newly connected one.
@@ -71,7 +60,6 @@ namespace Rewired
         public sealed class PlayerHelper
         {
             internal readonly List<Player> Players = new List<Player>();
-            public int playerCount => Players.Count;
 
             public Player GetPlayer(int playerId)
             {
@@ -96,8 +84,6 @@ namespace Rewired
     {
         public ControllerStatusChangedEventArgs(Controller controller) { this.controller = controller; }
         public Controller controller { get; }
-        public string name => controller.name;
-        public int controllerId => controller.id;
         public ControllerType controllerType => controller.type;
     }
 }

@@ -44,7 +44,7 @@ namespace RootMotion.FinalIK
         public float positionWeight;
     }
 
-    public enum FullBodyBipedChain { LeftArm, RightArm, LeftLeg, RightLeg }
+    public enum FullBodyBipedChain { RightArm }
 
     public class IKMappingLimb
     {
@@ -55,7 +55,7 @@ namespace RootMotion.FinalIK
     {
         public IKEffector leftHandEffector { get; } = new IKEffector();
         public IKEffector rightHandEffector { get; } = new IKEffector();
-        private readonly IKMappingLimb[] limbMappings = { new IKMappingLimb(), new IKMappingLimb(), new IKMappingLimb(), new IKMappingLimb() };
+        private readonly IKMappingLimb[] limbMappings = { new IKMappingLimb() };
 
         public IKMappingLimb GetLimbMapping(FullBodyBipedChain chain) => limbMappings[(int)chain];
     }

@@ -5,7 +5,7 @@ namespace RootMotion.Dynamics
 {
     public class PuppetMaster : MonoBehaviour
     {
-        public enum State { Alive, Dead, Frozen }
+        public enum State { Alive, Dead }
 
         public State state;
     }

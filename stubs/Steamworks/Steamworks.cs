@@ -16,8 +16,8 @@ namespace Facepunch.Steamworks
 
     public class Client : IDisposable
     {
-        public enum LeaderboardSortMethod { None, Ascending, Descending }
-        public enum LeaderboardDisplayType { None, Numeric, TimeSeconds, TimeMilliSeconds }
+        public enum LeaderboardSortMethod { None, Ascending }
+        public enum LeaderboardDisplayType { None, TimeMilliSeconds }
 
         public static Client Instance { get; private set; }
 
@@ -57,7 +57,7 @@ namespace Facepunch.Steamworks
         {
             if (!Boards.TryGetValue(name, out var board))
                 Boards[name] = board = new Leaderboard.Board { Sort = onCreateSort, Display = onCreateType };
-            return new Leaderboard(this, name, board);
+            return new Leaderboard(this, board);
         }
     }
 
@@ -69,8 +69,6 @@ namespace Facepunch.Steamworks
 
     public class Achievements
     {
-        public Achievement Find(string identifier) => Client.AchievementStore.TryGetValue(identifier, out var a) ? a : null;
-
         public bool Trigger(string identifier, bool apply = true)
         {
             if (!Client.AchievementStore.TryGetValue(identifier, out var a))
@@ -89,10 +87,6 @@ namespace Facepunch.Steamworks
 
         public struct AddScoreResult
         {
-            public int Score;
-            public bool ScoreChanged;
-            public int GlobalRankNew;
-            public int GlobalRankPrevious;
         }
 
         public class Entry
@@ -122,22 +116,18 @@ namespace Facepunch.Steamworks
         private readonly Client client;
         private readonly Board board;
 
-        internal Leaderboard(Client client, string name, Board board)
+        internal Leaderboard(Client client, Board board)
         {
             this.client = client;
             this.board = board;
-            Name = name;
         }
 
-        public string Name { get; }
-        public bool IsValid => true;
         public bool IsQuerying => false;
         public Entry[] Results;
 
         public bool AddScore(bool onlyIfBeatsOldScore, int score, int[] subscores = null, AddScoreCallback onSuccess = null, FailureCallback onFailure = null)
         {
             var own = board.Entries.FirstOrDefault(e => e.SteamId == client.SteamId);
-            int previousRank = own?.GlobalRank ?? 0;
             bool changed = own == null || !onlyIfBeatsOldScore || board.Better(score, own.Score);
             if (changed)
             {
@@ -146,7 +136,7 @@ namespace Facepunch.Steamworks
                 own.SubScores = subscores ?? new int[0];
             }
             board.Rank();
-            onSuccess?.Invoke(new AddScoreResult { Score = score, ScoreChanged = changed, GlobalRankNew = own.GlobalRank, GlobalRankPrevious = previousRank });
+            onSuccess?.Invoke(new AddScoreResult());
             return true;
         }
 

@@ -111,25 +111,19 @@ namespace UnityEngine
         static float s_TimeScale = 1f;
 
         public static float time => (float)(s_InFixed ? s_Fixed : s_Time);
-        public static double timeAsDouble => s_InFixed ? s_Fixed : s_Time;
         public static float deltaTime => s_InFixed ? fixedDeltaTime : s_Delta;
         public static float unscaledTime => (float)s_Unscaled;
         public static float unscaledDeltaTime => s_InFixed ? fixedDeltaTime : s_UnscaledDelta;
-        public static float smoothDeltaTime => s_Delta;
         public static float timeScale
         {
             get => s_TimeScale;
             set { if (value < 0) { Debug.LogError("Time.timeScale can't be negative"); return; } s_TimeScale = value; }
         }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedUnscaledDeltaTime => fixedDeltaTime;
-        public static float fixedTime => (float)s_Fixed;
-        public static float fixedUnscaledTime => (float)s_Fixed;
         public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static float timeSinceLevelLoad => (float)(s_Time - s_LevelLoad);
         public static int frameCount { get; internal set; }
         public static float realtimeSinceStartup => (float)s_Unscaled;
-        public static bool inFixedTimeStep => s_InFixed;
         public static int captureFramerate { get; set; }
 
         internal static void ResetState()
@@ -240,8 +234,6 @@ namespace UnityEngine
             if (type.IsAssignableFrom(typeof(GameObject)) && type != typeof(object) && !typeof(Component).IsAssignableFrom(type)) return objs;
             return objs.SelectMany(g => g.m_Components).Where(c => type.IsInstanceOfType(c) && !c.m_Destroyed).Cast<Object>().ToList();
         }
-
-        internal static int RootIndex(GameObject go) => s_All.Where(g => !g.m_Destroyed && g.transform.parent == null && g.m_SceneHandle == go.m_SceneHandle).ToList().IndexOf(go);
 
         internal static void ScheduleDestroy(Object obj, float t)
         {

@@ -12,7 +12,6 @@ namespace UnityEngine
         internal bool m_Started;
         internal Action m_Update, m_LateUpdate, m_FixedUpdate;
         internal bool m_Bound;
-        public bool useGUILayout { get; set; } = true;
 
         internal void Bind()
         {
@@ -46,20 +45,9 @@ namespace UnityEngine
             }
             return Coroutines.Start(this, routine, methodName, false);
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
-        public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, c => c.m_Routine == routine);
-        public void StopCoroutine(Coroutine routine) { if (routine != null) Coroutines.Stop(this, c => c == routine); }
         public void StopCoroutine(string methodName) => Coroutines.Stop(this, c => c.m_MethodName == methodName);
-        public void StopAllCoroutines() => Coroutines.StopOwner(this);
 
-        public void Invoke(string methodName, float time) => Invokes.Add(this, methodName, time, -1f);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Invokes.Add(this, methodName, time, repeatRate);
-        public void CancelInvoke() => Invokes.Cancel(this, null);
-        public void CancelInvoke(string methodName) => Invokes.Cancel(this, methodName);
-        public bool IsInvoking() => Invokes.IsInvoking(this, null);
-        public bool IsInvoking(string methodName) => Invokes.IsInvoking(this, methodName);
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class YieldInstruction { }
@@ -70,7 +58,6 @@ namespace UnityEngine
         internal MonoBehaviour m_Owner;
         internal IEnumerator m_Routine;
         internal string m_MethodName;
-        internal Coroutine m_Parent;
         internal bool m_Nested, m_Done;
         internal Wait m_Wait;
         internal double m_Until;
@@ -114,13 +101,11 @@ namespace UnityEngine
     public sealed class WaitUntil : CustomYieldInstruction
     {
         readonly Func<bool> m_Predicate;
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
         public override bool keepWaiting => !m_Predicate();
     }
     public sealed class WaitWhile : CustomYieldInstruction
     {
         readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
         public override bool keepWaiting => m_Predicate();
     }
 
@@ -168,7 +153,7 @@ namespace UnityEngine
                         if (!keep) break;
                         co.m_Wait = Coroutine.Wait.Custom; co.m_WaitObj = cy; return;
                     case IEnumerator e:
-                        var child = new Coroutine { m_Owner = co.m_Owner, m_Routine = e, m_Nested = true, m_Parent = co };
+                        var child = new Coroutine { m_Owner = co.m_Owner, m_Routine = e, m_Nested = true };
                         s_Active.Add(child);
                         co.m_Wait = Coroutine.Wait.Child; co.m_WaitObj = child;
                         Resume(child);
@@ -258,7 +243,6 @@ namespace UnityEngine
             foreach (var e in s_List) if (e.Owner == (object)owner && (name == null || e.Name == name)) e.Dead = true;
             s_List.RemoveAll(e => e.Dead);
         }
-        internal static bool IsInvoking(MonoBehaviour owner, string name) => s_List.Any(e => !e.Dead && e.Owner == (object)owner && (name == null || e.Name == name));
         internal static void Tick()
         {
             foreach (var e in s_List.OrderBy(x => x.Due).ToList())

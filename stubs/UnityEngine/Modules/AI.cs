@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.AI
 {
-    public enum NavMeshPathStatus { PathComplete = 0, PathPartial = 1, PathInvalid = 2 }
+    public enum NavMeshPathStatus { PathComplete = 0, PathInvalid = 2 }
 
     public struct NavMeshHit
     {
@@ -21,13 +21,6 @@ namespace UnityEngine.AI
         internal Vector3[] m_Corners = new Vector3[0];
         public Vector3[] corners => (Vector3[])m_Corners.Clone();
         public NavMeshPathStatus status { get; internal set; } = NavMeshPathStatus.PathInvalid;
-        public void ClearCorners() { m_Corners = new Vector3[0]; status = NavMeshPathStatus.PathInvalid; }
-        public int GetCornersNonAlloc(Vector3[] results)
-        {
-            int n = System.Math.Min(results.Length, m_Corners.Length);
-            System.Array.Copy(m_Corners, results, n);
-            return n;
-        }
     }
 
     public static class NavMesh
@@ -65,22 +58,16 @@ namespace UnityEngine.AI
 
         public float speed { get; set; } = 3.5f;
         public float angularSpeed { get; set; } = 120f;
-        public float acceleration { get; set; } = 8f;
         public float stoppingDistance { get; set; }
         public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
-        public float baseOffset { get; set; }
         public int avoidancePriority { get; set; } = 50;
         public int areaMask { get; set; } = NavMesh.AllAreas;
-        public bool autoBraking { get; set; } = true;
         public bool updateRotation { get; set; } = true;
         public bool isStopped { get; set; }
         public bool pathPending => false;
-        public bool isOnNavMesh => true;
         public bool hasPath { get; private set; }
         public Vector3 velocity { get; set; }
         public Vector3 desiredVelocity { get; private set; }
-        public NavMeshPathStatus pathStatus => hasPath ? NavMeshPathStatus.PathComplete : NavMeshPathStatus.PathInvalid;
 
         Vector3 m_Destination;
         Vector3? m_NextPosition;
@@ -111,13 +98,6 @@ namespace UnityEngine.AI
         }
 
         public float remainingDistance => hasPath ? Vector3.Distance(Position, m_Destination) : 0f;
-        public Vector3 steeringTarget => hasPath ? m_Destination : Position;
-
-        public NavMeshPath path
-        {
-            get { var p = new NavMeshPath(); if (hasPath) NavMesh.CalculatePath(Position, m_Destination, areaMask, p); return p; }
-            set => SetPath(value);
-        }
 
         public bool SetDestination(Vector3 target)
         {
@@ -126,31 +106,6 @@ namespace UnityEngine.AI
             if (!moving.Contains(this)) moving.Add(this);
             return true;
         }
-
-        public bool SetPath(NavMeshPath p)
-        {
-            if (p == null || p.m_Corners.Length == 0) { ResetPath(); return false; }
-            return SetDestination(p.m_Corners[p.m_Corners.Length - 1]);
-        }
-
-        public bool CalculatePath(Vector3 targetPosition, NavMeshPath p) => NavMesh.CalculatePath(Position, targetPosition, areaMask, p);
-
-        public void ResetPath()
-        {
-            hasPath = false;
-            velocity = Vector3.zero;
-            desiredVelocity = Vector3.zero;
-        }
-
-        public bool Warp(Vector3 newPosition)
-        {
-            transform.position = newPosition;
-            m_NextPosition = newPosition;
-            ResetPath();
-            return true;
-        }
-
-        public void Move(Vector3 offset) => nextPosition = Position + offset;
 
         static void Tick()
         {

@@ -1,38 +1,23 @@
-// Stand-in for Unity's Animator, AnimatorStateInfo, StateMachineBehaviour and RuntimeAnimatorController:
+// Stand-in for Unity's Animator, AnimatorStateInfo and StateMachineBehaviour:
 // parameters, layer weights and the state machine behaviours the host adds are kept; nothing animates.
-// Host API (not Unity): Animator.AddBehaviour, Animator.AddState, Animator.EnterState, Animator.ExitState.
+// Host API (not Unity): Animator.AddState, Animator.EnterState, Animator.ExitState.
 // A state added with AddState is entered by its trigger and left after its length in scaled time.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
-
     public struct AnimatorStateInfo
     {
-        internal string m_Name;
-        internal int m_Layer;
-        public int shortNameHash => Animator.StringToHash(m_Name ?? "");
-        public int fullPathHash => Animator.StringToHash((m_Layer == 0 ? "Base Layer" : "Layer" + m_Layer) + "." + (m_Name ?? ""));
         public float normalizedTime { get; internal set; }
         public float length { get; internal set; }
         public float speed { get; internal set; }
-        public int tagHash { get; internal set; }
-        public bool loop { get; internal set; }
-        public bool IsName(string name) => m_Name != null && (name == m_Name || Animator.StringToHash(name) == fullPathHash);
-        public bool IsTag(string tag) => tagHash != 0 && Animator.StringToHash(tag) == tagHash;
     }
 
     public abstract class StateMachineBehaviour : ScriptableObject
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateMove(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateIK(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
-
-    public class RuntimeAnimatorController : Object { }
 
     public class Animator : Behaviour
     {
@@ -85,13 +70,7 @@ namespace UnityEngine
         Dictionary<int, AnimatorStateInfo> states => S.states;
         List<StateMachineBehaviour> behaviours => S.behaviours;
 
-        public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public AnimatorUpdateMode updateMode { get; set; }
-        public bool keepAnimatorControllerStateOnDisable { get; set; }
         public Vector3 rootPosition { get => transform.position; set => transform.position = value; }
-        public Quaternion rootRotation { get => transform.rotation; set => transform.rotation = value; }
 
         public static int StringToHash(string name)
         {
@@ -104,7 +83,6 @@ namespace UnityEngine
         }
 
         public void SetFloat(string name, float value) => floats[StringToHash(name)] = value;
-        public void SetFloat(int id, float value) => floats[id] = value;
         public void SetFloat(string name, float value, float dampTime, float deltaTime) => SetFloat(StringToHash(name), value, dampTime, deltaTime);
         public void SetFloat(int id, float value, float dampTime, float deltaTime)
         {
@@ -115,12 +93,8 @@ namespace UnityEngine
         public float GetFloat(int id) => floats.TryGetValue(id, out var v) ? v : 0f;
 
         public void SetInteger(string name, int value) => ints[StringToHash(name)] = value;
-        public void SetInteger(int id, int value) => ints[id] = value;
-        public int GetInteger(string name) => GetInteger(StringToHash(name));
-        public int GetInteger(int id) => ints.TryGetValue(id, out var v) ? v : 0;
 
         public void SetBool(string name, bool value) => bools[StringToHash(name)] = value;
-        public void SetBool(int id, bool value) => bools[id] = value;
         public bool GetBool(string name) => GetBool(StringToHash(name));
         public bool GetBool(int id) => bools.TryGetValue(id, out var v) && v;
 
@@ -134,22 +108,13 @@ namespace UnityEngine
                 s_Exits.Add((this, t.state, t.layer, Time.time + t.length));
             }
         }
-        public void SetTrigger(int id) => bools[id] = true;
         public void ResetTrigger(string name) => bools[StringToHash(name)] = false;
-        public void ResetTrigger(int id) => bools[id] = false;
 
         public void SetLayerWeight(int layerIndex, float weight) => layerWeights[layerIndex] = weight;
-        public float GetLayerWeight(int layerIndex) => layerWeights.TryGetValue(layerIndex, out var w) ? w : layerIndex == 0 ? 1f : 0f;
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
-            states.TryGetValue(layerIndex, out var s) ? s : new AnimatorStateInfo { m_Layer = layerIndex, speed = 1f };
-
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) => SetState(stateName, layer < 0 ? 0 : layer, normalizedTime);
-        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = 0f) => SetState(stateName, layer < 0 ? 0 : layer, normalizedTimeOffset);
 
         AnimatorStateInfo SetState(string stateName, int layer, float normalizedTime)
         {
-            var info = new AnimatorStateInfo { m_Name = stateName, m_Layer = layer, normalizedTime = normalizedTime, speed = 1f, length = 1f };
+            var info = new AnimatorStateInfo { normalizedTime = normalizedTime, speed = 1f, length = 1f };
             states[layer] = info;
             return info;
         }
@@ -167,7 +132,6 @@ namespace UnityEngine
         }
 
         // Host API (not Unity).
-        public void AddBehaviour(StateMachineBehaviour behaviour) => behaviours.Add(behaviour);
         public void AddState(string stateName, string trigger, float length, int layer, params StateMachineBehaviour[] stateBehaviours)
         {
             foreach (var b in stateBehaviours)

@@ -1,29 +1,13 @@
-// Stand-in for Unity's audio (AudioSource, AudioClip, AudioListener, UnityEngine.Audio.AudioMixer and
-// AudioMixerGroup). Nothing sounds: a source plays for its clip's length in scaled time, then stops
-// (or wraps when looping); mixers keep the values set on them.
-// Host API (not Unity): AudioClip.Create(string name, float lengthSeconds).
+// Stand-in for Unity's audio (AudioSource, AudioClip and UnityEngine.Audio.AudioMixer). Nothing sounds:
+// a source plays for its clip's length in scaled time, then stops (or wraps when looping); mixers keep the
+// values set on them.
 using System.Collections.Generic;
-using UnityEngine.Audio;
 
 namespace UnityEngine
 {
     public class AudioClip : Object
     {
         public float length { get; private set; }
-        public int samples { get; private set; }
-        public int channels { get; private set; }
-        public int frequency { get; private set; }
-
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
-        public static AudioClip Create(string name, float lengthSeconds) =>
-            new AudioClip { name = name, length = lengthSeconds, channels = 2, frequency = 44100, samples = (int)(lengthSeconds * 44100) };
-    }
-
-    public static class AudioListener
-    {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 
     public class AudioSource : Behaviour
@@ -39,12 +23,8 @@ namespace UnityEngine
         bool m_Playing, m_Paused;
 
         public AudioClip clip { get; set; }
-        public AudioMixerGroup outputAudioMixerGroup { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
         public float time { get; set; }
         public bool isPlaying => (m_Playing || oneShots.Count > 0) && !m_Paused;
 
@@ -65,8 +45,6 @@ namespace UnityEngine
             Track();
         }
         public void Stop() { m_Playing = false; m_Paused = false; time = 0f; oneShots.Clear(); }
-        public void Pause() => m_Paused = true;
-        public void UnPause() => m_Paused = false;
 
         static void Tick()
         {
@@ -96,11 +74,5 @@ namespace UnityEngine.Audio
     {
         readonly Dictionary<string, float> values = new Dictionary<string, float>();
         public bool SetFloat(string name, float value) { values[name] = value; return true; }
-        public bool GetFloat(string name, out float value) { values.TryGetValue(name, out value); return true; }
-    }
-
-    public class AudioMixerGroup : Object
-    {
-        public AudioMixer audioMixer { get; set; }
     }
 }

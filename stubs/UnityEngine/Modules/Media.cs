@@ -26,16 +26,12 @@ namespace UnityEngine.Video
 
         bool m_Preparing;
         public VideoClip clip { get; set; }
-        public string url { get; set; }
         public bool isLooping { get; set; }
-        public bool playOnAwake { get; set; } = true;
         public bool isPlaying { get; private set; }
         public bool isPaused { get; private set; }
         public bool isPrepared { get; private set; }
         public double time { get; set; }
         public double length => clip != null ? clip.length : 0.0;
-        public float frameRate => 30f;
-        public long frame => (long)(time * frameRate);
 
         public event EventHandler loopPointReached;
         public event EventHandler prepareCompleted;
@@ -57,7 +53,6 @@ namespace UnityEngine.Video
             Track();
         }
 
-        public void Pause() { if (isPlaying) { isPlaying = false; isPaused = true; } }
         public void Stop() { isPlaying = false; isPaused = false; isPrepared = false; m_Preparing = false; time = 0.0; }
 
         static void Tick()
@@ -92,7 +87,6 @@ namespace UnityEngine.Playables
 
     public struct PlayableBinding
     {
-        public string streamName { get; set; }
         public Object sourceObject { get; set; }
     }
 
@@ -118,7 +112,6 @@ namespace UnityEngine.Playables
         public double duration => playableAsset != null ? playableAsset.duration : 0.0;
 
         public event Action<PlayableDirector> played;
-        public event Action<PlayableDirector> paused;
         public event Action<PlayableDirector> stopped;
 
         public void SetGenericBinding(Object key, Object value) { if (key != null) bindings[key] = value; }
@@ -129,8 +122,6 @@ namespace UnityEngine.Playables
             if (!playing.Contains(this)) playing.Add(this);
             played?.Invoke(this);
         }
-        public void Play(PlayableAsset asset) { playableAsset = asset; Play(); }
-        public void Pause() { if (state != PlayState.Playing) return; state = PlayState.Paused; paused?.Invoke(this); }
         public void Stop()
         {
             bool was = playing.Remove(this);

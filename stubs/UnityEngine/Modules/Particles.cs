@@ -1,4 +1,4 @@
-// Stand-in for Unity's ParticleSystem (Play/Stop/Clear/Emit, isPlaying, main module), ParticleCollisionEvent
+// Stand-in for Unity's ParticleSystem (Play/Emit, isPlaying, main module), ParticleCollisionEvent
 // and ParticlePhysicsExtensions. No particles exist: playing sets a flag, and nothing collides, so there are no
 // collision events.
 using System.Collections.Generic;
@@ -25,12 +25,9 @@ namespace UnityEngine
         MinMaxCurve m_StartSpeed = 5f, m_StartLifetime = 5f;
         public MainModule main => new MainModule(this);
         public bool isPlaying { get; private set; }
-        public bool isStopped => !isPlaying;
         public int particleCount { get; private set; }
 
         public void Play(bool withChildren = true) => isPlaying = true;
-        public void Stop(bool withChildren = true) => isPlaying = false;
-        public void Clear(bool withChildren = true) => particleCount = 0;
         public void Emit(int count) => particleCount += count;
     }
 
@@ -38,8 +35,6 @@ namespace UnityEngine
     {
         public Vector3 intersection { get; internal set; }
         public Vector3 normal { get; internal set; }
-        public Vector3 velocity { get; internal set; }
-        public Component colliderComponent { get; internal set; }
     }
 
     public static class ParticlePhysicsExtensions

@@ -1,5 +1,5 @@
 // Stand-in for Unity's 3D physics (Collider, BoxCollider, SphereCollider, CapsuleCollider, CharacterController,
-// Rigidbody, Physics queries, RaycastHit, LayerMask, Collision, ContactPoint, ControllerColliderHit).
+// Rigidbody, Physics queries, RaycastHit, LayerMask, Collision, ControllerColliderHit).
 // Colliders are boxes, spheres and capsules around their transforms; queries test them by signed distance;
 // each fixed step moves non-kinematic bodies and sends trigger and collision messages.
 using System;
@@ -8,7 +8,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1 }
     [Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
     public struct LayerMask
@@ -23,14 +23,6 @@ namespace UnityEngine
 
         // Host API (not Unity): fills the project's layer-name table.
         public static void SetLayerName(int layer, string name) => names[layer] = name;
-        public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? names[layer] ?? "" : "";
-        public static int NameToLayer(string layerName) => Array.IndexOf(names, layerName);
-        public static int GetMask(params string[] layerNames)
-        {
-            int m = 0;
-            foreach (var n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
-            return m;
-        }
     }
 
     public struct RaycastHit
@@ -44,36 +36,17 @@ namespace UnityEngine
         public Vector2 lightmapCoord => Vector2.zero;
     }
 
-    public struct ContactPoint
-    {
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
-        public Collider thisCollider { get; internal set; }
-        public Collider otherCollider { get; internal set; }
-        public float separation { get; internal set; }
-    }
 
     public class Collision
     {
-        internal ContactPoint[] m_Contacts;
         public Collider collider { get; internal set; }
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
-        public GameObject gameObject => collider != null ? collider.gameObject : null;
-        public Transform transform { get { var rb = rigidbody; return rb != null ? rb.transform : collider != null ? collider.transform : null; } }
         public Vector3 relativeVelocity { get; internal set; }
-        public Vector3 impulse { get; internal set; }
-        public ContactPoint[] contacts => m_Contacts;
-        public int contactCount => m_Contacts.Length;
-        public ContactPoint GetContact(int index) => m_Contacts[index];
     }
 
     public class ControllerColliderHit
     {
         public CharacterController controller { get; internal set; }
         public Collider collider { get; internal set; }
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
-        public GameObject gameObject => collider != null ? collider.gameObject : null;
-        public Transform transform => collider != null ? collider.transform : null;
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
         public Vector3 moveDirection { get; internal set; }
@@ -178,13 +151,9 @@ namespace UnityEngine
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
         public float stepOffset { get; set; } = 0.3f;
-        public float slopeLimit { get; set; } = 45f;
-        public float skinWidth { get; set; } = 0.08f;
-        public bool detectCollisions { get; set; } = true;
         public bool isGrounded { get; private set; }
         public Vector3 velocity { get; private set; }
         public CollisionFlags collisionFlags { get; private set; }
-        float m_FallSpeed;
 
         internal override Vector3 WorldCenter => transform.TransformPoint(center);
         internal override float Distance(Vector3 p) => PhysicsWorld.CapsuleDistance(transform, center, radius, height, 1, p);
@@ -229,13 +198,6 @@ namespace UnityEngine
             }
             return flags;
         }
-
-        public bool SimpleMove(Vector3 speed)
-        {
-            m_FallSpeed = isGrounded ? 0f : m_FallSpeed + Physics.gravity.y * Time.deltaTime;
-            Move(new Vector3(speed.x, m_FallSpeed, speed.z) * Time.deltaTime);
-            return isGrounded;
-        }
     }
 
     public class Rigidbody : Component
@@ -257,11 +219,7 @@ namespace UnityEngine
         internal override void CoreDestroy() => PhysicsWorld.Register(this, false);
 
         public Vector3 position { get => transform.position; set => transform.position = value; }
-        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-        public void MovePosition(Vector3 position) => pendingPosition = position;
-        public void MoveRotation(Quaternion rot) => pendingRotation = rot;
         public void Sleep() { sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-        public void WakeUp() => sleeping = false;
 
         static Vector3 Delta(Vector3 f, ForceMode mode, float mass)
         {
@@ -316,15 +274,11 @@ namespace UnityEngine
             => Raycast(origin, direction, out _, maxDistance, layerMask, q);
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
             => SphereCast(origin, 0f, direction, out hitInfo, maxDistance, layerMask, q);
-        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-            => Raycast(ray.origin, ray.direction, out _, maxDistance, layerMask, q);
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
             => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask, q);
 
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
             => PhysicsWorld.Cast(origin, direction, 0f, maxDistance, layerMask, q, true).ToArray();
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-            => RaycastAll(ray.origin, ray.direction, maxDistance, layerMask, q);
 
         public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
             => Linecast(start, end, out _, layerMask, q);
@@ -340,8 +294,6 @@ namespace UnityEngine
             hitInfo = hits.Count > 0 ? hits[0] : default;
             return hits.Count > 0;
         }
-        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-            => SphereCast(ray.origin, radius, ray.direction, out hitInfo, maxDistance, layerMask, q);
 
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
             => PhysicsWorld.Overlap(position, radius, layerMask, q).ToArray();
@@ -609,12 +561,10 @@ namespace UnityEngine
             if (collision)
             {
                 var rs = self.attachedRigidbody; var ro = other.attachedRigidbody;
-                Vector3 p = other.ClosestPoint(self.WorldCenter);
                 arg = new Collision
                 {
                     collider = other,
-                    relativeVelocity = (ro != null ? ro.velocity : Vector3.zero) - (rs != null ? rs.velocity : Vector3.zero),
-                    m_Contacts = new[] { new ContactPoint { point = p, normal = Gradient(other, self.WorldCenter), thisCollider = self, otherCollider = other } }
+                    relativeVelocity = (ro != null ? ro.velocity : Vector3.zero) - (rs != null ? rs.velocity : Vector3.zero)
                 };
             }
             self.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);

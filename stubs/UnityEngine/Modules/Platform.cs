@@ -1,7 +1,6 @@
 // Stand-in for Unity's Screen, Resolution, Cursor, QualitySettings and the old Input manager (Input, KeyCode).
 // Screen is 1920x1080 by default and keeps what SetResolution sets. Input reads nothing from a device:
-// it is all false/zero unless the host sets keys, buttons, axes and the mouse (host API, not Unity:
-// Input.SetKey, Input.SetMouseButton, Input.SetButton, Input.SetAxis, Input.SetMousePosition).
+// it is all false/zero, except the mouse position that the host sets (host API, not Unity: Input.SetMousePosition).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -43,47 +42,32 @@ namespace UnityEngine
     public static class QualitySettings
     {
         static int level = 5;
-        public static string[] names => new[] { "Very Low", "Low", "Medium", "High", "Very High", "Ultra" };
         public static int vSyncCount { get; set; } = 1;
         public static int GetQualityLevel() => level;
         public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => level = index;
     }
 
-    public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32, E = 101, Q = 113 }
+    public enum KeyCode { Space = 32, E = 101, Q = 113 }
 
     public static class Input
     {
         static readonly HashSet<object> held = new HashSet<object>(), previous = new HashSet<object>();
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static Input()
         {
             Engine.FrameEnded += () => { previous.Clear(); previous.UnionWith(held); };
-            Engine.Resetting += () => { held.Clear(); previous.Clear(); axes.Clear(); mousePosition = Vector3.zero; };
+            Engine.Resetting += () => { held.Clear(); previous.Clear(); mousePosition = Vector3.zero; };
         }
 
         public static Vector3 mousePosition { get; private set; }
 
         // Host API (not Unity).
-        public static void SetKey(KeyCode key, bool down) => Set(key, down);
-        public static void SetMouseButton(int button, bool down) => Set("mouse" + button, down);
-        public static void SetButton(string buttonName, bool down) => Set("button:" + buttonName, down);
-        public static void SetAxis(string axisName, float value) => axes[axisName] = value;
         public static void SetMousePosition(Vector3 position) => mousePosition = position;
-        static void Set(object k, bool down) { if (down) held.Add(k); else held.Remove(k); }
 
         static bool Down(object k) => held.Contains(k) && !previous.Contains(k);
-        static bool Up(object k) => !held.Contains(k) && previous.Contains(k);
 
-        public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => Down(key);
-        public static bool GetKeyUp(KeyCode key) => Up(key);
         public static bool GetMouseButton(int button) => held.Contains("mouse" + button);
         public static bool GetMouseButtonDown(int button) => Down("mouse" + button);
-        public static bool GetMouseButtonUp(int button) => Up("mouse" + button);
-        public static bool GetButton(string buttonName) => held.Contains("button:" + buttonName);
         public static bool GetButtonDown(string buttonName) => Down("button:" + buttonName);
-        public static bool GetButtonUp(string buttonName) => Up("button:" + buttonName);
-        public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
-        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
     }
 }

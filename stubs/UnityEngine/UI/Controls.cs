@@ -15,18 +15,8 @@ namespace UnityEngine.UI
         bool m_WholeNumbers;
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 
-        public float minValue { get => m_MinValue; set { if (m_MinValue == value) return; m_MinValue = value; Set(m_Value); } }
         public float maxValue { get => m_MaxValue; set { if (m_MaxValue == value) return; m_MaxValue = value; Set(m_Value); } }
-        public bool wholeNumbers { get => m_WholeNumbers; set { if (m_WholeNumbers == value) return; m_WholeNumbers = value; Set(m_Value); } }
         public virtual float value { get => m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; set => Set(value); }
-
-        public float normalizedValue
-        {
-            get => Mathf.Approximately(m_MinValue, m_MaxValue) ? 0f : Mathf.InverseLerp(m_MinValue, m_MaxValue, value);
-            set => this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value);
-        }
-
-        public virtual void SetValueWithoutNotify(float input) => Set(input, false);
 
         protected virtual void Set(float input, bool sendCallback = true)
         {
@@ -53,10 +43,8 @@ namespace UnityEngine.UI
 
         bool m_IsOn;
         public ToggleEvent onValueChanged = new ToggleEvent();
-        public Graphic graphic;
 
         public bool isOn { get => m_IsOn; set => Set(value); }
-        public void SetIsOnWithoutNotify(bool value) => Set(value, false);
 
         void Set(bool value, bool sendCallback = true)
         {
@@ -86,10 +74,7 @@ namespace UnityEngine.UI
         {
             public string text;
             public Sprite image;
-            public OptionData() { }
             public OptionData(string text) { this.text = text; }
-            public OptionData(Sprite image) { this.image = image; }
-            public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
         }
 
         [System.Serializable] public class DropdownEvent : UnityEvent<int> { }
@@ -100,9 +85,7 @@ namespace UnityEngine.UI
         public Image captionImage;
         public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
 
-        public List<OptionData> options { get => m_Options; set { m_Options = value; RefreshShownValue(); } }
         public int value { get => m_Value; set => Set(value); }
-        public void SetValueWithoutNotify(int input) => Set(input, false);
 
         void Set(int input, bool sendCallback = true)
         {
@@ -119,24 +102,19 @@ namespace UnityEngine.UI
             if (captionImage != null) captionImage.sprite = data?.image;
         }
 
-        public void AddOptions(List<OptionData> options) { m_Options.AddRange(options); RefreshShownValue(); }
         public void AddOptions(List<string> options) { foreach (string s in options) m_Options.Add(new OptionData(s)); RefreshShownValue(); }
-        public void AddOptions(List<Sprite> options) { foreach (Sprite s in options) m_Options.Add(new OptionData(s)); RefreshShownValue(); }
         public void ClearOptions() { m_Options.Clear(); m_Value = 0; RefreshShownValue(); }
 
         public virtual void OnPointerClick(PointerEventData eventData) { }
         public virtual void OnSubmit(BaseEventData eventData) { }
-        public virtual void OnCancel(BaseEventData eventData) { }
     }
 
     public class Scrollbar : Selectable
     {
         [System.Serializable] public class ScrollEvent : UnityEvent<float> { }
 
-        float m_Value, m_Size = 0.2f;
+        float m_Value;
         public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
-        public float value { get => m_Value; set => Set(value); }
-        public float size { get => m_Size; set => m_Size = Mathf.Clamp01(value); }
         public void SetValueWithoutNotify(float input) => Set(input, false);
 
         void Set(float input, bool sendCallback = true)
@@ -154,11 +132,7 @@ namespace UnityEngine.UI
         [System.Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
 
         Vector2 m_Normalized = new Vector2(0f, 1f);
-        public RectTransform content;
-        public RectTransform viewport;
-        public bool horizontal = true, vertical = true;
         public Scrollbar horizontalScrollbar, verticalScrollbar;
-        public Vector2 velocity;
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
 
         public Vector2 normalizedPosition
@@ -174,8 +148,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public float horizontalNormalizedPosition { get => m_Normalized.x; set => normalizedPosition = new Vector2(value, m_Normalized.y); }
         public float verticalNormalizedPosition { get => m_Normalized.y; set => normalizedPosition = new Vector2(m_Normalized.x, value); }
-        public void StopMovement() => velocity = new Vector2(0f, 0f);
     }
 }

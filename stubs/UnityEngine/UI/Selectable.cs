@@ -14,7 +14,6 @@ namespace UnityEngine.UI
         public enum Mode { None = 0, Horizontal = 1, Vertical = 2, Automatic = 3, Explicit = 4 }
 
         public Mode mode;
-        public bool wrapAround;
         public Selectable selectOnUp, selectOnDown, selectOnLeft, selectOnRight;
         public static Navigation defaultNavigation => new Navigation { mode = Mode.Automatic };
     }
@@ -24,11 +23,9 @@ namespace UnityEngine.UI
     {
         static readonly List<Selectable> s_Selectables = new List<Selectable>();
         static Selectable() { Engine.Resetting += () => s_Selectables.Clear(); }
-        public static Selectable[] allSelectablesArray => s_Selectables.ToArray();
 
         bool m_Interactable = true;
         Navigation m_Navigation = Navigation.defaultNavigation;
-        public Graphic targetGraphic;
 
         public Navigation navigation { get => m_Navigation; set => m_Navigation = value; }
 
@@ -63,13 +60,6 @@ namespace UnityEngine.UI
 
         protected override void OnEnable() { base.OnEnable(); if (!s_Selectables.Contains(this)) s_Selectables.Add(this); }
         protected override void OnDisable() { s_Selectables.Remove(this); base.OnDisable(); }
-
-        public virtual void Select()
-        {
-            EventSystem es = EventSystem.current;
-            if (es == null || es.alreadySelecting) return;
-            es.SetSelectedGameObject(gameObject);
-        }
 
         public Selectable FindSelectable(Vector3 dir)
         {
@@ -116,16 +106,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public virtual void OnPointerDown(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left) return;
-            if (IsInteractable() && m_Navigation.mode != Navigation.Mode.None && EventSystem.current != null)
-                EventSystem.current.SetSelectedGameObject(gameObject, eventData);
-        }
-
-        public virtual void OnPointerUp(PointerEventData eventData) { }
-        public virtual void OnPointerEnter(PointerEventData eventData) { }
-        public virtual void OnPointerExit(PointerEventData eventData) { }
         public virtual void OnSelect(BaseEventData eventData) { }
         public virtual void OnDeselect(BaseEventData eventData) { }
     }

@@ -7,13 +7,9 @@ namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour
     {
-        protected virtual void Awake() { }
         protected virtual void OnEnable() { }
-        protected virtual void Start() { }
         protected virtual void OnDisable() { }
-        protected virtual void OnDestroy() { }
         public virtual bool IsActive() => enabled && gameObject.activeInHierarchy;
-        public bool IsDestroyed() => this == null;
     }
 
     public class EventSystem : UIBehaviour
@@ -28,16 +24,12 @@ namespace UnityEngine.EventSystems
         }
 
         public GameObject firstSelectedGameObject;
-        public bool sendNavigationEvents = true;
-        public int pixelDragThreshold = 10;
         GameObject m_Selected;
         bool m_Selecting, m_FirstApplied;
         BaseInputModule m_Module;
 
         public GameObject currentSelectedGameObject => m_Selected;
         public bool alreadySelecting => m_Selecting;
-        public BaseInputModule currentInputModule => m_Module;
-        public bool isFocused => true;
 
         protected override void OnEnable() { base.OnEnable(); s_Systems.Remove(this); s_Systems.Insert(0, this); }
         protected override void OnDisable()
@@ -61,16 +53,6 @@ namespace UnityEngine.EventSystems
                 ExecuteEvents.Execute(m_Selected, pointer, ExecuteEvents.selectHandler);
             }
             finally { m_Selecting = false; }
-        }
-
-        public bool IsPointerOverGameObject() => false;
-        public bool IsPointerOverGameObject(int pointerId) => false;
-
-        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
-        {
-            raycastResults.Clear();
-            foreach (BaseRaycaster r in BaseRaycaster.s_Raycasters.ToArray())
-                if (r != null && r.IsActive()) r.Raycast(eventData, raycastResults);
         }
 
         protected virtual void Update()
@@ -105,34 +87,14 @@ namespace UnityEngine.EventSystems
         public virtual bool ShouldActivateModule() => IsActive();
         public virtual void ActivateModule() { }
         public virtual void DeactivateModule() { }
-        public virtual bool IsPointerOverGameObject(int pointerId) => false;
 
         protected virtual BaseEventData GetBaseEventData() => new BaseEventData(eventSystem);
-
-        protected virtual AxisEventData GetAxisEventData(float x, float y, float moveDeadZone)
-        {
-            var data = new AxisEventData(eventSystem) { moveVector = new Vector2(x, y) };
-            data.moveDir = DetermineMoveDirection(x, y, moveDeadZone);
-            return data;
-        }
-
-        protected static MoveDirection DetermineMoveDirection(float x, float y) => DetermineMoveDirection(x, y, 0.6f);
-        protected static MoveDirection DetermineMoveDirection(float x, float y, float deadZone)
-        {
-            if (x * x + y * y < deadZone * deadZone) return MoveDirection.None;
-            if (Mathf.Abs(x) > Mathf.Abs(y)) return x > 0 ? MoveDirection.Right : MoveDirection.Left;
-            return y > 0 ? MoveDirection.Up : MoveDirection.Down;
-        }
     }
 
     // Reads no input of its own (the game drives the UI through Rewired's module); it only sends
     // OnUpdateSelected to the selected object and applies firstSelectedGameObject when activated.
     public class StandaloneInputModule : BaseInputModule
     {
-        public string horizontalAxis = "Horizontal", verticalAxis = "Vertical", submitButton = "Submit", cancelButton = "Cancel";
-        public float inputActionsPerSecond = 10f, repeatDelay = 0.5f;
-        public bool forceModuleActive;
-
         public override void ActivateModule()
         {
             EventSystem es = eventSystem;
@@ -154,8 +116,6 @@ namespace UnityEngine.EventSystems
     {
         internal static readonly List<BaseRaycaster> s_Raycasters = new List<BaseRaycaster>();
         static BaseRaycaster() { Engine.Resetting += () => s_Raycasters.Clear(); }
-        public virtual Camera eventCamera => null;
-        public abstract void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList);
         protected override void OnEnable() { base.OnEnable(); s_Raycasters.Add(this); }
         protected override void OnDisable() { s_Raycasters.Remove(this); base.OnDisable(); }
     }
