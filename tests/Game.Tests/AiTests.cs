@@ -3,7 +3,6 @@ using System.Linq;
 using Apex.AI.Components;
 using DORSARA;
 using Example;
-using Rewired;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
@@ -14,25 +13,6 @@ namespace Game.Tests
     // The enemy-AI jobs (Apex stand-in, the missing AI classes), on the level that example/ builds.
     public class AiTests : GameTest
     {
-        static void LoadLevel()
-        {
-            GameManager.Instance.LastSelectedWeapon = null;
-            GameManager.Instance.SelectWeaponOnLevelLoad = true;
-            LevelScenes.Register();
-            Scenes.StartAt(GameData.Levels.LevelItemData[0].Scene);
-        }
-
-        // The level with the pistol picked, the player immortal and the enemies at work.
-        static PlayerBase StartLevel()
-        {
-            LoadLevel();
-            GlobalGameStatistics.Instance._playerData.DEBUG_Godmode = true;
-            Engine.Run(2);
-            GameObject.Find("Pistol").GetComponent<Button>().onClick.Invoke();
-            Engine.Run(90);
-            return GlobalEnemyManager.Instance.PlayerBase;
-        }
-
         static BasicContextProvider Enemy => Object.FindObjectsOfType<BasicContextProvider>().First();
         static BasicContext Context(BasicContextProvider e) => (BasicContext)e.GetContext(System.Guid.Empty);
         static void PauseAI(BasicContextProvider e) => e.GetComponent<UtilityAIComponent>().Pause();
@@ -42,7 +22,7 @@ namespace Game.Tests
         [Fact]
         public void MoveToBestPositionPicksThePositionBestDistanceToPlayerRanksFirst()
         {
-            LoadLevel();
+            OpenLevel(levelOnly: true);
             var enemy = Enemy;
             var move = enemy.GetComponent<UtilityAIComponent>().ais.First(a => a.name == "Move").defaultAction as MoveToBestPosition;
             Vector3 player = LevelScenes.PlayerStart, toEnemy = (enemy.Position - player).normalized;
@@ -95,7 +75,7 @@ namespace Game.Tests
         [Fact]
         public void TheAttackCooldownOpensAfter15sFromAwakeAndRestartsOnAttack()
         {
-            LoadLevel();
+            OpenLevel(levelOnly: true);
             var enemy = Enemy;
             foreach (var e in Object.FindObjectsOfType<BasicContextProvider>()) PauseAI(e);
             var cooldown = new AlertCoolDown { state = BasicContextProvider.State.Attack, score = 1f };
@@ -176,15 +156,11 @@ namespace Game.Tests
             var player = StartLevel();
             var boss = Boss(player.transform, 3);
             var animator = boss.GetComponent<Animator>();
-            var input = ReInput.players.GetPlayer(0);
             void Shoot()
             {
                 Engine.Run(30);
                 player.CrosshairPosition = boss.position;
-                input.Press("Fire01");
-                Engine.Step();
-                input.Release("Fire01");
-                Engine.Step();
+                Tap("Fire01");
             }
 
             animator.EnterState("EvadeBoss");

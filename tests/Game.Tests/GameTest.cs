@@ -1,12 +1,19 @@
 using System;
 using System.IO;
+using DORSARA;
+using Example;
+using Rewired;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Game.Tests
 {
     // Each test starts from an empty engine and its own save folder.
+    // The helpers the test files share: the first level through example/'s builders, input and clicks.
     public abstract class GameTest : IDisposable
     {
         protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
@@ -22,5 +29,66 @@ namespace Game.Tests
             Engine.Reset();
             if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
         }
+
+        protected static PlayerBase Player => GlobalEnemyManager.Instance.PlayerBase;
+        protected static Rewired.Player Input => ReInput.players.GetPlayer(0);
+        protected static GlobalGameStatistics Stats => GlobalGameStatistics.Instance;
+        protected static string Scene => SceneManager.GetActiveScene().name;
+
+        protected static void Click(string name) => Assert.True(Commands.Click(name), "click " + name);
+
+        // Starts the first level on its weapon-select screen, with all scenes registered or only the level's.
+        protected static void OpenLevel(bool levelOnly = false)
+        {
+            GameManager.Instance.LastSelectedWeapon = null;
+            GameManager.Instance.SelectWeaponOnLevelLoad = true;
+            if (levelOnly) LevelScenes.Register(); else Scenes.RegisterAll();
+            Scenes.StartAt(GameData.Levels.LevelItemData[0].Scene);
+        }
+
+        // The same with its first two frames run. God mode keeps the enemies' bullets from ending a test early;
+        // the tests that want the player hit turn it off.
+        protected static void LoadLevel(bool levelOnly = false, int? points = null)
+        {
+            OpenLevel(levelOnly);
+            Stats._playerData.DEBUG_Godmode = true;
+            if (points.HasValue) Stats.PlayerGamePoints = points.Value;
+            Engine.Run(2);
+        }
+
+        // Picks a weapon on the select screen and waits for the fade from black.
+        protected static PlayerBase Pick(string weapon, int frames = 90)
+        {
+            GameObject.Find(weapon).GetComponent<Button>().onClick.Invoke();
+            Engine.Run(frames);
+            return Player;
+        }
+
+        // The level (only its scenes) with the pistol picked, the player immortal and the enemies at work.
+        protected static PlayerBase StartLevel()
+        {
+            LoadLevel(levelOnly: true);
+            return Pick("Pistol");
+        }
+
+        protected static void Tap(string action)
+        {
+            Input.Press(action);
+            Engine.Step();
+            Input.Release(action);
+            Engine.Step();
+        }
+
+        // Aims as the mouse does (PlayerBaseCrosshair keeps its crosshair point), then taps Fire01.
+        protected static void FireAt(Vector3 at)
+        {
+            B.Set(Player.GetComponent<PlayerBaseCrosshair>(), "crosshairVector", at);
+            Player.CrosshairPosition = at;
+            Tap("Fire01");
+        }
+
+        // The enemies keep their posts in the three back rooms; the player steps in front of a room's doorway to see its enemy.
+        protected static void StepIntoView(int room) => Player.transform.position = LevelScenes.Doorways[room] + new Vector3(0, 0, -3);
+        protected static void StepIntoView(BasicContextProvider enemy) => StepIntoView(int.Parse(enemy.name.Substring("Enemy".Length)) - 1);
     }
 }

@@ -1,9 +1,7 @@
 using System.Linq;
 using DORSARA;
 using Example;
-using Rewired;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -12,42 +10,6 @@ namespace Game.Tests
     // kill the enemies, see the level end screen, and the enemies' AI.
     public class LevelTests : GameTest
     {
-        PlayerBase Player => GlobalEnemyManager.Instance.PlayerBase;
-
-        // Loads the first level with the managers, picks the pistol on the weapon-select screen and waits for the fade.
-        PlayerBase StartLevel()
-        {
-            GameManager.Instance.LastSelectedWeapon = null;
-            GameManager.Instance.SelectWeaponOnLevelLoad = true;
-            LevelScenes.Register();
-            Scenes.StartAt(GameData.Levels.LevelItemData[0].Scene);
-            GlobalGameStatistics.Instance._playerData.DEBUG_Godmode = true;
-            Engine.Run(2);
-            GameObject.Find("Pistol").GetComponent<Button>().onClick.Invoke();
-            Engine.Run(90);
-            return Player;
-        }
-
-        Player Input => ReInput.players.GetPlayer(0);
-
-        // Aims as the mouse does (PlayerBaseCrosshair keeps its crosshair point), then presses and releases Fire01.
-        void Fire(Vector3 at)
-        {
-            B.Set(Player.GetComponent<PlayerBaseCrosshair>(), "crosshairVector", at);
-            Player.CrosshairPosition = at;
-            Input.Press("Fire01");
-            Engine.Step();
-            Input.Release("Fire01");
-            Engine.Step();
-        }
-
-        // The enemies keep their posts in the three back rooms; the player steps in front of an enemy's doorway to see it.
-        void StepIntoView(BasicContextProvider enemy)
-        {
-            int i = int.Parse(enemy.name.Substring("Enemy".Length)) - 1;
-            Player.transform.position = LevelScenes.Doorways[i] + new Vector3(0, 0, -3);
-        }
-
         [Fact]
         public void FiringThePistolTakesOneRoundAndRaisesOnAmmoUpdate()
         {
@@ -56,7 +18,7 @@ namespace Game.Tests
             int clip = player.WeaponMain.Clip, updates = 0;
             player.Events.OnAmmoUpdate += (ammo, c) => updates++;
             Engine.Run(30);
-            Fire(player.transform.position + new Vector3(10, 0, 0));
+            FireAt(player.transform.position + new Vector3(10, 0, 0));
             Assert.Equal(clip - 1, player.WeaponMain.Clip);
             Assert.Equal(1, updates);
         }
@@ -87,7 +49,7 @@ namespace Game.Tests
             int killed = GlobalGameStatistics.Instance.Stats.EnemiesKilled;
             StepIntoView(enemies[0]);
             Engine.Run(30);
-            Fire(enemies[0].transform.position);
+            FireAt(enemies[0].transform.position);
             Assert.Single(enemies, e => !e.isAlive);
             Assert.Equal(killed + 1, GlobalGameStatistics.Instance.Stats.EnemiesKilled);
             Assert.Equal(2, GlobalEnemyManager.Instance.EnemiesAlive);
@@ -101,7 +63,7 @@ namespace Game.Tests
             {
                 StepIntoView(enemy);
                 Engine.Run(30);
-                Fire(enemy.transform.position);
+                FireAt(enemy.transform.position);
             }
             Assert.Equal(0, GlobalEnemyManager.Instance.EnemiesAlive);
             int points = GlobalGameStatistics.Instance.PlayerGamePoints;

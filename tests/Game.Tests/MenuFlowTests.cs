@@ -8,10 +8,6 @@ namespace Game.Tests
 {
     public class MenuFlowTests : GameTest
     {
-        static string Scene => SceneManager.GetActiveScene().name;
-
-        static void Click(string name) => Assert.True(Commands.Click(name), "click " + name);
-
         // Runs frames until the scene is loaded (a cutscene video ends on its own).
         static void RunUntilScene(string name, int max = 600)
         {

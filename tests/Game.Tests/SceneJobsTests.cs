@@ -2,7 +2,6 @@ using DORSARA;
 using Example;
 using InventoryBase;
 using PixelCrushers.DialogueSystem;
-using Rewired;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -13,38 +12,12 @@ namespace Game.Tests
     // upgrade buttons, the input map categories and the bar conversation scene.
     public class SceneJobsTests : GameTest
     {
-        static PlayerBase Player => GlobalEnemyManager.Instance.PlayerBase;
-        static Rewired.Player Input => ReInput.players.GetPlayer(0);
-        static GlobalGameStatistics Stats => GlobalGameStatistics.Instance;
-        static string Scene => SceneManager.GetActiveScene().name;
-
-        static void Click(string name) => Assert.True(Commands.Click(name), "click " + name);
-
-        static void LoadLevel(int points)
-        {
-            GameManager.Instance.LastSelectedWeapon = null;
-            GameManager.Instance.SelectWeaponOnLevelLoad = true;
-            Scenes.RegisterAll();
-            Scenes.StartAt(GameData.Levels.LevelItemData[0].Scene);
-            Stats._playerData.DEBUG_Godmode = true;
-            Stats.PlayerGamePoints = points;
-            Engine.Run(2);
-        }
-
-        static void Tap(string action)
-        {
-            Input.Press(action);
-            Engine.Step();
-            Input.Release(action);
-            Engine.Step();
-        }
-
         static float Alpha(string dialog) => GameObject.Find(dialog).GetComponent<WeaponItemUnlockConfirmBase>().CanvasGroup.alpha;
 
         [Fact]
         public void ThePauseMenusResumeButtonResumesAndItsExitButtonLoadsTheMenu()
         {
-            LoadLevel(0);
+            LoadLevel(points: 0);
             Click("Pistol");
             Engine.Run(90);
             Tap("Options");
@@ -66,7 +39,7 @@ namespace Game.Tests
         [Fact]
         public void ALockedWeaponIsRefusedWithTooFewPointsAndUnlockedThroughTheConfirmDialog()
         {
-            LoadLevel(500);
+            LoadLevel(points: 500);
             var shotgun = GameData.Shotgun.UnlockCost;
             Click("Shotgun");
             Assert.Equal(1f, Alpha("NotEnoughPoints"));
@@ -92,7 +65,7 @@ namespace Game.Tests
         [Fact]
         public void AnUpgradeSlotButtonBuysThatUpgradeAtItsSlotsCost()
         {
-            LoadLevel(120);
+            LoadLevel(points: 120);
             Click("PistolUpgrades");
             Click("PistolFirerate");
             Assert.Equal(1f, Alpha("NotEnoughPoints"));
@@ -112,7 +85,7 @@ namespace Game.Tests
         [Fact]
         public void GameplayInputIsIgnoredInTheMenuMapButOptionsStillResumes()
         {
-            LoadLevel(0);
+            LoadLevel(points: 0);
             Input.Press("SlowMotion");
             Engine.Run(30);
             Assert.Equal(0f, Input.GetAxis("SlowMotion"));

@@ -7,7 +7,6 @@ using PathologicalGames;
 using Rewired;
 using UnityEngine;
 using UnityEngine.Rendering.PostProcessing;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -17,45 +16,6 @@ namespace Game.Tests
     // active controller, post-processing volumes, the bullet pool, slow motion, pause, reload and upgrades.
     public class SystemsTests : GameTest
     {
-        static PlayerBase Player => GlobalEnemyManager.Instance.PlayerBase;
-        static Rewired.Player Input => ReInput.players.GetPlayer(0);
-        static GlobalGameStatistics Stats => GlobalGameStatistics.Instance;
-
-        // The first level with the managers, on its weapon-select screen. God mode keeps the enemies'
-        // bullets from ending a test early; the death test turns it off.
-        static void LoadLevel()
-        {
-            GameManager.Instance.LastSelectedWeapon = null;
-            GameManager.Instance.SelectWeaponOnLevelLoad = true;
-            Scenes.RegisterAll();
-            Scenes.StartAt(GameData.Levels.LevelItemData[0].Scene);
-            Stats._playerData.DEBUG_Godmode = true;
-            Engine.Run(2);
-        }
-
-        // Picks a weapon on the select screen and waits for the fade from black.
-        static PlayerBase Pick(string weapon, int frames = 90)
-        {
-            GameObject.Find(weapon).GetComponent<Button>().onClick.Invoke();
-            Engine.Run(frames);
-            return Player;
-        }
-
-        static void Tap(string action)
-        {
-            Input.Press(action);
-            Engine.Step();
-            Input.Release(action);
-            Engine.Step();
-        }
-
-        static void FireAt(Vector3 at)
-        {
-            B.Set(Player.GetComponent<PlayerBaseCrosshair>(), "crosshairVector", at);
-            Player.CrosshairPosition = at;
-            Tap("Fire01");
-        }
-
         static PostProcessVolume[] Volumes(string name) =>
             Object.FindObjectsOfType<PostProcessVolume>().Where(v => v.name.StartsWith(name)).ToArray();
 
@@ -158,7 +118,7 @@ namespace Game.Tests
             LoadLevel();
             Stats._playerData.DEBUG_Godmode = false;
             var player = Pick("Pistol", 1);
-            player.transform.position = LevelScenes.Doorways[0] + new Vector3(0, 0, -3);
+            StepIntoView(0);
             var pools = Object.FindObjectsOfType<WeaponBase>().Where(w => w.IsEnemyOwned)
                 .Select(w => PoolManager.Pools["BulletProjectile" + w.UID].GetPrefabPool(w.BulletProjectile[0])).ToList();
             Assert.Equal(3, pools.Count);
@@ -189,7 +149,7 @@ namespace Game.Tests
         {
             LoadLevel();
             var player = Pick("Pistol");
-            player.transform.position = LevelScenes.Doorways[0] + new Vector3(0, 0, -3);
+            StepIntoView(0);
             var enemies = Object.FindObjectsOfType<BasicContextProvider>().ToList();
             Engine.Run(30);
             FireAt(GameObject.Find("Enemy1").transform.position);
@@ -287,7 +247,7 @@ namespace Game.Tests
             Assert.Equal(0f, Time.timeScale);
             Object.FindObjectOfType<PauseMenuFinalBase>().ExitToMenu();
             Engine.Run(2);
-            Assert.Equal(Scenes.MainMenu, SceneManager.GetActiveScene().name);
+            Assert.Equal(Scenes.MainMenu, Scene);
             Assert.Equal(1f, Time.timeScale);
             Assert.True(GameManager.Instance.SelectWeaponOnLevelLoad);
         }
