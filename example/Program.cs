@@ -19,6 +19,8 @@ namespace Example
             if (scene == null) SceneManager.LoadScene(0);
             else Scenes.StartAt(scene);
             Console.WriteLine("> loaded " + SceneManager.GetActiveScene().name);
+            // a quit asked for while the scene loaded ends the run after the first frame
+            if (Engine.QuitRequested) Engine.Step();
             if (Commands.StopIfQuit()) return 0;
 
             string line;

@@ -1,0 +1,171 @@
+using System.Collections.Generic;
+using DORSARA;
+using Example;
+using Facepunch.Steamworks;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The rules the jobs rest on: a save per difficulty, the new-game overwrite, the end screen's
+    // challenges and their points, and what a replay of a cleared level unlocks and posts.
+    public class RulesTests : GameTest, System.IDisposable
+    {
+        // The difficulty is a static the engine's reset leaves alone: the other tests play on normal.
+        public new void Dispose()
+        {
+            GlobalSaveSystemBase.Diffuculty = 2;
+            base.Dispose();
+        }
+
+        // A new process on the main menu: the save system's statics at their initial values.
+        static void FreshProcess()
+        {
+            Engine.Reset();
+            GlobalSaveSystemBase.Diffuculty = 2;
+            GlobalSaveSystemBase.Data = new GlobalGameStatistics.PlayerData(-50f);
+            Scenes.RegisterAll();
+            Scenes.StartAt(Scenes.MainMenu);
+            Engine.Run(10);
+        }
+
+        // Saves on a difficulty as the level select does; the levels unlocked tell the saves apart.
+        static void SaveOn(int difficulty, int levels)
+        {
+            Stats.SetDiffuculty(difficulty);
+            Stats._playerData.LevelsUnlocked = levels;
+            Stats.SaveData();
+        }
+
+        // Kills the enemies left and lets the level end screen show its stats and challenges.
+        static void ClearLevel()
+        {
+            GlobalEnemyManager.Instance.KillAllEnemies();
+            for (int i = 0; i < 900 && Object.FindObjectOfType<LevelDataBaseUI>() == null; i++) Engine.Step();
+            Engine.Run(200);
+        }
+
+        static (bool, bool, bool) Challenges(GlobalGameStatistics.LevelStats s) =>
+            (s.IsChallengeTimeComplete, s.IsChallengeSlowMoComplete, s.IsChallengeAimComplete);
+
+        [Fact]
+        public void ContinueOffersOnlyTheDifficultiesWithASaveAndLoadsThatDifficultysOwn()
+        {
+            FreshProcess();
+            SaveOn(3, 7);
+            SaveOn(1, 4);
+            FreshProcess();
+            Click("BackButton");
+            Click("ContinueButton");
+            Engine.Run(2);
+            Assert.False(Commands.Click("ContinueNormalButton"));
+            Click("ContinueHardButton");
+            Assert.Equal(3, Stats.GetDiffuculty());
+            Assert.Equal(7, Stats._playerData.LevelsUnlocked);
+            Assert.True(Stats.HasLoadedSavedData());
+        }
+
+        [Fact]
+        public void NewGameOnADifficultyWithASaveAsksFirstAndYesStartsOverKeepingTheSettings()
+        {
+            FreshProcess();
+            var saved = Stats._playerData;
+            saved.PlayerGamePoints = 300;
+            saved.WeaponObjectIsLocked[1] = false;
+            saved.SETTINGMusicVolume = -3f;
+            SaveOn(2, 5);
+            FreshProcess();
+            Click("BackButton");
+            Click("NewGameButton");
+            Click("NewNormalButton");
+            Assert.Equal(Scenes.MainMenu, Scene);
+            Click("OverwriteYesButton");
+            Assert.Equal("Intro_Busted_01", Scene);
+            var data = Stats._playerData;
+            Assert.Equal((0, 0), (data.LevelsUnlocked, data.PlayerGamePoints));
+            Assert.False(data.WeaponObjectIsLocked[0]);
+            Assert.True(data.WeaponObjectIsLocked[1]);
+            Assert.Equal(-3f, data.SETTINGMusicVolume);
+        }
+
+        // Restarts the level from its end screen and plays it for the given frames with the pistol.
+        static void Replay(int frames)
+        {
+            Click("RestartLevel");
+            Engine.Run(2);
+            Pick("Pistol");
+            Engine.Run(frames);
+        }
+
+        [Fact]
+        public void EachChallengeGivesItsPointWhenItsRuleIsMetAndOnlyOnce()
+        {
+            var level = GameData.Levels.LevelItemData[0];
+            level.LevelTime = 1f;
+            StartLevel();
+            new Client(480); // Steam runs, as SteamShitBase starts it: the end screen posts the best time
+            Input.Press("SlowMotion");
+            Engine.Run(20);
+            Input.Release("SlowMotion");
+            Engine.Run(60);
+            FireAt(Player.transform.position + new Vector3(10, 0, 0));
+            ClearLevel();
+            // over the level's time, slow motion used, a shot into the wall: none met
+            var stats = Stats.Stats;
+            Assert.True(stats.TimeComplete > level.LevelTime);
+            Assert.Equal(1, stats.BulletsMissed);
+            Assert.Equal((false, false, false), Challenges(stats));
+            Assert.Equal(0, Stats.PlayerGamePoints);
+            float first = stats.BestTime;
+
+            // in time, no slow motion, no shot missed: a point for each, and a better best time
+            level.LevelTime = 120f;
+            Replay(60);
+            ClearLevel();
+            Assert.Equal((true, true, true), Challenges(stats));
+            Assert.Equal(3, Stats.PlayerGamePoints);
+            float best = stats.BestTime;
+            Assert.True(best < first);
+
+            // met again, and slower: no point, the best time stays
+            Replay(120);
+            ClearLevel();
+            Assert.Equal(3, Stats.PlayerGamePoints);
+            Assert.True(stats.TimeComplete > best);
+            Assert.Equal(best, stats.BestTime);
+        }
+
+        [Fact]
+        public void AReplayedLevelUnlocksNothingReturnsStraightToTheLevelSelectAndPostsToItsDifficultysBoard()
+        {
+            LoadLevel();
+            new Client(480);
+            Stats.SetDiffuculty(3);
+            var data = Stats._playerData;
+            data.LevelsUnlocked = 2;
+            data.LevelData[0].LevelCompleted = true;
+            Pick("Pistol");
+            Engine.Run(30);
+            ClearLevel();
+            Assert.Equal(2, data.LevelsUnlocked);
+            Assert.False(Stats.DidWeUnlockALevel);
+            // hard's boards start at 76; the normal board of the level stays empty
+            var hard = Client.Instance.GetLeaderboard("Level 76");
+            hard.FetchScores(Leaderboard.RequestType.Global, 1, 10);
+            int best = (int)(data.LevelData[0].BestTime * 10000);
+            Assert.InRange(hard.Results[0].Score, best - 1, best + 1);
+            var normal = Client.Instance.GetLeaderboard("Level 01");
+            normal.FetchScores(Leaderboard.RequestType.Global, 1, 10);
+            Assert.Empty(normal.Results);
+
+            int points = Stats.PlayerGamePoints;
+            var loaded = new List<string>();
+            SceneManager.sceneLoaded += (s, m) => loaded.Add(s.name);
+            Click("Continue");
+            Engine.Run(200);
+            Assert.Equal(new[] { Scenes.MainMenu }, loaded);
+            Assert.Equal(points, Stats.PlayerGamePoints);
+        }
+    }
+}
