@@ -14,7 +14,7 @@ namespace Example
     // Layers the level scripts ask for (LayersHelper masks, weapon and bullet masks).
     public static class Layers
     {
-        public const int Player = 8, Enemy = 9, Obstacle = 10, Floor = 11, Weapons = 12, Room = 13;
+        public const int Player = 8, Enemy = 9, Obstacle = 10, Floor = 11, Weapons = 12, Room = 13, Prompt = 14;
         public static void Name()
         {
             LayerMask.SetLayerName(Player, "Player");
@@ -23,6 +23,7 @@ namespace Example
             LayerMask.SetLayerName(Floor, "Floor");
             LayerMask.SetLayerName(Weapons, "Weapons");
             LayerMask.SetLayerName(Room, "Room");
+            LayerMask.SetLayerName(Prompt, "Prompt");
         }
         public static int Mask(params int[] layers) { int m = 0; foreach (var l in layers) m |= 1 << l; return m; }
     }

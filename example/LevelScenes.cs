@@ -145,8 +145,8 @@ namespace Example
             }
         }
 
-        // The player and its PlayerBase* components, with the inspector fields they read.
-        static GameObject BuildPlayer()
+        // The player and its PlayerBase* components, with the inspector fields they read (a room without weapons sets nonWeaponLevel).
+        internal static GameObject BuildPlayer(bool nonWeaponLevel = false)
         {
             var go = B.Go("Player", null, PlayerStart);
             go.tag = "Player";
@@ -165,7 +165,7 @@ namespace Example
             var controller = B.Add<CharacterController>(go);
             controller.center = new Vector3(0, 1, 0);
             var player = B.Add<PlayerBase>(go, "MasterMix", new AudioMixer(), "_meshRenderer", B.Add<SkinnedMeshRenderer>(B.Go("Body", go.transform)),
-                "BloodMaterial", new Material((Shader)null));
+                "BloodMaterial", new Material((Shader)null), "IsNonWeaponLevel", nonWeaponLevel);
             B.Add<PlayerAI>(go, "_isAlive", true);
             B.Add<PlayerBaseEffectPool>(go);
             B.Add<DebugPlayerCharacterMovement>(go, "controller", controller, "_playerBase", player, "_animator", animator,

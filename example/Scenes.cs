@@ -26,7 +26,7 @@ namespace Example
         public static readonly string[] Cutscenes =
         {
             "Intro_Busted_01", "Cutscene02", "Cutscene03", "Cutscene04", "Cutscene05", "Cutscene06", "Cutscene07",
-            "Cutscene08", "InterRoomScene01", "BarConversations", "BarConversationsDead"
+            "Cutscene08", "BarConversations", "BarConversationsDead"
         };
 
         public static float CutsceneSeconds = 3f;
@@ -37,6 +37,7 @@ namespace Example
             SceneManager.RegisterScene(MainMenu, BuildMenu);
             foreach (var name in Cutscenes) { var n = name; SceneManager.RegisterScene(n, () => BuildCutscene(n, MainMenu)); }
             Conversations.Register(); // the two bar scenes hold a conversation instead of a video
+            InterRoom.Register(); // and "InterRoomScene01" is a room to walk and talk in
             SceneManager.RegisterScene("Menu", BuildMenu);
             LevelScenes.Register();
         }

@@ -130,5 +130,38 @@ namespace Game.Tests
             Assert.Equal(Scenes.MainMenu, Scene);
             Assert.True(Stats.ReturnToLevelMenu);
         }
+
+        [Fact]
+        public void InTheInterRoomUseStartsTheTalkItsEndFreesThePlayerAndOpensTheWayOn()
+        {
+            Scenes.RegisterAll();
+            Scenes.StartAt(InterRoom.Name);
+            GameManager.Instance.SelectWeaponOnLevelLoad = true; // as after a level
+            Stats.CurrentLevel = 1;
+            Engine.Run(60); // the intro timeline hands the player control
+            Assert.Equal(PlayerBase.State.Alive, Player.PlayerState);
+            var dialogue = Object.FindObjectOfType<DialogueBase>();
+            var exit = dialogue._EnableGameObjects.GameObjects[0]; // the exit, inactive until the talk ends
+            Assert.False(exit.activeSelf);
+
+            Tap("Use");
+            Assert.True(DialogueManager.isConversationActive);
+            Assert.Equal("InterRoom01", DialogueManager.lastConversationStarted);
+            Assert.Equal(PlayerBase.State.Freeze, Player.PlayerState);
+            Assert.Equal(0f, dialogue.promtCanvas.alpha);
+
+            Click("ContinueConversation");
+            Assert.False(DialogueManager.isConversationActive);
+            Assert.True(exit.activeSelf);
+            Assert.Equal(PlayerBase.State.Alive, Player.PlayerState);
+            Tap("Use");
+            Assert.False(DialogueManager.isConversationActive);
+            Assert.Equal(PlayerBase.State.Alive, Player.PlayerState);
+
+            Player.transform.position = InterRoom.ExitPosition;
+            Tap("Use");
+            Engine.Run(2);
+            Assert.Equal(Scenes.MainMenu, Scene);
+        }
     }
 }
