@@ -17,7 +17,7 @@ namespace DORSARA
 
 		public enum Type
 		{
-			UnderFloat, OverFloat, UnderInt, OverInt, UnderTimer
+			UnderFloat, OverFloat, UnderInt, OverInt, UnderTimer, Null
 		}
 
 		public Type ObjectiveType;

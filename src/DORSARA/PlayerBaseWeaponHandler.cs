@@ -44,13 +44,19 @@ namespace DORSARA
 			DropAllWeapons();
 
 			var data = GlobalGameStatistics.Instance._playerData;
-			var upgrades = weapon.WeaponItemData.WeaponType switch
+			var upgrades = data.WeaponUpgradeStatusPistol;
+			if (weapon.WeaponItemData.WeaponType == WeaponItemData.Type.Shotgun)
 			{
-				WeaponItemData.Type.Shotgun => data.WeaponUpgradeStatusShotGun,
-				WeaponItemData.Type.SMG => data.WeaponUpgradeStatusSMG,
-				WeaponItemData.Type.Rifle => data.WeaponUpgradeStatusRifle,
-				_ => data.WeaponUpgradeStatusPistol
-			};
+				upgrades = data.WeaponUpgradeStatusShotGun;
+			}
+			else if (weapon.WeaponItemData.WeaponType == WeaponItemData.Type.SMG)
+			{
+				upgrades = data.WeaponUpgradeStatusSMG;
+			}
+			else if (weapon.WeaponItemData.WeaponType == WeaponItemData.Type.Rifle)
+			{
+				upgrades = data.WeaponUpgradeStatusRifle;
+			}
 			weapon.PickupSimple(_weaponAttachRoot, upgrades);
 
 			_playerBase.WeaponMain = weapon;

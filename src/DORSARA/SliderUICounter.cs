@@ -62,13 +62,13 @@ namespace DORSARA
 
         /// <summary>
         /// The text follows the slider every frame. Convert.ToInt32 rounds .5 to the nearest even
-        /// number, so 2.5 shows 2 and 3.5 shows 4.
+        /// number, so 2.5 shows 2 and 3.5 shows 4. Any other type leaves the text as it is.
         /// </summary>
         protected virtual void Update()
         {
 
             if (ValueType == LevelObjectiveBase.Type.OverFloat ||
-                ValueType == LevelObjectiveBase.Type.UnderFloat)
+                ValueType == LevelObjectiveBase.Type.Null)
             {
                 SliderValueText.text = Slider.value.ToString();
             }
