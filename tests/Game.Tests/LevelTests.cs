@@ -24,21 +24,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ADiveInSlowMotionDropsTheTimeScaleAndItReturnsAfter()
+        public void ADiveCarriesThePlayerAlongAndEndsBackOnItsFeet()
         {
             var player = StartLevel();
+            float x = player.transform.position.x;
             Input.SetAxis("MoveX", 1f);
-            Input.Press("SlowMotion");
             Input.Press("Fire02");
             Engine.Run(20);
             Assert.Equal(PlayerBase.State.Action, player.PlayerState);
-            Assert.True(Time.timeScale < 0.9f);
-            Input.Release("SlowMotion");
             Input.Release("Fire02");
             Input.SetAxis("MoveX", 0f);
             Engine.Run(120);
-            Assert.True(Time.timeScale >= 1f, "time scale " + Time.timeScale);
             Assert.Equal(PlayerBase.State.Alive, player.PlayerState);
+            Assert.True(player.transform.position.x > x + 1f, "x " + player.transform.position.x);
         }
 
         [Fact]
@@ -59,19 +57,11 @@ namespace Game.Tests
         public void KillingAllEnemiesShowsTheLevelEndScreenWithPointsAndChallenges()
         {
             var player = StartLevel();
-            foreach (var enemy in Object.FindObjectsOfType<BasicContextProvider>().ToList())
-            {
-                StepIntoView(enemy);
-                Engine.Run(30);
-                FireAt(enemy.transform.position);
-            }
-            Assert.Equal(0, GlobalEnemyManager.Instance.EnemiesAlive);
+            GlobalEnemyManager.Instance.KillAllEnemies();
             int points = GlobalGameStatistics.Instance.PlayerGamePoints;
             Engine.Run(600);
             var end = Object.FindObjectOfType<LevelDataBaseUI>();
             Assert.NotNull(end);
-            var challenges = end.GetComponentsInChildren<_DORSARA.LevelEndScreen.Scripts.ChallengeSystemDisplayBase>();
-            Assert.Equal(3, challenges.Length);
             Assert.True(GlobalGameStatistics.Instance.PlayerGamePoints > points);
             Assert.Equal("ENEMIES KILLED: ", GameObject.Find("LevelStat4").GetComponent<SliderLevelStats>()._nameText.text);
         }

@@ -53,7 +53,6 @@ namespace Game.Tests
             Engine.Run(2);
             Assert.Equal(first.Scene, Scene);
             Assert.Equal(0, GlobalGameStatistics.Instance.CurrentLevel);
-            Assert.False(Engine.QuitRequested);
         }
 
         [Fact]

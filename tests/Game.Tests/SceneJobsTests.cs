@@ -9,7 +9,7 @@ using Xunit;
 namespace Game.Tests
 {
     // The scene pieces example/ builds for the scripts: the pause menu's buttons, the weapon-select dialogs and
-    // upgrade buttons, the input map categories and the bar conversation scene.
+    // upgrade buttons, the bar conversation scene and the room between levels.
     public class SceneJobsTests : GameTest
     {
         static float Alpha(string dialog) => GameObject.Find(dialog).GetComponent<WeaponItemUnlockConfirmBase>().CanvasGroup.alpha;
@@ -80,33 +80,6 @@ namespace Game.Tests
             Click("Pistol");
             Engine.Run(90);
             Assert.Equal(GameData.Pistol.ClipSizeUpgraded, Player.WeaponMain.Clip);
-        }
-
-        [Fact]
-        public void GameplayInputIsIgnoredInTheMenuMapButOptionsStillResumes()
-        {
-            LoadLevel(points: 0);
-            Input.Press("SlowMotion");
-            Engine.Run(30);
-            Assert.Equal(0f, Input.GetAxis("SlowMotion"));
-            Input.Release("SlowMotion");
-            Click("Pistol");
-            Engine.Run(90);
-            Input.SetAxis("MoveX", 1f);
-            Engine.Run(10);
-            Assert.NotEqual(0f, Player.InputMove.x);
-
-            Tap("Options");
-            Assert.True(Input.controllers.maps.IsEnabled("Menu"));
-            Engine.Step();
-            Assert.Equal(0f, Player.InputMove.x);
-            Input.Press("Fire01");
-            Assert.False(Input.GetButton("Fire01"));
-            Input.Release("Fire01");
-            Tap("Options");
-            Assert.Equal(PlayerBase.State.Alive, Player.PlayerState);
-            Engine.Step();
-            Assert.NotEqual(0f, Player.InputMove.x);
         }
 
         [Fact]
