@@ -42,14 +42,15 @@ namespace Example
             LevelScenes.Register();
         }
 
-        // A try that begins behind the Steam launch check: the first scene's managers without SteamShitBase,
-        // kept for the whole run as the first scene keeps them, then the scene.
+        // A try that begins behind the Steam launch check: the first scene's managers and its SteamManager with the
+        // Steam client, kept for the whole run as the first scene keeps them, then the scene.
         public static void StartAt(string scene)
         {
             GameObject root = null;
             Engine.Build(() => root = BuildManagers());
             UnityEngine.Object.DontDestroyOnLoad(root);
             UnityEngine.Object.DontDestroyOnLoad(UnityEngine.Object.FindObjectOfType<LevelMusic>());
+            Steam.BehindTheCheck();
             SceneManager.LoadScene(scene);
         }
 
@@ -82,8 +83,11 @@ namespace Example
         // Build index 0: managers, the Steam client and its launch check, the intro and the main menu.
         static void BuildFirst()
         {
-            BuildManagers();
-            B.Add<SteamShitBase>(B.Go("SteamManager"), "AppId", 480u);
+            if (SteamShitBase.Instance == null) // a try of this scene has them already, behind the launch check
+            {
+                BuildManagers();
+                B.Add<SteamShitBase>(B.Go("SteamManager"), "AppId", 480u);
+            }
             B.Add<GlobalEnemyManager>(B.Go("GlobalEnemyManager"));
 
             var menuCam = MainCamera();
@@ -265,7 +269,7 @@ namespace Example
                 hud._text01Canvas.Add(B.Add<CanvasGroup>(slot.gameObject, "alpha", i == 1 ? 1f : 0f));
             }
 
-            // leaderboard view (opened from the level info; needs the Steam client)
+            // leaderboard view (opened from the level info with the Steam client)
             var boardGo = B.Ui("LeaderBoard", ct);
             var line = B.Ui("ScoreboardLine");
             B.Add<ScoreboardLine>(line, "_textRank", Txt("Rank", line.transform, ""), "_textName", Txt("PlayerName", line.transform, ""),
@@ -298,7 +302,7 @@ namespace Example
             B.Set(ls, "_leaderBoardDisplayRight", Txt("BoardRight", boardGo.transform, "SHOW FRIENDS"));
             B.Set(ls, "_leaderBoardDisplayCurrent", Txt("BoardCurrent", boardGo.transform, "TOP 100"));
             ls.MainMenu = mainMenu;
-            ls._leaderBoardAlpha = B.Add<CanvasGroup>(boardGo);
+            ls._leaderBoardAlpha = board._LoadingCanvasGroup; // the side buttons switch boards once the list has loaded
             ls._leaderBoardObject = boardGo;
             return ls;
         }

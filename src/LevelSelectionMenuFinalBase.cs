@@ -451,6 +451,7 @@ public sealed class LevelSelectionMenuFinalBase : MonoBehaviour
         _leaderBoardObject.SetActive(true);
         SetHighScoreLeaderBoard(_levelToLoad, GlobalGameStatistics.Instance.GetDiffuculty());
         _highScorePs4Base.GetHighScoreSteam(_levelToLoadHighScore);
+        _highScorePs4Base._leaderType = GlobalLeaderBoardBase.TypeOfLeaderBoardSteam.Friends;
         EventSystem.current.SetSelectedGameObject(null);
         EventSystem.current.SetSelectedGameObject(_leaderBoardObject.gameObject);
         isLeaderBoardActive = true;
@@ -483,7 +484,8 @@ public sealed class LevelSelectionMenuFinalBase : MonoBehaviour
         }
 
         // Chapter navigation by button only works while the chapter view is showing and neither
-        // the info panel nor the leaderboard is open.
+        // the info panel nor the leaderboard is open; on the open board it cycles boards as the left
+        // button does.
         if (_playerController.GetButtonDown("Fire02"))
         {
             Debug.Log("RIGHT BUTTON IS TRIGGERED");
@@ -501,14 +503,19 @@ public sealed class LevelSelectionMenuFinalBase : MonoBehaviour
 
                 _navRight.Pressed();
             }
+            else if (_leaderBoardAlpha.alpha < 1)
+            {
+                _leaderBoardObject.SetActive(false);
+                CycleLeaderBoardNames(LeaderBoarButton.Right);
+            }
         }
 
         if (_playerController.GetButtonDown("LeftOneTrigger"))
         {
             Debug.Log("LEFT BUTTON IS TRIGGERED");
             Debug.Log(isLeaderBoardActive);
-            // While the board is open and still fading, the left button cycles boards and does not
-            // change chapter.
+            // While the board is open and its list has loaded, the left button cycles boards and does
+            // not change chapter.
             if (isLeaderBoardActive && _leaderBoardAlpha.alpha < 1)
             {
                 _leaderBoardObject.SetActive(false);

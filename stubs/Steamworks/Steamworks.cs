@@ -69,6 +69,8 @@ namespace Facepunch.Steamworks
 
     public class Achievements
     {
+        public Achievement[] All => Client.AchievementStore.Values.ToArray();
+
         public bool Trigger(string identifier, bool apply = true)
         {
             if (!Client.AchievementStore.TryGetValue(identifier, out var a))

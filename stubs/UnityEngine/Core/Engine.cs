@@ -74,6 +74,15 @@ namespace UnityEngine
             finally { Lifecycle.EndDefer(); }
         }
 
+        // extra host helper: add a behaviour whose Awake has already run (a try that begins behind a check made in Awake);
+        // OnEnable, Start and the rest of its lifecycle follow as usual
+        public static T AddAwoken<T>(GameObject go) where T : MonoBehaviour
+        {
+            T mb = null;
+            Build(() => { mb = go.AddComponent<T>(); mb.m_Awoken = true; mb.Bind(); });
+            return mb;
+        }
+
         // extra host helper: make a GameObject a prefab asset: no lifecycle, not in any scene, not found by Find; Instantiate it to get live copies
         public static GameObject MakePrefab(GameObject go)
         {

@@ -32,6 +32,9 @@ namespace UnityEngine.Video
         public bool isPrepared { get; private set; }
         public double time { get; set; }
         public double length => clip != null ? clip.length : 0.0;
+        public bool playOnAwake { get; set; } = true;
+
+        internal override void CoreEnable() { if (playOnAwake) Play(); }
 
         public event EventHandler loopPointReached;
         public event EventHandler prepareCompleted;
