@@ -41,6 +41,8 @@ namespace Example
                 {
                     string n = (i + 1).ToString("00");
                     _levels.LevelItemData[i] = Level(i, "Level" + n, "Level " + n, "Chapter " + (i / 7 + 1), 120f + 30f * (i % 3));
+                    // the last level of each chapter holds its boss (example/Bosses.cs)
+                    _levels.LevelItemData[i].IsBossLevel = i % 7 == 6;
                 }
                 return _levels;
             }

@@ -15,7 +15,7 @@ namespace DORSARA
     /// Boss unit for the utility AI: chases the player along z, faces them, fires its weapon, rolls
     /// forward to evade, drives a name and health bar, and turns into a ragdoll at zero health.
     /// </summary>
-    public class EnemyBossContextProvider : MonoBehaviour, IUnit, IHasMovement, IContextProvider, IHasWaypoint, IHasMemory, ICanEvade, ICanAttack, IHasHealth
+    public class EnemyBossContextProvider : UnitBaseContextProvider, IUnit, IHasMovement, IContextProvider, IHasWaypoint, IHasMemory, ICanEvade, ICanAttack, IHasHealth
     {
         private Queue<Transform> _waypointsQueue = new Queue<Transform>();
         /// <summary>
@@ -73,7 +73,7 @@ namespace DORSARA
         /// <summary>
         /// Damage is expected to be refused while the unit is in the Evade state.
         /// </summary>
-        public bool CanBeKilled()
+        public override bool CanBeKilled()
         {
             return EnemyState != State.Evade;
         }
@@ -294,6 +294,7 @@ namespace DORSARA
             _navMeshAgent.speed = _walkSpeed;
             
             InstantiatePrefab();
+            GlobalEnemyManager.Instance.RegisterBoss(this);
         }
 
         protected virtual void Update()
@@ -322,7 +323,7 @@ namespace DORSARA
 
         #region BehaviourTree
 
-        public IAIContext GetContext(Guid aiId)
+        public override IAIContext GetContext(Guid aiId)
         {
             return _context;
         }
@@ -368,20 +369,20 @@ namespace DORSARA
         /// </summary>
         private float _nextFire = 0.0f;
 
-        public virtual void MoveToPosition(Vector3 position)
+        public override void MoveToPosition(Vector3 position)
         {
             _navMeshAgent.SetDestination(position);
         }
 
-        public void AddObservation(IUnit entity)
+        public override void AddObservation(IUnit entity)
         {
         }
 
-        public void AddObservation(Observation observation)
+        public override void AddObservation(Observation observation)
         {
         }
 
-        public bool CheckIfForwardRollCanBeMade()
+        public override bool CheckIfForwardRollCanBeMade()
         {
             return true;
         }
@@ -389,7 +390,7 @@ namespace DORSARA
         /// <summary>
         /// Turns the unit to face +z, toward a point 5 units ahead, and plays the forward roll.
         /// </summary>
-        public void EvadeRollForward()
+        public override void EvadeRollForward()
         {
             // Stays true after the roll, since nothing here clears it, so the unit stops facing
             // the target.
@@ -408,7 +409,7 @@ namespace DORSARA
             _animator.SetTrigger("EvadeForward");
         }
 
-        public void Attack()
+        public override void Attack()
         {
             if (EnemyState == State.Evade)
             {
@@ -424,11 +425,11 @@ namespace DORSARA
             }
         }
 
-        public void Reload()
+        public override void Reload()
         {
         }
 
-        public void SetWeaponIdle(bool set)
+        public override void SetWeaponIdle(bool set)
         {
             _animator.SetTrigger(weapon.AnimEquipString);
             // Layer 1 is assumed to be the weapon layer; its weight is set to full regardless of
@@ -467,7 +468,7 @@ namespace DORSARA
         /// <summary>
         /// True when no obstacle-layer collider lies between the two points.
         /// </summary>
-        public bool CanSeeTarget()
+        public override bool CanSeeTarget()
         {
             return !Physics.Linecast(transform.position.OnlyXZHeight(),
                 targetTransform.position.OnlyXZHeight(),
@@ -501,7 +502,7 @@ namespace DORSARA
             }
         }
 
-        public void TakeDamage()
+        public override void TakeDamage()
         {
             health--;
         }
@@ -539,6 +540,7 @@ namespace DORSARA
             // Throws the body backwards along the unit's facing.
             _ragodollRigidbodies[11].velocity = transform.forward * -50;
             GetComponent<UtilityAIComponent>().Pause();
+            GlobalEnemyManager.Instance.RegisterBossDeath(this);
 
             // Killing the boss is treated as every enemy being dead.
             GlobalEventsBase.Instance.EventOnAllEnemiesDead();
