@@ -44,7 +44,7 @@ namespace Example
             var camera = player.GetComponent<PlayerBaseCamera>();
             camera.IsBossCamera = true;
             camera.CameraVectorY = 6f;
-            // past the boss's last waypoint the player walks into the trigger that gives the framing back to him
+            // up by the boss's waypoints the player walks into the trigger that gives the framing back to him
             var trigger = B.Go("BossCameraTrigger", null, new Vector3(0, 1, 1));
             var box = B.Add<BoxCollider>(trigger);
             box.isTrigger = true;
