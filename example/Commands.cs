@@ -40,7 +40,8 @@ namespace Example
             return true;
         }
 
-        static Rewired.Player P => ReInput.players.GetPlayer(0);
+        static int _player;
+        static Rewired.Player P => ReInput.players.GetPlayer(_player);
 
         // Runs one command and prints what happened; false ends the session.
         public static bool Run(string line)
@@ -67,6 +68,7 @@ namespace Example
                     case "aim": Aim(float.Parse(a[1], CultureInfo.InvariantCulture), float.Parse(a[2], CultureInfo.InvariantCulture)); return true;
                     case "state": Say(State()); return true;
                     case "quit": Say("quit"); return false;
+                    case "player": _player = int.Parse(a[1]); try { return Run(string.Join(" ", a.Skip(2))); } finally { _player = 0; }
                     default: Say("unknown command: " + line); return true;
                 }
             }
@@ -103,7 +105,18 @@ namespace Example
 
         // aim X Z: the player's hardware-cursor mode (MouseMode 2) takes the point at depth nearClipPlane + 20 under
         // Input.mousePosition (Camera.ScreenToWorldPoint); the mouse goes where that point lies straight above or below
-        // the ground point (X, 0, Z), and lands on it: the level camera sits nearClipPlane + 20 above the ground.
+        // the ground point (X, 0, Z) (the level camera sits 20 above the point it frames, so the crosshair lies a little
+        // under the ground), and stays over it while the camera moves, as a hand keeps the cursor on a target, until
+        // the next aim or another scene.
+        static Vector3? _aimAt;
+        static string _aimScene;
+
+        static Commands()
+        {
+            Engine.FrameStarted += () => { if (_aimAt != null && Camera.main != null && SceneManager.GetActiveScene().name == _aimScene) Mouse(Camera.main, _aimAt.Value); };
+            Engine.Resetting += () => _aimAt = null;
+        }
+
         public static void Aim(float x, float z)
         {
             var player = UnityEngine.Object.FindObjectOfType<PlayerBase>();
@@ -111,13 +124,20 @@ namespace Example
             if (player == null || cam == null) { Say("no player or camera to aim with"); return; }
             PlayerPrefs.SetInt("MouseMode", 2);
             player.IsHardwareMouse = true;
+            _aimAt = new Vector3(x, 0, z);
+            _aimScene = SceneManager.GetActiveScene().name;
+            var screen = Mouse(cam, _aimAt.Value);
+            Say("mouse at screen (" + F(screen.x) + ", " + F(screen.y) + "), crosshair to " + V(cam.ScreenToWorldPoint(screen)));
+        }
+
+        static Vector3 Mouse(Camera cam, Vector3 at)
+        {
             Vector3 c = cam.transform.position, f = cam.transform.forward;
             float depth = cam.nearClipPlane + 20f;
-            float y = Mathf.Abs(f.y) > 1e-4f ? c.y + (depth - (x - c.x) * f.x - (z - c.z) * f.z) / f.y : 0f;
-            var target = new Vector3(x, y, z);
-            var screen = cam.WorldToScreenPoint(target);
+            float y = Mathf.Abs(f.y) > 1e-4f ? c.y + (depth - (at.x - c.x) * f.x - (at.z - c.z) * f.z) / f.y : 0f;
+            var screen = cam.WorldToScreenPoint(new Vector3(at.x, y, at.z));
             Input.SetMousePosition(new Vector3(screen.x, screen.y, 0));
-            Say("mouse at screen (" + F(screen.x) + ", " + F(screen.y) + "), crosshair to " + V(target));
+            return screen;
         }
 
         public static string State()
@@ -154,6 +174,7 @@ namespace Example
                     .Select(r => r._nameText.text + r._valueText.text);
                 s += ", end screen [" + string.Join(", ", rows) + "]";
             }
+            s += CameraCoop.State();
             var sel = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
             if (sel != null) s += ", selected " + sel.name;
             return s;

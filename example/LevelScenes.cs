@@ -45,9 +45,10 @@ namespace Example
                 var l = level;
                 SceneManager.RegisterScene(l.Scene, () => Build(l));
             }
+            SceneManager.RegisterScene(CameraCoop.Scene, () => Build(GameData.Levels.LevelItemData[0], true));
         }
 
-        public static void Build(LevelItemData level)
+        public static void Build(LevelItemData level, bool twoPlayers = false)
         {
             B.Go("Level " + level.LevelName);
             var layers = B.Add<LayersHelper>(B.Go("LayersHelper"));
@@ -58,15 +59,16 @@ namespace Example
             layers.staticLayer = Layers.Mask(Layers.Obstacle, Layers.Floor);
             layers.roomLayer = Layers.Mask(Layers.Room);
             B.Add<LayersManagerComponent>(layers.gameObject, "unitsLayer", (LayerMask)Layers.Mask(Layers.Player, Layers.Enemy), "obstacleLayer", (LayerMask)Layers.Mask(Layers.Obstacle));
-            B.Add<GlobalEnemyManager>(B.Go("GlobalEnemyManager"));
 
-            // the hardware cursor (MouseMode 2) takes the point at depth nearClipPlane + 20 under the mouse:
-            // the top-down camera sits that high, so the point lands on the ground
+            // the Cinemachine brain puts the camera where the live virtual camera stands (PlayerBaseCamera's, 20 above
+            // the point it frames)
             var cam = B.Go("Main Camera", null, new Vector3(0, 20.3f, 0));
             cam.tag = "MainCamera";
             cam.transform.rotation = Quaternion.Euler(90, 0, 0);
             B.Add<Camera>(cam).nearClipPlane = 0.3f;
             B.Add<CameraVisibility>(cam);
+            B.Add<Cinemachine.CinemachineBrain>(cam);
+            B.Add<GlobalEnemyManager>(B.Go("GlobalEnemyManager")); // after the camera: its Awake keeps Camera.main
             if (EventSystem.current == null)
             {
                 var es = B.Go("EventSystem");
@@ -83,6 +85,7 @@ namespace Example
             B.Add<LevelBase.LevelBaseChallenges>(data);
 
             var player = BuildPlayer();
+            if (twoPlayers) CameraCoop.Join(player);
             var ai = B.Add<AIManager>(B.Go("AIManager"), "_playerAi", player.GetComponent<PlayerAI>());
             var room = B.Go("AIRoom", null, new Vector3(0, 1, 3));
             room.layer = Layers.Room;
@@ -146,7 +149,7 @@ namespace Example
         }
 
         // The player and its PlayerBase* components, with the inspector fields they read (a room without weapons sets nonWeaponLevel).
-        internal static GameObject BuildPlayer(bool nonWeaponLevel = false)
+        internal static GameObject BuildPlayer(bool nonWeaponLevel = false, bool secondPlayer = false)
         {
             var go = B.Go("Player", null, PlayerStart);
             go.tag = "Player";
@@ -186,8 +189,10 @@ namespace Example
                 "_layerMask", (LayerMask)Layers.Mask(Layers.Obstacle), "_grounder", go.GetComponent<GrounderFBBIK>(),
                 "_rightHandBones", new IKSolver.Bone[0], "_leftHandBones", new IKSolver.Bone[0], "_recoilCurve", new AnimationCurve());
             LevelPrefabs.Art(ik, "_leftHandTransform", "_rightHandTransform", "_dualPistolHandTransform");
-            B.Add<PlayerBaseCamera>(go, "_noiseSettings", ScriptableObject.CreateInstance<Cinemachine.NoiseSettings>());
             LevelPrefabs.PostFx(B.Add<PlayerBasePostFx>(go));
+            // the second player shares the first one's view, HUD and level menus
+            if (secondPlayer) return go;
+            B.Add<PlayerBaseCamera>(go, "_noiseSettings", ScriptableObject.CreateInstance<Cinemachine.NoiseSettings>());
             LevelPrefabs.Hud(B.Add<PlayerBaseHUD>(go), player);
             LevelPrefabs.KillCam(B.Add<PlayerBaseKillCam>(go), player);
             B.Add<PlayerBasePauseMenu>(go, "_pauseMenuPrefab", LevelMenus.PauseMenu());
@@ -211,6 +216,7 @@ namespace Example
             var puppet = B.Add<PuppetMaster>(B.Go("PuppetMaster", go.transform));
             var visible = B.Add<EnemyIsVisible>(B.Go("Visible", go.transform));
             var visibleBig = B.Add<EnemyIsVisible>(B.Go("VisibleBig", go.transform));
+            CameraCoop.Enemy(go, visible, visibleBig);
             var aim = B.Add<AimController>(go);
             aim.ik = B.Add<AimIK>(go);
             var hips = B.Go("Hips", go.transform, new Vector3(0, 1, 0));
@@ -255,16 +261,22 @@ namespace Example
         }
     }
 
-    // What Unity's renderers do for the top-down camera: the level is one room in its view, so every
-    // EnemyIsVisible gets OnBecameVisible once it is in the scene.
+    // What Unity's renderers do for the camera: each EnemyIsVisible stands on a renderer whose box is its object's
+    // place and scale; it gets OnBecameVisible when that box comes into the camera's view and OnBecameInvisible when
+    // it leaves.
     public class CameraVisibility : MonoBehaviour
     {
         readonly HashSet<EnemyIsVisible> _seen = new HashSet<EnemyIsVisible>();
 
         void Update()
         {
+            var view = GeometryUtility.CalculateFrustumPlanes(GetComponent<Camera>());
             foreach (var v in FindObjectsOfType<EnemyIsVisible>())
-                if (_seen.Add(v)) v.gameObject.SendMessage("OnBecameVisible", null, SendMessageOptions.DontRequireReceiver);
+            {
+                bool inView = GeometryUtility.TestPlanesAABB(view, new Bounds(v.transform.position, v.transform.lossyScale));
+                if (inView ? _seen.Add(v) : _seen.Remove(v))
+                    v.gameObject.SendMessage(inView ? "OnBecameVisible" : "OnBecameInvisible", null, SendMessageOptions.DontRequireReceiver);
+            }
         }
     }
 }

@@ -11,15 +11,12 @@ namespace DORSARA
         private void Start()
         {
             // The second player is created here and takes id 1, so its input is kept apart from
-            // the first player's.
+            // the first player's; the enemies aim at whichever player is nearer.
             _playerTwo = Instantiate(PlayerPrefab, PlayerStartPosition.position, PlayerStartPosition.rotation);
             _playerTwo.GetComponent<PlayerBase>().PlayerId = 1;
+            GetComponent<PlayerAI>().SecondPlayerAi = _playerTwo.GetComponent<PlayerAI>();
 
-            // PlayerState is a value type, so changing this local copy does not change the second
-            // player's state.
-            var state = _playerTwo.GetComponent<PlayerBase>().PlayerState;
-
-            state = PlayerBase.State.Action;
+            _playerTwo.GetComponent<PlayerBase>().PlayerState = PlayerBase.State.Action;
             _playerTwo.GetComponent<PlayerBase>().TimeScale = 1f;
         }
     }

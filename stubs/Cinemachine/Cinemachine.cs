@@ -1,4 +1,7 @@
-// Stand-in for Cinemachine: virtual cameras, their body/noise components and target groups hold the values set; nothing moves a camera.
+// Stand-in for Cinemachine: virtual cameras, their body/noise components and target groups hold the values set; the brain
+// on the camera puts it, each LateUpdate, where the live virtual camera (highest priority, the latest of equals) stands:
+// a framing transposer places its camera m_CameraDistance back from the follow target (a target group's weighted centre),
+// plainly (no damping, no noise, no lens: the camera keeps its own); the camera takes its place and rotation.
 using System;
 using UnityEngine;
 
@@ -25,6 +28,29 @@ namespace Cinemachine
         public Transform Follow { get => m_Follow; set => m_Follow = value; }
 
         public T AddCinemachineComponent<T>() where T : CinemachineComponentBase => gameObject.AddComponent<T>();
+
+        internal void Frame()
+        {
+            var body = GetComponent<CinemachineFramingTransposer>();
+            if (body == null || m_Follow == null) return;
+            var group = m_Follow.GetComponent<CinemachineTargetGroup>();
+            var target = group != null ? group.Centre() : m_Follow.position;
+            transform.position = target - transform.forward * body.m_CameraDistance;
+        }
+    }
+
+    public class CinemachineBrain : MonoBehaviour
+    {
+        void LateUpdate()
+        {
+            CinemachineVirtualCamera live = null;
+            foreach (var v in FindObjectsOfType<CinemachineVirtualCamera>())
+                if (v.enabled && (live == null || v.Priority >= live.Priority)) live = v;
+            if (live == null) return;
+            live.Frame();
+            transform.position = live.transform.position;
+            transform.rotation = live.transform.rotation;
+        }
     }
 
     public abstract class CinemachineComponentBase : MonoBehaviour { }
@@ -63,5 +89,16 @@ namespace Cinemachine
         }
 
         public Target[] m_Targets = new Target[0];
+
+        // the group's transform sits at the weighted centre of its targets
+        internal Vector3 Centre()
+        {
+            Vector3 sum = Vector3.zero;
+            float weights = 0f;
+            foreach (var t in m_Targets)
+                if (t.target != null && t.weight > 0f) { sum += t.target.position * t.weight; weights += t.weight; }
+            if (weights > 0f) transform.position = sum / weights;
+            return transform.position;
+        }
     }
 }
