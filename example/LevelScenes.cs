@@ -84,14 +84,24 @@ namespace Example
 
             var player = BuildPlayer();
             var ai = B.Add<AIManager>(B.Go("AIManager"), "_playerAi", player.GetComponent<PlayerAI>());
-            var room = B.Go("AIRoom", null, new Vector3(0, 1, 3));
-            room.layer = Layers.Room;
-            var roomBox = B.Add<BoxCollider>(room);
-            roomBox.isTrigger = true;
-            roomBox.size = new Vector3(20, 2, 20);
-            B.Add<AIRoom>(room, "AiManager", ai, "_nearbyRooms", new AIRoom[0], "characterLayers", (LayerMask)Layers.Mask(Layers.Player, Layers.Enemy));
+            // the rooms as the walls part them: the front room and the three back rooms behind its doorways, each an
+            // AIRoom whose neighbours are the rooms its doorways open to; their solid boxes are on the Room layer that
+            // ScanForRooms queries, which the layer collision matrix leaves out of every collision
+            for (int l = 0; l < 32; l++) Physics.IgnoreLayerCollision(Layers.Room, l);
+            var front = Room("AIRoom", new Vector3(0, 1, -5), new Vector3(27, 2, 17), ai);
+            var back = new AIRoom[Doorways.Length];
+            for (int i = 0; i < back.Length; i++) back[i] = Room("AIRoomBack" + (i + 1), new Vector3(Doorways[i].x, 1, 9), new Vector3(Doorways[i].x == 0 ? 7.5f : 9, 2, 9), ai, front);
+            B.Set(front, "_nearbyRooms", back);
             var types = new[] { EnemyWeaponEquip.Type.Pistol, EnemyWeaponEquip.Type.SMG, EnemyWeaponEquip.Type.Shotgun };
-            for (int i = 0; i < EnemyStarts.Length; i++) BuildEnemy("Enemy" + (i + 1), EnemyStarts[i], types[i], ai, Doorways[i]);
+            var enemies = new BasicContextProvider[EnemyStarts.Length];
+            for (int i = 0; i < EnemyStarts.Length; i++) enemies[i] = BuildEnemy("Enemy" + (i + 1), EnemyStarts[i], types[i], ai, Doorways[i]);
+            Enemies.Build(level, ai, enemies);
+        }
+
+        static AIRoom Room(string name, Vector3 pos, Vector3 size, AIManager ai, params AIRoom[] nearby)
+        {
+            var room = Block(name, pos, size, Layers.Room);
+            return B.Add<AIRoom>(room, "AiManager", ai, "_nearbyRooms", nearby, "characterLayers", (LayerMask)Layers.Mask(Layers.Player, Layers.Enemy));
         }
 
         static GameObject Block(string name, Vector3 pos, Vector3 size, int layer)
@@ -194,12 +204,18 @@ namespace Example
             return go;
         }
 
-        // An enemy: context provider, nav agent, animator with the behaviours the provider reads, a hit box on the
-        // enemy layer, the weapon (loaded from the Pickup prefab), puppet and aim controller, and its AI.
-        static void BuildEnemy(string name, Vector3 pos, EnemyWeaponEquip.Type weapon, AIManager ai, Vector3 lookAt)
+        // An enemy: context provider, nav agent, animator with the behaviours the provider reads, its hit box on the
+        // enemy layer (where ScanForDeadEnemies looks for the provider), the weapon (loaded from the Pickup prefab),
+        // puppet with the hips' body, aim controller, and its AI.
+        internal static BasicContextProvider BuildEnemy(string name, Vector3 pos, EnemyWeaponEquip.Type weapon, AIManager ai, Vector3 lookAt)
         {
             var go = B.Go(name, null, pos);
             go.transform.rotation = Quaternion.LookRotation((lookAt - pos).OnlyXZ());
+            go.layer = Layers.Enemy;
+            go.tag = "HitBox";
+            var box = B.Add<BoxCollider>(go);
+            box.center = new Vector3(0, 1, 0);
+            box.size = new Vector3(0.6f, 1.8f, 0.6f);
             var animator = B.Add<Animator>(go);
             // the three dodges, each with its EvadeNewDodge and the shared EvadeDone, and the reload on layer 1
             var evadeDone = ScriptableObject.CreateInstance<EvadeDone>();
@@ -214,28 +230,31 @@ namespace Example
             var aim = B.Add<AimController>(go);
             aim.ik = B.Add<AimIK>(go);
             var hips = B.Go("Hips", go.transform, new Vector3(0, 1, 0));
-            hips.layer = Layers.Enemy;
-            hips.tag = "HitBox";
             var hipsBody = B.Add<Rigidbody>(hips);
             hipsBody.isKinematic = true;
-            B.Add<BoxCollider>(hips).size = new Vector3(0.6f, 1.8f, 0.6f);
             var attach = B.Go("PistolAttach", go.transform, new Vector3(0.3f, 1.3f, 0.4f));
             var context = B.Add<BasicContextProvider>(go, "_animator", animator, "_aiManager", ai, "_puppetMaster", puppet,
                 "_enemyIsVisible", visible, "_enemyIsVisibleBig", visibleBig, "_aggressiveness", 0.5f, "difficulty", 1f,
                 "_patrolPath", new Transform[0], "_pointOfInterest", new Transform[0], "_Rigidbody", hipsBody, "KillCamFollow", hips.transform,
                 "_aimController", aim, "_PlayableDirector", B.Add<PlayableDirector>(go), "navMeshAgent", agent,
                 "_materialRandom", new Material[0], "_materialRandomBlood", new Material[0]);
-            B.Add<EnemyHitBoxBroadcast>(hips, "Enemy", context, "RigidBody", hipsBody);
+            B.Add<EnemyHitBoxBroadcast>(go, "Enemy", context, "RigidBody", hipsBody);
             context._weaponEquio = B.Add<EnemyWeaponEquip>(go, "_weaponType", weapon, "_attach", attach.transform, "_context", context);
             var utility = B.Add<UtilityAIComponent>(go);
             foreach (var (brain, interval) in EnemyAI()) utility.AddAI(brain, interval);
+            return context;
         }
 
-        // A plain AI from the project's scorers and actions: scan for positions, move to a good one,
-        // go to attack when the player is in sight, fire at the player, reload when the clip is empty.
+        // A plain AI from the project's scorers and actions: scan for positions, the enemy's room, the player and dead
+        // allies; keep the post or walk the patrol path, and move to a good position once attacking; attack a player in
+        // sight (a brave enemy), fire, reload an empty clip, drop to alert and then to rest when the player stays
+        // away; dodge now and then while attacking.
         public static IEnumerable<(UtilityAI, float)> EnemyAI()
         {
             yield return (new UtilityAI("Scan") { defaultAction = new ScanForPositions { samplingRange = 12f, samplingDensity = 1.5f } }, 1f);
+            yield return (new UtilityAI("Rooms") { defaultAction = new ScanForRooms() }, 1f);
+            yield return (new UtilityAI("Sight") { defaultAction = new ScanForPlayer() }, 0.1f);
+            yield return (new UtilityAI("Dead") { defaultAction = new ScanForDeadEnemies() }, 1f);
             var move = new MoveToBestPosition();
             move.scorers.Add(new BestDistanceToPlayer { minDistance = 3f, maxDistance = 15f, score = 20f });
             move.scorers.Add(new LOSToPlayer { score = 10f });
@@ -243,15 +262,31 @@ namespace Example
             var moving = new UtilityAI("Move") { defaultAction = move };
             moving.Add(null, new IsInState { state = BasicContextProvider.State.Attack, not = true, score = 1f });
             yield return (moving, 1f);
+            // a resting enemy with a patrol path walks it, one point a run
+            var patrol = new UtilityAI("Patrol") { defaultScore = 1f };
+            patrol.Add(new StartPatrolling(), new IsInState { state = BasicContextProvider.State.Idle, score = 1f }, new HasPatrolPoints { score = 1f });
+            yield return (patrol, 3f);
             var empty = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.01f, 0f), new Keyframe(1f, 0f));
             // a qualifier acts only when it scores above 60: attack when the player is seen and the enemy is not
-            // attacking yet (50 + 50), reload an empty clip (90), fire while attacking and seeing the player (60 + 20)
+            // attacking yet, if brave enough (30 + 20 + a young grunt's 164 x 0.1), reload an empty clip (90), fire while
+            // attacking and seeing the player (60 + 20); with the player unseen after the attack's cooldown, alert
+            // (35 + 35); rest after the alert's cooldown (70)
             var combat = new UtilityAI("Combat") { defaultScore = 60f };
-            combat.Add(new SetState { state = BasicContextProvider.State.Attack },
-                new CanSeePlayer { score = 50f }, new IsInState { state = BasicContextProvider.State.Attack, not = true, score = 50f });
+            combat.Add(new SetState { state = BasicContextProvider.State.Attack }, new CanSeePlayer { score = 30f },
+                new IsInState { state = BasicContextProvider.State.Attack, not = true, score = 20f }, new BraveAttackScore { score = 0.1f });
             combat.Add(new ReloadWeapon(), new AmmoCurve { curve = empty, score = 90f });
             combat.Add(new FireAtTarget(), new CanSeePlayer { score = 60f }, new IsInState { state = BasicContextProvider.State.Attack, score = 20f });
+            combat.Add(new SetState { state = BasicContextProvider.State.Alert }, new IsInState { state = BasicContextProvider.State.Attack, score = 35f },
+                new CanSeePlayer { not = true, score = 35f }, new AlertCoolDown { state = BasicContextProvider.State.Attack, score = -70f });
+            combat.Add(new SetState { state = BasicContextProvider.State.Idle }, new IsInState { state = BasicContextProvider.State.Alert, score = 70f },
+                new AlertCoolDown { state = BasicContextProvider.State.Alert, score = -70f });
             yield return (combat, 0.1f);
+            // while attacking, dodge when CanEvade rolls it (50 + 20); an evading enemy goes to its best evade
+            // position, or attacks again when none is sampled (70)
+            var evade = new UtilityAI("Evade") { defaultScore = 60f };
+            evade.Add(new EvadeMove(), new CanEvade { score = 50f }, new IsInState { state = BasicContextProvider.State.Attack, score = 20f });
+            evade.Add(new EvadToBestPosition(), new IsInState { state = BasicContextProvider.State.Evade, score = 70f });
+            yield return (evade, 0.5f);
         }
     }
 

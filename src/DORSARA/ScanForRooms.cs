@@ -32,6 +32,7 @@ namespace DORSARA
                     {
                         myContext.AiRoom = col.gameObject.GetComponent<AIRoom>();
                         myContext.Enemy.RegisterInRoom(myContext.AiRoom);
+                        myContext.Enemy.HasRegistredRoom = true;
                         // Joining a room already in action makes this enemy Alert at once.
                         if (myContext.AiRoom.IsCurrenltyInAction == true)
                         {

@@ -1,7 +1,8 @@
 // Stand-in for Unity's 3D physics (Collider, BoxCollider, SphereCollider, CapsuleCollider, CharacterController,
 // Rigidbody, Physics queries, RaycastHit, LayerMask, Collision, ControllerColliderHit).
 // Colliders are boxes, spheres and capsules around their transforms; queries test them by signed distance;
-// each fixed step moves non-kinematic bodies and sends trigger and collision messages.
+// each fixed step moves non-kinematic bodies and sends trigger and collision messages, except between layers
+// the layer collision matrix ignores (IgnoreLayerCollision).
 using System;
 using System.Collections.Generic;
 
@@ -269,6 +270,18 @@ namespace UnityEngine
         public const int AllLayers = ~0;
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
         public static bool queriesHitTriggers = true;
+        static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            var pair = layer1 < layer2 ? (layer1, layer2) : (layer2, layer1);
+            if (ignore) ignoredLayers.Add(pair); else ignoredLayers.Remove(pair);
+        }
+        internal static bool Ignored(Collider a, Collider b)
+        {
+            int l1 = a.gameObject.layer, l2 = b.gameObject.layer;
+            return ignoredLayers.Contains(l1 < l2 ? (l1, l2) : (l2, l1));
+        }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
             => Raycast(origin, direction, out _, maxDistance, layerMask, q);
@@ -459,7 +472,7 @@ namespace UnityEngine
             w.Moved(self);
             foreach (var c in w.live)
             {
-                if (c == self || c.isTrigger || w.Same(self, c)) continue;
+                if (c == self || c.isTrigger || w.Same(self, c) || Physics.Ignored(self, c)) continue;
                 if (w.Overlap(self, c)) l.Add(c);
             }
             return l;
@@ -522,7 +535,7 @@ namespace UnityEngine
                 if (!aBody) continue;
                 foreach (var b in w.live)
                 {
-                    if (a == b || w.Same(a, b)) continue;
+                    if (a == b || w.Same(a, b) || Physics.Ignored(a, b)) continue;
                     bool bBody = w.Body(b) != null || b is CharacterController;
                     if (bBody && now.Contains((b, a))) continue;
                     if (w.Overlap(a, b, ContactOffset)) now.Add((a, b));
