@@ -1,0 +1,79 @@
+using System.Linq;
+using DORSARA;
+using Example;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The enemy AI's rooms, evade and patrol, on the levels whose extra enemies show them (example/Enemies.cs).
+    public class EnemyTests : GameTest
+    {
+        static BasicContextProvider Enemy(string name) => GameObject.Find(name).GetComponent<BasicContextProvider>();
+
+        // The level with that index (only its scenes), the pistol picked, the player immortal.
+        static void StartLevel(int index)
+        {
+            GameManager.Instance.LastSelectedWeapon = null;
+            GameManager.Instance.SelectWeaponOnLevelLoad = true;
+            LevelScenes.Register();
+            Scenes.StartAt(GameData.Levels.LevelItemData[index].Scene);
+            Stats._playerData.DEBUG_Godmode = true;
+            Engine.Run(2);
+            Pick("Pistol");
+        }
+
+        [Fact]
+        public void KillingAnEnemyAlertsTheOtherInItsRoomThoughItSeesNoOne()
+        {
+            StartLevel(1);
+            var mate = Enemy("Enemy4");
+            StepIntoView(0);
+            Engine.Run(30);
+            Assert.Equal(BasicContextProvider.State.Idle, mate.EnemyState);
+            FireAt(Enemy("Enemy1").transform.position);
+            Assert.Equal(BasicContextProvider.State.Attack, mate.EnemyState);
+            Assert.False(mate.canSeePlayer);
+            Assert.Equal(BasicContextProvider.State.Idle, Enemy("Enemy2").EnemyState);
+        }
+
+        [Fact]
+        public void AnEnemyRegistersInItsRoomOnceAndKeepsAttackingWhileTheRoomIsInAction()
+        {
+            StartLevel(0);
+            var enemy = Enemy("Enemy1");
+            Assert.True(enemy.HasRegistredRoom);
+            enemy.EnemyState = BasicContextProvider.State.Attack;
+            enemy.CurrentRoom.IsCurrenltyInAction = true;
+            Engine.Run(120);
+            Assert.Equal(BasicContextProvider.State.Attack, enemy.EnemyState);
+        }
+
+        [Fact]
+        public void AHitThatDoesNotKillMakesTheEnemyDodgeAndAttackAgainUntilTheSecondHit()
+        {
+            StartLevel(2);
+            var enemy = Enemy("Enemy1");
+            Assert.True(enemy.HasBulletWast);
+            StepIntoView(0);
+            Engine.Run(30);
+            FireAt(enemy.transform.position);
+            Assert.True(enemy.isAlive);
+            Assert.Equal(BasicContextProvider.State.Dodge, enemy.EnemyState);
+            Engine.Run(40);
+            Assert.Equal(BasicContextProvider.State.Attack, enemy.EnemyState);
+            FireAt(enemy.transform.position);
+            Assert.False(enemy.isAlive);
+        }
+
+        [Fact]
+        public void AnEnemyWithAPatrolPathWalksItsPointsWhileResting()
+        {
+            StartLevel(3);
+            var enemy = Enemy("Enemy1");
+            var xs = Enumerable.Range(0, 40).Select(i => { Engine.Run(15); return enemy.Position.x; }).ToList();
+            Assert.True(xs.Min() < -11f && xs.Max() > -7f, string.Join(" ", xs));
+            Assert.Equal(BasicContextProvider.State.Idle, enemy.EnemyState);
+        }
+    }
+}
