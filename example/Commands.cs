@@ -136,6 +136,7 @@ namespace Example
                 s += ", enemies alive " + enemies.EnemiesAlive + "/" + enemies.TotalEnemies;
                 if (enemies.EnemiesAlive > 0) s += " at " + string.Join(" ", enemies._enemiesAlive.Where(e => e != null).Select(e => e.name + " " + e.EnemyState + " " + V(e.transform.position)));
             }
+            s += Enemies.State(V, F);
             var g = GlobalGameStatistics.Instance;
             if (g != null)
             {

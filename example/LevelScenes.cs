@@ -258,6 +258,8 @@ namespace Example
             var move = new MoveToBestPosition();
             move.scorers.Add(new BestDistanceToPlayer { minDistance = 3f, maxDistance = 15f, score = 20f });
             move.scorers.Add(new LOSToPlayer { score = 10f });
+            // a position near the player is hot: up to 5 more within 5 m
+            move.scorers.Add(new EnemyHowHotIsADoor { score = 5f });
             // out of combat an enemy keeps its post (a qualifier without an action); once it attacks it moves
             var moving = new UtilityAI("Move") { defaultAction = move };
             moving.Add(null, new IsInState { state = BasicContextProvider.State.Attack, not = true, score = 1f });
