@@ -60,12 +60,13 @@ namespace Example
             return s;
         }
 
-        // A destructible door across a doorway, and on it the DoorHotness trigger (on the Door layer) that someone
-        // stepping up to the door from either side enters.
+        // A destructible door in a doorway, swung open into the room (so the way stays open), and the DoorHotness
+        // trigger (on the Door layer) in the doorway that someone passing through enters.
         static void Door(Vector3 doorway)
         {
             LayerMask.SetLayerName(DoorLayer, "Door");
-            var door = B.Go("WestDoor", null, doorway + new Vector3(0, 1.5f, 0));
+            var door = B.Go("WestDoor", null, doorway + new Vector3(-0.9f, 1.5f, 1f));
+            door.transform.rotation = Quaternion.Euler(0, 90, 0);
             door.layer = Layers.Obstacle;
             B.Add<BoxCollider>(door).size = new Vector3(2, 3, 0.2f);
             B.Add<AudioSource>(door);
@@ -74,11 +75,11 @@ namespace Example
             var behavior = B.Add<DoorBehavior>(door, "Health", 3f, "_doorObject", door.transform, "_rigidBody", body, "_isDestructible", true);
             LevelPrefabs.Art(behavior, "UIPrompt", "_doorComplete", "_doorBroken", "_doorDestroyed", "_fxParticleSystem", "_doorRayBlocker");
             B.Add<MeshRenderer>((GameObject)B.Get(behavior, "_doorComplete"));
-            var hot = B.Go("WestDoorHotness", door.transform);
+            var hot = B.Go("WestDoorHotness", null, doorway + new Vector3(0.1f, 1.5f, 0));
             hot.layer = DoorLayer;
             var volume = B.Add<BoxCollider>(hot);
             volume.isTrigger = true;
-            volume.size = new Vector3(1.8f, 2.8f, 2.8f);
+            volume.size = new Vector3(1.6f, 2.8f, 0.8f);
             B.Add<DoorHotness>(hot);
         }
     }
