@@ -157,6 +157,7 @@ namespace Example
                 if (enemies.EnemiesAlive > 0) s += " at " + string.Join(" ", enemies._enemiesAlive.Where(e => e != null).Select(e => e.name + " " + e.EnemyState + " " + V(e.transform.position)));
             }
             s += Bosses.State();
+            s += Enemies.State(V, F);
             var g = GlobalGameStatistics.Instance;
             if (g != null)
             {

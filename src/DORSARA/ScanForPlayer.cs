@@ -12,8 +12,8 @@ namespace DORSARA
         public float distanceRange = 10.0f;
 
         /// <summary>
-        /// Stores line of sight in canSeePlayer for the CanSeePlayer and AngleToPlayer scorers.
-        /// Only obstacleLayer blocks the view.
+        /// Stores line of sight to the nearer player in canSeePlayer for the CanSeePlayer and
+        /// AngleToPlayer scorers. Only obstacleLayer blocks the view.
         /// </summary>
         public override void Execute(IAIContext context)
         {
@@ -22,7 +22,7 @@ namespace DORSARA
             BasicContextProvider _context = myContext.Enemy;
 
             
-            if (Physics.Linecast(_context.Position.OnlyXZHeight(), player.Position.OnlyXZHeight(), SingletonMonoBehaviour<LayersHelper>.instance.obstacleLayer))
+            if (Physics.Linecast(_context.Position.OnlyXZHeight(), player.GetPosition(_context.Position), SingletonMonoBehaviour<LayersHelper>.instance.obstacleLayer))
             {
                 myContext.Enemy.canSeePlayer = false;
             }
