@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using DORSARA;
 using Rewired;
 using UnityEngine;
@@ -64,6 +65,7 @@ namespace Example
                         P.SetAxis(a[1], float.Parse(a[2], CultureInfo.InvariantCulture));
                         Say("axis " + a[1] + " = " + a[2]); return true;
                     case "click": Click(string.Join(" ", a.Skip(1))); return true;
+                    case "set": Set(a[1], a[2]); return true;
                     case "aim": Aim(float.Parse(a[1], CultureInfo.InvariantCulture), float.Parse(a[2], CultureInfo.InvariantCulture)); return true;
                     case "state": Say(State()); return true;
                     case "quit": Say("quit"); return false;
@@ -81,13 +83,13 @@ namespace Example
         static string F(float f) => ((float)Math.Round(f, 2) + 0f).ToString("0.##", CultureInfo.InvariantCulture);
         static string V(Vector3 v) => "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")";
 
-        // click NAME [N]: the Nth (default first) active Button whose object is named NAME or whose label reads NAME.
+        // click NAME [N]: the Nth (default first) active Button (or Toggle, which it switches) whose object is named NAME or whose label reads NAME.
         public static bool Click(string arg)
         {
             int index = 0;
             var parts = arg.Split(' ');
             if (parts.Length > 1 && int.TryParse(parts[parts.Length - 1], out var k)) { index = k; arg = string.Join(" ", parts.Take(parts.Length - 1)); }
-            var buttons = UnityEngine.Object.FindObjectsOfType<Button>();
+            var buttons = UnityEngine.Object.FindObjectsOfType<Button>().Concat<Selectable>(UnityEngine.Object.FindObjectsOfType<Toggle>()).ToArray();
             var matches = buttons.Where(b => b.gameObject.name == arg).ToList();
             if (matches.Count == 0)
                 matches = buttons.Where(b => b.GetComponentsInChildren<Text>().Any(t => string.Equals(t.text, arg, StringComparison.OrdinalIgnoreCase))).ToList();
@@ -97,7 +99,18 @@ namespace Example
             string scene = SceneManager.GetActiveScene().name;
             ExecuteEvents.Execute(button.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
             string now = SceneManager.GetActiveScene().name;
-            Say("clicked " + button.gameObject.name + (scene != now ? ", scene " + scene + " -> " + now : ""));
+            Say("clicked " + button.gameObject.name + (button is Toggle t ? ", now " + (t.isOn ? "on" : "off") : "") + (scene != now ? ", scene " + scene + " -> " + now : ""));
+            return true;
+        }
+
+        // set NAME VALUE: the active Dropdown (option index) or Slider named NAME takes VALUE as a user picks it.
+        public static bool Set(string name, string value)
+        {
+            var selectable = UnityEngine.Object.FindObjectsOfType<Selectable>().FirstOrDefault(c => c.gameObject.name == name && (c is Dropdown || c is Slider));
+            if (selectable == null) { Say("no active dropdown or slider " + name); return false; }
+            if (!selectable.IsInteractable()) { Say(name + " is not interactable"); return false; }
+            if (selectable is Dropdown d) { d.value = int.Parse(value); Say(name + " = " + d.value); }
+            else { var sl = (Slider)selectable; sl.value = float.Parse(value, CultureInfo.InvariantCulture); Say(name + " = " + F(sl.value)); }
             return true;
         }
 
@@ -109,8 +122,9 @@ namespace Example
             var player = UnityEngine.Object.FindObjectOfType<PlayerBase>();
             var cam = Camera.main;
             if (player == null || cam == null) { Say("no player or camera to aim with"); return; }
+            // the mode is the setting the options write; the player reads it again as after a pause
             PlayerPrefs.SetInt("MouseMode", 2);
-            player.IsHardwareMouse = true;
+            typeof(PlayerBaseCrosshair).GetMethod("SetLegacyMouse", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(player.GetComponent<PlayerBaseCrosshair>(), null);
             Vector3 c = cam.transform.position, f = cam.transform.forward;
             float depth = cam.nearClipPlane + 20f;
             float y = Mathf.Abs(f.y) > 1e-4f ? c.y + (depth - (x - c.x) * f.x - (z - c.z) * f.z) / f.y : 0f;
@@ -154,6 +168,7 @@ namespace Example
                     .Select(r => r._nameText.text + r._valueText.text);
                 s += ", end screen [" + string.Join(", ", rows) + "]";
             }
+            s += Options.State();
             var sel = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
             if (sel != null) s += ", selected " + sel.name;
             return s;

@@ -81,6 +81,7 @@ namespace Example
             B.Add<LevelObjectiveShootsFired>(data, "ObjectiveDescription", "Few shots", "ObjectictiveValueDescription", "SHOTS", "ValueLimit", 20f, "Score", 1, "ObjectiveType", LevelObjectiveBase.Type.UnderInt);
             B.Add<LevelObjectiveTimesReloaded>(data, "ObjectiveDescription", "Few reloads", "ObjectictiveValueDescription", "RELOADS", "ValueLimit", 3f, "Score", 1, "ObjectiveType", LevelObjectiveBase.Type.UnderInt);
             B.Add<LevelBase.LevelBaseChallenges>(data);
+            B.Add<BasicSavingOnLevelLoad>(data);
 
             var player = BuildPlayer();
             var ai = B.Add<AIManager>(B.Go("AIManager"), "_playerAi", player.GetComponent<PlayerAI>());

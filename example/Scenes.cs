@@ -195,6 +195,7 @@ namespace Example
             B.Set(opt, "_firstSelected", optBack.gameObject);
             Btn("UnlockAllLevelsButton", optGo.transform, "UNLOCK ALL LEVELS", opt.OnlockAllLevels);
             options.onClick.AddListener(() => { select.Deactivate(options.gameObject); opt.Activate(options.gameObject); });
+            Options.Build(opt);
 
             var setGo = B.Ui("SettingsPanel", optGo.transform);
             var settings = B.Add<SettingOptionsBase>(setGo);
@@ -316,14 +317,14 @@ namespace Example
 
         // ---- small UI pieces ----
 
-        static Text Txt(string name, Transform parent, string text)
+        internal static Text Txt(string name, Transform parent, string text)
         {
             var t = B.Add<Text>(B.Ui(name, parent));
             t.text = text;
             return t;
         }
 
-        static Button Btn(string name, Transform parent, string label, Action onClick)
+        internal static Button Btn(string name, Transform parent, string label, Action onClick)
         {
             var go = B.Ui(name, parent);
             B.Add<Image>(go);

@@ -152,6 +152,7 @@ public sealed class MainMenuManagerBase : MonoBehaviour {
     /// </summary>
     public void ConfirmedStartNewGame()
     {
+        GlobalGameStatistics.Instance.LoadData();
         GlobalGameStatistics.Instance.NewSaveData();
         GlobalGameStatistics.Instance.CurrentLevel = 0;
         GlobalGameStatistics.Instance._playerData.HasSavedGame = true;
@@ -210,7 +211,6 @@ public sealed class MainMenuManagerBase : MonoBehaviour {
         ConfirmNewDifficulty.Hide();
         oldDiff = GlobalGameStatistics.Instance.GetDiffuculty();
         GlobalGameStatistics.Instance.SetDiffuculty(_difficulty);
-        GlobalGameStatistics.Instance.LoadData();
 
         // An existing save for this difficulty asks for confirmation before it is overwritten; the
         // menu buttons stay disabled until a dialog button re-enables them.

@@ -255,9 +255,7 @@ namespace DORSARA
 
         public void UnlockAllUpgrades()
         {
-            // The loop stops before index 19, so the last entry of the 20-element array is not
-            // unlocked by this call.
-            for (int i = 4; i < 19; i++)
+            for (int i = 4; i < 20; i++)
             {
                 _playerData.WeaponObjectIsLocked[i] = false;
             }

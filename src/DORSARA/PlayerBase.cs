@@ -196,11 +196,10 @@ namespace DORSARA
 			_crossHairPosition = transform.position;
 			GlobalEnemyManager.Instance.RegisterPlayer(this);
 			GlobalGameStatistics.Instance._playerData.SETTINGDifficulty = Difficulty;
-			// A missing key reads as 0, so the hardware mouse stays off until the preference is
-			// stored with a non-zero value.
-			var mouseMode = PlayerPrefs.GetInt("HardWareMouse");
+			// The options store the mouse mode (default 1); mode 2 is the hardware cursor.
+			var mouseMode = PlayerPrefs.GetInt("MouseMode", 1);
 
-			if (mouseMode == 0)
+			if (mouseMode != 2)
 				IsHardwareMouse = false;
 			else
 				IsHardwareMouse = true;

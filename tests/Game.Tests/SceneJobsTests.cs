@@ -39,7 +39,7 @@ namespace Game.Tests
         [Fact]
         public void ALockedWeaponIsRefusedWithTooFewPointsAndUnlockedThroughTheConfirmDialog()
         {
-            LoadLevel(points: 500);
+            LoadLevel(points: 3);
             var shotgun = GameData.Shotgun.UnlockCost;
             Click("Shotgun");
             Assert.Equal(1f, Alpha("NotEnoughPoints"));
@@ -47,7 +47,7 @@ namespace Game.Tests
             Click("NotEnoughPointsOk");
             Assert.Equal(0f, Alpha("NotEnoughPoints"));
             Assert.True(Stats.IsWeaponLocked(1));
-            Assert.Equal(500, Stats.PlayerGamePoints);
+            Assert.Equal(3, Stats.PlayerGamePoints);
 
             Stats.PlayerGamePoints = shotgun + 50;
             Click("Shotgun");
@@ -65,7 +65,7 @@ namespace Game.Tests
         [Fact]
         public void AnUpgradeSlotButtonBuysThatUpgradeAtItsSlotsCost()
         {
-            LoadLevel(points: 120);
+            LoadLevel(points: 2);
             Click("PistolUpgrades");
             Click("PistolFirerate");
             Assert.Equal(1f, Alpha("NotEnoughPoints"));
@@ -75,7 +75,7 @@ namespace Game.Tests
             Click("PistolClipsize");
             Click("UpgradeYes");
             Assert.False(Stats.IsWeaponLocked((int)WeaponItemData.Upgrade.PistolClipsize));
-            Assert.Equal(20, Stats.PlayerGamePoints);
+            Assert.Equal(0, Stats.PlayerGamePoints);
             Click("PistolUpgradeBack");
             Click("Pistol");
             Engine.Run(90);

@@ -15,6 +15,7 @@ namespace UnityEngine.UI
         bool m_WholeNumbers;
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 
+        public float minValue { get => m_MinValue; set { if (m_MinValue == value) return; m_MinValue = value; Set(m_Value); } }
         public float maxValue { get => m_MaxValue; set { if (m_MaxValue == value) return; m_MaxValue = value; Set(m_Value); } }
         public virtual float value { get => m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; set => Set(value); }
 

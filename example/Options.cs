@@ -1,0 +1,64 @@
+using System;
+using System.Linq;
+using _DORSARA.LevelSelectMenuFinal.Scripts;
+using _DORSARA.MainMenuFinal.Scripts;
+using DORSARA;
+using Rewired.UI.ControlMapper;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Example
+{
+    // What the options panel's scripts serve besides its toggles and dropdowns: the stored settings applied at the
+    // menu's start, the music, sound, gamma and aim sliders, control remapping and the debug section's buttons.
+    public static class Options
+    {
+        public static void Build(OptionSettingBase opt)
+        {
+            var panel = opt.transform;
+            B.Add<LoadPreferenceAtStart>(B.Go("LoadPreferences", panel));
+
+            // each slider loads its setting at Start and writes it back on change (the music and sound to the mixer)
+            Slider(panel, "MusicSlider", -80f, 0f, "PLAYERSETTING_MUSICVOLUME", s => s.ChangeValueMusicVolume());
+            Slider(panel, "SoundSlider", 0f, 1f, "PLAYERSETTING_SOUNDVOLUME", s => s.ChangeValueSoundVolume());
+            Slider(panel, "GammaSlider", 0f, 1f, "PLAYERSETTING_BRIGHTNESS", s => s.ChangeValueGammaBrightness());
+            Slider(panel, "AimSlider", 1f, 10f, "PLAYERSETTING_AIMSENSITIVITY", s => s.ChangeValueAimSensitivity());
+
+            // the rebinding screen sits beside the panel, which it hides while open; its close hands back the panel
+            var mapper = B.Add<ControlMapper>(B.Ui("ControlMapper", panel.parent));
+            var binding = B.Add<ControlBindingBase>(opt.gameObject, "ControlMapper", mapper, "CanvasGroup", opt.GetComponent<CanvasGroup>());
+            Scenes.Btn("ControlsButton", panel, "CONTROLS", binding.OpenControlBinding);
+            mapper.onScreenClosed.AddListener(binding.CloseControlBinding);
+            Scenes.Btn("ControlMapperCloseButton", mapper.transform, "DONE", () => mapper.Close(true));
+
+            Scenes.Btn("UnlockAllWeaponsButton", panel, "UNLOCK ALL WEAPONS", opt.OnlockAllWeapons);
+            Scenes.Btn("UnlockAllUpgradesButton", panel, "UNLOCK ALL UPGRADES", opt.OnlockAllUpgrades);
+        }
+
+        static void Slider(Transform parent, string name, float min, float max, string setting, Action<ChangeSliderGameSetting> changed)
+        {
+            var go = B.Ui(name, parent);
+            var slider = B.Add<Slider>(go, "minValue", min, "maxValue", max);
+            B.Add<SliderUICounter>(go, "Slider", slider, "SliderValueText", Scenes.Txt("Value", go.transform, ""), "ValueType", LevelObjectiveBase.Type.Null);
+            var s = B.Add<ChangeSliderGameSetting>(go, setting, true);
+            slider.onValueChanged.AddListener(_ => changed(s));
+        }
+
+        // For `state` while the options panel is open: the settings as the game holds them, and the mixer's values.
+        public static string State()
+        {
+            var opt = UnityEngine.Object.FindObjectOfType<OptionSettingBase>();
+            var g = GlobalGameStatistics.Instance;
+            var mapper = UnityEngine.Object.FindObjectOfType<ControlMapper>();
+            if (opt == null || g == null || !opt.GetComponent<CanvasGroup>().interactable && !mapper.isOpen) return "";
+            var d = g._playerData;
+            g.audioMixerMusic.GetFloat("MusicVolume", out var music);
+            g.audioMixerMusic.GetFloat("SoundVolume", out var sound);
+            return ", options [music " + d.SETTINGMusicVolume + " (mixer " + music + "), sound " + d.SETTINGSoundVolume + " (mixer " + sound + ")"
+                   + ", gamma " + d.SETTINGGammaBrightness + ", aim " + d.SETTINGAimSensitivity + ", mouse mode " + PlayerPrefs.GetInt("MouseMode", 1)
+                   + ", legacy aim " + PlayerPrefs.GetInt("LegacyMouseAim", 0) + ", vsync " + QualitySettings.vSyncCount + ", quality " + QualitySettings.GetQualityLevel()
+                   + ", god mode " + d.DEBUG_Godmode + ", unlocked " + d.WeaponObjectIsLocked.Count(l => !l) + "/" + d.WeaponObjectIsLocked.Length
+                   + (mapper.isOpen ? ", controls open" : "") + "]";
+        }
+    }
+}
