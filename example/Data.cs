@@ -14,9 +14,9 @@ namespace Example
         static GameData() { Engine.Resetting += Clear; }
 
         public static WeaponItemData Pistol => _pistol ?? (_pistol = Weapon("Pistol", WeaponItemData.Type.Pistol, false, 0, 12, 15, 1.2f, 60f, 12, 16, 0.25f, 0.18f, 1f, 0));
-        public static WeaponItemData Shotgun => _shotgun ?? (_shotgun = Weapon("Shotgun", WeaponItemData.Type.Shotgun, false, 200, 6, 8, 1.6f, 50f, 6, 8, 0.8f, 0.6f, 1f, 5));
-        public static WeaponItemData Rifle => _rifle ?? (_rifle = Weapon("Rifle", WeaponItemData.Type.Rifle, true, 500, 30, 40, 1.8f, 45f, 30, 40, 0.12f, 0.09f, 1f, 15));
-        public static WeaponItemData SMG => _smg ?? (_smg = Weapon("SMG", WeaponItemData.Type.SMG, true, 300, 25, 35, 1.4f, 55f, 25, 35, 0.08f, 0.06f, 1f, 10));
+        public static WeaponItemData Shotgun => _shotgun ?? (_shotgun = Weapon("Shotgun", WeaponItemData.Type.Shotgun, false, 200, 6, 8, 1.6f, 50f, 6, 8, 0.8f, 0.6f, 1f, 2));
+        public static WeaponItemData Rifle => _rifle ?? (_rifle = Weapon("Rifle", WeaponItemData.Type.Rifle, true, 500, 30, 40, 1.8f, 45f, 30, 40, 0.12f, 0.09f, 1f, 6));
+        public static WeaponItemData SMG => _smg ?? (_smg = Weapon("SMG", WeaponItemData.Type.SMG, true, 300, 25, 35, 1.4f, 55f, 25, 35, 0.08f, 0.06f, 1f, 4));
 
         public static WeaponItemData[] Weapons => new[] { Pistol, Shotgun, Rifle, SMG };
 

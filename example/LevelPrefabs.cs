@@ -295,7 +295,7 @@ namespace Example
                 var upgrade = Ui<WeaponSelectWindowUpgrade>(data.ItemName + "Upgrade", go.transform);
                 Art(upgrade, "_rectTransform", "_canvasGroup", "_startObject");
                 B.Set(upgrade, "_upgradesDisplay", Upgrades(upgrade.transform));
-                B.Set(upgrade, "_upgradesCost", new[] { 2, 3, 4, 5 });
+                B.Set(upgrade, "_upgradesCost", new[] { 1, 2, 3, 4 });
                 B.Set(window, "_selectWindowUpgrade", upgrade);
                 B.Add<Button>(w).onClick.AddListener(window.StartGameWithWeapon);
                 Button(data.ItemName + "Upgrades", w.transform, window.ShowUpgradeWindow);

@@ -39,7 +39,7 @@ namespace Game.Tests
         [Fact]
         public void ALockedWeaponIsRefusedWithTooFewPointsAndUnlockedThroughTheConfirmDialog()
         {
-            LoadLevel(points: 3);
+            LoadLevel(points: 1);
             var shotgun = GameData.Shotgun.UnlockCost;
             Click("Shotgun");
             Assert.Equal(1f, Alpha("NotEnoughPoints"));
@@ -47,7 +47,7 @@ namespace Game.Tests
             Click("NotEnoughPointsOk");
             Assert.Equal(0f, Alpha("NotEnoughPoints"));
             Assert.True(Stats.IsWeaponLocked(1));
-            Assert.Equal(3, Stats.PlayerGamePoints);
+            Assert.Equal(1, Stats.PlayerGamePoints);
 
             Stats.PlayerGamePoints = shotgun + 50;
             Click("Shotgun");
@@ -65,7 +65,7 @@ namespace Game.Tests
         [Fact]
         public void AnUpgradeSlotButtonBuysThatUpgradeAtItsSlotsCost()
         {
-            LoadLevel(points: 2);
+            LoadLevel(points: 1);
             Click("PistolUpgrades");
             Click("PistolFirerate");
             Assert.Equal(1f, Alpha("NotEnoughPoints"));
