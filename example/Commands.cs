@@ -66,6 +66,7 @@ namespace Example
                     case "click": Click(string.Join(" ", a.Skip(1))); return true;
                     case "aim": Aim(float.Parse(a[1], CultureInfo.InvariantCulture), float.Parse(a[2], CultureInfo.InvariantCulture)); return true;
                     case "state": Say(State()); return true;
+                    case "controller": Say(PlayerExtras.Controller(a.Length > 1 ? a[1] : null)); return true;
                     case "quit": Say("quit"); return false;
                     default: Say("unknown command: " + line); return true;
                 }

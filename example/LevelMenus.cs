@@ -111,6 +111,7 @@ namespace Example
         static ButtonInteractBase Interact(string name, Transform parent, UnityAction onClick)
         {
             var b = Button(name, parent, name, onClick);
+            PlayerExtras.Glyph(b);
             return B.Add<ButtonInteractBase>(b.gameObject, "_button", b, "_canvasGroup", b.GetComponent<CanvasGroup>());
         }
     }

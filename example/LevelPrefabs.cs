@@ -144,6 +144,7 @@ namespace Example
         {
             var go = B.Ui("WeaponPickupUI");
             B.Add<CanvasGroup>(go);
+            PlayerExtras.MouseOrController(go);
             return Prefab(go);
         }
 

@@ -83,6 +83,7 @@ namespace Example
             B.Add<LevelBase.LevelBaseChallenges>(data);
 
             var player = BuildPlayer();
+            PlayerExtras.PlaceWeapon();
             var ai = B.Add<AIManager>(B.Go("AIManager"), "_playerAi", player.GetComponent<PlayerAI>());
             var room = B.Go("AIRoom", null, new Vector3(0, 1, 3));
             room.layer = Layers.Room;
@@ -191,6 +192,7 @@ namespace Example
             LevelPrefabs.Hud(B.Add<PlayerBaseHUD>(go), player);
             LevelPrefabs.KillCam(B.Add<PlayerBaseKillCam>(go), player);
             B.Add<PlayerBasePauseMenu>(go, "_pauseMenuPrefab", LevelMenus.PauseMenu());
+            PlayerExtras.AddTo(go); // punch, weapon pickup, rumble
             return go;
         }
 

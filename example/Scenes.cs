@@ -337,6 +337,7 @@ namespace Example
         static ButtonInteractBase Interact(string name, Transform parent, Action onClick)
         {
             var b = Btn(name, parent, name, onClick);
+            PlayerExtras.Glyph(b);
             return B.Add<ButtonInteractBase>(b.gameObject, "_button", b, "_canvasGroup", b.GetComponent<CanvasGroup>());
         }
 

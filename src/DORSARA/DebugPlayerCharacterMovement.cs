@@ -91,7 +91,7 @@ public class DebugPlayerCharacterMovement : MonoBehaviour {
 	//OnPress Event
 	private void CoverPressedDown() {
 		// A stick magnitude under 0.1 gives no usable dive direction, so the press is ignored.
-		if (_playerBase.InputMove.magnitude < 0.1) {
+		if (_playerBase.InputMove.magnitude < 0.1 || _playerBase.PlayerState == PlayerBase.State.Dead) {
 			return;
 		}
 		

@@ -131,7 +131,7 @@ namespace DORSARA
             }
             if (player.GetButtonUp("Fire02"))
             {
-                if (!_cover.IsValid)
+                if (!_cover.IsValid || _playerBase.PlayerState == PlayerBase.State.Dead)
                     return;
 
                 // Covers shorter than one unit are ignored, so a wall right beside the player does

@@ -73,7 +73,7 @@ namespace DORSARA
 
 		/// <summary>
 		/// Shoots along the same flat ray that PlayerBaseHUD tests for a kill shot. An empty clip
-		/// gives the empty sound and OnWeaponIsEmpty instead.
+		/// gives the empty sound and OnWeaponIsEmpty instead, and a punch in front of the player.
 		/// </summary>
 		private void OnFirePressed()
 		{
@@ -85,6 +85,8 @@ namespace DORSARA
 			{
 				weapon.Empty();
 				_playerBase.Events.EventOnWeaponIsEmpty();
+				var closeCombat = GetComponent<PlayerBaseCloseCombat>();
+				closeCombat.MeeleAttack(transform.position + transform.forward, closeCombat.Range);
 				return;
 			}
 

@@ -1,0 +1,87 @@
+using System.Linq;
+using _DORSARA.LevelSelectMenuFinal.Scripts;
+using DORSARA;
+using Example;
+using Rewired;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The player's own parts in a level: the punch, weapon pickups, the controller UI and rumble, and the dive
+    // that must not bring a dead player back.
+    public class PlayerTests : GameTest
+    {
+        static BasicContextProvider Enemy(string name) => Object.FindObjectsOfType<BasicContextProvider>().Single(e => e.name == name);
+
+        [Fact]
+        public void FiringAnEmptyClipPunchesAndKillsOnlyAnEnemyInReach()
+        {
+            var player = StartLevel();
+            player.WeaponMain.Clip = 0;
+            var enemy = Enemy("Enemy3");
+            FireAt(enemy.transform.position);
+            Engine.Run(30);
+            Assert.True(enemy.isAlive);
+
+            player.transform.position = enemy.transform.position + new Vector3(0, 0, -1);
+            FireAt(enemy.transform.position);
+            Engine.Run(30);
+            Assert.False(enemy.isAlive);
+            Assert.Equal(2, GlobalEnemyManager.Instance.EnemiesAlive);
+        }
+
+        [Fact]
+        public void UsePicksUpTheLevelsWeaponAndADeadEnemysDroppedOneInPlaceOfTheWeaponInHand()
+        {
+            var player = StartLevel();
+            var pistol = player.WeaponMain;
+            player.transform.position = PlayerExtras.LevelPickup;
+            Tap("Use");
+            Assert.Equal(WeaponItemData.Type.Shotgun, player.WeaponMain.WeaponItemData.WeaponType);
+            Assert.False(pistol.IsPickedUp);
+
+            var enemy = Enemy("Enemy2");
+            StepIntoView(enemy);
+            FireAt(enemy.transform.position);
+            Engine.Run(60);
+            Assert.False(enemy.isAlive);
+            player.transform.position = enemy.Weapon.transform.position.OnlyXZ();
+            Tap("Use");
+            Assert.Same(enemy.Weapon, player.WeaponMain);
+        }
+
+        [Fact]
+        public void AGamepadShowsTheControllerIconsAndGlyphsAndRumblesOnAShotAndTheMouseTakesThemBack()
+        {
+            var player = StartLevel();
+            ReInput.SetLastActiveController(ControllerType.Joystick);
+            Engine.Step();
+            FireAt(player.transform.position + new Vector3(0, 0, -5));
+            Assert.Single(Input.Vibrations);
+            Assert.All(Object.FindObjectsOfType<ImageSwitchDisplayMouse>(), i => Assert.Equal(1f, i._controller.alpha));
+            Tap("Options");
+            var glyph = Object.FindObjectsOfType<ChangeControllerGlyphBase>().First();
+            Assert.Same(GlobalGameEventsBase.Instance.GetJoystickGlyphWindows(glyph.Type), glyph.BaseImage.sprite);
+
+            ReInput.SetLastActiveController(ControllerType.Mouse);
+            Engine.Step();
+            Assert.Equal(0f, glyph.BaseImage.color.a);
+            Tap("Options");
+            FireAt(player.transform.position + new Vector3(0, 0, -5));
+            Assert.Single(Input.Vibrations);
+            Assert.All(Object.FindObjectsOfType<ImageSwitchDisplayMouse>(), i => Assert.Equal(1f, i._mouse.alpha));
+        }
+
+        [Fact]
+        public void ADiveAfterDeathLeavesThePlayerDead()
+        {
+            var player = StartLevel();
+            player.Events.EventOnDied(player.transform.position);
+            Input.SetAxis("MoveX", -1f);
+            Tap("Fire02");
+            Engine.Run(60);
+            Assert.Equal(PlayerBase.State.Dead, player.PlayerState);
+        }
+    }
+}
