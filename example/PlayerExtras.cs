@@ -22,10 +22,10 @@ namespace Example
             B.Add<PlayerBaseJoystickVibration>(player);
         }
 
-        // A shotgun lies on the floor with its prompt shown.
+        // A rifle lies on the floor with its prompt shown.
         public static void PlaceWeapon()
         {
-            var weapon = Object.Instantiate((GameObject)Resources.Load("PickupShotgunBase", typeof(GameObject)), LevelPickup + new Vector3(0, 0.1f, 0), Quaternion.identity);
+            var weapon = Object.Instantiate((GameObject)Resources.Load("PickupRifleBase", typeof(GameObject)), LevelPickup + new Vector3(0, 0.1f, 0), Quaternion.identity);
             weapon.GetComponent<WeaponPickupUIBase>().IsOnGround = true;
         }
 

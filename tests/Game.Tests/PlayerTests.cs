@@ -38,7 +38,7 @@ namespace Game.Tests
             var pistol = player.WeaponMain;
             player.transform.position = PlayerExtras.LevelPickup;
             Tap("Use");
-            Assert.Equal(WeaponItemData.Type.Shotgun, player.WeaponMain.WeaponItemData.WeaponType);
+            Assert.Equal(WeaponItemData.Type.Rifle, player.WeaponMain.WeaponItemData.WeaponType);
             Assert.False(pistol.IsPickedUp);
 
             var enemy = Enemy("Enemy2");
