@@ -62,10 +62,13 @@ namespace Game.Tests
             Assert.All(Object.FindObjectsOfType<ImageSwitchDisplayMouse>(), i => Assert.Equal(1f, i._controller.alpha));
             Tap("Options");
             var glyph = Object.FindObjectsOfType<ChangeControllerGlyphBase>().First();
-            Assert.Same(GlobalGameEventsBase.Instance.GetJoystickGlyphWindows(glyph.Type), glyph.BaseImage.sprite);
+            var pad = GlobalGameEventsBase.Instance.GetJoystickGlyphWindows(glyph.Type);
+            Assert.Same(pad, glyph.BaseImage.sprite);
+            Assert.Equal(1f, glyph.BaseImage.color.a);
 
             ReInput.SetLastActiveController(ControllerType.Mouse);
             Engine.Step();
+            Assert.NotSame(pad, glyph.BaseImage.sprite);
             Assert.Equal(0f, glyph.BaseImage.color.a);
             Tap("Options");
             FireAt(player.transform.position + new Vector3(0, 0, -5));
