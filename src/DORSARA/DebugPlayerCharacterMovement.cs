@@ -90,7 +90,8 @@ public class DebugPlayerCharacterMovement : MonoBehaviour {
 	
 	//OnPress Event
 	private void CoverPressedDown() {
-		// A stick magnitude under 0.1 gives no usable dive direction, so the press is ignored.
+		// A stick magnitude under 0.1 gives no usable dive direction, and a dead player does not
+		// dive, so the press is ignored.
 		if (_playerBase.InputMove.magnitude < 0.1 || _playerBase.PlayerState == PlayerBase.State.Dead) {
 			return;
 		}
