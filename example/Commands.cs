@@ -69,6 +69,7 @@ namespace Example
                     case "set": Set(a[1], a[2]); return true;
                     case "aim": Aim(float.Parse(a[1], CultureInfo.InvariantCulture), float.Parse(a[2], CultureInfo.InvariantCulture)); return true;
                     case "state": Say(State()); return true;
+                    case "controller": Say(PlayerExtras.Controller(a.Length > 1 ? a[1] : null)); return true;
                     case "quit": Say("quit"); return false;
                     case "player": _player = int.Parse(a[1]); try { return Run(string.Join(" ", a.Skip(2))); } finally { _player = 0; }
                     default: Say("unknown command: " + line); return true;

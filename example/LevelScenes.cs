@@ -87,6 +87,7 @@ namespace Example
 
             var player = BuildPlayer();
             if (twoPlayers) CameraCoop.Join(player);
+            PlayerExtras.PlaceWeapon();
             var ai = B.Add<AIManager>(B.Go("AIManager"), "_playerAi", player.GetComponent<PlayerAI>());
             // the rooms as the walls part them: the front room and the three back rooms behind its doorways, each an
             // AIRoom whose neighbours are the rooms its doorways open to; their solid boxes are on the Room layer that
@@ -208,6 +209,7 @@ namespace Example
             LevelPrefabs.Hud(B.Add<PlayerBaseHUD>(go), player);
             LevelPrefabs.KillCam(B.Add<PlayerBaseKillCam>(go), player);
             B.Add<PlayerBasePauseMenu>(go, "_pauseMenuPrefab", LevelMenus.PauseMenu());
+            PlayerExtras.AddTo(go); // punch, weapon pickup, rumble
             return go;
         }
 
