@@ -43,11 +43,6 @@ namespace DORSARA
 			GlobalGameStatistics.Instance.SetMenuLayout();
 			GlobalEnemyManager.Instance.PlayerBase.PlayerState = PlayerBase.State.Freeze;
 
-			// LevelCompleted is still false on the first clear, which is the only time an unlock
-			// is flagged.
-			if (GlobalGameStatistics.Instance.Stats.LevelCompleted == false)
-				GlobalGameStatistics.Instance.DidWeUnlockALevel = true;
-
 			GlobalGameStatistics.Instance.AddLevelCleared(GlobalGameStatistics.Instance.CurrentLevel);
 			// This must run before the high score is sent, because it sets the leaderboard slot
 			// passed on the next line.

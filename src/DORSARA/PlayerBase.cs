@@ -332,9 +332,13 @@ namespace DORSARA
 
 			// The next level unlocks only when the current one is the highest unlocked, so
 			// replaying an earlier level changes nothing.
+			// That unlock is flagged for the level select, which gives its point once.
 			if (GlobalGameStatistics.Instance.CurrentLevel == GlobalGameStatistics.Instance._playerData.LevelsUnlocked)
+			{
 				GlobalGameStatistics.Instance._playerData.LevelsUnlocked =
 					GlobalGameStatistics.Instance.CurrentLevel + 1;
+				GlobalGameStatistics.Instance.DidWeUnlockALevel = true;
+			}
 		}
 
 		/// <summary>

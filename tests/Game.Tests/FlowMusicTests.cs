@@ -1,0 +1,60 @@
+using DORSARA;
+using Example;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The flow around the levels: the music each scene plays, the buy prompt of the first level, the room
+    // between levels walked to its exit, and the level select's unlock point given once.
+    public class FlowMusicTests : GameTest
+    {
+        static void RunUntilScene(string name)
+        {
+            for (int i = 0; i < 900 && Scene != name; i++) Engine.Step();
+            Assert.Equal(name, Scene);
+        }
+
+        // From the level select: the first level with the pistol, cleared, its end screen up.
+        static void PlayAndClearFirstLevel()
+        {
+            Click(GameData.Levels.LevelItemData[0].SimpleName);
+            Click("StartLevelButton");
+            Engine.Run(2);
+            Pick("Pistol");
+            ClearLevel();
+        }
+
+        static void ClearLevel()
+        {
+            GlobalEnemyManager.Instance.KillAllEnemies();
+            for (int i = 0; i < 900 && Object.FindObjectOfType<LevelDataBaseUI>() == null; i++) Engine.Step();
+            Engine.Run(200);
+        }
+
+        [Fact]
+        public void AReplayAfterAFirstClearLeftForTheMenuDoesNotGiveTheUnlockPointAgain()
+        {
+            Scenes.RegisterAll();
+            Scenes.StartAt(Scenes.MainMenu);
+            Engine.Run(10);
+            PlayAndClearFirstLevel();
+            int points = Stats.PlayerGamePoints;      // the challenges' points
+            Click("RestartLevel");
+            Engine.Run(2);
+            Pick("Pistol");
+            Tap("Options");
+            Click("ExitToMenu");
+            RunUntilScene(Scenes.MainMenu);
+            Engine.Run(120);
+            Assert.Equal(points + 1, Stats.PlayerGamePoints); // the level select's point for the unlocked level
+
+            PlayAndClearFirstLevel();                 // the challenges are met already: no point
+            Click("Continue");
+            RunUntilScene(Scenes.MainMenu);           // the first clear's cutscene, then the level select
+            Engine.Run(120);
+            Assert.Equal(points + 1, Stats.PlayerGamePoints);
+            Assert.Equal(1, Stats._playerData.LevelsUnlocked);
+        }
+    }
+}
