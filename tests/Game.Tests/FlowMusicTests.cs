@@ -56,5 +56,25 @@ namespace Game.Tests
             Assert.Equal(points + 1, Stats.PlayerGamePoints);
             Assert.Equal(1, Stats._playerData.LevelsUnlocked);
         }
+
+        [Fact]
+        public void AfterTheTalkInTheRoomBetweenLevelsThePlayerWalksToTheExit()
+        {
+            Scenes.RegisterAll();
+            Scenes.StartAt(InterRoom.Name);
+            GameManager.Instance.SelectWeaponOnLevelLoad = true;
+            Stats.CurrentLevel = 1;
+            Engine.Step();
+            Stats.SetMenuLayout();                    // as the level end screen leaves the input
+            Engine.Run(60);                           // the intro hands the player control
+            Tap("Use");
+            Click("ContinueConversation");
+            Input.SetAxis("MoveY", 1);
+            for (int i = 0; i < 600 && Player.transform.position.z < InterRoom.ExitPosition.z; i++) Engine.Step();
+            Input.SetAxis("MoveY", 0);
+            Tap("Use");
+            Engine.Run(2);
+            Assert.Equal(Scenes.MainMenu, Scene);
+        }
     }
 }
