@@ -154,6 +154,7 @@ namespace Example
                     .Select(r => r._nameText.text + r._valueText.text);
                 s += ", end screen [" + string.Join(", ", rows) + "]";
             }
+            s += MusicPrompts.State();
             var sel = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
             if (sel != null) s += ", selected " + sel.name;
             return s;

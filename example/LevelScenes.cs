@@ -92,6 +92,7 @@ namespace Example
             B.Add<AIRoom>(room, "AiManager", ai, "_nearbyRooms", new AIRoom[0], "characterLayers", (LayerMask)Layers.Mask(Layers.Player, Layers.Enemy));
             var types = new[] { EnemyWeaponEquip.Type.Pistol, EnemyWeaponEquip.Type.SMG, EnemyWeaponEquip.Type.Shotgun };
             for (int i = 0; i < EnemyStarts.Length; i++) BuildEnemy("Enemy" + (i + 1), EnemyStarts[i], types[i], ai, Doorways[i]);
+            MusicPrompts.Level(level);
         }
 
         static GameObject Block(string name, Vector3 pos, Vector3 size, int layer)

@@ -49,7 +49,6 @@ namespace Example
             GameObject root = null;
             Engine.Build(() => root = BuildManagers());
             UnityEngine.Object.DontDestroyOnLoad(root);
-            UnityEngine.Object.DontDestroyOnLoad(UnityEngine.Object.FindObjectOfType<LevelMusic>());
             SceneManager.LoadScene(scene);
         }
 
@@ -72,10 +71,6 @@ namespace Example
             var es = B.Go("EventSystem", root.transform);
             B.Add<EventSystem>(es);
             B.Add<StandaloneInputModule>(es);
-
-            var music = B.Go("LevelMusic");
-            B.Add<AudioSource>(music);
-            B.Add<LevelMusic>(music, "MusicList", LevelMusic.Playlist.Casino);
             return root;
         }
 
@@ -96,7 +91,8 @@ namespace Example
             start.gameObject.SetActive(false);
             B.Add<IntroManagerStory>(intro, "videoCamera", videoCam, "menuCamera", menuCam, "video", video, "mainMenuView", start,
                 "menuCanvas", canvas, "LevelMenu", start.gameObject,
-                "backrop01", B.Add<AudioSource>(B.Go("Backdrop01", intro.transform)), "backrop02", B.Add<AudioSource>(B.Go("Backdrop02", intro.transform)));
+                "backrop01", B.Add<AudioSource>(B.Go("Backdrop01", intro.transform), "clip", MusicPrompts.Clip("Backdrop01"), "loop", true),
+                "backrop02", B.Add<AudioSource>(B.Go("Backdrop02", intro.transform), "clip", MusicPrompts.Clip("Backdrop02"), "loop", true));
             BuildMenuObjects();
         }
 
@@ -105,6 +101,7 @@ namespace Example
         {
             MainCamera();
             BuildMenuObjects();
+            MusicPrompts.Stop(); // a level's track ends at the menu
         }
 
         static Camera MainCamera()
@@ -312,6 +309,9 @@ namespace Example
             var cut = B.Add<CutsceneVideoPlayerBase>(go, "_VideoPlayer", video, "LevelToLoad", next);
             var canvas = B.Add<Canvas>(B.Ui("CutsceneCanvas"));
             Btn("SkipButton", canvas.transform, "SKIP", cut.SkipCutscene);
+            MusicPrompts.Stop(); // the video carries its own sound
+            B.Add<CutsceneTextIntroBase>(go, "_text", Txt("IntroText", canvas.transform, ""), "_Datetext", Txt("DateText", canvas.transform, ""),
+                "_IntroTexts", Array.ConvertAll(GameData.Levels.LevelItemData, l => new CutsceneTextIntroBase.IntroText { Index = l.LevelIndex, Text = l.LevelNameLocation, DateText = "LEVEL " + (l.LevelIndex + 1) }));
         }
 
         // ---- small UI pieces ----

@@ -76,5 +76,47 @@ namespace Game.Tests
             Engine.Run(2);
             Assert.Equal(Scenes.MainMenu, Scene);
         }
+
+        [Fact]
+        public void TheLevelPlaysItsTrackThroughTheMusicMixerTheClearFadesItAndTheCutsceneAndMenuEndIt()
+        {
+            Scenes.RegisterAll();
+            Scenes.StartAt(Scenes.MainMenu);
+            Engine.Run(10);
+            Assert.DoesNotContain("music", MusicPrompts.State());
+            Click(GameData.Levels.LevelItemData[0].SimpleName);
+            Click("StartLevelButton");
+            Engine.Run(2);
+            Pick("Pistol");
+            Stats.GAMESETTINGMUSIC = -20f;           // the options' music slider
+            Assert.Contains("music Warehouse volume 1 mixer MusicVolume -20", MusicPrompts.State());
+            var music = Object.FindObjectOfType<LevelMusic>();
+
+            GlobalEnemyManager.Instance.KillAllEnemies();
+            Engine.Run(120);                          // the clear fades the track out in a second
+            Assert.False(music._audioSource.isPlaying);
+            Assert.Equal(1f, music._audioSource.volume);
+            for (int i = 0; i < 900 && Object.FindObjectOfType<LevelDataBaseUI>() == null; i++) Engine.Step();
+            Engine.Run(200);
+            Click("Continue");
+            Engine.Run(2);
+            Assert.Equal("Cutscene02", Scene);
+            Assert.True(music == null);               // the cutscene's LevelMusicStop ended it
+            Assert.Contains("intro text \"LEVEL 1: Warehouse, Docks\"", MusicPrompts.State());
+        }
+
+        [Fact]
+        public void WithPointsAndNoWeaponBoughtTheBuyPromptShowsUntilTheLevelStartsAndTheTriggerShowsTheTutorial()
+        {
+            LoadLevel(points: 5000);
+            Assert.Contains("prompts [WeaponBuyPrompt]", MusicPrompts.State());
+            Pick("Pistol");
+            Assert.DoesNotContain("prompts", MusicPrompts.State());
+
+            Player.transform.position = MusicPrompts.TutorialTriggerPosition;
+            Engine.Run(2);
+            Assert.Contains("prompts [TutorialPrompt]", MusicPrompts.State());
+            Assert.True(Stats._playerData.HasShowedTutorial01);
+        }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for Unity's audio (AudioSource, AudioClip and UnityEngine.Audio.AudioMixer). Nothing sounds:
-// a source plays for its clip's length in scaled time, then stops (or wraps when looping); mixers keep the
+// Stand-in for Unity's audio (AudioSource, AudioClip and UnityEngine.Audio.AudioMixer and its groups). Nothing
+// sounds: a source plays for its clip's length in scaled time, then stops (or wraps when looping); mixers keep the
 // values set on them.
 using System.Collections.Generic;
 
@@ -8,6 +8,8 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public float length { get; private set; }
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
+            new AudioClip { name = name, length = (float)lengthSamples / frequency };
     }
 
     public class AudioSource : Behaviour
@@ -25,6 +27,7 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
+        public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
         public float time { get; set; }
         public bool isPlaying => (m_Playing || oneShots.Count > 0) && !m_Paused;
 
@@ -74,5 +77,12 @@ namespace UnityEngine.Audio
     {
         readonly Dictionary<string, float> values = new Dictionary<string, float>();
         public bool SetFloat(string name, float value) { values[name] = value; return true; }
+        public bool GetFloat(string name, out float value) => values.TryGetValue(name, out value);
+        public AudioMixerGroup[] FindMatchingGroups(string subPath) => new[] { new AudioMixerGroup { audioMixer = this, name = subPath } };
+    }
+
+    public class AudioMixerGroup : Object
+    {
+        public AudioMixer audioMixer { get; internal set; }
     }
 }
