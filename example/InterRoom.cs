@@ -42,6 +42,14 @@ namespace Example
             var floor = B.Go("Floor", null, new Vector3(0, -0.5f, 0));
             floor.layer = Layers.Floor;
             B.Add<BoxCollider>(floor).size = new Vector3(20, 1, 20);
+            // the walls, so the walk to the exit stays on the floor
+            foreach (var (pos, size) in new[] { (new Vector3(0, 1.5f, 10), new Vector3(20, 3, 1)), (new Vector3(0, 1.5f, -10), new Vector3(20, 3, 1)),
+                (new Vector3(10, 1.5f, 0), new Vector3(1, 3, 20)), (new Vector3(-10, 1.5f, 0), new Vector3(1, 3, 20)) })
+            {
+                var wall = B.Go("Wall", null, pos);
+                wall.layer = Layers.Obstacle;
+                B.Add<BoxCollider>(wall).size = size;
+            }
 
             var player = LevelScenes.BuildPlayer(nonWeaponLevel: true);
             var pb = player.GetComponent<PlayerBase>();

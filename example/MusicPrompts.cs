@@ -15,7 +15,7 @@ namespace Example
     // points but has bought no weapon or no upgrade; walking into it shows the tutorial prompt.
     public static class MusicPrompts
     {
-        public const int IgnoreRaycast = 2;
+        const int IgnoreRaycast = 2;
         public static readonly Vector3 TutorialTriggerPosition = LevelScenes.PlayerStart + new Vector3(0, 0, -4);
 
         static readonly string[] ClipFields = { "_musicCasino", "_musicWarehouse", "_musicApartment", "_musicRestaurant", "_musicStreet",

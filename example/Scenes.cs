@@ -300,7 +300,7 @@ namespace Example
             return ls;
         }
 
-        // A cutscene: a short video whose end (or the skip button) loads the next scene.
+        // A cutscene: a short video whose end (or the skip button) loads the next scene, with the current level's intro text.
         static void BuildCutscene(string name, string next)
         {
             MainCamera();
