@@ -9,7 +9,9 @@ namespace Example
     // Music: each level holds the LevelMusic prefab (the nine tracks, looping, out through the "Music" group of the
     // mixer whose MusicVolume the setting drives) with its level's track; the first player keeps playing across
     // loads, the level clear fades it, and a stopped one starts again on the next load. The menu and the video
-    // cutscenes hold a LevelMusicStop, which ends the level's track (the videos carry their own sound).
+    // cutscenes hold a LevelMusicStop, which ends the level's track (the videos carry their own sound); a LevelMusic
+    // of the menu's own would keep playing into the next level, whose track could then never start. The first scene's
+    // menu music is IntroManagerStory's two backdrops.
     // Prompts: in the first level, a DisplayInfoPromptTrigger south of the start, off the level's paths, on the
     // Ignore Raycast layer: on load it shows the weapon buy prompt while a weapon is to be picked and the player has
     // points but has bought no weapon or no upgrade; walking into it shows the tutorial prompt.
