@@ -194,6 +194,7 @@ namespace Example
             s += Steam.State();
             s += CameraCoop.State();
             s += Options.State();
+            s += MusicPrompts.State();
             var sel = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
             if (sel != null) s += ", selected " + sel.name;
             return s;

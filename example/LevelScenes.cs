@@ -102,6 +102,7 @@ namespace Example
             for (int i = 0; i < EnemyStarts.Length; i++) enemies[i] = BuildEnemy("Enemy" + (i + 1), EnemyStarts[i], types[i], ai, Doorways[i]);
             Enemies.Build(level, ai, enemies);
             Bosses.Build(level, player);
+            MusicPrompts.Level(level);
         }
 
         static AIRoom Room(string name, Vector3 pos, Vector3 size, AIManager ai, params AIRoom[] nearby)
