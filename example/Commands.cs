@@ -66,6 +66,9 @@ namespace Example
                     case "click": Click(string.Join(" ", a.Skip(1))); return true;
                     case "aim": Aim(float.Parse(a[1], CultureInfo.InvariantCulture), float.Parse(a[2], CultureInfo.InvariantCulture)); return true;
                     case "state": Say(State()); return true;
+                    case "key": case "keyup": Key(a[1], cmd == "key"); return true;
+                    case "mouse": case "mouseup": Input.HoldMouse(int.Parse(a[1]), cmd == "mouse"); Say(cmd + " " + a[1]); return true;
+                    case "show": Say(Show(a[1])); return true;
                     case "quit": Say("quit"); return false;
                     default: Say("unknown command: " + line); return true;
                 }
@@ -120,6 +123,34 @@ namespace Example
             Say("mouse at screen (" + F(screen.x) + ", " + F(screen.y) + "), crosshair to " + V(target));
         }
 
+        // key NAME / keyup NAME: holds a keyboard key (KeyCode name) down or lets it go; mouse N / mouseup N: the same for a mouse button.
+        static void Key(string name, bool down)
+        {
+            if (!Enum.TryParse<KeyCode>(name, true, out var key)) { Say("no key " + name); return; }
+            Input.Hold(key, down);
+            Say((down ? "key " : "keyup ") + key);
+        }
+
+        // show NAME: an active object's place and turn, and the value of its light, text, slider, post volume and frame cap.
+        public static string Show(string name)
+        {
+            var go = GameObject.Find(name);
+            if (go == null) return "no active object " + name;
+            var s = name + " at " + V(go.transform.position) + " turn " + V(go.transform.eulerAngles);
+            var light = go.GetComponent<Light>();
+            if (light != null) s += ", light " + F(light.intensity);
+            var text = go.GetComponent<Text>();
+            if (text != null) s += ", text \"" + text.text + "\"";
+            var slider = go.GetComponent<Slider>();
+            if (slider != null) s += ", slider " + F(slider.value);
+            var volume = go.GetComponent<UnityEngine.Rendering.PostProcessing.PostProcessVolume>();
+            if (volume != null) s += ", volume weight " + F(volume.weight);
+            var layer = go.GetComponent<UnityEngine.Rendering.PostProcessing.PostProcessLayer>();
+            if (layer != null) s += ", grayscale blend " + F(layer.context.propertySheets.Get(Shader.Find("Hidden/Custom/Grayscale")).properties.GetFloat("_Blend"));
+            if (go.GetComponent<FPSCap>() != null) s += ", target frame rate " + Application.targetFrameRate;
+            return s;
+        }
+
         public static string State()
         {
             var s = "scene " + SceneManager.GetActiveScene().name + ", timeScale " + F(Time.timeScale);
@@ -146,6 +177,7 @@ namespace Example
                          + " shots " + st.BulletsFired + " deaths " + st.TimesDied + " completed " + st.LevelCompleted
                          + ", challenges time " + st.IsChallengeTimeComplete + " slowmo " + st.IsChallengeSlowMoComplete + " one-shot " + st.IsChallengeAimComplete + "]";
             }
+            s += World.State();
             // the level end screen: its stat rows as they read, and the three challenges with the points they gave
             var end = UnityEngine.Object.FindObjectOfType<LevelDataBaseUI>();
             if (end != null)

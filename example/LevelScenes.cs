@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using _DORSARA.PropDetail.Scripts;
 using Apex.AI;
 using Apex.AI.Components;
 using DORSARA;
@@ -102,14 +101,12 @@ namespace Example
             return go;
         }
 
-        // Floor, walls, three back rooms, a cover, a door, a breakable prop and a window.
+        // Floor, walls, three back rooms, a cover, and the world around them (doors, props, windows, effects).
         static void BuildRoom()
         {
             Block("Floor", new Vector3(0, -0.5f, 0), new Vector3(40, 1, 40), Layers.Floor);
             Block("WallNorth", new Vector3(0, 1.5f, 14), new Vector3(30, 3, 1), Layers.Obstacle);
-            Block("WallSouth", new Vector3(0, 1.5f, -14), new Vector3(30, 3, 1), Layers.Obstacle);
             Block("WallEast", new Vector3(14, 1.5f, 0), new Vector3(1, 3, 30), Layers.Obstacle);
-            Block("WallWest", new Vector3(-14, 1.5f, 0), new Vector3(1, 3, 30), Layers.Obstacle);
             Block("Cover", new Vector3(8, 0.5f, -2), new Vector3(2, 1, 1), Layers.Obstacle);
             // the back of the room: a wall at z = 4 with three 2 m doorways (x = -9, 0, 9) into three rooms
             Block("WallInnerWest", new Vector3(-12, 1.5f, 4), new Vector3(4, 3, 1), Layers.Obstacle);
@@ -118,31 +115,7 @@ namespace Example
             Block("WallInnerEast", new Vector3(12, 1.5f, 4), new Vector3(4, 3, 1), Layers.Obstacle);
             Block("WallRoomsWest", new Vector3(-4, 1.5f, 9), new Vector3(0.5f, 3, 9), Layers.Obstacle);
             Block("WallRoomsEast", new Vector3(4, 1.5f, 9), new Vector3(0.5f, 3, 9), Layers.Obstacle);
-
-            var door = Block("Door", new Vector3(-13, 1.5f, -8), new Vector3(0.2f, 3, 2), Layers.Obstacle);
-            B.Add<AudioSource>(door);
-            var doorBody = B.Add<Rigidbody>(door);
-            doorBody.isKinematic = true;
-            var behavior = B.Add<DoorBehavior>(door, "Health", 3f, "_doorObject", door.transform, "_rigidBody", doorBody, "_isDestructible", true);
-            LevelPrefabs.Art(behavior, "UIPrompt", "_doorComplete", "_doorBroken", "_doorDestroyed", "_fxParticleSystem", "_doorRayBlocker");
-            B.Add<MeshRenderer>((GameObject)B.Get(behavior, "_doorComplete"));
-
-            var prop = Block("Crate", new Vector3(-8, 0.5f, 2), new Vector3(1, 1, 1), Layers.Obstacle);
-            prop.tag = "Destructible";
-            B.Add<AudioSource>(prop);
-            B.Add<DestructionSystem>(prop, "health", 1);
-
-            var window = B.Go("Window", null, new Vector3(6, 1.5f, 14));
-            var shatter = B.Add<WindowShatterSystemBase>(window, "MeshRenderer", new MeshRenderer[0], "effect", EffectPoolManager.EffectPool.Objects.DestroyWindowsGlass);
-            foreach (var side in new[] { "LeftSide", "RightSide", "MiddleSide", "BottomSide" })
-            {
-                var pane = Block("Window" + side, window.transform.position, new Vector3(1, 1, 0.1f), Layers.Obstacle);
-                pane.transform.SetParent(window.transform, true);
-                pane.tag = "ShatterGlass";
-                B.Add<WindowShatterSingleBase>(pane, "WindowShatterSystem", shatter, "_Alignenment",
-                    side == "LeftSide" ? WindowShatterSingleBase.Alignenment.Left : side == "RightSide" ? WindowShatterSingleBase.Alignenment.Right : WindowShatterSingleBase.Alignenment.Middle);
-                B.Set(shatter, side, pane.transform);
-            }
+            World.Build(); // the south and west walls with their doors, props, windows and effects
         }
 
         // The player and its PlayerBase* components, with the inspector fields they read (a room without weapons sets nonWeaponLevel).

@@ -1,5 +1,6 @@
-// Stand-in for Unity's Post Processing Stack v2 (UnityEngine.Rendering.PostProcessing): volumes, effect settings and
-// parameters hold their values; renderers can be created and called, and nothing is drawn.
+// Stand-in for Unity's Post Processing Stack v2 (UnityEngine.Rendering.PostProcessing): volumes, profiles, effect
+// settings and parameters hold their values; a camera's PostProcessLayer calls, each frame, the renderer (named by the
+// effect's [PostProcess] attribute) of every effect in the profile of each volume with weight above 0; nothing is drawn.
 using System;
 using System.Collections.Generic;
 
@@ -10,7 +11,8 @@ namespace UnityEngine.Rendering.PostProcessing
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
     public sealed class PostProcessAttribute : Attribute
     {
-        public PostProcessAttribute(Type renderer, PostProcessEvent eventType, string menuItem, bool allowInSceneView = true) { }
+        public readonly Type renderer;
+        public PostProcessAttribute(Type renderer, PostProcessEvent eventType, string menuItem, bool allowInSceneView = true) { this.renderer = renderer; }
     }
 
     [Serializable]
@@ -29,12 +31,51 @@ namespace UnityEngine.Rendering.PostProcessing
 
     public abstract class PostProcessEffectRenderer
     {
+        internal abstract void SetSettings(PostProcessEffectSettings settings);
         public abstract void Render(PostProcessRenderContext context);
     }
 
     public abstract class PostProcessEffectRenderer<T> : PostProcessEffectRenderer where T : PostProcessEffectSettings
     {
         public T settings { get; set; }
+        internal override void SetSettings(PostProcessEffectSettings s) => settings = (T)s;
+    }
+
+    public sealed class PostProcessProfile : ScriptableObject
+    {
+        public List<PostProcessEffectSettings> settings = new List<PostProcessEffectSettings>();
+        public T AddSettings<T>() where T : PostProcessEffectSettings
+        {
+            var effect = CreateInstance<T>();
+            settings.Add(effect);
+            return effect;
+        }
+    }
+
+    // On a camera: renders the effects of the volumes each frame (after LateUpdate, as the camera renders).
+    public sealed class PostProcessLayer : MonoBehaviour
+    {
+        readonly Dictionary<PostProcessEffectSettings, PostProcessEffectRenderer> _renderers = new Dictionary<PostProcessEffectSettings, PostProcessEffectRenderer>();
+        // Host API (not Unity): the context the effects rendered into.
+        public readonly PostProcessRenderContext context = new PostProcessRenderContext();
+
+        void LateUpdate()
+        {
+            foreach (var volume in FindObjectsOfType<PostProcessVolume>())
+            {
+                if (volume.weight <= 0f || volume.sharedProfile == null) continue;
+                foreach (var effect in volume.sharedProfile.settings)
+                {
+                    if (!_renderers.TryGetValue(effect, out var renderer))
+                    {
+                        var attribute = (PostProcessAttribute)Attribute.GetCustomAttribute(effect.GetType(), typeof(PostProcessAttribute));
+                        _renderers[effect] = renderer = (PostProcessEffectRenderer)Activator.CreateInstance(attribute.renderer);
+                        renderer.SetSettings(effect);
+                    }
+                    renderer.Render(context);
+                }
+            }
+        }
     }
 
     public sealed class PostProcessRenderContext
@@ -71,5 +112,6 @@ namespace UnityEngine.Rendering.PostProcessing
     public sealed class PostProcessVolume : MonoBehaviour
     {
         [Range(0f, 1f)] public float weight = 1f;
+        public PostProcessProfile sharedProfile;
     }
 }

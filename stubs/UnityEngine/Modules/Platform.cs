@@ -1,6 +1,7 @@
 // Stand-in for Unity's Screen, Resolution, Cursor, QualitySettings and the old Input manager (Input, KeyCode).
 // Screen is 1920x1080 by default and keeps what SetResolution sets. Input reads nothing from a device:
-// it is all false/zero, except the mouse position that the host sets (host API, not Unity: Input.SetMousePosition).
+// it is all false/zero, except the mouse position and the keys and mouse buttons that the host holds down
+// (host API, not Unity: Input.SetMousePosition, Input.Hold, Input.HoldMouse).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -62,6 +63,9 @@ namespace UnityEngine
 
         // Host API (not Unity).
         public static void SetMousePosition(Vector3 position) => mousePosition = position;
+        public static void Hold(KeyCode key, bool down) => Hold((object)key, down);
+        public static void HoldMouse(int button, bool down) => Hold("mouse" + button, down);
+        static void Hold(object k, bool down) { if (down) held.Add(k); else held.Remove(k); }
 
         static bool Down(object k) => held.Contains(k) && !previous.Contains(k);
 
