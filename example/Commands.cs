@@ -68,7 +68,7 @@ namespace Example
                     case "state": Say(State()); return true;
                     case "key": case "keyup": Key(a[1], cmd == "key"); return true;
                     case "mouse": case "mouseup": Input.HoldMouse(int.Parse(a[1]), cmd == "mouse"); Say(cmd + " " + a[1]); return true;
-                    case "show": Say(Show(a[1])); return true;
+                    case "show": Say(Show(string.Join(" ", a.Skip(1)))); return true;
                     case "quit": Say("quit"); return false;
                     default: Say("unknown command: " + line); return true;
                 }

@@ -312,6 +312,7 @@ namespace Example
             var cut = B.Add<CutsceneVideoPlayerBase>(go, "_VideoPlayer", video, "LevelToLoad", next);
             var canvas = B.Add<Canvas>(B.Ui("CutsceneCanvas"));
             Btn("SkipButton", canvas.transform, "SKIP", cut.SkipCutscene);
+            World.Cutscene(); // its camera rig and post effects
         }
 
         // ---- small UI pieces ----

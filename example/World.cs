@@ -122,21 +122,21 @@ namespace Example
             destruction.OnDestruction.AddListener(() => barrel.GetComponent<BoxCollider>().enabled = false);
 
             // a table with bottles, a lamp and a pile of boxes, under the shots: the weapon's 1 m destruction ray breaks them
-            Box("Table", null, new Vector3(7.5f, 0.45f, -11), new Vector3(2.4f, 0.9f, 1), Layers.Obstacle);
-            var bottles = B.Go("Bottles", null, new Vector3(6.7f, 0, -11));
-            var whole = Box("BottlesWhole", bottles.transform, new Vector3(0, 1.1f, 0), new Vector3(0.5f, 0.4f, 0.3f), Layers.Obstacle);
+            Box("Table", null, new Vector3(7.5f, 0.45f, -11.2f), new Vector3(2.4f, 0.9f, 1), Layers.Obstacle);
+            var bottles = B.Go("Bottles", null, new Vector3(6.7f, 0, -11.2f));
+            var whole = Box("BottlesWhole", bottles.transform, new Vector3(0, 1.1f, 0), new Vector3(0.5f, 0.4f, 0.6f), Layers.Obstacle);
             var broken = B.Go("BottlesBroken", bottles.transform, new Vector3(0, 0.95f, 0));
             broken.SetActive(false);
             B.Add<DestructionObjectBase>(bottles, "_orginalObject", whole, "_shatterObject", broken, "_effect", EffectPoolManager.EffectPool.Objects.DestroyGlassBottleA);
 
-            var lamp = B.Go("TableLamp", null, new Vector3(7.5f, 0, -11));
-            var lampBody = Box("LampBody", lamp.transform, new Vector3(0, 1.1f, 0), new Vector3(0.3f, 0.4f, 0.3f), Layers.Obstacle);
+            var lamp = B.Go("TableLamp", null, new Vector3(7.5f, 0, -11.2f));
+            var lampBody = Box("LampBody", lamp.transform, new Vector3(0, 1.1f, 0), new Vector3(0.3f, 0.4f, 0.6f), Layers.Obstacle);
             var lampLight = B.Go("LampLight", lamp.transform, new Vector3(0, 1.4f, 0));
             B.Add<Light>(lampLight);
             B.Add<DestructionObjectTurnOff>(lamp, "_orginalObject", lampLight, "_ParticleSystem", Particles("LampSparks", lamp.transform),
                 "_material", new Material((Shader)null) { name = "LampBroken" }, "_render", B.Add<MeshRenderer>(lampBody));
 
-            var boxes = Box("BoxPile", null, new Vector3(8.3f, 1.1f, -11), new Vector3(0.4f, 0.4f, 0.4f), Layers.Obstacle);
+            var boxes = Box("BoxPile", null, new Vector3(8.3f, 1.1f, -11.2f), new Vector3(0.4f, 0.4f, 0.6f), Layers.Obstacle);
             var stacked = B.Go("BoxesStacked", boxes.transform);
             var fallen = B.Go("BoxesFallen", boxes.transform);
             fallen.SetActive(false);
@@ -216,7 +216,7 @@ namespace Example
             var control = B.Add<CameraSwitchControl>(rig);
             for (int i = 1; i <= 10; i++)
                 B.Set(control, i < 10 ? "Camera" + i : "CameraAnimated", B.Add<Camera>(B.Go(i < 10 ? "Camera" + i : "CameraAnimated", rig.transform)).gameObject);
-            B.Add<PostProcessLayer>(Camera.main.gameObject);
+            B.Add<PostProcessLayer>(GameObject.Find("Main Camera"));
             var grayscale = B.Add<PostProcessVolume>(B.Go("GrayscaleVolume"));
             grayscale.sharedProfile = ScriptableObject.CreateInstance<PostProcessProfile>();
             grayscale.sharedProfile.AddSettings<Grayscale>().blend.value = 1f;
