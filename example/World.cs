@@ -143,7 +143,7 @@ namespace Example
             B.Add<DynamicDestruction>(boxes, "CompleteParts", new[] { stacked }, "DynamicParts", new[] { fallen },
                 "ObjectFx", EffectPoolManager.EffectPool.Objects.DestroyPaperBoxA);
             // a plant whose leaves fly when a shot passes through it
-            var plant = Box("Plant", null, new Vector3(-11, 0.5f, -11), new Vector3(0.6f, 1, 0.6f), Layers.Obstacle);
+            var plant = Box("Plant", null, new Vector3(-11, 0.6f, -11), new Vector3(0.8f, 1.2f, 0.8f), Layers.Obstacle);
             B.Add<DestructionImpact>(plant, "_particleSystem", Particles("Leaves", plant.transform));
 
             // a chair behind the middle room's enemy: a body thrown into it (a HitBox faster than 1 m/s) breaks it
