@@ -87,7 +87,7 @@ namespace Example
             var enemyDoor = B.Go("EnemyDoor", null, new Vector3(SouthOpenings[0], 0, -14));
             B.Add<AudioSource>(enemyDoor);
             var enemyLeaf = Leaf("EnemyDoorLeaf", enemyDoor.transform, new Vector3(-1, 0, 0), new Vector3(1, 1.5f, 0), new Vector3(1.9f, 3, 0.2f));
-            B.Add<DoorBehavior>(enemyDoor, "Health", 3f, "_doorObject", enemyLeaf.transform, "_rigidBody", enemyLeaf);
+            B.Add<DoorBehavior>(enemyDoor, "_doorObject", enemyLeaf.transform, "_rigidBody", enemyLeaf);
             var opener = B.Add<DoorOpenerEnemy>(enemyDoor, "rigidBody", enemyLeaf);
             foreach (var inside in new[] { true, false })
                 B.Set(opener, inside ? "inside" : "outside", B.Add<DoorOpenerCollision>(Box(inside ? "EnemyDoorInside" : "EnemyDoorOutside", enemyDoor.transform,
@@ -98,7 +98,7 @@ namespace Example
 
         static void Props()
         {
-            // a crate in the south wall's second opening: a shot at 1.5 m breaks it (its remains and dust come in its place)
+            // a crate in the south wall's last opening: a shot at 1.5 m breaks it (its remains and dust come in its place)
             var crate = Box("Crate", null, new Vector3(SouthOpenings[3], 1, -14), new Vector3(2, 2, 1), Layers.Obstacle);
             crate.tag = "Destructible";
             B.Add<AudioSource>(crate);
