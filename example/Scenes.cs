@@ -317,6 +317,7 @@ namespace Example
             MusicPrompts.Stop(); // the video carries its own sound
             B.Add<CutsceneTextIntroBase>(go, "_text", Txt("IntroText", canvas.transform, ""), "_Datetext", Txt("DateText", canvas.transform, ""),
                 "_IntroTexts", Array.ConvertAll(GameData.Levels.LevelItemData, l => new CutsceneTextIntroBase.IntroText { Index = l.LevelIndex, Text = l.LevelNameLocation, DateText = "LEVEL " + (l.LevelIndex + 1) }));
+            World.Cutscene(); // its camera rig and post effects
         }
 
         // ---- small UI pieces ----
