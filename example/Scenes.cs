@@ -43,13 +43,16 @@ namespace Example
         }
 
         // A try that begins behind the Steam launch check: the first scene's managers and its SteamManager with the
-        // Steam client, kept for the whole run as the first scene keeps them, then the scene.
+        // Steam client, kept for the whole run as the first scene keeps them, then the scene (a level as the level
+        // select starts it: its index is the current level).
         public static void StartAt(string scene)
         {
             GameObject root = null;
             Engine.Build(() => root = BuildManagers());
             UnityEngine.Object.DontDestroyOnLoad(root);
             Steam.BehindTheCheck();
+            foreach (var level in GameData.Levels.LevelItemData)
+                if (level.Scene == scene) GlobalGameStatistics.Instance.CurrentLevel = level.LevelIndex;
             SceneManager.LoadScene(scene);
         }
 
