@@ -106,7 +106,7 @@ namespace Example
                 "effect", LevelPrefabs.Prefab(Particles("CrateDust", null).gameObject));
 
             // an explosive barrel: its shards fly, its fire plays, its intact body goes
-            var barrel = Box("Barrel", null, new Vector3(-6, 1, -11), new Vector3(1, 2, 1), Layers.Obstacle);
+            var barrel = Box("Barrel", null, new Vector3(-11, 1, -11), new Vector3(1, 2, 1), Layers.Obstacle);
             barrel.tag = "Explosive";
             var shards = new ShardsBase[3];
             for (int i = 0; i < shards.Length; i++)
@@ -143,7 +143,7 @@ namespace Example
             B.Add<DynamicDestruction>(boxes, "CompleteParts", new[] { stacked }, "DynamicParts", new[] { fallen },
                 "ObjectFx", EffectPoolManager.EffectPool.Objects.DestroyPaperBoxA);
             // a plant whose leaves fly when a shot passes through it
-            var plant = Box("Plant", null, new Vector3(-11, 0.6f, -11), new Vector3(0.8f, 1.2f, 0.8f), Layers.Obstacle);
+            var plant = Box("Plant", null, new Vector3(-6, 0.6f, -11), new Vector3(0.8f, 1.2f, 0.8f), Layers.Obstacle);
             B.Add<DestructionImpact>(plant, "_particleSystem", Particles("Leaves", plant.transform));
 
             // a chair behind the middle room's enemy: a body thrown into it (a HitBox faster than 1 m/s) breaks it

@@ -94,11 +94,11 @@ namespace Game.Tests
         {
             StartLevel();
             Player.transform.position = new Vector3(-2, 0, -11);
-            FireAt(new Vector3(-6, 0, -11));
+            FireAt(new Vector3(-11, 0, -11));
             Engine.Run(30);
             var shard = GameObject.Find("BarrelShard0");
             Assert.False(shard.GetComponent<Rigidbody>().isKinematic);
-            Assert.NotEqual(new Vector3(-6.3f, 1, -11), shard.transform.position);
+            Assert.NotEqual(new Vector3(-11.3f, 1, -11), shard.transform.position);
             Assert.Null(GameObject.Find("BarrelBody"));
             Assert.False(GameObject.Find("Barrel").GetComponent<BoxCollider>().enabled);
         }
