@@ -58,19 +58,15 @@ namespace PixelCrushers.DialogueSystem
             if (actor != null) actor.gameObject.SendMessage(message, conversant != null ? conversant : actor, SendMessageOptions.DontRequireReceiver);
             if (conversant != null && conversant != actor) conversant.gameObject.SendMessage(message, actor != null ? actor : conversant, SendMessageOptions.DontRequireReceiver);
         }
-
-        internal static Transform Select(Transform preferred, Transform fallback) => preferred != null ? preferred : fallback;
     }
 
     public class ConversationTrigger : MonoBehaviour
     {
         public string conversation = "";
-        public Transform conversationActor;
-        public Transform conversationConversant;
 
         public void TryStartConversation(Transform actor)
         {
-            DialogueManager.StartConversation(conversation, DialogueManager.Select(conversationActor, actor), DialogueManager.Select(conversationConversant, transform));
+            DialogueManager.StartConversation(conversation, actor, transform);
         }
     }
 
@@ -78,8 +74,6 @@ namespace PixelCrushers.DialogueSystem
     {
         public DialogueTriggerEvent trigger = DialogueTriggerEvent.OnUse;
         public string conversation = "";
-        public Transform conversationActor;
-        public Transform conversationConversant;
 
         // As in the real trigger, Start fires only when the trigger event is OnStart.
         public void Start()
@@ -89,7 +83,7 @@ namespace PixelCrushers.DialogueSystem
 
         public void OnUse(Transform actor)
         {
-            DialogueManager.StartConversation(conversation, DialogueManager.Select(conversationActor, actor), DialogueManager.Select(conversationConversant, transform));
+            DialogueManager.StartConversation(conversation, actor, transform);
         }
     }
 

@@ -10,8 +10,7 @@ namespace Facepunch.Steamworks
 {
     public static class Config
     {
-        public static string Platform;
-        public static void ForUnity(string platform) { Platform = platform; }
+        public static void ForUnity(string platform) { }
     }
 
     public class Client : IDisposable
@@ -30,7 +29,6 @@ namespace Facepunch.Steamworks
             Engine.Resetting += () => { Boards.Clear(); AchievementStore.Clear(); Instance = null; };
         }
 
-        public uint AppId { get; }
         public bool IsValid { get; private set; }
         public string Username { get; } = Environment.UserName;
         public ulong SteamId { get; } = 76561197960265729UL;
@@ -38,7 +36,6 @@ namespace Facepunch.Steamworks
 
         public Client(uint appId)
         {
-            AppId = appId;
             IsValid = true;
             Instance = this;
         }
@@ -56,7 +53,7 @@ namespace Facepunch.Steamworks
         public Leaderboard GetLeaderboard(string name, LeaderboardSortMethod onCreateSort = LeaderboardSortMethod.None, LeaderboardDisplayType onCreateType = LeaderboardDisplayType.None)
         {
             if (!Boards.TryGetValue(name, out var board))
-                Boards[name] = board = new Leaderboard.Board { Sort = onCreateSort, Display = onCreateType };
+                Boards[name] = board = new Leaderboard.Board { Sort = onCreateSort };
             return new Leaderboard(this, board);
         }
     }
@@ -95,7 +92,6 @@ namespace Facepunch.Steamworks
         {
             public ulong SteamId;
             public int Score;
-            public int[] SubScores;
             public int GlobalRank;
             public string Name;
         }
@@ -103,7 +99,6 @@ namespace Facepunch.Steamworks
         internal class Board
         {
             public Client.LeaderboardSortMethod Sort;
-            public Client.LeaderboardDisplayType Display;
             public readonly List<Entry> Entries = new List<Entry>();
 
             public bool Better(int a, int b) => Sort == Client.LeaderboardSortMethod.Ascending ? a < b : a > b;
@@ -135,7 +130,6 @@ namespace Facepunch.Steamworks
             {
                 if (own == null) board.Entries.Add(own = new Entry { SteamId = client.SteamId, Name = client.Username });
                 own.Score = score;
-                own.SubScores = subscores ?? new int[0];
             }
             board.Rank();
             onSuccess?.Invoke(new AddScoreResult());
@@ -157,7 +151,7 @@ namespace Facepunch.Steamworks
             }
             else
                 list = list.Where(e => e.SteamId == client.SteamId);
-            Results = list.Select(e => new Entry { SteamId = e.SteamId, Score = e.Score, SubScores = e.SubScores, GlobalRank = e.GlobalRank, Name = e.Name }).ToArray();
+            Results = list.Select(e => new Entry { SteamId = e.SteamId, Score = e.Score, GlobalRank = e.GlobalRank, Name = e.Name }).ToArray();
             return true;
         }
     }

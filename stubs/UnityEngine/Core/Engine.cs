@@ -53,7 +53,6 @@ namespace UnityEngine
                 Coroutines.Tick(Coroutine.Wait.Frame);
                 Coroutines.Tick(Coroutine.Wait.Time);
                 Coroutines.Tick(Coroutine.Wait.Custom);
-                Coroutines.Tick(Coroutine.Wait.Async);
                 Raise(AfterUpdate);
                 Lifecycle.RunPhase(m => m.m_LateUpdate);
                 Coroutines.TickEndOfFrame();
@@ -129,16 +128,14 @@ namespace UnityEngine
             set { if (value < 0) { Debug.LogError("Time.timeScale can't be negative"); return; } s_TimeScale = value; }
         }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static float timeSinceLevelLoad => (float)(s_Time - s_LevelLoad);
         public static int frameCount { get; internal set; }
         public static float realtimeSinceStartup => (float)s_Unscaled;
-        public static int captureFramerate { get; set; }
 
         internal static void ResetState()
         {
             s_Time = s_Unscaled = s_Fixed = s_LevelLoad = 0; s_Delta = s_UnscaledDelta = 0; s_InFixed = false;
-            s_TimeScale = 1f; fixedDeltaTime = 0.02f; maximumDeltaTime = 0.3333333f; frameCount = 0; captureFramerate = 0;
+            s_TimeScale = 1f; fixedDeltaTime = 0.02f; frameCount = 0;
         }
     }
 

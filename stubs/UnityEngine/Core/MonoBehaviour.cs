@@ -54,7 +54,7 @@ namespace UnityEngine
 
     public sealed class Coroutine : YieldInstruction
     {
-        internal enum Wait { None, Frame, Time, EndOfFrame, Fixed, Child, Custom, Async }
+        internal enum Wait { None, Frame, Time, EndOfFrame, Fixed, Child, Custom }
         internal MonoBehaviour m_Owner;
         internal IEnumerator m_Routine;
         internal string m_MethodName;
@@ -159,9 +159,6 @@ namespace UnityEngine
                         Resume(child);
                         if (!child.m_Done || co.m_Done || co.m_Wait != Coroutine.Wait.Child || co.m_WaitObj != child) return;
                         break;
-                    case AsyncOperation op:
-                        if (op.isDone) break;
-                        co.m_Wait = Coroutine.Wait.Async; co.m_WaitObj = op; return;
                     default: co.m_Wait = Coroutine.Wait.Frame; return;
                 }
                 if (++guard > 100000) { co.m_Wait = Coroutine.Wait.Frame; return; }
@@ -208,7 +205,6 @@ namespace UnityEngine
                         if (co.m_Frame >= Time.frameCount) { go = false; break; }
                         try { go = !((CustomYieldInstruction)co.m_WaitObj).keepWaiting; } catch (Exception e) { Debug.LogException(e); Kill(co); continue; }
                         break;
-                    case Coroutine.Wait.Async: go = ((AsyncOperation)co.m_WaitObj).isDone; break;
                     case Coroutine.Wait.Fixed: go = co.m_FixedRound < s_FixedRound; break;
                     case Coroutine.Wait.EndOfFrame: go = true; break;
                     default: go = false; break;

@@ -46,7 +46,6 @@ namespace UnityEngine
         }
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static bool isEditor => false;
-        public static bool runInBackground { get; set; }
         public static int targetFrameRate { get; set; } = -1;
         public static event Action quitting;
         public static void Quit() => Quit(0);
@@ -56,7 +55,7 @@ namespace UnityEngine
             Engine.QuitRequested = true;
             quitting?.Invoke();
         }
-        internal static void ResetState() { targetFrameRate = -1; runInBackground = false; }
+        internal static void ResetState() { targetFrameRate = -1; }
     }
 
     public static class PlayerPrefs
@@ -142,19 +141,11 @@ namespace UnityEngine
             if (o is GameObject go && typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type);
             return null;
         }
-        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { m_Done = true };
+        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
         internal static void ResetState() => s_Assets.Clear();
     }
 
-    public class AsyncOperation : YieldInstruction
-    {
-        internal bool m_Done;
-        bool m_Allow = true;
-        public bool isDone => m_Done;
-        public bool allowSceneActivation { get => m_Allow; set => m_Allow = value; }
-        public event Action<AsyncOperation> completed;
-        internal void Complete() { m_Done = true; completed?.Invoke(this); }
-    }
+    public class AsyncOperation : YieldInstruction { }
 }
 
 namespace UnityEngine.SceneManagement
@@ -180,7 +171,7 @@ namespace UnityEngine.SceneManagement
         static readonly List<KeyValuePair<string, Action>> s_Registered = new List<KeyValuePair<string, Action>>();
         static readonly Dictionary<int, SceneData> s_Scenes = new Dictionary<int, SceneData>();
         static int s_NextHandle = 2, s_Active = 1, s_Loading;
-        class Pending { public int Index; public LoadSceneMode Mode; public AsyncOperation Op; }
+        class Pending { public int Index; public LoadSceneMode Mode; }
         static readonly List<Pending> s_Pending = new List<Pending>();
 
         static SceneManager() { Init(); }
@@ -195,8 +186,6 @@ namespace UnityEngine.SceneManagement
         internal static int CurrentCreateHandle => s_Loading != 0 ? s_Loading : s_Active;
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
-        public static event UnityAction<Scene, Scene> activeSceneChanged;
 
         // host API: register a scene builder; build index = registration order
         public static void RegisterScene(string name, Action build)
@@ -237,10 +226,8 @@ namespace UnityEngine.SceneManagement
             if (s_Pending.Count == 0) return;
             foreach (var p in s_Pending.ToList())
             {
-                if (p.Op != null && !p.Op.allowSceneActivation) continue;
                 s_Pending.Remove(p);
                 DoLoad(p.Index, p.Mode);
-                p.Op?.Complete();
             }
         }
 
@@ -251,18 +238,16 @@ namespace UnityEngine.SceneManagement
             {
                 foreach (var g in Lifecycle.s_All.Where(g => !g.m_Destroyed && !g.IsAsset && g.transform.parent == null && g.m_SceneHandle != DontDestroyHandle).ToList())
                     Lifecycle.DestroyNow(g);
-                foreach (var d in s_Scenes.Values.Where(s => s.Handle > 0).ToList()) { sceneUnloaded?.Invoke(new Scene(d.Handle)); s_Scenes.Remove(d.Handle); }
+                foreach (var d in s_Scenes.Values.Where(s => s.Handle > 0).ToList()) s_Scenes.Remove(d.Handle);
             }
             var data = new SceneData { Handle = s_NextHandle++, Name = entry.Key, BuildIndex = index };
             s_Scenes[data.Handle] = data;
-            var old = GetActiveScene();
             if (mode == LoadSceneMode.Single) { s_Active = data.Handle; Time.s_LevelLoad = Time.s_Time; }
             Lifecycle.BeginDefer();
             s_Loading = data.Handle;
             try { entry.Value?.Invoke(); }
             catch (Exception e) { Debug.LogException(e); }
             finally { s_Loading = 0; Lifecycle.EndDefer(); }
-            if (mode == LoadSceneMode.Single) activeSceneChanged?.Invoke(old, new Scene(data.Handle));
             var h = sceneLoaded;
             if (h != null) foreach (UnityAction<Scene, LoadSceneMode> a in h.GetInvocationList()) { try { a(new Scene(data.Handle), mode); } catch (Exception e) { Debug.LogException(e); } }
         }
@@ -270,7 +255,7 @@ namespace UnityEngine.SceneManagement
         internal static void ResetState()
         {
             s_Registered.Clear(); s_Pending.Clear(); Init();
-            sceneLoaded = null; sceneUnloaded = null; activeSceneChanged = null;
+            sceneLoaded = null;
         }
     }
 }

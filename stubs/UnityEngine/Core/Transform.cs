@@ -28,10 +28,9 @@ namespace UnityEngine
             old.m_Parent = null;
         }
 
-        public bool hasChanged { get; set; }
-        public Vector3 localPosition { get => m_LocalPosition; set { m_LocalPosition = value; hasChanged = true; } }
-        public Quaternion localRotation { get => m_LocalRotation; set { m_LocalRotation = Quaternion.Normalize(value); hasChanged = true; } }
-        public Vector3 localScale { get => m_LocalScale; set { m_LocalScale = value; hasChanged = true; } }
+        public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
+        public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = Quaternion.Normalize(value); }
+        public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
         public Vector3 localEulerAngles { get => m_LocalRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
         public Vector3 position
@@ -113,7 +112,6 @@ namespace UnityEngine
                 if (p != null) { var ps = p.lossyScale; localScale = new Vector3(ws.x * SafeInv(ps.x), ws.y * SafeInv(ps.y), ws.z * SafeInv(ps.z)); }
                 else localScale = ws;
             }
-            hasChanged = true;
             Lifecycle.RefreshTree(m_GameObject);
         }
         public Transform root { get { var t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }

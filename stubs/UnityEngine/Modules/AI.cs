@@ -57,7 +57,7 @@ namespace UnityEngine.AI
         }
 
         public float speed { get; set; } = 3.5f;
-        public float angularSpeed { get; set; } = 120f;
+        const float AngularSpeed = 120f; // Unity's default turn rate, degrees per second
         public float stoppingDistance { get; set; }
         public float radius { get; set; } = 0.5f;
         public int avoidancePriority { get; set; } = 50;
@@ -140,7 +140,7 @@ namespace UnityEngine.AI
             if (m_UpdatePosition) transform.position = next;
             Vector3 flat = new Vector3(dir.x, 0f, dir.z);
             if (updateRotation && flat.sqrMagnitude > 1e-8f)
-                transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(flat), angularSpeed * dt);
+                transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(flat), AngularSpeed * dt);
         }
     }
 }

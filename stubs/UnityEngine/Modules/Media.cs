@@ -26,7 +26,6 @@ namespace UnityEngine.Video
 
         bool m_Preparing;
         public VideoClip clip { get; set; }
-        public bool isLooping { get; set; }
         public bool isPlaying { get; private set; }
         public bool isPaused { get; private set; }
         public bool isPrepared { get; private set; }
@@ -75,8 +74,7 @@ namespace UnityEngine.Video
                 v.time += dt;
                 if (v.time >= v.length)
                 {
-                    if (v.isLooping && v.length > 0) v.time %= v.length;
-                    else { v.isPlaying = false; v.time = v.length; }
+                    v.isPlaying = false; v.time = v.length;
                     v.loopPointReached?.Invoke(v);
                 }
             }

@@ -25,10 +25,9 @@ namespace UnityEngine
         MinMaxCurve m_StartSpeed = 5f, m_StartLifetime = 5f;
         public MainModule main => new MainModule(this);
         public bool isPlaying { get; private set; }
-        public int particleCount { get; private set; }
 
         public void Play(bool withChildren = true) => isPlaying = true;
-        public void Emit(int count) => particleCount += count;
+        public void Emit(int count) { }
     }
 
     public struct ParticleCollisionEvent

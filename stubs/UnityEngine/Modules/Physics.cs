@@ -10,7 +10,6 @@ namespace UnityEngine
 {
     public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
     public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1 }
-    [Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
     public struct LayerMask
     {
@@ -41,7 +40,6 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public Vector3 relativeVelocity { get; internal set; }
     }
 
     public class ControllerColliderHit
@@ -51,7 +49,6 @@ namespace UnityEngine
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
         public Vector3 moveDirection { get; internal set; }
-        public float moveLength { get; internal set; }
     }
 
     public abstract class Collider : Component
@@ -152,20 +149,17 @@ namespace UnityEngine
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
         public float stepOffset { get; set; } = 0.3f;
-        public bool isGrounded { get; private set; }
         public Vector3 velocity { get; private set; }
-        public CollisionFlags collisionFlags { get; private set; }
 
         internal override Vector3 WorldCenter => transform.TransformPoint(center);
         internal override float Distance(Vector3 p) => PhysicsWorld.CapsuleDistance(transform, center, radius, height, 1, p);
         internal override Bounds ComputeBounds() => PhysicsWorld.CapsuleBounds(transform, center, radius, height, 1);
         internal override bool Segment(out Vector3 a, out Vector3 b, out float r) { PhysicsWorld.CapsuleSegment(transform, center, radius, height, 1, out a, out b, out r); return true; }
 
-        public CollisionFlags Move(Vector3 motion)
+        public void Move(Vector3 motion)
         {
             Vector3 start = transform.position;
             var hits = new List<Collider>();
-            var flags = CollisionFlags.None;
             if (enabled && gameObject.activeInHierarchy)
             {
                 var world = new PhysicsWorld.World();
@@ -175,18 +169,12 @@ namespace UnityEngine
                     if (motion[axis] == 0f) continue;
                     Vector3 step = Vector3.zero; step[axis] = motion[axis];
                     var blocking = PhysicsWorld.TryMove(transform, step, self, world);
-                    if (blocking.Count > 0)
-                    {
-                        foreach (var c in blocking) if (!hits.Contains(c)) hits.Add(c);
-                        flags |= axis == 1 ? (motion.y < 0 ? CollisionFlags.Below : CollisionFlags.Above) : CollisionFlags.Sides;
-                    }
+                    foreach (var c in blocking) if (!hits.Contains(c)) hits.Add(c);
                 }
             }
             else transform.position = start + motion;
             Vector3 moved = transform.position - start;
             velocity = Time.deltaTime > 0f ? moved / Time.deltaTime : Vector3.zero;
-            isGrounded = (flags & CollisionFlags.Below) != 0;
-            collisionFlags = flags;
             Vector3 dir = motion.normalized;
             foreach (var c in hits)
             {
@@ -194,10 +182,9 @@ namespace UnityEngine
                 Vector3 n = PhysicsWorld.Gradient(c, transform.position);
                 gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit
                 {
-                    controller = this, collider = c, point = cp, normal = n, moveDirection = dir, moveLength = motion.magnitude
+                    controller = this, collider = c, point = cp, normal = n, moveDirection = dir
                 }, SendMessageOptions.DontRequireReceiver);
             }
-            return flags;
         }
     }
 
@@ -269,7 +256,6 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
         public const int AllLayers = ~0;
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
-        public static bool queriesHitTriggers = true;
         static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
@@ -318,7 +304,7 @@ namespace UnityEngine
             return n;
         }
 
-        internal static void ResetState() { gravity = new Vector3(0f, -9.81f, 0f); queriesHitTriggers = true; }
+        internal static void ResetState() { gravity = new Vector3(0f, -9.81f, 0f); }
     }
 
     // Registry of live colliders and bodies, queries and the fixed-step simulation (not Unity API).
@@ -349,7 +335,7 @@ namespace UnityEngine
         {
             if ((mask & (1 << c.gameObject.layer)) == 0) return false;
             if (!c.isTrigger) return true;
-            return q == QueryTriggerInteraction.Collide || (q == QueryTriggerInteraction.UseGlobal && Physics.queriesHitTriggers);
+            return q != QueryTriggerInteraction.Ignore;
         }
 
         internal static Vector3 Gradient(Collider c, Vector3 p)
@@ -570,16 +556,7 @@ namespace UnityEngine
         static void Deliver(Collider self, Collider other, string message, bool collision)
         {
             if (self == null || other == null) return;
-            object arg = other;
-            if (collision)
-            {
-                var rs = self.attachedRigidbody; var ro = other.attachedRigidbody;
-                arg = new Collision
-                {
-                    collider = other,
-                    relativeVelocity = (ro != null ? ro.velocity : Vector3.zero) - (rs != null ? rs.velocity : Vector3.zero)
-                };
-            }
+            object arg = collision ? new Collision { collider = other } : (object)other;
             self.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
             var rb = self.attachedRigidbody;
             if (rb != null && rb.gameObject != self.gameObject && rb.gameObject.activeInHierarchy)

@@ -2,7 +2,7 @@
 // Texture2D, RenderTexture, Sprite, Light, Camera, GeometryUtility) and the immediate-mode drawing APIs
 // (Gizmos, GL, Graphics, GUI, GUIStyle, GUIContent, GUISkin), MaterialPropertyBlock and UnityEngine.Rendering's
 // CommandBuffer and RenderTargetIdentifier. Values are kept; nothing is drawn.
-// Camera projects with a plain perspective (or orthographic) projection over Screen.width x Screen.height.
+// Camera projects with a plain perspective projection over Screen.width x Screen.height.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -80,8 +80,6 @@ namespace UnityEngine
         }
 
         public float fieldOfView { get; set; } = 60f;
-        public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5f;
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
         public int pixelWidth => Screen.width;
@@ -93,7 +91,7 @@ namespace UnityEngine
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             Vector3 l = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float hy = orthographic ? orthographicSize : l.z * TanHalf;
+            float hy = l.z * TanHalf;
             if (Mathf.Abs(hy) < 1e-8f) hy = 1e-8f;
             float hx = hy * aspect;
             return new Vector3(0.5f + 0.5f * l.x / hx, 0.5f + 0.5f * l.y / hy, l.z);
@@ -101,7 +99,7 @@ namespace UnityEngine
 
         public Vector3 ViewportToWorldPoint(Vector3 position)
         {
-            float hy = orthographic ? orthographicSize : position.z * TanHalf;
+            float hy = position.z * TanHalf;
             float hx = hy * aspect;
             var l = new Vector3((position.x - 0.5f) * 2f * hx, (position.y - 0.5f) * 2f * hy, position.z);
             return transform.position + transform.rotation * l;
@@ -122,7 +120,7 @@ namespace UnityEngine
         {
             Vector3 near = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
             Vector3 far = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane + 1f));
-            return new Ray(orthographic ? near : transform.position, far - near);
+            return new Ray(transform.position, far - near);
         }
 
         public Ray ScreenPointToRay(Vector3 position) => ViewportPointToRay(ScreenToViewportPoint(position));

@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.UI.Slider, Toggle, Dropdown, ScrollRect and Scrollbar: values are kept
 // (Slider clamped to its range and rounded when wholeNumbers, Dropdown clamped to its options) and
-// onValueChanged is invoked whenever a value changes. Nothing is laid out or drawn.
+// onValueChanged of Slider, Toggle and Dropdown is invoked whenever a value changes; Scrollbar is only a type.
+// Nothing is laid out or drawn.
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -70,20 +71,10 @@ namespace UnityEngine.UI
 
     public class Dropdown : Selectable, IPointerClickHandler, ISubmitHandler, ICancelHandler
     {
-        [System.Serializable]
-        public class OptionData
-        {
-            public string text;
-            public Sprite image;
-            public OptionData(string text) { this.text = text; }
-        }
-
         [System.Serializable] public class DropdownEvent : UnityEvent<int> { }
 
-        List<OptionData> m_Options = new List<OptionData>();
+        readonly List<string> m_Options = new List<string>();
         int m_Value;
-        public Text captionText;
-        public Image captionImage;
         public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
 
         public int value { get => m_Value; set => Set(value); }
@@ -92,63 +83,23 @@ namespace UnityEngine.UI
         {
             if (input == m_Value || m_Options.Count == 0) return;
             m_Value = Mathf.Clamp(input, 0, m_Options.Count - 1);
-            RefreshShownValue();
             if (sendCallback) onValueChanged.Invoke(m_Value);
         }
 
-        public void RefreshShownValue()
-        {
-            OptionData data = m_Value >= 0 && m_Value < m_Options.Count ? m_Options[m_Value] : null;
-            if (captionText != null) captionText.text = data != null && data.text != null ? data.text : "";
-            if (captionImage != null) captionImage.sprite = data?.image;
-        }
+        public void RefreshShownValue() { }
 
-        public void AddOptions(List<string> options) { foreach (string s in options) m_Options.Add(new OptionData(s)); RefreshShownValue(); }
-        public void ClearOptions() { m_Options.Clear(); m_Value = 0; RefreshShownValue(); }
+        public void AddOptions(List<string> options) { m_Options.AddRange(options); }
+        public void ClearOptions() { m_Options.Clear(); m_Value = 0; }
 
         public virtual void OnPointerClick(PointerEventData eventData) { }
         public virtual void OnSubmit(BaseEventData eventData) { }
     }
 
-    public class Scrollbar : Selectable
-    {
-        [System.Serializable] public class ScrollEvent : UnityEvent<float> { }
+    public class Scrollbar : Selectable { }
 
-        float m_Value;
-        public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
-        public void SetValueWithoutNotify(float input) => Set(input, false);
-
-        void Set(float input, bool sendCallback = true)
-        {
-            float v = Mathf.Clamp01(input);
-            if (m_Value == v) return;
-            m_Value = v;
-            if (sendCallback) onValueChanged.Invoke(v);
-        }
-    }
-
-    // The normalized position is kept as set (not clamped, as with elastic movement) and mirrored to the scrollbars.
+    // The normalized position is kept as set (not clamped, as with elastic movement).
     public class ScrollRect : UIBehaviour
     {
-        [System.Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
-
-        Vector2 m_Normalized = new Vector2(0f, 1f);
-        public Scrollbar horizontalScrollbar, verticalScrollbar;
-        public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
-
-        public Vector2 normalizedPosition
-        {
-            get => m_Normalized;
-            set
-            {
-                if (m_Normalized == value) return;
-                m_Normalized = value;
-                if (horizontalScrollbar != null) horizontalScrollbar.SetValueWithoutNotify(value.x);
-                if (verticalScrollbar != null) verticalScrollbar.SetValueWithoutNotify(value.y);
-                onValueChanged.Invoke(value);
-            }
-        }
-
-        public float verticalNormalizedPosition { get => m_Normalized.y; set => normalizedPosition = new Vector2(m_Normalized.x, value); }
+        public float verticalNormalizedPosition { get; set; } = 1f;
     }
 }

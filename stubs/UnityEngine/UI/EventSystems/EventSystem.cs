@@ -23,9 +23,8 @@ namespace UnityEngine.EventSystems
             set { if (value == null) return; s_Systems.Remove(value); s_Systems.Insert(0, value); }
         }
 
-        public GameObject firstSelectedGameObject;
         GameObject m_Selected;
-        bool m_Selecting, m_FirstApplied;
+        bool m_Selecting;
         BaseInputModule m_Module;
 
         public GameObject currentSelectedGameObject => m_Selected;
@@ -69,11 +68,6 @@ namespace UnityEngine.EventSystems
                 m_Module = next;
                 if (next != null) next.ActivateModule();
             }
-            if (!m_FirstApplied)
-            {
-                m_FirstApplied = true;
-                if (m_Selected == null && firstSelectedGameObject != null) SetSelectedGameObject(firstSelectedGameObject);
-            }
             if (m_Module != null) m_Module.Process();
         }
     }
@@ -92,18 +86,9 @@ namespace UnityEngine.EventSystems
     }
 
     // Reads no input of its own (the game drives the UI through Rewired's module); it only sends
-    // OnUpdateSelected to the selected object and applies firstSelectedGameObject when activated.
+    // OnUpdateSelected to the selected object.
     public class StandaloneInputModule : BaseInputModule
     {
-        public override void ActivateModule()
-        {
-            EventSystem es = eventSystem;
-            if (es == null) return;
-            GameObject toSelect = es.currentSelectedGameObject;
-            if (toSelect == null) toSelect = es.firstSelectedGameObject;
-            es.SetSelectedGameObject(toSelect, GetBaseEventData());
-        }
-
         public override void Process()
         {
             EventSystem es = eventSystem;
