@@ -21,10 +21,9 @@ namespace Cinemachine
 
     public class CinemachineVirtualCamera : CinemachineVirtualCameraBase
     {
-        public Transform m_LookAt;
         public Transform m_Follow;
         public LensSettings m_Lens = new LensSettings { FieldOfView = 40f };
-        public Transform LookAt { get => m_LookAt; set => m_LookAt = value; }
+        public Transform LookAt { get; set; }
         public Transform Follow { get => m_Follow; set => m_Follow = value; }
 
         public T AddCinemachineComponent<T>() where T : CinemachineComponentBase => gameObject.AddComponent<T>();

@@ -75,7 +75,7 @@ namespace UnityEngine
             var types = new Type[] { src.transform.GetType() };
             var dst = new GameObject(src.name, types);
             dst.m_ActiveSelf = src.m_ActiveSelf;
-            dst.tag = src.tag; dst.layer = src.layer; dst.isStatic = src.isStatic;
+            dst.tag = src.tag; dst.layer = src.layer;
             map[src] = dst;
             var st = src.transform; var dt = dst.transform;
             map[st] = dt;

@@ -111,7 +111,6 @@ namespace UnityEngine
         }
         public string tag { get => m_Tag; set => m_Tag = value ?? "Untagged"; }
         public int layer { get => m_Layer; set => m_Layer = value; }
-        public bool isStatic { get; set; }
         public bool CompareTag(string t) => m_Tag == t;
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -120,8 +119,10 @@ namespace UnityEngine
             if (type == null || type.IsAbstract || !typeof(Component).IsAssignableFrom(type)) { Debug.LogError("AddComponent: invalid type " + type); return null; }
             if (typeof(Transform).IsAssignableFrom(type)) return ReplaceTransform(type);
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+                {
+                    var req = rc.m_Type0;
                     if (req != null && !req.IsAbstract && !req.IsInterface && GetComponent(req) == null && req != type) AddComponent(req);
+                }
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = this;
             m_Components.Add(c);

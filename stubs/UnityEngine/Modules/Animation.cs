@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public struct AnimatorStateInfo
     {
-        public float normalizedTime { get; internal set; }
         public float length { get; internal set; }
         public float speed { get; internal set; }
     }
@@ -112,9 +111,9 @@ namespace UnityEngine
 
         public void SetLayerWeight(int layerIndex, float weight) => layerWeights[layerIndex] = weight;
 
-        AnimatorStateInfo SetState(string stateName, int layer, float normalizedTime)
+        AnimatorStateInfo SetState(string stateName, int layer)
         {
-            var info = new AnimatorStateInfo { normalizedTime = normalizedTime, speed = 1f, length = 1f };
+            var info = new AnimatorStateInfo { speed = 1f, length = 1f };
             states[layer] = info;
             return info;
         }
@@ -147,12 +146,12 @@ namespace UnityEngine
         }
         public void EnterState(string stateName, int layer = 0)
         {
-            var info = SetState(stateName, layer, 0f);
+            var info = SetState(stateName, layer);
             foreach (var b in BehavioursOf(stateName)) b.OnStateEnter(this, info, layer);
         }
         public void ExitState(string stateName, int layer = 0)
         {
-            var info = SetState(stateName, layer, 1f);
+            var info = SetState(stateName, layer);
             foreach (var b in BehavioursOf(stateName)) b.OnStateExit(this, info, layer);
         }
     }

@@ -47,8 +47,7 @@ namespace UnityEngine
         bool m_Enabled = true;
         Material[] m_Materials = new Material[0];
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-        public Material sharedMaterial { get => m_Materials.Length > 0 ? m_Materials[0] : null; set => m_Materials = new[] { value }; }
-        public Material material { get => sharedMaterial; set => sharedMaterial = value; }
+        public Material material { get => m_Materials.Length > 0 ? m_Materials[0] : null; set => m_Materials = new[] { value }; }
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
     }
 

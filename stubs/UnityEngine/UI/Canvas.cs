@@ -12,6 +12,5 @@ namespace UnityEngine
         float _alpha = 1f;
         public bool interactable = true;
         public bool blocksRaycasts = true;
-        public bool ignoreParentGroups;
     }
 }

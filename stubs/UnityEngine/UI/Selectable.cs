@@ -45,16 +45,8 @@ namespace UnityEngine.UI
         {
             if (!m_Interactable) return false;
             for (Transform t = transform; t != null; t = t.parent)
-            {
-                bool stop = false;
                 foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
-                {
-                    if (!g.enabled) continue;
-                    if (!g.interactable) return false;
-                    if (g.ignoreParentGroups) stop = true;
-                }
-                if (stop) break;
-            }
+                    if (g.enabled && !g.interactable) return false;
             return true;
         }
 

@@ -25,7 +25,6 @@ namespace UnityEngine.EventSystems
 
         GameObject m_Selected;
         bool m_Selecting;
-        BaseInputModule m_Module;
 
         public GameObject currentSelectedGameObject => m_Selected;
         public bool alreadySelecting => m_Selecting;
@@ -33,7 +32,6 @@ namespace UnityEngine.EventSystems
         protected override void OnEnable() { base.OnEnable(); s_Systems.Remove(this); s_Systems.Insert(0, this); }
         protected override void OnDisable()
         {
-            if (m_Module != null) { m_Module.DeactivateModule(); m_Module = null; }
             s_Systems.Remove(this);
             base.OnDisable();
         }
@@ -57,18 +55,8 @@ namespace UnityEngine.EventSystems
         protected virtual void Update()
         {
             if (current != this) return;
-            BaseInputModule[] modules = GetComponents<BaseInputModule>();
-            foreach (BaseInputModule m in modules) if (m.IsActive()) m.UpdateModule();
-            BaseInputModule next = null;
-            foreach (BaseInputModule m in modules)
-                if (m.IsActive() && m.IsModuleSupported() && m.ShouldActivateModule()) { next = m; break; }
-            if (next != m_Module)
-            {
-                if (m_Module != null) m_Module.DeactivateModule();
-                m_Module = next;
-                if (next != null) next.ActivateModule();
-            }
-            if (m_Module != null) m_Module.Process();
+            foreach (BaseInputModule m in GetComponents<BaseInputModule>())
+                if (m.IsActive()) { m.Process(); return; }
         }
     }
 
@@ -76,11 +64,6 @@ namespace UnityEngine.EventSystems
     {
         protected EventSystem eventSystem => GetComponent<EventSystem>();
         public abstract void Process();
-        public virtual void UpdateModule() { }
-        public virtual bool IsModuleSupported() => true;
-        public virtual bool ShouldActivateModule() => IsActive();
-        public virtual void ActivateModule() { }
-        public virtual void DeactivateModule() { }
 
         protected virtual BaseEventData GetBaseEventData() => new BaseEventData(eventSystem);
     }
