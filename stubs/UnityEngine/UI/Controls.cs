@@ -28,15 +28,6 @@ namespace UnityEngine.UI
             m_Value = v;
             if (sendCallback) onValueChanged.Invoke(v);
         }
-
-        public override void OnMove(AxisEventData eventData)
-        {
-            if (!IsActive() || !IsInteractable()) { base.OnMove(eventData); return; }
-            float step = m_WholeNumbers ? 1f : (m_MaxValue - m_MinValue) * 0.1f;
-            if (eventData.moveDir == MoveDirection.Left && FindSelectableOnLeft() == null) Set(value - step);
-            else if (eventData.moveDir == MoveDirection.Right && FindSelectableOnRight() == null) Set(value + step);
-            else base.OnMove(eventData);
-        }
     }
 
     public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
