@@ -1,5 +1,5 @@
 // Stand-in for RootMotion Final IK (RootMotion.FinalIK): the IK components and solvers hold the values
-// the scripts set; solving moves no bone, it only runs the solver's OnPreUpdate/OnPostUpdate hooks.
+// the scripts set; solving moves no bone, it only runs the solver's OnPostUpdate hook.
 using UnityEngine;
 
 namespace RootMotion.FinalIK
@@ -10,12 +10,10 @@ namespace RootMotion.FinalIK
 
         public Vector3 IKPosition;
         public float IKPositionWeight = 1f;
-        public UpdateDelegate OnPreUpdate;
         public UpdateDelegate OnPostUpdate;
 
         public void Update()
         {
-            OnPreUpdate?.Invoke();
             OnPostUpdate?.Invoke();
         }
 

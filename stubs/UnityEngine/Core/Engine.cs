@@ -41,8 +41,6 @@ namespace UnityEngine
                         Lifecycle.RunPhase(m => m.m_FixedUpdate);
                         var fs = FixedStepped;
                         if (fs != null) foreach (Action<float> h in fs.GetInvocationList()) { try { h(Time.fixedDeltaTime); } catch (Exception e) { Debug.LogException(e); } }
-                        Coroutines.s_FixedRound++;
-                        Coroutines.Tick(Coroutine.Wait.Fixed);
                     }
                     finally { Time.s_InFixed = false; }
                 }

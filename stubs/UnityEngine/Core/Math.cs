@@ -1,4 +1,4 @@
-// Stand-in for Unity's math types (UnityEngine.Vector2/3/4, Quaternion, Mathf, Color, Color32, Random, Bounds, Ray, Plane, Rect, Matrix4x4, AnimationCurve, Keyframe): real math.
+// Stand-in for Unity's math types (UnityEngine.Vector2/3/4, Quaternion, Mathf, Color, Random, Bounds, Ray, Plane, Rect, Matrix4x4, AnimationCurve, Keyframe): real math.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -344,15 +344,6 @@ namespace UnityEngine
         public override bool Equals(object o) => o is Color c && Equals(c);
         public override int GetHashCode() => HashCode.Combine(r, g, b, a);
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
-    }
-
-    public struct Color32 : IEquatable<Color32>
-    {
-        public byte r, g, b, a;
-        public bool Equals(Color32 o) => r == o.r && g == o.g && b == o.b && a == o.a;
-        public override bool Equals(object o) => o is Color32 c && Equals(c);
-        public override int GetHashCode() => HashCode.Combine(r, g, b, a);
-        public override string ToString() => $"RGBA({r}, {g}, {b}, {a})";
     }
 
     public static class Random

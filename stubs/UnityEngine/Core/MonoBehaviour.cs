@@ -54,14 +54,14 @@ namespace UnityEngine
 
     public sealed class Coroutine : YieldInstruction
     {
-        internal enum Wait { None, Frame, Time, EndOfFrame, Fixed, Child, Custom }
+        internal enum Wait { None, Frame, Time, EndOfFrame, Child, Custom }
         internal MonoBehaviour m_Owner;
         internal IEnumerator m_Routine;
         internal string m_MethodName;
         internal bool m_Nested, m_Done;
         internal Wait m_Wait;
         internal double m_Until;
-        internal int m_Frame, m_FixedRound;
+        internal int m_Frame;
         internal object m_WaitObj;
         internal Coroutine() { }
     }
@@ -72,7 +72,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -98,21 +97,10 @@ namespace UnityEngine
         }
         public override void Reset() { m_WaitUntil = -1; }
     }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public override bool keepWaiting => !m_Predicate();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public override bool keepWaiting => m_Predicate();
-    }
 
     internal static class Coroutines
     {
         internal static readonly List<Coroutine> s_Active = new List<Coroutine>();
-        internal static int s_FixedRound;
 
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName, bool nested)
         {
@@ -143,7 +131,6 @@ namespace UnityEngine
                     case null: co.m_Wait = Coroutine.Wait.Frame; return;
                     case WaitForSeconds ws: co.m_Wait = Coroutine.Wait.Time; co.m_Until = Time.s_Time + ws.m_Seconds; return;
                     case WaitForEndOfFrame _: co.m_Wait = Coroutine.Wait.EndOfFrame; return;
-                    case WaitForFixedUpdate _: co.m_Wait = Coroutine.Wait.Fixed; co.m_FixedRound = s_FixedRound; return;
                     case Coroutine c:
                         if (c.m_Done) break;
                         co.m_Wait = Coroutine.Wait.Child; co.m_WaitObj = c; return;
@@ -205,7 +192,6 @@ namespace UnityEngine
                         if (co.m_Frame >= Time.frameCount) { go = false; break; }
                         try { go = !((CustomYieldInstruction)co.m_WaitObj).keepWaiting; } catch (Exception e) { Debug.LogException(e); Kill(co); continue; }
                         break;
-                    case Coroutine.Wait.Fixed: go = co.m_FixedRound < s_FixedRound; break;
                     case Coroutine.Wait.EndOfFrame: go = true; break;
                     default: go = false; break;
                 }
@@ -222,7 +208,7 @@ namespace UnityEngine
                 Resume(co);
             }
         }
-        internal static void Clear() { s_Active.Clear(); s_FixedRound = 0; }
+        internal static void Clear() => s_Active.Clear();
     }
 
     internal static class Invokes

@@ -8,8 +8,6 @@ namespace UnityEngine
 {
     public struct AnimatorStateInfo
     {
-        public float length { get; internal set; }
-        public float speed { get; internal set; }
     }
 
     public abstract class StateMachineBehaviour : ScriptableObject
@@ -29,14 +27,13 @@ namespace UnityEngine
             public Dictionary<int, int> ints = new Dictionary<int, int>();
             public Dictionary<int, bool> bools = new Dictionary<int, bool>();
             public Dictionary<int, float> layerWeights = new Dictionary<int, float>();
-            public Dictionary<int, AnimatorStateInfo> states = new Dictionary<int, AnimatorStateInfo>();
             public List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
             public List<(string state, int index)> bindings = new List<(string, int)>();
             public List<(string trigger, string state, float length, int layer)> transitions = new List<(string, string, float, int)>();
             public State CopyFor(Animator a) => new State
             {
                 owner = a, floats = new Dictionary<int, float>(floats), ints = new Dictionary<int, int>(ints), bools = new Dictionary<int, bool>(bools),
-                layerWeights = new Dictionary<int, float>(layerWeights), states = new Dictionary<int, AnimatorStateInfo>(states),
+                layerWeights = new Dictionary<int, float>(layerWeights),
                 behaviours = behaviours.ConvertAll(b => b != null ? Instantiate(b) : null),
                 bindings = new List<(string, int)>(bindings), transitions = new List<(string, string, float, int)>(transitions),
             };
@@ -66,7 +63,6 @@ namespace UnityEngine
         Dictionary<int, int> ints => S.ints;
         Dictionary<int, bool> bools => S.bools;
         Dictionary<int, float> layerWeights => S.layerWeights;
-        Dictionary<int, AnimatorStateInfo> states => S.states;
         List<StateMachineBehaviour> behaviours => S.behaviours;
 
         public Vector3 rootPosition { get => transform.position; set => transform.position = value; }
@@ -111,13 +107,6 @@ namespace UnityEngine
 
         public void SetLayerWeight(int layerIndex, float weight) => layerWeights[layerIndex] = weight;
 
-        AnimatorStateInfo SetState(string stateName, int layer)
-        {
-            var info = new AnimatorStateInfo { speed = 1f, length = 1f };
-            states[layer] = info;
-            return info;
-        }
-
         public T GetBehaviour<T>() where T : StateMachineBehaviour
         {
             foreach (var b in behaviours) if (b is T t) return t;
@@ -146,13 +135,11 @@ namespace UnityEngine
         }
         public void EnterState(string stateName, int layer = 0)
         {
-            var info = SetState(stateName, layer);
-            foreach (var b in BehavioursOf(stateName)) b.OnStateEnter(this, info, layer);
+            foreach (var b in BehavioursOf(stateName)) b.OnStateEnter(this, new AnimatorStateInfo(), layer);
         }
         public void ExitState(string stateName, int layer = 0)
         {
-            var info = SetState(stateName, layer);
-            foreach (var b in BehavioursOf(stateName)) b.OnStateExit(this, info, layer);
+            foreach (var b in BehavioursOf(stateName)) b.OnStateExit(this, new AnimatorStateInfo(), layer);
         }
     }
 }

@@ -112,7 +112,6 @@ namespace UnityEngine.Playables
         public double time { get; set; }
         public double duration => playableAsset != null ? playableAsset.duration : 0.0;
 
-        public event Action<PlayableDirector> played;
         public event Action<PlayableDirector> stopped;
 
         public void SetGenericBinding(Object key, Object value) { if (key != null) bindings[key] = value; }
@@ -121,7 +120,6 @@ namespace UnityEngine.Playables
         {
             state = PlayState.Playing;
             if (!playing.Contains(this)) playing.Add(this);
-            played?.Invoke(this);
         }
         public void Stop()
         {

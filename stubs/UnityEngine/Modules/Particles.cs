@@ -33,7 +33,6 @@ namespace UnityEngine
     public struct ParticleCollisionEvent
     {
         public Vector3 intersection { get; internal set; }
-        public Vector3 normal { get; internal set; }
     }
 
     public static class ParticlePhysicsExtensions

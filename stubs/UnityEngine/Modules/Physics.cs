@@ -44,10 +44,7 @@ namespace UnityEngine
 
     public class ControllerColliderHit
     {
-        public CharacterController controller { get; internal set; }
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
         public Vector3 moveDirection { get; internal set; }
     }
 
@@ -68,13 +65,6 @@ namespace UnityEngine
         internal abstract Bounds ComputeBounds();
         internal virtual bool Segment(out Vector3 a, out Vector3 b, out float r) { a = b = Vector3.zero; r = 0f; return false; }
         public Bounds bounds => ComputeBounds();
-
-        public Vector3 ClosestPoint(Vector3 position)
-        {
-            float d = Distance(position);
-            if (d <= 0f) return position;
-            return position - PhysicsWorld.Gradient(this, position) * d;
-        }
 
         internal static float MaxAbs(Vector3 v) => Mathf.Max(Mathf.Abs(v.x), Mathf.Max(Mathf.Abs(v.y), Mathf.Abs(v.z)));
         internal static Bounds BoundsOfPoints(Vector3[] pts)
@@ -177,14 +167,7 @@ namespace UnityEngine
             velocity = Time.deltaTime > 0f ? moved / Time.deltaTime : Vector3.zero;
             Vector3 dir = motion.normalized;
             foreach (var c in hits)
-            {
-                Vector3 cp = c.ClosestPoint(transform.position);
-                Vector3 n = PhysicsWorld.Gradient(c, transform.position);
-                gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit
-                {
-                    controller = this, collider = c, point = cp, normal = n, moveDirection = dir
-                }, SendMessageOptions.DontRequireReceiver);
-            }
+                gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = c, moveDirection = dir }, SendMessageOptions.DontRequireReceiver);
         }
     }
 
@@ -193,7 +176,6 @@ namespace UnityEngine
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
         public float mass { get; set; } = 1f;
-        public float drag { get; set; }
         public float angularDrag { get; set; } = 0.05f;
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
@@ -493,7 +475,6 @@ namespace UnityEngine
                 if (rb.isKinematic || rb.sleeping) continue;
                 Vector3 v = rb.velocity;
                 if (rb.useGravity) v += Physics.gravity * dt;
-                v *= Mathf.Clamp01(1f - rb.drag * dt);
                 Vector3 av = rb.angularVelocity * Mathf.Clamp01(1f - rb.angularDrag * dt);
                 rb.angularVelocity = av;
                 if (av.sqrMagnitude > 1e-10f)

@@ -1,5 +1,5 @@
-// Stand-in for Unity's UnityEngine.EventSystems.EventSystem, UIBehaviour, BaseInputModule, StandaloneInputModule
-// and BaseRaycaster. EventSystem.current is the most recently enabled one; it keeps the selected object and sends
+// Stand-in for Unity's UnityEngine.EventSystems.EventSystem, UIBehaviour, BaseInputModule and StandaloneInputModule.
+// EventSystem.current is the most recently enabled one; it keeps the selected object and sends
 // OnDeselect/OnSelect when the selection changes. Each frame the current system runs its first active input module.
 using System.Collections.Generic;
 
@@ -78,13 +78,5 @@ namespace UnityEngine.EventSystems
             if (es != null && es.currentSelectedGameObject != null)
                 ExecuteEvents.Execute(es.currentSelectedGameObject, GetBaseEventData(), ExecuteEvents.updateSelectedHandler);
         }
-    }
-
-    public abstract class BaseRaycaster : UIBehaviour
-    {
-        internal static readonly List<BaseRaycaster> s_Raycasters = new List<BaseRaycaster>();
-        static BaseRaycaster() { Engine.Resetting += () => s_Raycasters.Clear(); }
-        protected override void OnEnable() { base.OnEnable(); s_Raycasters.Add(this); }
-        protected override void OnDisable() { s_Raycasters.Remove(this); base.OnDisable(); }
     }
 }
