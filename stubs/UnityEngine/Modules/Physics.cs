@@ -37,10 +37,7 @@ namespace UnityEngine
     }
 
 
-    public class Collision
-    {
-        public Collider collider { get; internal set; }
-    }
+    public class Collision { }
 
     public class ControllerColliderHit
     {
@@ -537,7 +534,7 @@ namespace UnityEngine
         static void Deliver(Collider self, Collider other, string message, bool collision)
         {
             if (self == null || other == null) return;
-            object arg = collision ? new Collision { collider = other } : (object)other;
+            object arg = collision ? new Collision() : (object)other;
             self.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
             var rb = self.attachedRigidbody;
             if (rb != null && rb.gameObject != self.gameObject && rb.gameObject.activeInHierarchy)
