@@ -26,7 +26,6 @@ namespace UnityEngine.Video
 
         bool m_Preparing;
         public VideoClip clip { get; set; }
-        public bool isLooping { get; set; }
         public bool isPlaying { get; private set; }
         public bool isPaused { get; private set; }
         public bool isPrepared { get; private set; }
@@ -75,8 +74,7 @@ namespace UnityEngine.Video
                 v.time += dt;
                 if (v.time >= v.length)
                 {
-                    if (v.isLooping && v.length > 0) v.time %= v.length;
-                    else { v.isPlaying = false; v.time = v.length; }
+                    v.isPlaying = false; v.time = v.length;
                     v.loopPointReached?.Invoke(v);
                 }
             }
@@ -114,7 +112,6 @@ namespace UnityEngine.Playables
         public double time { get; set; }
         public double duration => playableAsset != null ? playableAsset.duration : 0.0;
 
-        public event Action<PlayableDirector> played;
         public event Action<PlayableDirector> stopped;
 
         public void SetGenericBinding(Object key, Object value) { if (key != null) bindings[key] = value; }
@@ -123,7 +120,6 @@ namespace UnityEngine.Playables
         {
             state = PlayState.Playing;
             if (!playing.Contains(this)) playing.Add(this);
-            played?.Invoke(this);
         }
         public void Stop()
         {

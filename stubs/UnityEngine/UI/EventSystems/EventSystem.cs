@@ -1,5 +1,5 @@
-// Stand-in for Unity's UnityEngine.EventSystems.EventSystem, UIBehaviour, BaseInputModule, StandaloneInputModule
-// and BaseRaycaster. EventSystem.current is the most recently enabled one; it keeps the selected object and sends
+// Stand-in for Unity's UnityEngine.EventSystems.EventSystem, UIBehaviour, BaseInputModule and StandaloneInputModule.
+// EventSystem.current is the most recently enabled one; it keeps the selected object and sends
 // OnDeselect/OnSelect when the selection changes. Each frame the current system runs its first active input module.
 using System.Collections.Generic;
 
@@ -23,10 +23,8 @@ namespace UnityEngine.EventSystems
             set { if (value == null) return; s_Systems.Remove(value); s_Systems.Insert(0, value); }
         }
 
-        public GameObject firstSelectedGameObject;
         GameObject m_Selected;
-        bool m_Selecting, m_FirstApplied;
-        BaseInputModule m_Module;
+        bool m_Selecting;
 
         public GameObject currentSelectedGameObject => m_Selected;
         public bool alreadySelecting => m_Selecting;
@@ -34,7 +32,6 @@ namespace UnityEngine.EventSystems
         protected override void OnEnable() { base.OnEnable(); s_Systems.Remove(this); s_Systems.Insert(0, this); }
         protected override void OnDisable()
         {
-            if (m_Module != null) { m_Module.DeactivateModule(); m_Module = null; }
             s_Systems.Remove(this);
             base.OnDisable();
         }
@@ -58,23 +55,8 @@ namespace UnityEngine.EventSystems
         protected virtual void Update()
         {
             if (current != this) return;
-            BaseInputModule[] modules = GetComponents<BaseInputModule>();
-            foreach (BaseInputModule m in modules) if (m.IsActive()) m.UpdateModule();
-            BaseInputModule next = null;
-            foreach (BaseInputModule m in modules)
-                if (m.IsActive() && m.IsModuleSupported() && m.ShouldActivateModule()) { next = m; break; }
-            if (next != m_Module)
-            {
-                if (m_Module != null) m_Module.DeactivateModule();
-                m_Module = next;
-                if (next != null) next.ActivateModule();
-            }
-            if (!m_FirstApplied)
-            {
-                m_FirstApplied = true;
-                if (m_Selected == null && firstSelectedGameObject != null) SetSelectedGameObject(firstSelectedGameObject);
-            }
-            if (m_Module != null) m_Module.Process();
+            foreach (BaseInputModule m in GetComponents<BaseInputModule>())
+                if (m.IsActive()) { m.Process(); return; }
         }
     }
 
@@ -82,41 +64,19 @@ namespace UnityEngine.EventSystems
     {
         protected EventSystem eventSystem => GetComponent<EventSystem>();
         public abstract void Process();
-        public virtual void UpdateModule() { }
-        public virtual bool IsModuleSupported() => true;
-        public virtual bool ShouldActivateModule() => IsActive();
-        public virtual void ActivateModule() { }
-        public virtual void DeactivateModule() { }
 
         protected virtual BaseEventData GetBaseEventData() => new BaseEventData(eventSystem);
     }
 
     // Reads no input of its own (the game drives the UI through Rewired's module); it only sends
-    // OnUpdateSelected to the selected object and applies firstSelectedGameObject when activated.
+    // OnUpdateSelected to the selected object.
     public class StandaloneInputModule : BaseInputModule
     {
-        public override void ActivateModule()
-        {
-            EventSystem es = eventSystem;
-            if (es == null) return;
-            GameObject toSelect = es.currentSelectedGameObject;
-            if (toSelect == null) toSelect = es.firstSelectedGameObject;
-            es.SetSelectedGameObject(toSelect, GetBaseEventData());
-        }
-
         public override void Process()
         {
             EventSystem es = eventSystem;
             if (es != null && es.currentSelectedGameObject != null)
                 ExecuteEvents.Execute(es.currentSelectedGameObject, GetBaseEventData(), ExecuteEvents.updateSelectedHandler);
         }
-    }
-
-    public abstract class BaseRaycaster : UIBehaviour
-    {
-        internal static readonly List<BaseRaycaster> s_Raycasters = new List<BaseRaycaster>();
-        static BaseRaycaster() { Engine.Resetting += () => s_Raycasters.Clear(); }
-        protected override void OnEnable() { base.OnEnable(); s_Raycasters.Add(this); }
-        protected override void OnDisable() { s_Raycasters.Remove(this); base.OnDisable(); }
     }
 }
