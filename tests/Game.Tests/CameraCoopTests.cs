@@ -11,8 +11,6 @@ namespace Game.Tests
     // off-screen arrows) and the two-player level.
     public class CameraCoopTests : GameTest
     {
-        static BasicContextProvider Enemy(string name) => Object.FindObjectsOfType<BasicContextProvider>().Single(e => e.name == name);
-
         [Fact]
         public void TheCameraFollowsThePlayerAndAnEnemyInItsViewBecomesVisibleAndLosesItsArrow()
         {

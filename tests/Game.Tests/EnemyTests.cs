@@ -9,8 +9,6 @@ namespace Game.Tests
     // The enemy AI's rooms, evade and patrol, on the levels whose extra enemies show them (example/Enemies.cs).
     public class EnemyTests : GameTest
     {
-        static BasicContextProvider Enemy(string name) => GameObject.Find(name).GetComponent<BasicContextProvider>();
-
         // The level with that index (only its scenes), the pistol picked, the player immortal.
         static void StartLevel(int index)
         {

@@ -89,6 +89,7 @@ namespace Game.Tests
 
         // The enemies keep their posts in the three back rooms; the player steps in front of a room's doorway to see its enemy.
         protected static void StepIntoView(int room) => Player.transform.position = LevelScenes.Doorways[room] + new Vector3(0, 0, -3);
+        protected static BasicContextProvider Enemy(string name) => GameObject.Find(name).GetComponent<BasicContextProvider>();
         protected static void StepIntoView(BasicContextProvider enemy) => StepIntoView(int.Parse(enemy.name.Substring("Enemy".Length)) - 1);
     }
 }

@@ -12,8 +12,6 @@ namespace Game.Tests
     // that must not bring a dead player back.
     public class PlayerTests : GameTest
     {
-        static BasicContextProvider Enemy(string name) => Object.FindObjectsOfType<BasicContextProvider>().Single(e => e.name == name);
-
         [Fact]
         public void FiringAnEmptyClipPunchesAndKillsOnlyAnEnemyInReach()
         {
