@@ -10,23 +10,12 @@ namespace Game.Tests
     // The boss of a chapter's last level and the unit of Level06 (example/Bosses.cs).
     public class BossUnitTests : GameTest
     {
-        static void StartLevel(string scene)
-        {
-            GameManager.Instance.LastSelectedWeapon = null;
-            GameManager.Instance.SelectWeaponOnLevelLoad = true;
-            LevelScenes.Register();
-            Scenes.StartAt(scene);
-            Stats._playerData.DEBUG_Godmode = true;
-            Engine.Run(2);
-            Pick("Pistol");
-        }
-
         static bool Near(Vector3 a, Vector3 b) => Mathf.Abs(a.x - b.x) <= 2.5f && Mathf.Abs(a.z - b.z) <= 2.5f;
 
         [Fact]
         public void ShootingTheBossDeadEndsTheLevelWhileItsEnemiesLive()
         {
-            StartLevel("Level07");
+            StartLevel(6);
             var boss = UnityEngine.Object.FindObjectOfType<EnemyBossContextProvider>();
             Assert.True(GlobalEnemyManager.Instance.IsBossLevel);
             // each hit plays its evade, during which it cannot be hit; the player shoots once it is past the south wall
@@ -42,7 +31,7 @@ namespace Game.Tests
         [Fact]
         public void TheUnitPatrolsFromWaypointToWaypoint()
         {
-            StartLevel("Level06");
+            StartLevel(Bosses.UnitLevel);
             var unit = UnityEngine.Object.FindObjectOfType<EnemyUnitBaseContextProvider>();
             Assert.Equal(3, ((EnemyUnitContext)unit.GetContext(Guid.Empty)).waypoints.Count);
             foreach (var waypoint in new[] { Bosses.UnitWaypoints[1], Bosses.UnitWaypoints[2] })

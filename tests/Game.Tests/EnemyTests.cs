@@ -9,18 +9,6 @@ namespace Game.Tests
     // The enemy AI's rooms, evade and patrol, on the levels whose extra enemies show them (example/Enemies.cs).
     public class EnemyTests : GameTest
     {
-        // The level with that index (only its scenes), the pistol picked, the player immortal.
-        static void StartLevel(int index)
-        {
-            GameManager.Instance.LastSelectedWeapon = null;
-            GameManager.Instance.SelectWeaponOnLevelLoad = true;
-            LevelScenes.Register();
-            Scenes.StartAt(GameData.Levels.LevelItemData[index].Scene);
-            Stats._playerData.DEBUG_Godmode = true;
-            Engine.Run(2);
-            Pick("Pistol");
-        }
-
         [Fact]
         public void KillingAnEnemyAlertsTheOtherInItsRoomThoughItSeesNoOne()
         {

@@ -37,20 +37,20 @@ namespace Game.Tests
 
         protected static void Click(string name) => Assert.True(Commands.Click(name), "click " + name);
 
-        // Starts the first level on its weapon-select screen, with all scenes registered or only the level's.
-        protected static void OpenLevel(bool levelOnly = false)
+        // Starts a level (the first by default) on its weapon-select screen, with all scenes registered or only the levels'.
+        protected static void OpenLevel(bool levelOnly = false, int level = 0)
         {
             GameManager.Instance.LastSelectedWeapon = null;
             GameManager.Instance.SelectWeaponOnLevelLoad = true;
             if (levelOnly) LevelScenes.Register(); else Scenes.RegisterAll();
-            Scenes.StartAt(GameData.Levels.LevelItemData[0].Scene);
+            Scenes.StartAt(GameData.Levels.LevelItemData[level].Scene);
         }
 
         // The same with its first two frames run. God mode keeps the enemies' bullets from ending a test early;
         // the tests that want the player hit turn it off.
-        protected static void LoadLevel(bool levelOnly = false, int? points = null)
+        protected static void LoadLevel(bool levelOnly = false, int? points = null, int level = 0)
         {
-            OpenLevel(levelOnly);
+            OpenLevel(levelOnly, level);
             Stats._playerData.DEBUG_Godmode = true;
             if (points.HasValue) Stats.PlayerGamePoints = points.Value;
             Engine.Run(2);
@@ -64,10 +64,10 @@ namespace Game.Tests
             return Player;
         }
 
-        // The level (only its scenes) with the pistol picked, the player immortal and the enemies at work.
-        protected static PlayerBase StartLevel()
+        // A level (only its scenes; the first by default) with the pistol picked, the player immortal and the enemies at work.
+        protected static PlayerBase StartLevel(int level = 0)
         {
-            LoadLevel(levelOnly: true);
+            LoadLevel(levelOnly: true, level: level);
             return Pick("Pistol");
         }
 
