@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using Apex.AI;
 using Apex.AI.Components;
 using DORSARA;
@@ -134,13 +133,11 @@ namespace Example
         {
             var s = "";
             foreach (var b in Object.FindObjectsOfType<EnemyBossContextProvider>())
-                s += ", boss " + b.BossName + " " + b.EnemyState + " health " + b.health + " (bar " + ((Slider)B.Get(b, "_healthSlider")).value.ToString("0.##", CultureInfo.InvariantCulture)
-                     + ") at " + V(b.position) + ", camera " + (Object.FindObjectOfType<PlayerBaseCamera>().IsBossCamera ? "boss" : "player");
+                s += ", boss " + b.BossName + " " + b.EnemyState + " health " + b.health + " (bar " + Commands.F(((Slider)B.Get(b, "_healthSlider")).value)
+                     + ") at " + Commands.V(b.position) + ", camera " + (Object.FindObjectOfType<PlayerBaseCamera>().IsBossCamera ? "boss" : "player");
             foreach (var u in Object.FindObjectsOfType<EnemyUnitBaseContextProvider>())
-                s += ", unit " + u.name + " at " + V(u.position) + " to " + V(u.navMeshAgent.destination);
+                s += ", unit " + u.name + " at " + Commands.V(u.position) + " to " + Commands.V(u.navMeshAgent.destination);
             return s;
         }
-
-        static string V(Vector3 v) => string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", v.x + 0f, v.y + 0f, v.z + 0f);
     }
 }

@@ -2,6 +2,7 @@ using System.Linq;
 using DORSARA;
 using UnityEngine;
 using UnityEngine.UI;
+using static Example.Commands;
 
 namespace Example
 {
@@ -39,8 +40,6 @@ namespace Example
             B.Add<EnemyOffScreenIndicator>(enemy, "_exitLocationUI", exit);
         }
 
-        static string F(float f) => ((float)System.Math.Round(f, 2) + 0f).ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
-        static string V(Vector3 v) => "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")";
         static string Screen(Vector3 v) => "(" + F(v.x) + ", " + F(v.y) + ")";
 
         // What the HUD shows: ammo (and reserve), slow-motion slider, crosshair on screen, off-screen arrows, points

@@ -86,8 +86,8 @@ namespace Example
         }
 
         static void Say(string s) => Console.WriteLine("> " + s);
-        static string F(float f) => ((float)Math.Round(f, 2) + 0f).ToString("0.##", CultureInfo.InvariantCulture);
-        static string V(Vector3 v) => "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")";
+        internal static string F(float f) => ((float)Math.Round(f, 2) + 0f).ToString("0.##", CultureInfo.InvariantCulture);
+        internal static string V(Vector3 v) => "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")";
 
         // click NAME [N]: the Nth (default first) active Button (or Toggle, which it switches) whose object is named NAME or whose label reads NAME.
         public static bool Click(string arg)
@@ -203,7 +203,7 @@ namespace Example
                 if (enemies.EnemiesAlive > 0) s += " at " + string.Join(" ", enemies._enemiesAlive.Where(e => e != null).Select(e => e.name + " " + e.EnemyState + " " + V(e.transform.position)));
             }
             s += Bosses.State();
-            s += Enemies.State(V, F);
+            s += Enemies.State();
             var g = GlobalGameStatistics.Instance;
             if (g != null)
             {

@@ -50,13 +50,13 @@ namespace Example
 
         // For `state`: the door watcher with the doors it observed, and each door's hotness (seconds left of the ten
         // after someone passed).
-        public static string State(System.Func<Vector3, string> v, System.Func<float, string> f)
+        public static string State()
         {
             var s = "";
             foreach (var w in Object.FindObjectsOfType<EnemyBaseContextProvider>())
-                s += ", " + w.name + " at " + v(w.transform.position) + " observed [" + string.Join(", ", ((UnitBaseContext)w.GetContext(System.Guid.Empty)).doorObservations.Select(d => d.name)) + "]";
+                s += ", " + w.name + " at " + Commands.V(w.transform.position) + " observed [" + string.Join(", ", ((UnitBaseContext)w.GetContext(System.Guid.Empty)).doorObservations.Select(d => d.name)) + "]";
             foreach (var d in Object.FindObjectsOfType<DoorHotness>())
-                s += ", " + d.name + " hot " + f(d.TimeSincePlayerPassedThrough);
+                s += ", " + d.name + " hot " + Commands.F(d.TimeSincePlayerPassedThrough);
             return s;
         }
 

@@ -25,7 +25,7 @@ namespace Example
             var s = "";
             var intro = Object.FindObjectOfType<IntroManagerStory>();
             if (intro != null)
-                s += ", intro video " + intro.video.clip.name + (intro.video.isPlaying ? " playing " : " stopped ") + (float)System.Math.Round(intro.video.time, 2)
+                s += ", intro video " + intro.video.clip.name + (intro.video.isPlaying ? " playing " : " stopped ") + Commands.F((float)intro.video.time)
                      + "/" + intro.video.length + "s, menu " + (intro.menuCanvas.enabled ? "shown" : "hidden");
             if (Client.Instance != null)
                 s += ", achievements [" + string.Join(" ", Client.Instance.Achievements.All.Where(a => a.State).Select(a => a.Id)) + "]";

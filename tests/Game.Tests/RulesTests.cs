@@ -104,7 +104,6 @@ namespace Game.Tests
             var level = GameData.Levels.LevelItemData[0];
             level.LevelTime = 1f;
             StartLevel();
-            new Client(480); // Steam runs, as SteamShitBase starts it: the end screen posts the best time
             Input.Press("SlowMotion");
             Engine.Run(20);
             Input.Release("SlowMotion");
@@ -140,7 +139,6 @@ namespace Game.Tests
         public void AReplayedLevelUnlocksNothingReturnsStraightToTheLevelSelectAndPostsToItsDifficultysBoard()
         {
             LoadLevel();
-            new Client(480);
             Stats.SetDiffuculty(3);
             var data = Stats._playerData;
             data.LevelsUnlocked = 2;
