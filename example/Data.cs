@@ -20,9 +20,6 @@ namespace Example
 
         public static WeaponItemData[] Weapons => new[] { Pistol, Shotgun, Rifle, SMG };
 
-        public static WeaponItemData Weapon(WeaponItemData.Type type) =>
-            type == WeaponItemData.Type.Shotgun ? Shotgun : type == WeaponItemData.Type.Rifle ? Rifle : type == WeaponItemData.Type.SMG ? SMG : Pistol;
-
         // The level select list; LevelIndex is the entry's place in the list (GlobalGameStatistics reads LevelItemData[CurrentLevel]).
         public static LevelPlayerListBase Levels
         {

@@ -5,16 +5,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The flow around the levels: the music each scene plays, the buy prompt of the first level, the room
-    // between levels walked to its exit, and the level select's unlock point given once.
+    // The flow around the levels: the music each scene plays, the buy prompt of the first level,  the level select's unlock point given once.
     public class FlowMusicTests : GameTest
     {
-        static void RunUntilScene(string name)
-        {
-            for (int i = 0; i < 900 && Scene != name; i++) Engine.Step();
-            Assert.Equal(name, Scene);
-        }
-
         // From the level select: the first level with the pistol, cleared, its end screen up.
         static void PlayAndClearFirstLevel()
         {
@@ -23,13 +16,6 @@ namespace Game.Tests
             Engine.Run(2);
             Pick("Pistol");
             ClearLevel();
-        }
-
-        static void ClearLevel()
-        {
-            GlobalEnemyManager.Instance.KillAllEnemies();
-            for (int i = 0; i < 900 && Object.FindObjectOfType<LevelDataBaseUI>() == null; i++) Engine.Step();
-            Engine.Run(200);
         }
 
         [Fact]
@@ -58,26 +44,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AfterTheTalkInTheRoomBetweenLevelsThePlayerWalksToTheExit()
-        {
-            Scenes.RegisterAll();
-            Scenes.StartAt(InterRoom.Name);
-            GameManager.Instance.SelectWeaponOnLevelLoad = true;
-            Stats.CurrentLevel = 1;
-            Engine.Step();
-            Stats.SetMenuLayout();                    // as the level end screen leaves the input
-            Engine.Run(60);                           // the intro hands the player control
-            Tap("Use");
-            Click("ContinueConversation");
-            Input.SetAxis("MoveY", 1);
-            for (int i = 0; i < 600 && Player.transform.position.z < InterRoom.ExitPosition.z; i++) Engine.Step();
-            Input.SetAxis("MoveY", 0);
-            Tap("Use");
-            Engine.Run(2);
-            Assert.Equal(Scenes.MainMenu, Scene);
-        }
-
-        [Fact]
         public void TheLevelPlaysItsTrackThroughTheMusicMixerTheClearFadesItAndTheCutsceneAndMenuEndIt()
         {
             Scenes.RegisterAll();
@@ -96,8 +62,7 @@ namespace Game.Tests
             Engine.Run(120);                          // the clear fades the track out in a second
             Assert.False(music._audioSource.isPlaying);
             Assert.Equal(1f, music._audioSource.volume);
-            for (int i = 0; i < 900 && Object.FindObjectOfType<LevelDataBaseUI>() == null; i++) Engine.Step();
-            Engine.Run(200);
+            ClearLevel();
             Click("Continue");
             Engine.Run(2);
             Assert.Equal("Cutscene02", Scene);

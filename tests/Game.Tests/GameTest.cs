@@ -4,6 +4,7 @@ using DORSARA;
 using Example;
 using Rewired;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -26,6 +27,7 @@ namespace Game.Tests
 
         public void Dispose()
         {
+            GlobalSaveSystemBase.Diffuculty = 2;
             Engine.Reset();
             if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
         }
@@ -37,11 +39,41 @@ namespace Game.Tests
 
         protected static void Click(string name) => Assert.True(Commands.Click(name), "click " + name);
 
-        // Starts a level (the first by default) on its weapon-select screen, with all scenes registered or only the levels'.
+        // A new process: the save system's statics, which outlive the engine's reset, at their initial values;
+        // with a scene, started there and its first frames run.
+        protected static void FreshProcess(string scene = null)
+        {
+            Engine.Reset();
+            GlobalSaveSystemBase.Diffuculty = 2;
+            GlobalSaveSystemBase.Data = new GlobalGameStatistics.PlayerData(-50f);
+            Scenes.RegisterAll();
+            if (scene == null) return;
+            Scenes.StartAt(scene);
+            Engine.Run(10);
+        }
+
+        // Runs frames until the scene is loaded (a cutscene video ends on its own).
+        protected static void RunUntilScene(string name)
+        {
+            for (int i = 0; i < 900 && Scene != name; i++) Engine.Step();
+            Assert.Equal(name, Scene);
+        }
+
+        // Kills the enemies left and lets the level end screen show its stats and challenges.
+        protected static void ClearLevel()
+        {
+            GlobalEnemyManager.Instance.KillAllEnemies();
+            for (int i = 0; i < 900 && Object.FindObjectOfType<LevelDataBaseUI>() == null; i++) Engine.Step();
+            Engine.Run(200);
+        }
+
+        // Starts a level (the first by default) on its weapon-select screen, with all scenes registered or only the levels';
+        // from a running game (the managers up), it is loaded as the level select loads it.
         protected static void OpenLevel(bool levelOnly = false, int level = 0)
         {
             GameManager.Instance.LastSelectedWeapon = null;
             GameManager.Instance.SelectWeaponOnLevelLoad = true;
+            if (Stats != null) { SceneManager.LoadScene(GameData.Levels.LevelItemData[level].Scene); return; }
             if (levelOnly) LevelScenes.Register(); else Scenes.RegisterAll();
             Scenes.StartAt(GameData.Levels.LevelItemData[level].Scene);
         }

@@ -8,22 +8,6 @@ namespace Game.Tests
 {
     public class MenuFlowTests : GameTest
     {
-        // Runs frames until the scene is loaded (a cutscene video ends on its own).
-        static void RunUntilScene(string name, int max = 600)
-        {
-            for (int i = 0; i < max && Scene != name; i++) Engine.Step();
-            Assert.Equal(name, Scene);
-        }
-
-        // What a fresh process starts with: the save system's statics at their initial values.
-        static void FreshProcess()
-        {
-            Engine.Reset();
-            GlobalSaveSystemBase.Diffuculty = 2;
-            GlobalSaveSystemBase.Data = new GlobalGameStatistics.PlayerData(-50f);
-            Scenes.RegisterAll();
-        }
-
         public MenuFlowTests() { FreshProcess(); }
 
         [Fact]
@@ -65,17 +49,13 @@ namespace Game.Tests
             Engine.Run(2);
             Click("Pistol");
             Engine.Run(60);
-            GlobalEnemyManager.Instance.KillAllEnemies();
-            for (int i = 0; i < 900 && Object.FindObjectOfType<LevelDataBaseUI>() == null; i++) Engine.Step();
-            Engine.Run(120);                         // the level end screen comes in
+            ClearLevel();                            // the level end screen comes in
             Click("Continue");
             RunUntilScene(Scenes.MainMenu);          // first clear: a cutscene, then the level select
             Engine.Run(120);                         // the level select saves after its unlock notice
             Assert.True(GlobalGameStatistics.Instance.CheckIfSaveExistWithInt(2));
 
-            FreshProcess();
-            Scenes.StartAt(Scenes.MainMenu);
-            Engine.Run(10);
+            FreshProcess(Scenes.MainMenu);
             Click("BackButton");
             Click("ContinueButton");
             Engine.Run(2);

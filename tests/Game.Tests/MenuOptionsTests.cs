@@ -9,38 +9,18 @@ namespace Game.Tests
 {
     // The options panel's settings and debug section, purchases on the weapon-select screen, and the new game's
     // overwrite dialog.
-    public class MenuOptionsTests : GameTest, System.IDisposable
+    public class MenuOptionsTests : GameTest
     {
-        // The save system's statics outlive the engine's reset: each test starts, and leaves, them as a process starts.
         public MenuOptionsTests()
         {
-            GlobalSaveSystemBase.Diffuculty = 2;
-            GlobalSaveSystemBase.Data = new GlobalGameStatistics.PlayerData(-50f);
-            Scenes.RegisterAll();
-            Scenes.StartAt(Scenes.MainMenu);
-            Engine.Run(10);
+            FreshProcess(Scenes.MainMenu);
             Click("BackButton");
-        }
-
-        public new void Dispose()
-        {
-            GlobalSaveSystemBase.Diffuculty = 2;
-            base.Dispose();
         }
 
         static void OpenOptions()
         {
             Click("OptionsButton");
             Engine.Run(60);
-        }
-
-        static void PlayLevel()
-        {
-            GameManager.Instance.LastSelectedWeapon = null;
-            GameManager.Instance.SelectWeaponOnLevelLoad = true;
-            SceneManager.LoadScene(GameData.Levels.LevelItemData[0].Scene);
-            Stats._playerData.DEBUG_Godmode = true;
-            Engine.Run(2);
         }
 
         [Fact]
@@ -83,7 +63,7 @@ namespace Game.Tests
             OpenOptions();
             Click("UnlockAllWeaponsButton");
             Click("UnlockAllUpgradesButton");
-            PlayLevel();
+            LoadLevel();
             Click("Rifle");
             Click("UnlockYes");
             Assert.Equal(200 - GameData.Rifle.UnlockCost, Stats.PlayerGamePoints);
@@ -110,7 +90,7 @@ namespace Game.Tests
             Click("NewGameButton");
             Click("NewNormalButton");
             Click("OverwriteYesButton");
-            PlayLevel();
+            LoadLevel();
             Assert.True(GlobalSaveSystemBase.Load());
             Assert.Equal(0, GlobalSaveSystemBase.Data.LevelsUnlocked);
         }

@@ -10,26 +10,8 @@ namespace Game.Tests
 {
     // The rules the jobs rest on: a save per difficulty, the new-game overwrite, the end screen's
     // challenges and their points, and what a replay of a cleared level unlocks and posts.
-    public class RulesTests : GameTest, System.IDisposable
+    public class RulesTests : GameTest
     {
-        // The difficulty is a static the engine's reset leaves alone: the other tests play on normal.
-        public new void Dispose()
-        {
-            GlobalSaveSystemBase.Diffuculty = 2;
-            base.Dispose();
-        }
-
-        // A new process on the main menu: the save system's statics at their initial values.
-        static void FreshProcess()
-        {
-            Engine.Reset();
-            GlobalSaveSystemBase.Diffuculty = 2;
-            GlobalSaveSystemBase.Data = new GlobalGameStatistics.PlayerData(-50f);
-            Scenes.RegisterAll();
-            Scenes.StartAt(Scenes.MainMenu);
-            Engine.Run(10);
-        }
-
         // Saves on a difficulty as the level select does; the levels unlocked tell the saves apart.
         static void SaveOn(int difficulty, int levels)
         {
@@ -38,24 +20,16 @@ namespace Game.Tests
             Stats.SaveData();
         }
 
-        // Kills the enemies left and lets the level end screen show its stats and challenges.
-        static void ClearLevel()
-        {
-            GlobalEnemyManager.Instance.KillAllEnemies();
-            for (int i = 0; i < 900 && Object.FindObjectOfType<LevelDataBaseUI>() == null; i++) Engine.Step();
-            Engine.Run(200);
-        }
-
         static (bool, bool, bool) Challenges(GlobalGameStatistics.LevelStats s) =>
             (s.IsChallengeTimeComplete, s.IsChallengeSlowMoComplete, s.IsChallengeAimComplete);
 
         [Fact]
         public void ContinueOffersOnlyTheDifficultiesWithASaveAndLoadsThatDifficultysOwn()
         {
-            FreshProcess();
+            FreshProcess(Scenes.MainMenu);
             SaveOn(3, 7);
             SaveOn(1, 4);
-            FreshProcess();
+            FreshProcess(Scenes.MainMenu);
             Click("BackButton");
             Click("ContinueButton");
             Engine.Run(2);
@@ -69,13 +43,13 @@ namespace Game.Tests
         [Fact]
         public void NewGameOnADifficultyWithASaveAsksFirstAndYesStartsOverKeepingTheSettings()
         {
-            FreshProcess();
+            FreshProcess(Scenes.MainMenu);
             var saved = Stats._playerData;
             saved.PlayerGamePoints = 300;
             saved.WeaponObjectIsLocked[1] = false;
             saved.SETTINGMusicVolume = -3f;
             SaveOn(2, 5);
-            FreshProcess();
+            FreshProcess(Scenes.MainMenu);
             Click("BackButton");
             Click("NewGameButton");
             Click("NewNormalButton");

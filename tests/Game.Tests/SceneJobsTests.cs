@@ -111,6 +111,8 @@ namespace Game.Tests
             Scenes.StartAt(InterRoom.Name);
             GameManager.Instance.SelectWeaponOnLevelLoad = true; // as after a level
             Stats.CurrentLevel = 1;
+            Engine.Step();
+            Stats.SetMenuLayout();   // as the level end screen leaves the input
             Engine.Run(60); // the intro timeline hands the player control
             Assert.Equal(PlayerBase.State.Alive, Player.PlayerState);
             var dialogue = Object.FindObjectOfType<DialogueBase>();
@@ -131,7 +133,9 @@ namespace Game.Tests
             Assert.False(DialogueManager.isConversationActive);
             Assert.Equal(PlayerBase.State.Alive, Player.PlayerState);
 
-            Player.transform.position = InterRoom.ExitPosition;
+            Input.SetAxis("MoveY", 1);   // the player walks to the exit
+            for (int i = 0; i < 600 && Player.transform.position.z < InterRoom.ExitPosition.z; i++) Engine.Step();
+            Input.SetAxis("MoveY", 0);
             Tap("Use");
             Engine.Run(2);
             Assert.Equal(Scenes.MainMenu, Scene);

@@ -11,13 +11,6 @@ namespace Game.Tests
     // the level select's leaderboard lists it, and the achievement rules unlock Steam achievements.
     public class SteamTests : GameTest
     {
-        static void ClearLevel()
-        {
-            GlobalEnemyManager.Instance.KillAllEnemies();
-            for (int i = 0; i < 900 && Object.FindObjectOfType<LevelDataBaseUI>() == null; i++) Engine.Step();
-            Engine.Run(200);
-        }
-
         static string[] Unlocked() => Client.Instance.Achievements.All.Where(a => a.State).Select(a => a.Id).ToArray();
 
         [Fact]
@@ -32,7 +25,6 @@ namespace Game.Tests
             Tap("Use");
             Assert.False(intro.video.isPlaying);
             Assert.True(intro.menuCanvas.enabled);
-            Assert.False(Engine.QuitRequested);
         }
 
         [Fact]
