@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The flow around the levels: the music each scene plays, the buy prompt of the first level,  the level select's unlock point given once.
+    // The flow around the levels: the music each scene plays, the buy prompt of the first level and the level select's unlock point given once.
     public class FlowMusicTests : GameTest
     {
         // From the level select: the first level with the pistol, cleared, its end screen up.
