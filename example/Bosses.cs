@@ -12,7 +12,7 @@ using UnityEngine.UI;
 
 namespace Example
 {
-    // The boss of a chapter's last level (LevelItemData.IsBossLevel) and the unit of Level06, each with its AI.
+    // The boss of a chapter's last level (LevelItemData.IsBossLevel) and the two units of Level06, each with its AI.
     public static class Bosses
     {
         // The boss waits behind the south wall, out of the player's sight, runs after him along z (EnemyBossContextProvider.Update), then
@@ -21,11 +21,16 @@ namespace Example
         public static readonly Vector3[] BossWaypoints = { new Vector3(-5, 0, 0), new Vector3(5, 0, 0) };
         public const int UnitLevel = 5;
         public static readonly Vector3[] UnitWaypoints = { new Vector3(-10, 0, -10), new Vector3(-10, 0, -1), new Vector3(10, 0, -1) };
+        public static readonly Vector3 ArmedUnitStart = new Vector3(4, 0, -8);
 
         public static void Build(LevelItemData level, GameObject player)
         {
             if (level.IsBossLevel) BuildBoss(player);
-            if (level.LevelIndex == UnitLevel) BuildUnit();
+            if (level.LevelIndex == UnitLevel)
+            {
+                BuildUnit("Unit", UnitWaypoints[0], 0, UnitAI());
+                BuildUnit("ArmedUnit", ArmedUnitStart, 20, UnitAI(armed: true));
+            }
         }
 
         static Transform[] Points(string name, Vector3[] at)
@@ -36,7 +41,8 @@ namespace Example
         }
 
         // The boss: nav agent, animator with its two evades (EvadeDoneBoss), the hit capsule on the enemy layer that the
-        // player's weapons damage (IHasHealth), twelve ragdoll bones, its weapon, the health bar prefab and its AI.
+        // player's weapons damage (IHasHealth), twelve ragdoll bones, its pistol (EnemyBaseWeaponEquip), the health bar
+        // prefab and its AI.
         static void BuildBoss(GameObject player)
         {
             // the boss framing: PlayerBaseCamera reads IsBossCamera in Awake (after this build) and marks the level a boss level in Start
@@ -71,17 +77,11 @@ namespace Example
             B.Add<CanvasGroup>(hud);
             LevelPrefabs.Ui<Slider>("BossHealth", hud.transform);
             LevelPrefabs.Ui<Text>("BossName", hud.transform);
-            var boss = B.Add<EnemyBossContextProvider>(go, "_health", 3, "_walkSpeed", 3f, "_uiBossPrefab", LevelPrefabs.Prefab(hud), "BossName", "THE BOSS",
+            B.Add<EnemyBossContextProvider>(go, "_health", 3, "_walkSpeed", 3f, "_uiBossPrefab", LevelPrefabs.Prefab(hud), "BossName", "THE BOSS",
                 "_animator", animator, "_navMeshAgent", agent, "_waypoints", new List<Transform>(Points("BossWaypoint", BossWaypoints)),
                 "_capsuleCollider", capsule, "_ragodollRigidbodies", bones, "_player", player.transform);
-            // its weapon, held as EnemyWeaponEquip holds an enemy's (that one hands it to a BasicContextProvider only)
             var attach = B.Go("PistolAttach", go.transform, new Vector3(0.3f, 1.3f, 0.4f));
-            var pistol = (GameObject)Object.Instantiate(Resources.Load("PickupPistolBase"), attach.transform.position, attach.transform.rotation);
-            pistol.transform.parent = attach.transform;
-            pistol.GetComponent<Rigidbody>().isKinematic = true;
-            boss.weapon = pistol.GetComponent<WeaponBase>();
-            boss.weapon.IsEnemyOwned = true;
-            boss.weapon.IsPickedUp = true;
+            B.Add<EnemyBaseWeaponEquip>(go, "_weaponType", EnemyBaseWeaponEquip.Type.Pistol, "_attach", attach.transform);
             var utility = B.Add<UtilityAIComponent>(go);
             foreach (var (brain, interval) in BossAI()) utility.AddAI(brain, interval);
         }
@@ -102,33 +102,35 @@ namespace Example
             yield return (combat, 0.1f);
         }
 
-        // The unit: its context provider with the waypoints it patrols, nav agent, animator, the visibility its Update reads, and its AI.
-        static void BuildUnit()
+        // A unit: its context provider with its ammo and the waypoints it patrols, nav agent, animator, the visibility its Update
+        // reads, and its AI.
+        static void BuildUnit(string name, Vector3 at, int ammo, IEnumerable<(UtilityAI, float)> ai)
         {
-            var go = B.Go("Unit", null, UnitWaypoints[0]);
+            var go = B.Go(name, null, at);
             var agent = B.Add<NavMeshAgent>(go);
             B.Add<EnemyUnitBaseContextProvider>(go, "_navMeshAgent", agent, "_animator", B.Add<Animator>(go), "_rigidbody", new Rigidbody[0],
-                "_colliders", new Collider[0], "_waypoints", Points("UnitWaypoint", UnitWaypoints), "AnimationsSpeed", 2.5f,
+                "_colliders", new Collider[0], "_waypoints", Points(name + "Waypoint", UnitWaypoints), "AnimationsSpeed", 2.5f, "_ammo", ammo,
                 "_enemyIsVisible", B.Add<EnemyIsVisible>(B.Go("Visible", go.transform)), "_enemyIsVisibleBig", B.Add<EnemyIsVisible>(B.Go("VisibleBig", go.transform)));
             var utility = B.Add<UtilityAIComponent>(go);
-            foreach (var (brain, interval) in UnitAI()) utility.AddAI(brain, interval);
+            foreach (var (brain, interval) in ai) utility.AddAI(brain, interval);
         }
 
         // The unit's own scorers and actions: it scans the ground around it; with ammo and its target in sight it fights,
         // moving to a random scanned position whenever it stands; otherwise it patrols (a random point by the next waypoint).
-        public static IEnumerable<(UtilityAI, float)> UnitAI()
+        // The armed unit moves to the scanned position its scorers rank best (UniteMoveToBestPosition), a new one every 3 s.
+        public static IEnumerable<(UtilityAI, float)> UnitAI(bool armed = false)
         {
             yield return (new UtilityAI("UnitScan") { defaultAction = new UnitScanForPositions() }, 1f);
             var patrol = new UnitPatrol();
             patrol.scorers.Add(new UnitRandomScore { MaxRandom = 1f });
-            var fight = new UnitMoveToRandomPosition();
+            var fight = armed ? new UniteMoveToBestPosition() : (ActionWithOptions<Vector3>)new UnitMoveToRandomPosition();
             fight.scorers.Add(new UnitRandomScore { MaxRandom = 1f });
             var unit = new UtilityAI("Unit") { defaultAction = patrol, defaultScore = 60f };
             unit.Add(fight, new UnitCanSeeTarget { score = 40f }, new UnitAmmoCount { score = 40f });
-            yield return (unit, 0.5f);
+            yield return (unit, armed ? 3f : 0.5f);
         }
 
-        // For `state`: the boss (its state and health) and the unit (where it is and where it goes).
+        // For `state`: the boss (its state and health) and the units (where each is and where it goes).
         public static string State()
         {
             var s = "";

@@ -2,7 +2,8 @@ using UnityEngine;
 using DORSARA;
 
 /// <summary>
-/// The boss is in Evade while the evade animation plays, and back in Attack when it ends.
+/// The boss is in Evade while the evade animation plays, and back in Attack, facing its target
+/// again, when it ends.
 /// </summary>
 public class EvadeDoneBoss : StateMachineBehaviour
 {
@@ -16,5 +17,6 @@ public class EvadeDoneBoss : StateMachineBehaviour
     override public void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         _context.EnemyState = EnemyBossContextProvider.State.Attack;
+        _context.LookForward = false;
     }
 }

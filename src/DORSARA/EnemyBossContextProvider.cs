@@ -15,7 +15,7 @@ namespace DORSARA
     /// Boss unit for the utility AI: chases the player along z, faces them, fires its weapon, rolls
     /// forward to evade, drives a name and health bar, and turns into a ragdoll at zero health.
     /// </summary>
-    public class EnemyBossContextProvider : UnitBaseContextProvider, IUnit, IHasMovement, IContextProvider, IHasWaypoint, IHasMemory, ICanEvade, ICanAttack, IHasHealth
+    public class EnemyBossContextProvider : MonoBehaviour, IUnit, IHasMovement, IContextProvider, IHasWaypoint, IHasMemory, ICanEvade, ICanAttack, IHasHealth
     {
         private Queue<Transform> _waypointsQueue = new Queue<Transform>();
         /// <summary>
@@ -73,7 +73,7 @@ namespace DORSARA
         /// <summary>
         /// Damage is expected to be refused while the unit is in the Evade state.
         /// </summary>
-        public override bool CanBeKilled()
+        public bool CanBeKilled()
         {
             return EnemyState != State.Evade;
         }
@@ -294,7 +294,6 @@ namespace DORSARA
             _navMeshAgent.speed = _walkSpeed;
             
             InstantiatePrefab();
-            GlobalEnemyManager.Instance.RegisterBoss(this);
         }
 
         protected virtual void Update()
@@ -323,7 +322,7 @@ namespace DORSARA
 
         #region BehaviourTree
 
-        public override IAIContext GetContext(Guid aiId)
+        public IAIContext GetContext(Guid aiId)
         {
             return _context;
         }
@@ -369,20 +368,20 @@ namespace DORSARA
         /// </summary>
         private float _nextFire = 0.0f;
 
-        public override void MoveToPosition(Vector3 position)
+        public virtual void MoveToPosition(Vector3 position)
         {
             _navMeshAgent.SetDestination(position);
         }
 
-        public override void AddObservation(IUnit entity)
+        public void AddObservation(IUnit entity)
         {
         }
 
-        public override void AddObservation(Observation observation)
+        public void AddObservation(Observation observation)
         {
         }
 
-        public override bool CheckIfForwardRollCanBeMade()
+        public bool CheckIfForwardRollCanBeMade()
         {
             return true;
         }
@@ -390,10 +389,10 @@ namespace DORSARA
         /// <summary>
         /// Turns the unit to face +z, toward a point 5 units ahead, and plays the forward roll.
         /// </summary>
-        public override void EvadeRollForward()
+        public void EvadeRollForward()
         {
-            // Stays true after the roll, since nothing here clears it, so the unit stops facing
-            // the target.
+            // Cleared when the roll's animation state ends (EvadeDoneBoss), so the unit faces the
+            // target again.
             LookForward = true;
             var posZ = new Vector3(transform.position.x, transform.position.y, transform.position.z + 5f);
             var relative = (posZ - transform.position.OnlyXZHeight());
@@ -409,7 +408,7 @@ namespace DORSARA
             _animator.SetTrigger("EvadeForward");
         }
 
-        public override void Attack()
+        public void Attack()
         {
             if (EnemyState == State.Evade)
             {
@@ -425,11 +424,11 @@ namespace DORSARA
             }
         }
 
-        public override void Reload()
+        public void Reload()
         {
         }
 
-        public override void SetWeaponIdle(bool set)
+        public void SetWeaponIdle(bool set)
         {
             _animator.SetTrigger(weapon.AnimEquipString);
             // Layer 1 is assumed to be the weapon layer; its weight is set to full regardless of
@@ -444,7 +443,7 @@ namespace DORSARA
             randomAimAngle = Random.Range(-20f, 20f);
         }
 
-        private bool LookForward;
+        public bool LookForward;
         private float randomAimAngle;
 
         /// <summary>
@@ -468,7 +467,7 @@ namespace DORSARA
         /// <summary>
         /// True when no obstacle-layer collider lies between the two points.
         /// </summary>
-        public override bool CanSeeTarget()
+        public bool CanSeeTarget()
         {
             return !Physics.Linecast(transform.position.OnlyXZHeight(),
                 targetTransform.position.OnlyXZHeight(),
@@ -502,7 +501,7 @@ namespace DORSARA
             }
         }
 
-        public override void TakeDamage()
+        public void TakeDamage()
         {
             health--;
         }
@@ -540,7 +539,6 @@ namespace DORSARA
             // Throws the body backwards along the unit's facing.
             _ragodollRigidbodies[11].velocity = transform.forward * -50;
             GetComponent<UtilityAIComponent>().Pause();
-            GlobalEnemyManager.Instance.RegisterBossDeath(this);
 
             // Killing the boss is treated as every enemy being dead.
             GlobalEventsBase.Instance.EventOnAllEnemiesDead();

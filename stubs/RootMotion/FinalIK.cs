@@ -1,5 +1,6 @@
 // Stand-in for RootMotion Final IK (RootMotion.FinalIK): the IK components and solvers hold the values
-// the scripts set; solving moves no bone, it only runs the solver's OnPostUpdate hook.
+// the scripts set; solving moves no bone, it only runs the solver's OnPostUpdate hook. The AimController
+// turns its character toward its target.
 using UnityEngine;
 
 namespace RootMotion.FinalIK
@@ -88,11 +89,23 @@ namespace RootMotion.FinalIK
         }
     }
 
+    // Turns its character toward the target (yaw only, no bones) while it has one, weight is above 0 and
+    // DoRotation is set.
     public class AimController : MonoBehaviour
     {
         public AimIK ik;
         public Transform target;
         public float weight = 1f;
         public bool DoRotation = true;
+        const float TurnSpeed = 360f; // degrees per second
+
+        void LateUpdate()
+        {
+            if (target == null || weight <= 0f || !DoRotation) return;
+            Vector3 to = target.position - transform.position;
+            to.y = 0f;
+            if (to.sqrMagnitude < 1e-6f) return;
+            transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(to), TurnSpeed * Time.deltaTime);
+        }
     }
 }

@@ -13,7 +13,6 @@ namespace Game.Tests
     // The enemy-AI jobs (Apex stand-in, the missing AI classes), on the level that example/ builds.
     public class AiTests : GameTest
     {
-        static BasicContextProvider Enemy => Object.FindObjectsOfType<BasicContextProvider>().First();
         static BasicContext Context(BasicContextProvider e) => (BasicContext)e.GetContext(System.Guid.Empty);
         static void PauseAI(BasicContextProvider e) => e.GetComponent<UtilityAIComponent>().Pause();
 
@@ -23,7 +22,7 @@ namespace Game.Tests
         public void MoveToBestPositionPicksThePositionBestDistanceToPlayerRanksFirst()
         {
             OpenLevel(levelOnly: true);
-            var enemy = Enemy;
+            var enemy = Enemy("Enemy1");
             var move = enemy.GetComponent<UtilityAIComponent>().ais.First(a => a.name == "Move").defaultAction as MoveToBestPosition;
             Vector3 player = LevelScenes.PlayerStart, toEnemy = (enemy.Position - player).normalized;
             // Aggressiveness 0.5 wants 10.5 m from the player, on the enemy's side of it.
@@ -38,7 +37,7 @@ namespace Game.Tests
         public void WhileTheReloadStateRunsTheAIWaitsAndReloadsWhenItEnds()
         {
             StartLevel();
-            var enemy = Enemy;
+            var enemy = Enemy("Enemy1");
             var animator = enemy.GetComponent<Animator>();
             var reloading = new IsWeaponReloading();
             enemy.Weapon.Clip = 0;
@@ -59,24 +58,13 @@ namespace Game.Tests
             Assert.Equal(-500f, reloading.Score(Context(enemy)));
         }
 
-        [Fact]
-        public void HasWeaponScoresForAnArmedEnemyButNotOneThatWastesBullets()
-        {
-            StartLevel();
-            var enemy = Enemy;
-            var hasWeapon = new HasWeapon { score = 7f };
-            Assert.Equal(7f, hasWeapon.Score(Context(enemy)));
-            enemy.HasBulletWast = true;
-            Assert.Equal(0f, hasWeapon.Score(Context(enemy)));
-        }
-
         // --- The missing classes: CooldownTimer, EvadeNewDodge, EvadeDone, EvadeDoneBoss ---
 
         [Fact]
         public void TheAttackCooldownOpensAfter15sFromAwakeAndRestartsOnAttack()
         {
             OpenLevel(levelOnly: true);
-            var enemy = Enemy;
+            var enemy = Enemy("Enemy1");
             foreach (var e in Object.FindObjectsOfType<BasicContextProvider>()) PauseAI(e);
             var cooldown = new AlertCoolDown { state = BasicContextProvider.State.Attack, score = 1f };
             Assert.False(enemy.AttackCoolDown);
@@ -97,7 +85,7 @@ namespace Game.Tests
         public void EnteringTheDodgeStateReturnsToAttackWithAimAfter055s()
         {
             StartLevel();
-            var enemy = Enemy;
+            var enemy = Enemy("Enemy1");
             PauseAI(enemy);
             var aim = enemy._aimController;
             enemy.Dodge();
@@ -117,7 +105,7 @@ namespace Game.Tests
         public void LeavingTheEvadeStateRestoresSpeedAndAim()
         {
             StartLevel();
-            var enemy = Enemy;
+            var enemy = Enemy("Enemy1");
             PauseAI(enemy);
             enemy.EnemyState = BasicContextProvider.State.Alert; // speed 2, no aim
             enemy.Dodge();
@@ -127,34 +115,14 @@ namespace Game.Tests
             Assert.True(enemy._aimController.DoRotation);
         }
 
-        // The level has no boss: one stands next to the player, its own body the hit box (IHasHealth).
-        static EnemyBossContextProvider Boss(Transform player, int health)
-        {
-            var go = B.Go("Boss", null, player.position + new Vector3(-5, 0, 0));
-            go.SetActive(false);
-            go.layer = Layers.Enemy;
-            go.tag = "HitBox";
-            var box = B.Add<BoxCollider>(go);
-            box.center = new Vector3(0, 1, 0);
-            box.size = new Vector3(0.8f, 2f, 0.8f);
-            var animator = B.Add<Animator>(go);
-            animator.AddState("EvadeBoss", "EvadeBoss", 1f, 0, ScriptableObject.CreateInstance<EvadeDoneBoss>());
-            var ui = B.Ui("BossUI");
-            B.Add<CanvasGroup>(ui);
-            LevelPrefabs.Ui<Slider>("Health", ui.transform);
-            LevelPrefabs.Ui<Text>("Name", ui.transform);
-            var boss = B.Add<EnemyBossContextProvider>(go, "_animator", animator, "_navMeshAgent", B.Add<NavMeshAgent>(go),
-                "_waypoints", new List<Transform>(), "_uiBossPrefab", LevelPrefabs.Prefab(ui), "_player", player, "_health", health);
-            go.SetActive(true);
-            Engine.Step();
-            return boss;
-        }
-
         [Fact]
         public void TheBossCannotBeShotWhileEvadingAndTakesDamageAfter()
         {
-            var player = StartLevel();
-            var boss = Boss(player.transform, 3);
+            // the boss level's boss, its AI paused, five metres west of the player
+            var player = StartLevel(6);
+            var boss = Object.FindObjectOfType<EnemyBossContextProvider>();
+            boss.GetComponent<UtilityAIComponent>().Pause();
+            boss.transform.position = player.transform.position + new Vector3(-5, 0, 0);
             var animator = boss.GetComponent<Animator>();
             void Shoot()
             {

@@ -24,15 +24,32 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnEnemyRegistersInItsRoomOnceAndKeepsAttackingWhileTheRoomIsInAction()
+        public void AnEnemyJoiningARoomInActionIsAlertedOnce()
         {
-            StartLevel(0);
+            OpenLevel(levelOnly: true);
+            GameObject.Find("AIRoomBack1").GetComponent<AIRoom>().IsCurrenltyInAction = true;
+            Engine.Run(30);
             var enemy = Enemy("Enemy1");
-            Assert.True(enemy.HasRegistredRoom);
-            enemy.EnemyState = BasicContextProvider.State.Attack;
-            enemy.CurrentRoom.IsCurrenltyInAction = true;
+            Assert.Equal(BasicContextProvider.State.Alert, enemy.EnemyState);
+            Assert.Equal(BasicContextProvider.State.Idle, Enemy("Enemy2").EnemyState);
+            // it registered once: the room still in action does not alert it again
+            enemy.EnemyState = BasicContextProvider.State.Idle;
             Engine.Run(120);
-            Assert.Equal(BasicContextProvider.State.Attack, enemy.EnemyState);
+            Assert.Equal(BasicContextProvider.State.Idle, enemy.EnemyState);
+        }
+
+        [Fact]
+        public void AnEnemyTurnedAwayInAttackTurnsToThePlayerAndFires()
+        {
+            var player = StartLevel();
+            var enemy = Enemy("Enemy1");
+            StepIntoView(0);
+            for (int i = 0; i < 300 && enemy.EnemyState != BasicContextProvider.State.Attack; i++) Engine.Step();
+            enemy.transform.rotation = Quaternion.LookRotation((enemy.Position - player.transform.position).OnlyXZ());
+            int clip = enemy.Weapon.Clip;
+            Engine.Run(60);
+            Assert.True(Vector3.Angle(enemy.Forward, (player.transform.position - enemy.Position).OnlyXZ()) < 35f, "enemy faces " + enemy.Forward);
+            Assert.True(enemy.Weapon.Clip < clip, "clip " + enemy.Weapon.Clip);
         }
 
         [Fact]

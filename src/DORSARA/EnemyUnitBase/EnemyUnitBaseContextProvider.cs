@@ -119,7 +119,6 @@ namespace DORSARA.EnemyUnitBase
             // The context copies navMeshAgent when it is constructed. _navMeshAgent must therefore
             // be set before Awake, through the inspector or Reset. Assigning it later leaves the
             // context on the old agent.
-            waypoints = new Queue<Transform>(_waypoints);
             _context = new EnemyUnitContext(this);
             
             // The patrol cooldown is created with 2 seconds. Each SamplePatrolPoints call passes a
@@ -149,8 +148,6 @@ namespace DORSARA.EnemyUnitBase
 
         private void Update()
         {
-            rotation = transform.rotation;
-            forward = transform.forward;
             // While _enemyIsVisibleBig reports not visible, animation and rotation updates are
             // skipped, but the agent keeps moving.
             if (!IsVisibleBig)

@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.AI navigation (NavMesh, NavMeshAgent, NavMeshPath, NavMeshHit):
-// every point is on the mesh, a path is a straight line, and an agent walks toward its destination
-// at its speed each frame (after Update).
+// the mesh is the walkable ground of the level's static colliders, a path is a straight line, and an
+// agent walks toward its destination at its speed each frame (after Update).
 using System.Collections.Generic;
 
 namespace UnityEngine.AI
@@ -21,9 +21,22 @@ namespace UnityEngine.AI
     {
         public const int AllAreas = -1;
 
+        // The mesh is the level's walkable ground: a point is found where a ray meets ground within maxDistance
+        // above or below it and no static collider that collides with that ground (a wall, a cover) stands on
+        // the spot. Bodies and triggers carve nothing, as they are not baked.
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
-            hit = new NavMeshHit { position = sourcePosition, mask = 1 };
+            hit = default;
+            RaycastHit? ground = null;
+            foreach (var h in Physics.RaycastAll(sourcePosition + Vector3.up * maxDistance, -Vector3.up, 2f * maxDistance,
+                         Physics.DefaultRaycastLayers, QueryTriggerInteraction.Ignore))
+                if (h.collider.attachedRigidbody == null && (ground == null || h.distance < ground.Value.distance)) ground = h;
+            if (ground == null) return false;
+            var floor = ground.Value;
+            foreach (var c in Physics.OverlapSphere(floor.point + Vector3.up * 0.5f, 0f, Physics.AllLayers, QueryTriggerInteraction.Ignore))
+                if (c != floor.collider && c.attachedRigidbody == null && !Physics.Ignored(c, floor.collider))
+                    return false;
+            hit = new NavMeshHit { position = floor.point, mask = 1 };
             return true;
         }
 
