@@ -4,8 +4,6 @@ using Apex.AI.Components;
 using DORSARA;
 using Example;
 using UnityEngine;
-using UnityEngine.AI;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
