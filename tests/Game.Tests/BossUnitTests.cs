@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The boss of a chapter's last level and the unit of Level06 (example/Bosses.cs).
+    // The boss of a chapter's last level and the units of Level06 (example/Bosses.cs).
     public class BossUnitTests : GameTest
     {
         static bool Near(Vector3 a, Vector3 b) => Mathf.Abs(a.x - b.x) <= 2.5f && Mathf.Abs(a.z - b.z) <= 2.5f;
