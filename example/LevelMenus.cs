@@ -12,20 +12,26 @@ namespace Example
     // unlock / not-enough-points dialogs, the upgrade window's slot buttons and its back button.
     public static class LevelMenus
     {
-        // The pause menu PlayerBasePauseMenu instantiates: Resume, Restart and Exit to menu, the logo,
-        // and the glyph buttons PauseMenuFinalBase fades (swipe left/right, press, back; back resumes).
+        // The pause menu PlayerBasePauseMenu instantiates: Resume, Restart, Options and Exit to menu, the logo,
+        // the glyph buttons PauseMenuFinalBase fades (swipe left/right, press, back; back resumes) and the main
+        // menu's options panel, which hides the back glyph while it is open.
         public static GameObject PauseMenu()
         {
             var go = B.Ui("PauseMenu");
             B.Add<Canvas>(go);
             var menu = B.Add<PauseMenuFinalBase>(go, "ButtonDistance", 60f, "LogoPosition", 0f,
                 "_rectMainLogo", (RectTransform)B.Ui("Logo", go.transform).transform);
+            var options = Button("Options", go.transform, "OPTIONS", null);
             var buttons = new System.Collections.Generic.List<RectTransform>
             {
                 Rect(Button("Resume", go.transform, "RESUME", menu.ResumeGame)),
                 Rect(Button("Restart", go.transform, "RESTART", menu.RestartLevel)),
+                Rect(options),
                 Rect(Button("ExitToMenu", go.transform, "EXIT TO MENU", menu.ExitToMenu)),
             };
+            var panel = Options.Panel(go.transform, out var back);
+            back.onClick.AddListener(menu.ShowBackButton);
+            options.onClick.AddListener(() => { menu.HideBackButton(); panel.Activate(options.gameObject); });
             B.Set(menu, "_rectButtons", buttons);
             menu._swipeRight = Interact("SwipeRightButton", go.transform, null);
             menu._swipeLeft = Interact("SwipeLeftButton", go.transform, null);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using _DORSARA.LevelSelectMenuFinal.Scripts;
 using _DORSARA.MainMenuFinal.Scripts;
@@ -13,6 +14,36 @@ namespace Example
     // menu's start, the music, sound, gamma and aim sliders, control remapping and the debug section's buttons.
     public static class Options
     {
+        // The panel the main menu and the pause menu hold: god mode and the debug buttons, the sliders, controls and
+        // the settings (PlayerPrefs). Its back button closes it; the caller adds what it returns to.
+        public static OptionSettingBase Panel(Transform parent, out Button back)
+        {
+            var optGo = B.Ui("OptionsPanel", parent);
+            var godMode = B.Add<Toggle>(B.Ui("GodModeToggle", optGo.transform));
+            var opt = B.Add<OptionSettingBase>(optGo, "_baseTransform", optGo.transform, "_canvasGroup", B.Add<CanvasGroup>(optGo, "alpha", 0f, "interactable", false), "_toggle", godMode);
+            godMode.onValueChanged.AddListener(opt.ToggleGodMode);
+            back = Scenes.Btn("OptionsBackButton", optGo.transform, "BACK", opt.Deactivate);
+            B.Set(opt, "_firstSelected", back.gameObject);
+            Scenes.Btn("UnlockAllLevelsButton", optGo.transform, "UNLOCK ALL LEVELS", opt.OnlockAllLevels);
+            Build(opt);
+
+            var setGo = B.Ui("SettingsPanel", optGo.transform);
+            var settings = B.Add<SettingOptionsBase>(setGo);
+            settings.ResulotionDropdown = B.Add<Dropdown>(B.Ui("ResolutionDropdown", setGo.transform));
+            settings.QualityDropdown = B.Add<Dropdown>(B.Ui("QualityDropdown", setGo.transform));
+            settings.QualityDropdown.AddOptions(new List<string> { "Low", "Medium", "High" });
+            settings.MouseMode = B.Add<Dropdown>(B.Ui("MouseModeDropdown", setGo.transform));
+            settings.MouseMode.AddOptions(new List<string> { "Camera", "Player", "Hardware" });
+            settings.vSyncToggle = B.Add<Toggle>(B.Ui("VSyncToggle", setGo.transform));
+            settings.LegacyAim = B.Add<Toggle>(B.Ui("LegacyAimToggle", setGo.transform));
+            settings.ResulotionDropdown.onValueChanged.AddListener(settings.SetResolution);
+            settings.QualityDropdown.onValueChanged.AddListener(settings.SetQuality);
+            settings.MouseMode.onValueChanged.AddListener(settings.SetMouseMode);
+            settings.vSyncToggle.onValueChanged.AddListener(settings.ToggleVSync);
+            settings.LegacyAim.onValueChanged.AddListener(settings.SetLegacyMouse);
+            return opt;
+        }
+
         public static void Build(OptionSettingBase opt)
         {
             var panel = opt.transform;

@@ -191,30 +191,9 @@ namespace Example
             newGame.onClick.AddListener(() => menu.StartFirstLevelWithDifficulty(newGame.gameObject));
 
             // options and settings
-            var optGo = B.Ui("OptionsPanel", ct);
-            var godMode = B.Add<Toggle>(B.Ui("GodModeToggle", optGo.transform));
-            var opt = B.Add<OptionSettingBase>(optGo, "_baseTransform", optGo.transform, "_canvasGroup", B.Add<CanvasGroup>(optGo, "alpha", 0f, "interactable", false), "_toggle", godMode);
-            godMode.onValueChanged.AddListener(opt.ToggleGodMode);
-            var optBack = Btn("OptionsBackButton", optGo.transform, "BACK", () => { opt.Deactivate(); select.Activate(); });
-            B.Set(opt, "_firstSelected", optBack.gameObject);
-            Btn("UnlockAllLevelsButton", optGo.transform, "UNLOCK ALL LEVELS", opt.OnlockAllLevels);
+            var opt = Options.Panel(ct, out var optBack);
+            optBack.onClick.AddListener(select.Activate);
             options.onClick.AddListener(() => { select.Deactivate(options.gameObject); opt.Activate(options.gameObject); });
-            Options.Build(opt);
-
-            var setGo = B.Ui("SettingsPanel", optGo.transform);
-            var settings = B.Add<SettingOptionsBase>(setGo);
-            settings.ResulotionDropdown = B.Add<Dropdown>(B.Ui("ResolutionDropdown", setGo.transform));
-            settings.QualityDropdown = B.Add<Dropdown>(B.Ui("QualityDropdown", setGo.transform));
-            settings.QualityDropdown.AddOptions(new List<string> { "Low", "Medium", "High" });
-            settings.MouseMode = B.Add<Dropdown>(B.Ui("MouseModeDropdown", setGo.transform));
-            settings.MouseMode.AddOptions(new List<string> { "Camera", "Player", "Hardware" });
-            settings.vSyncToggle = B.Add<Toggle>(B.Ui("VSyncToggle", setGo.transform));
-            settings.LegacyAim = B.Add<Toggle>(B.Ui("LegacyAimToggle", setGo.transform));
-            settings.ResulotionDropdown.onValueChanged.AddListener(settings.SetResolution);
-            settings.QualityDropdown.onValueChanged.AddListener(settings.SetQuality);
-            settings.MouseMode.onValueChanged.AddListener(settings.SetMouseMode);
-            settings.vSyncToggle.onValueChanged.AddListener(settings.ToggleVSync);
-            settings.LegacyAim.onValueChanged.AddListener(settings.SetLegacyMouse);
 
             levelSelect = BuildLevelSelect(ct, select);
         }

@@ -344,6 +344,9 @@ namespace DORSARA
                 _hasLoadedSavedData = true;
                 _playerData = GlobalSaveSystemBase.Data;
             }
+            // The volumes now held go on the mixer, as the options' sliders put them there.
+            audioMixerMusic.SetFloat("MusicVolume", _playerData.SETTINGMusicVolume);
+            audioMixerMusic.SetFloat("SoundVolume", _playerData.SETTINGSoundVolume);
         }
 
         public void SetDiffuculty(int diff)

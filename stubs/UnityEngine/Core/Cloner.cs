@@ -139,6 +139,20 @@ namespace UnityEngine
             return t.IsClass && (t.Attributes & TypeAttributes.Serializable) != 0;
         }
 
+        // A lambda on a prefab's event stands for a persistent call: the clone's copy holds the captured references re-pointed.
+        static void Closure(object target, Dictionary<object, object> map, int depth)
+        {
+            if (target == null || map.ContainsKey(target) || !target.GetType().IsDefined(typeof(CompilerGeneratedAttribute), false)) return;
+            var copy = Create(target.GetType());
+            map[target] = copy;
+            foreach (var fi in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                var fv = fi.GetValue(target);
+                Closure(fv, map, depth);
+                fi.SetValue(copy, fv is Object || fv is Delegate ? CopyValue(fv, map, depth + 1) : fv != null && map.TryGetValue(fv, out var m) ? m : fv);
+            }
+        }
+
         static void CopyFields(object src, object dst, Dictionary<object, object> map, int depth)
         {
             foreach (var fi in FieldsOf(src.GetType()))
@@ -173,6 +187,7 @@ namespace UnityEngine
                 foreach (var part in d.GetInvocationList())
                 {
                     var np = part;
+                    Closure(part.Target, map, depth);
                     if (part.Target != null && map.TryGetValue(part.Target, out var nt) && !part.Method.IsStatic)
                         try { np = Delegate.CreateDelegate(part.GetType(), nt, part.Method); } catch { }
                     res = Delegate.Combine(res, np);
