@@ -102,7 +102,7 @@ namespace Example
 
         static RectTransform Rect(Button b) => (RectTransform)b.transform;
 
-        // A button with a label; onClick must be a method of a component in the same prefab (Instantiate re-points it).
+        // A button with a label; Instantiate re-points onClick's references into the prefab, a lambda's captures included.
         static Button Button(string name, Transform parent, string label, UnityAction onClick)
         {
             var go = B.Ui(name, parent);

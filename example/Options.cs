@@ -10,8 +10,9 @@ using UnityEngine.UI;
 
 namespace Example
 {
-    // What the options panel's scripts serve besides its toggles and dropdowns: the stored settings applied at the
-    // menu's start, the music, sound, gamma and aim sliders, control remapping and the debug section's buttons.
+    // The options panel of the main menu and the pause menu; what its scripts serve besides its toggles and dropdowns:
+    // the stored settings applied at the menu's start, the music, sound, gamma and aim sliders, control remapping and
+    // the debug section's buttons.
     public static class Options
     {
         // The panel the main menu and the pause menu hold: god mode and the debug buttons, the sliders, controls and

@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The options panel's settings and debug section, purchases on the weapon-select screen, and the new game's
-    // overwrite dialog.
+    // The options panel's settings and debug section (in the main menu and the pause menu), purchases on the
+    // weapon-select screen, and the new game's overwrite dialog.
     public class MenuOptionsTests : GameTest
     {
         public MenuOptionsTests()
@@ -21,6 +21,40 @@ namespace Game.Tests
         {
             Click("OptionsButton");
             Engine.Run(60);
+        }
+
+        // On Easy, a level paused, the pause menu's options panel opened and one change made, then Restart (the level's
+        // load saves it) and a new run that continues the Easy save into the level.
+        static void ChangeInPauseMenuThenContinue(System.Action change)
+        {
+            Stats.SetDiffuculty(1);
+            LoadLevel();
+            Pick("Pistol");
+            Tap("Options");
+            Click("Options");
+            change();
+            Click("Restart");
+            Engine.Run(2);
+            FreshProcess(Scenes.MainMenu);
+            Click("BackButton");
+            Click("ContinueButton");
+            Click("ContinueEasyButton");
+            LoadLevel();
+        }
+
+        [Fact]
+        public void AMusicVolumeSetInThePauseMenuIsSavedAndAfterContinueInANewRunTheLevelsMixerHasIt()
+        {
+            ChangeInPauseMenuThenContinue(() => Assert.True(Commands.Set("MusicSlider", "-30")));
+            Stats.audioMixerMusic.GetFloat("MusicVolume", out var music);
+            Assert.Equal((-30f, -30f), (Stats.GAMESETTINGMUSIC, music));
+        }
+
+        [Fact]
+        public void TheDebugPointsSetInThePauseMenuAreSavedAndReadBackAfterContinueInANewRun()
+        {
+            ChangeInPauseMenuThenContinue(() => Click("UnlockAllWeaponsButton"));
+            Assert.Equal(200, Stats.PlayerGamePoints);
         }
 
         [Fact]
