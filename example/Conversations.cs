@@ -1,6 +1,7 @@
 using DORSARA;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
+using UnityEngine.AI;
 using UnityEngine.Playables;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -10,7 +11,8 @@ namespace Example
     // The bar scenes LevelDataBaseUI loads after a story level: a CutsceneConversationBase with one
     // ConversationSettingBase per level that leads there. The setting for the current level turns on its timeline
     // object, whose DialogueSystemTrigger (OnStart) starts the conversation; its DialogueSystemEvents end calls
-    // ConverstationEnded, which fades out and loads the setting's LevelLoad (the level select).
+    // ConverstationEnded (after Level 5, through the character's walk into the door), which fades out and loads the
+    // setting's LevelLoad (the level select).
     // The conversation UI's continue button (_conButton, "ContinueConversation") ends the conversation, as the
     // Dialogue System's UI does on its last line.
     public static class Conversations
@@ -26,6 +28,8 @@ namespace Example
             var cam = B.Go("Main Camera", null, new Vector3(0, 2, -5));
             cam.tag = "MainCamera";
             var cameraOne = B.Add<Camera>(cam);
+            // the level's kill cam leaves time slowed; the bar runs at full speed
+            B.Add<EndSlowmotionBase>(B.Go("EndSlowmotion"));
 
             var go = B.Go("CutsceneConversation");
             go.SetActive(false);
@@ -47,7 +51,9 @@ namespace Example
                 timeline.SetActive(false);
                 B.Add<PlayableDirector>(timeline);
                 B.Add<DialogueSystemTrigger>(timeline, "trigger", DialogueTriggerEvent.OnStart, "conversation", "Bar Level" + (levels[i] + 1));
-                B.Add<DialogueSystemEvents>(timeline).conversationEvents.onConversationEnd.AddListener(_ => cut.ConverstationEnded());
+                var end = B.Add<DialogueSystemEvents>(timeline).conversationEvents.onConversationEnd;
+                if (levels[i] == 4) Walk(timeline.transform, cut, end);
+                else end.AddListener(_ => cut.ConverstationEnded());
                 var partTwoCamera = B.Go("PartTwoCamera", s.transform);
                 partTwoCamera.SetActive(false);
                 settings[i] = B.Add<ConversationSettingBase>(s, "PlayableDirectors", timeline, "LevelLoad", Scenes.MainMenu, "TimeDate", "LEVEL " + (levels[i] + 1),
@@ -55,6 +61,26 @@ namespace Example
             }
             cut._ConversationsSetting = settings;
             go.SetActive(true);
+        }
+
+        // Level 5's bar: the conversation's end starts the character's walk to the door (MoveCharacterCutscene, which the
+        // timeline calls); the door's trigger (CutsceneEnterTriggerBase) ends the cutscene when the character enters it.
+        static void Walk(Transform timeline, CutsceneConversationBase cut, DialogueSystemEvents.TransformEvent end)
+        {
+            var character = B.Go("BarCharacter", timeline, new Vector3(-1, 0, 0));
+            var body = B.Add<BoxCollider>(character);
+            body.center = new Vector3(0, 1, 0);
+            body.size = new Vector3(0.6f, 1.8f, 0.6f);
+            B.Add<Rigidbody>(character).isKinematic = true; // the moving body the trigger feels
+            var door = B.Go("BarDoor", timeline, new Vector3(1.5f, 0, 0));
+            var trigger = B.Add<BoxCollider>(door);
+            trigger.isTrigger = true;
+            trigger.center = new Vector3(0, 1, 0);
+            trigger.size = new Vector3(0.5f, 2, 1);
+            B.Add<CutsceneEnterTriggerBase>(door, "_Conversation", cut, "_AudioSource", B.Add<AudioSource>(door, "clip", AudioClip.Create("BarDoor", 44100, 1, 44100, false)));
+            var walk = B.Add<MoveCharacterCutscene>(character, "_MeshAgent", B.Add<NavMeshAgent>(character), "_Animator", B.Add<Animator>(character),
+                "_target", door.transform, "_AudioSource", B.Add<AudioSource>(character), "AnimationsSpeed", 0.5f);
+            end.AddListener(_ => walk.MoveToDestination());
         }
     }
 }

@@ -10,8 +10,9 @@ namespace Example
     // What some levels add to the level builder's three enemies (Level01 keeps only those): Level02 a second enemy in
     // the west back room, which the room alerts when its neighbour dies; Level03 a west enemy that takes two hits
     // (HasBulletWast), so the first makes it dodge; Level04 a west enemy that patrols its room; Level05 a door in the
-    // west doorway, in the west enemy's way, with its DoorHotness, and the door watcher (the plain
-    // EnemyBaseContextProvider, the one enemy besides the boss whose UnitBaseContext the door scanner and scorer read).
+    // west doorway, in the west enemy's way, with its DoorHotness and an enemy behind it (Enemy4), and the door watcher
+    // (the plain EnemyBaseContextProvider, the one enemy besides the boss whose UnitBaseContext the door scanner and
+    // scorer read).
     public static class Enemies
     {
         public const int DoorLayer = 15;
@@ -27,6 +28,8 @@ namespace Example
             if (level.Scene == "Level05")
             {
                 Door(LevelScenes.Doorways[0]);
+                // behind the door, within its DoorOpponent's reach: a shot at the door kills it
+                LevelScenes.BuildEnemy("Enemy4", new Vector3(-11, 0, 5.5f), EnemyWeaponEquip.Type.Pistol, ai, LevelScenes.Doorways[0]);
                 Watcher(new Vector3(-12, 0, 9));
             }
         }
@@ -60,8 +63,9 @@ namespace Example
             return s;
         }
 
-        // A destructible door in a doorway, swung open into the room (so the way stays open), and the DoorHotness
-        // trigger (on the Door layer) in the doorway that someone passing through enters.
+        // A destructible door in a doorway, swung open into the room (so the way stays open), with its DoorOpponent (a
+        // shot at the door kills the enemies close behind it), and the DoorHotness trigger (on the Door layer) in the
+        // doorway that someone passing through enters.
         static void Door(Vector3 doorway)
         {
             LayerMask.SetLayerName(DoorLayer, "Door");
@@ -75,6 +79,7 @@ namespace Example
             var behavior = B.Add<DoorBehavior>(door, "Health", 3f, "_doorObject", door.transform, "_rigidBody", body, "_isDestructible", true);
             LevelPrefabs.Art(behavior, "UIPrompt", "_doorComplete", "_doorBroken", "_doorDestroyed", "_fxParticleSystem", "_doorRayBlocker");
             B.Add<MeshRenderer>((GameObject)B.Get(behavior, "_doorComplete"));
+            B.Add<DoorOpponent>(door, "_itemLayer", (LayerMask)Layers.Mask(Layers.Enemy));
             var hot = B.Go("WestDoorHotness", null, doorway + new Vector3(0.1f, 1.5f, 0));
             hot.layer = DoorLayer;
             var volume = B.Add<BoxCollider>(hot);

@@ -214,9 +214,13 @@ namespace Example
             CameraCoop.Enemy(go, visible, visibleBig);
             var aim = B.Add<AimController>(go);
             aim.ik = B.Add<AimIK>(go);
-            var hips = B.Go("Hips", go.transform, new Vector3(0, 1, 0));
+            // the ragdoll under the puppet (off until the death): the Hips body is its muscle, its box a hit box
+            var hips = B.Go("Hips", puppet.transform, new Vector3(0, 1, 0));
+            hips.tag = "HitBox";
+            B.Add<BoxCollider>(hips).size = new Vector3(0.4f, 0.4f, 0.4f);
             var hipsBody = B.Add<Rigidbody>(hips);
             hipsBody.isKinematic = true;
+            puppet.muscles = new[] { new Muscle { rigidbody = hipsBody } };
             var attach = B.Go("PistolAttach", go.transform, new Vector3(0.3f, 1.3f, 0.4f));
             var context = B.Add<BasicContextProvider>(go, "_animator", animator, "_aiManager", ai, "_puppetMaster", puppet,
                 "_enemyIsVisible", visible, "_enemyIsVisibleBig", visibleBig, "_aggressiveness", 0.5f, "difficulty", 1f,

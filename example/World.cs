@@ -9,7 +9,8 @@ namespace Example
     // The level's world around the README session's paths (the player's dives along z = -5, the shots through the
     // doorways at z = 4): the south wall's openings with a swinging door, a crate, a sliding door and a door that
     // enemies push; a destructible door in the west wall; a table of breakable props and an explosive barrel in the
-    // south half; two windows in the east wall; a fan, a rotating sign, a pulsing light, the sun and the frame cap.
+    // south half; two windows in the east wall; a fan, a rotating sign, a pulsing light, the sun, the frame cap and the
+    // debug tool that breaks what is under the mouse.
     // And the cutscenes' camera rig (CameraSwitchControl) and post effects (grayscale, gamma).
     public static class World
     {
@@ -159,7 +160,7 @@ namespace Example
             var glass = new Material((Shader)null) { name = "GlassShattered" };
             foreach (var z in new[] { -11f, -8f })
             {
-                var window = B.Go(z < -10 ? "WindowA" : "WindowB", null, new Vector3(13.4f, 1.5f, z));
+                var window = B.Go(z < -10 ? "WindowA" : "WindowB", null, new Vector3(13.4f, 1.7f, z));
                 window.transform.rotation = Quaternion.Euler(0, 90, 0);
                 var shatter = B.Add<WindowShatterSystemBase>(window, "ShatterMaterial", glass, "effect", EffectPoolManager.EffectPool.Objects.DestroyWindowsGlass);
                 var renderers = new MeshRenderer[3];
@@ -195,6 +196,8 @@ namespace Example
             // SunMover is internal to the game's assembly, as Unity loads it by its type
             B.Set(sun.AddComponent(typeof(FPSCap).Assembly.GetType("SunMover")), "sunLight", sun.transform);
             B.Add<FPSCap>(B.Go("FPSCap"), "TargetFPS", 60);
+            // the play-mode tool: Fire1 (mouse button 0) breaks the destructible or window pane under the mouse
+            B.Add<DebugMousePointDestroyer>(B.Go("DebugMousePointDestroyer"));
         }
 
         // For `state`: the doors shot down in this level and the doors standing open, when there are any.

@@ -103,7 +103,7 @@ namespace Game.Tests
             var body = enemies.Single(e => !e.isAlive)._Rigidbody;
             Tap("Options");
             Assert.Equal(0f, Time.timeScale);
-            Assert.Equal(Vector3.zero, body.velocity);
+            Assert.True(body.velocity.magnitude < 1f, "velocity " + body.velocity); // not pushed yet: the limp body only falls
             Engine.Run(10);
             Assert.Equal(0f, Time.timeScale);
             Assert.True(body.velocity.magnitude > 10f, "velocity " + body.velocity);

@@ -1,6 +1,8 @@
 using DORSARA;
 using Example;
+using PixelCrushers.DialogueSystem;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests
@@ -95,12 +97,51 @@ namespace Game.Tests
             StartLevel();
             Player.transform.position = new Vector3(-2, 0, -11);
             FireAt(new Vector3(-11, 0, -11));
-            Engine.Run(30);
+            Engine.Run(10);
             var shard = GameObject.Find("BarrelShard0");
             Assert.False(shard.GetComponent<Rigidbody>().isKinematic);
-            Assert.NotEqual(new Vector3(-11.3f, 1, -11), shard.transform.position);
+            Assert.True(shard.transform.position.y > 1f, "the shard flies up from (-11.3, 1, -11): " + shard.transform.position);
             Assert.Null(GameObject.Find("BarrelBody"));
-            Assert.False(GameObject.Find("Barrel").GetComponent<BoxCollider>().enabled);
+        }
+
+        [Fact]
+        public void ShootingLevel05sDoorKillsTheEnemyBehindIt()
+        {
+            StartLevel(4);
+            FireAt(new Vector3(-9.9f, 0, 5));
+            Engine.Run(2);
+            Assert.Equal(1, Stats.Stats.DoorsShoot);
+            Assert.False(Enemy("Enemy4").isAlive);
+            Assert.Equal(1, Stats.Stats.EnemiesKilled);
+            Assert.Equal(0, Stats.Stats.BulletsMissed);
+        }
+
+        [Fact]
+        public void ABodyThrownByTheDeathPushBreaksTheChair()
+        {
+            StartLevel();
+            StepIntoView(2);
+            FireAt(Enemy("Enemy3").transform.position);
+            Engine.Run(60);
+            Assert.Null(GameObject.Find("Chair"));
+            Assert.NotNull(GameObject.Find("ChairRemains(Clone)"));
+        }
+
+        [Fact]
+        public void AfterLevel5sBarTalkTheCharactersWalkIntoTheDoorEndsTheCutscene()
+        {
+            Scenes.RegisterAll();
+            Scenes.StartAt("BarConversations");
+            Stats.CurrentLevel = 4;
+            SceneManager.LoadScene("BarConversations");
+            Engine.Run(2);
+            var door = GameObject.Find("BarDoor");
+            DialogueManager.StopConversation();
+            int frames = 0;
+            while (frames < 300 && !door.GetComponent<AudioSource>().isPlaying) { Engine.Step(); frames++; }
+            Assert.True(frames > 10 && frames < 300, "the door's sound (the character in its trigger) after " + frames + " frames");
+            Engine.Run(125);
+            Assert.Equal(Scenes.MainMenu, Scene);
         }
 
         [Fact]

@@ -219,12 +219,13 @@ namespace UnityEngine
         }
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force)
         {
-            Vector3 origin = explosionPosition - Vector3.up * upwardsModifier;
-            Vector3 d = transform.position - origin;
-            float dist = d.magnitude;
+            // the radius and the fall-off are measured from the explosion's position; upwardsModifier only moves the
+            // point the push comes from down, lifting its direction
+            float dist = (transform.position - explosionPosition).magnitude;
             if (explosionRadius > 0f && dist > explosionRadius) return;
             float scale = explosionRadius > 0f ? 1f - dist / explosionRadius : 1f;
-            Vector3 dir = dist > 1e-5f ? d / dist : Vector3.up;
+            Vector3 d = transform.position - (explosionPosition - Vector3.up * upwardsModifier);
+            Vector3 dir = d.magnitude > 1e-5f ? d.normalized : Vector3.up;
             AddForce(dir * (explosionForce * scale), mode);
         }
     }

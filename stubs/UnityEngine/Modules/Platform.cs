@@ -1,7 +1,7 @@
 // Stand-in for Unity's Screen, Resolution, Cursor, QualitySettings and the old Input manager (Input, KeyCode).
 // Screen is 1920x1080 by default and keeps what SetResolution sets. Input reads nothing from a device:
 // it is all false/zero, except the mouse position and the keys and mouse buttons that the host holds down
-// (host API, not Unity: Input.SetMousePosition, Input.Hold, Input.HoldMouse).
+// (host API, not Unity: Input.SetMousePosition, Input.Hold, Input.HoldMouse), and the named buttons they make.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -46,7 +46,7 @@ namespace UnityEngine
         public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => level = index;
     }
 
-    public enum KeyCode { Space = 32, E = 101, Q = 113 }
+    public enum KeyCode { Space = 32, E = 101, Q = 113, LeftControl = 306 }
 
     public static class Input
     {
@@ -70,6 +70,8 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => Down(key);
         public static bool GetMouseButton(int button) => held.Contains("mouse" + button);
         public static bool GetMouseButtonDown(int button) => Down("mouse" + button);
-        public static bool GetButtonDown(string buttonName) => Down("button:" + buttonName);
+        // the named buttons of Unity's default input settings that the scripts ask for: Fire1 is left ctrl or mouse 0
+        static readonly Dictionary<string, object[]> buttons = new Dictionary<string, object[]> { { "Fire1", new object[] { KeyCode.LeftControl, "mouse0" } } };
+        public static bool GetButtonDown(string buttonName) => buttons.TryGetValue(buttonName, out var keys) && System.Array.Exists(keys, Down);
     }
 }
