@@ -160,6 +160,7 @@ namespace Example
             var glass = new Material((Shader)null) { name = "GlassShattered" };
             foreach (var z in new[] { -11f, -8f })
             {
+                // the panes' top (2.2) stands above the front room's 2 m volume, so a mouse ray from the camera reaches them
                 var window = B.Go(z < -10 ? "WindowA" : "WindowB", null, new Vector3(13.4f, 1.7f, z));
                 window.transform.rotation = Quaternion.Euler(0, 90, 0);
                 var shatter = B.Add<WindowShatterSystemBase>(window, "ShatterMaterial", glass, "effect", EffectPoolManager.EffectPool.Objects.DestroyWindowsGlass);

@@ -71,7 +71,10 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => held.Contains("mouse" + button);
         public static bool GetMouseButtonDown(int button) => Down("mouse" + button);
         // the named buttons of Unity's default input settings that the scripts ask for: Fire1 is left ctrl or mouse 0
-        static readonly Dictionary<string, object[]> buttons = new Dictionary<string, object[]> { { "Fire1", new object[] { KeyCode.LeftControl, "mouse0" } } };
+        static readonly Dictionary<string, object[]> buttons = new Dictionary<string, object[]>
+        {
+            { "Fire1", new object[] { KeyCode.LeftControl, "mouse0" } },
+        };
         public static bool GetButtonDown(string buttonName) => buttons.TryGetValue(buttonName, out var keys) && System.Array.Exists(keys, Down);
     }
 }
