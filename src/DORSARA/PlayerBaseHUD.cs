@@ -233,6 +233,7 @@ namespace DORSARA
                 GlobalEventsBase.Instance.EventOnLevelGameStarted();
 
                 _playerBase.Events.EventOnStartFadeFromBlack();
+                GlobalGameStatistics.Instance.SetGameLayout();
             }
         }
 
