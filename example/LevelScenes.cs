@@ -65,7 +65,6 @@ namespace Example
             cam.tag = "MainCamera";
             cam.transform.rotation = Quaternion.Euler(90, 0, 0);
             B.Add<Camera>(cam).nearClipPlane = 0.3f;
-            B.Add<CameraVisibility>(cam);
             B.Add<Cinemachine.CinemachineBrain>(cam);
             B.Add<GlobalEnemyManager>(B.Go("GlobalEnemyManager")); // after the camera: its Awake keeps Camera.main
             if (EventSystem.current == null)
@@ -278,25 +277,6 @@ namespace Example
             evade.Add(new EvadeMove(), new CanEvade { score = 50f }, new IsInState { state = BasicContextProvider.State.Attack, score = 20f });
             evade.Add(new EvadToBestPosition(), new IsInState { state = BasicContextProvider.State.Evade, score = 70f });
             yield return (evade, 0.5f);
-        }
-    }
-
-    // What Unity's renderers do for the camera: each EnemyIsVisible stands on a renderer whose box is its object's
-    // place and scale; it gets OnBecameVisible when that box comes into the camera's view and OnBecameInvisible when
-    // it leaves.
-    public class CameraVisibility : MonoBehaviour
-    {
-        readonly HashSet<EnemyIsVisible> _seen = new HashSet<EnemyIsVisible>();
-
-        void Update()
-        {
-            var view = GeometryUtility.CalculateFrustumPlanes(GetComponent<Camera>());
-            foreach (var v in FindObjectsOfType<EnemyIsVisible>())
-            {
-                bool inView = GeometryUtility.TestPlanesAABB(view, new Bounds(v.transform.position, v.transform.lossyScale));
-                if (inView ? _seen.Add(v) : _seen.Remove(v))
-                    v.gameObject.SendMessage(inView ? "OnBecameVisible" : "OnBecameInvisible", null, SendMessageOptions.DontRequireReceiver);
-            }
         }
     }
 }

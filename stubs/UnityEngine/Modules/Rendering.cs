@@ -2,8 +2,11 @@
 // Texture2D, RenderTexture, Sprite, Light, Camera, GeometryUtility) and the immediate-mode drawing APIs
 // (Gizmos, GL, Graphics, GUI, GUIStyle, GUIContent, GUISkin), MaterialPropertyBlock and UnityEngine.Rendering's
 // CommandBuffer and RenderTargetIdentifier. Values are kept; nothing is drawn.
-// Camera projects with a plain perspective projection over Screen.width x Screen.height.
+// Camera projects with a plain perspective projection over Screen.width x Screen.height. At the end of each frame a
+// renderer whose bounds come into an enabled camera's view gets OnBecameVisible on its object, and OnBecameInvisible
+// when they leave every camera's view.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -49,6 +52,7 @@ namespace UnityEngine
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
         public Material material { get => m_Materials.Length > 0 ? m_Materials[0] : null; set => m_Materials = new[] { value }; }
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
+        internal bool m_Visible;
     }
 
     public class MeshRenderer : Renderer { }
@@ -62,7 +66,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         static readonly List<Camera> cameras = new List<Camera>();
-        static Camera() { Engine.Resetting += cameras.Clear; }
+        static Camera() { Engine.Resetting += cameras.Clear; Engine.FrameEnded += Render; }
         internal override void CoreEnable() { if (!cameras.Contains(this)) cameras.Add(this); }
         internal override void CoreDisable() => cameras.Remove(this);
         internal override void CoreDestroy() => cameras.Remove(this);
@@ -75,6 +79,20 @@ namespace UnityEngine
                 foreach (var c in cameras)
                     if (c.CompareTag("MainCamera")) return c;
                 return null;
+            }
+        }
+
+        // what rendering tells the scripts: which renderers came into the cameras' view and which left it
+        static void Render()
+        {
+            cameras.RemoveAll(c => c == null);
+            var views = cameras.Select(GeometryUtility.CalculateFrustumPlanes).ToList();
+            foreach (var r in Object.FindObjectsOfType<Renderer>())
+            {
+                bool inView = r.enabled && views.Any(v => GeometryUtility.TestPlanesAABB(v, r.bounds));
+                if (inView == r.m_Visible) continue;
+                r.m_Visible = inView;
+                r.gameObject.SendMessage(inView ? "OnBecameVisible" : "OnBecameInvisible", null, SendMessageOptions.DontRequireReceiver);
             }
         }
 
