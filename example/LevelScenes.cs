@@ -178,7 +178,12 @@ namespace Example
             LevelPrefabs.PostFx(B.Add<PlayerBasePostFx>(go));
             // the second player shares the first one's view, HUD and level menus
             if (secondPlayer) return go;
-            B.Add<PlayerBaseCamera>(go, "_noiseSettings", ScriptableObject.CreateInstance<Cinemachine.NoiseSettings>());
+            // the view's sway, 0.2 across and up the screen at gain 1, which each shot raises (PlayerBaseCamera.OnWeaponFired)
+            var noise = ScriptableObject.CreateInstance<Cinemachine.NoiseSettings>();
+            noise.PositionNoise = new[] { new Cinemachine.NoiseSettings.TransformNoiseParams {
+                X = new Cinemachine.NoiseSettings.NoiseParams { Frequency = 7f, Amplitude = 0.2f },
+                Y = new Cinemachine.NoiseSettings.NoiseParams { Frequency = 9f, Amplitude = 0.2f } } };
+            B.Add<PlayerBaseCamera>(go, "_noiseSettings", noise);
             LevelPrefabs.Hud(B.Add<PlayerBaseHUD>(go), player);
             LevelPrefabs.KillCam(B.Add<PlayerBaseKillCam>(go), player);
             B.Add<PlayerBasePauseMenu>(go, "_pauseMenuPrefab", LevelMenus.PauseMenu());

@@ -1,7 +1,8 @@
 // Stand-in for Cinemachine: virtual cameras, their body/noise components and target groups hold the values set; the brain
 // on the camera puts it, each LateUpdate, where the live virtual camera (highest priority, the latest of equals) stands:
 // a framing transposer places its camera m_CameraDistance back from the follow target (a target group's weighted centre),
-// plainly (no damping, no noise, no lens: the camera keeps its own); the camera takes its place and rotation.
+// plainly (no damping, no lens: the camera keeps its own); the camera takes its place and rotation, moved by the live
+// camera's noise: each of the profile's position layers a wave on the camera's own axes, its amplitude times the gain.
 using System;
 using UnityEngine;
 
@@ -47,7 +48,8 @@ namespace Cinemachine
                 if (v.enabled && (live == null || v.Priority >= live.Priority)) live = v;
             if (live == null) return;
             live.Frame();
-            transform.position = live.transform.position;
+            var noise = live.GetComponent<CinemachineBasicMultiChannelPerlin>();
+            transform.position = live.transform.position + (noise != null ? live.transform.rotation * noise.Offset(Time.time) : Vector3.zero);
             transform.rotation = live.transform.rotation;
         }
     }
@@ -73,9 +75,37 @@ namespace Cinemachine
     {
         public NoiseSettings m_NoiseProfile;
         public float m_AmplitudeGain = 1f;
+
+        // the camera's offset at this time, in its own axes
+        internal Vector3 Offset(float time)
+        {
+            var offset = Vector3.zero;
+            if (m_NoiseProfile == null) return offset;
+            foreach (var layer in m_NoiseProfile.PositionNoise)
+                offset += new Vector3(Wave(layer.X, time), Wave(layer.Y, time), Wave(layer.Z, time));
+            return offset * m_AmplitudeGain;
+        }
+
+        static float Wave(NoiseSettings.NoiseParams p, float time) => p.Amplitude * Mathf.Sin(2f * Mathf.PI * p.Frequency * time);
     }
 
-    public class NoiseSettings : ScriptableObject { }
+    public class NoiseSettings : ScriptableObject
+    {
+        [Serializable]
+        public struct NoiseParams
+        {
+            public float Frequency;
+            public float Amplitude;
+        }
+
+        [Serializable]
+        public struct TransformNoiseParams
+        {
+            public NoiseParams X, Y, Z;
+        }
+
+        public TransformNoiseParams[] PositionNoise = new TransformNoiseParams[0];
+    }
 
     public class CinemachineTargetGroup : MonoBehaviour
     {
