@@ -68,6 +68,8 @@ namespace DORSARA
 					return;
 				}
 
+				// An enemy's dropped weapon becomes the player's: its reload draws on its own ammo.
+				weapon.IsEnemyOwned = false;
 				_playerBase.Events.EventOnChangedWeapon(weapon);
 				_playerBase.Events.EventOnWeaponPickedUp();
 				_animator.SetBool("EmptyHands", false);
