@@ -30,7 +30,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void UsePicksUpTheLevelsWeaponAndADeadEnemysDroppedOneInPlaceOfTheWeaponInHand()
+        public void UsePicksUpTheLevelsWeaponAndADeadEnemysDroppedOneWhichThenReloadsAsThePlayers()
         {
             var player = StartLevel();
             var pistol = player.WeaponMain;
@@ -48,6 +48,11 @@ namespace Game.Tests
             player.transform.position = enemy.Weapon.transform.position.OnlyXZ();
             Tap("Use");
             Assert.Same(enemy.Weapon, player.WeaponMain);
+            // now the player's: with no ammo in reserve a reload leaves the clip as it is
+            FireAt(enemy.transform.position);
+            var clip = player.WeaponMain.Clip;
+            Tap("Reload");
+            Assert.Equal(clip, player.WeaponMain.Clip);
         }
 
         [Fact]
