@@ -121,6 +121,7 @@ namespace Game.Tests
         {
             StartLevel();
             StepIntoView(2);
+            Engine.Run(2); // the view frames the player there: the enemy is in it
             FireAt(Enemy("Enemy3").transform.position);
             Engine.Run(60);
             Assert.Null(GameObject.Find("Chair"));
