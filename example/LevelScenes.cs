@@ -65,7 +65,6 @@ namespace Example
             cam.tag = "MainCamera";
             cam.transform.rotation = Quaternion.Euler(90, 0, 0);
             B.Add<Camera>(cam).nearClipPlane = 0.3f;
-            B.Add<CameraVisibility>(cam);
             B.Add<Cinemachine.CinemachineBrain>(cam);
             B.Add<GlobalEnemyManager>(B.Go("GlobalEnemyManager")); // after the camera: its Awake keeps Camera.main
             if (EventSystem.current == null)
@@ -179,7 +178,12 @@ namespace Example
             LevelPrefabs.PostFx(B.Add<PlayerBasePostFx>(go));
             // the second player shares the first one's view, HUD and level menus
             if (secondPlayer) return go;
-            B.Add<PlayerBaseCamera>(go, "_noiseSettings", ScriptableObject.CreateInstance<Cinemachine.NoiseSettings>());
+            // the view's sway, 0.2 across and up the screen at gain 1, which each shot raises (PlayerBaseCamera.OnWeaponFired)
+            var noise = ScriptableObject.CreateInstance<Cinemachine.NoiseSettings>();
+            noise.PositionNoise = new[] { new Cinemachine.NoiseSettings.TransformNoiseParams {
+                X = new Cinemachine.NoiseSettings.NoiseParams { Frequency = 7f, Amplitude = 0.2f },
+                Y = new Cinemachine.NoiseSettings.NoiseParams { Frequency = 9f, Amplitude = 0.2f } } };
+            B.Add<PlayerBaseCamera>(go, "_noiseSettings", noise);
             LevelPrefabs.Hud(B.Add<PlayerBaseHUD>(go), player);
             LevelPrefabs.KillCam(B.Add<PlayerBaseKillCam>(go), player);
             B.Add<PlayerBasePauseMenu>(go, "_pauseMenuPrefab", LevelMenus.PauseMenu());
@@ -278,25 +282,6 @@ namespace Example
             evade.Add(new EvadeMove(), new CanEvade { score = 50f }, new IsInState { state = BasicContextProvider.State.Attack, score = 20f });
             evade.Add(new EvadToBestPosition(), new IsInState { state = BasicContextProvider.State.Evade, score = 70f });
             yield return (evade, 0.5f);
-        }
-    }
-
-    // What Unity's renderers do for the camera: each EnemyIsVisible stands on a renderer whose box is its object's
-    // place and scale; it gets OnBecameVisible when that box comes into the camera's view and OnBecameInvisible when
-    // it leaves.
-    public class CameraVisibility : MonoBehaviour
-    {
-        readonly HashSet<EnemyIsVisible> _seen = new HashSet<EnemyIsVisible>();
-
-        void Update()
-        {
-            var view = GeometryUtility.CalculateFrustumPlanes(GetComponent<Camera>());
-            foreach (var v in FindObjectsOfType<EnemyIsVisible>())
-            {
-                bool inView = GeometryUtility.TestPlanesAABB(view, new Bounds(v.transform.position, v.transform.lossyScale));
-                if (inView ? _seen.Add(v) : _seen.Remove(v))
-                    v.gameObject.SendMessage(inView ? "OnBecameVisible" : "OnBecameInvisible", null, SendMessageOptions.DontRequireReceiver);
-            }
         }
     }
 }
