@@ -35,7 +35,7 @@ namespace Game.Tests
             ClearLevel();
             float best = Stats._playerData.LevelData[0].BestTime;
             Click("Continue");
-            for (int i = 0; i < 600 && Scene != Scenes.MainMenu; i++) Engine.Step();
+            RunUntilScene(Scenes.MainMenu);
             Engine.Run(10);
             Click(GameData.Levels.LevelItemData[0].SimpleName);
             Click("LeaderBoardButton");
