@@ -53,6 +53,13 @@ namespace UnityEngine
         public Material material { get => m_Materials.Length > 0 ? m_Materials[0] : null; set => m_Materials = new[] { value }; }
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
         internal bool m_Visible;
+
+        // the renderers in active objects, which the cameras' end of frame looks at, kept as the cameras are
+        internal static readonly List<Renderer> live = new List<Renderer>();
+        static Renderer() { Engine.Resetting += live.Clear; }
+        internal override void CoreEnable() { if (!live.Contains(this)) live.Add(this); }
+        internal override void CoreDisable() => live.Remove(this);
+        internal override void CoreDestroy() => live.Remove(this);
     }
 
     public class MeshRenderer : Renderer { }
@@ -87,7 +94,7 @@ namespace UnityEngine
         {
             cameras.RemoveAll(c => c == null);
             var views = cameras.Select(GeometryUtility.CalculateFrustumPlanes).ToList();
-            foreach (var r in Object.FindObjectsOfType<Renderer>())
+            foreach (var r in Renderer.live.ToList())
             {
                 bool inView = r.enabled && views.Any(v => GeometryUtility.TestPlanesAABB(v, r.bounds));
                 if (inView == r.m_Visible) continue;
