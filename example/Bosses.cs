@@ -110,17 +110,9 @@ namespace Example
             var agent = B.Add<NavMeshAgent>(go);
             B.Add<EnemyUnitBaseContextProvider>(go, "_navMeshAgent", agent, "_animator", B.Add<Animator>(go), "_rigidbody", new Rigidbody[0],
                 "_colliders", new Collider[0], "_waypoints", Points(name + "Waypoint", UnitWaypoints), "AnimationsSpeed", 2.5f, "_ammo", ammo,
-                "_enemyIsVisible", Visible("Visible", go), "_enemyIsVisibleBig", Visible("VisibleBig", go));
+                "_enemyIsVisible", CameraCoop.Visible("Visible", go), "_enemyIsVisibleBig", CameraCoop.Visible("VisibleBig", go));
             var utility = B.Add<UtilityAIComponent>(go);
             foreach (var (brain, interval) in ai) utility.AddAI(brain, interval);
-        }
-
-        // A box on a renderer: the engine tells its EnemyIsVisible when it comes into the camera's view.
-        static EnemyIsVisible Visible(string name, GameObject unit)
-        {
-            var box = B.Go(name, unit.transform);
-            B.Add<MeshRenderer>(box);
-            return B.Add<EnemyIsVisible>(box);
         }
 
         // The unit's own scorers and actions: it scans the ground around it; with ammo and its target in sight it fights,

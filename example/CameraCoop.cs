@@ -27,6 +27,14 @@ namespace Example
             B.Add<PlayerBaseCoop>(player, "PlayerPrefab", LevelPrefabs.Prefab(second), "PlayerStartPosition", B.Go("Player2Start", null, SecondStart).transform);
         }
 
+        // A box on a renderer under an enemy or a unit: the engine tells its EnemyIsVisible when it comes into a camera's view.
+        public static EnemyIsVisible Visible(string name, GameObject enemy)
+        {
+            var box = B.Go(name, enemy.transform);
+            B.Add<MeshRenderer>(box);
+            return B.Add<EnemyIsVisible>(box);
+        }
+
         // An enemy's two renderers (EnemyIsVisible listens on each for the engine's OnBecameVisible/Invisible): its body,
         // and a wide box around it that reaches the view before the enemy does; and its off-screen arrow on the HUD.
         public static void Enemy(GameObject enemy, EnemyIsVisible visible, EnemyIsVisible visibleBig)
@@ -34,8 +42,6 @@ namespace Example
             visible.transform.localPosition = visibleBig.transform.localPosition = new Vector3(0, 1, 0);
             visible.transform.localScale = new Vector3(1, 2, 1);
             visibleBig.transform.localScale = new Vector3(6, 2, 6);
-            B.Add<MeshRenderer>(visible.gameObject);
-            B.Add<MeshRenderer>(visibleBig.gameObject);
             var arrow = B.Ui(enemy.name + "Arrow");
             var exit = B.Add<UIExitLocation>(arrow, "_CanvasGroupLocation", B.Add<CanvasGroup>(arrow, "alpha", 0f), "_RectTransform", arrow.GetComponent<RectTransform>());
             exit.arrow = LevelPrefabs.Ui<Image>("Arrow", arrow.transform);

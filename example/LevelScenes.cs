@@ -213,8 +213,8 @@ namespace Example
             var agent = B.Add<NavMeshAgent>(go);
             B.Add<LocomotionSimpleAgent>(go, "ChangeUpdate", true);
             var puppet = B.Add<PuppetMaster>(B.Go("PuppetMaster", go.transform));
-            var visible = B.Add<EnemyIsVisible>(B.Go("Visible", go.transform));
-            var visibleBig = B.Add<EnemyIsVisible>(B.Go("VisibleBig", go.transform));
+            var visible = CameraCoop.Visible("Visible", go);
+            var visibleBig = CameraCoop.Visible("VisibleBig", go);
             CameraCoop.Enemy(go, visible, visibleBig);
             var aim = B.Add<AimController>(go);
             aim.ik = B.Add<AimIK>(go);
