@@ -21,7 +21,8 @@ public class DoorOpenSlide : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Both halves open only when closed. An entry while open changes nothing.
+	/// Both halves open only when closed. An entry while open marks the trigger occupied again,
+	/// so a close timer pending from a leave does not shut the door.
 	/// </summary>
 	void OnTriggerEnter(Collider other)
 	{
@@ -34,6 +35,7 @@ public class DoorOpenSlide : MonoBehaviour {
 		} 
 		if (isOpen)
 		{
+			isInsideTrigger = true;
 		}
 	}
 

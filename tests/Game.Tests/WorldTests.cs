@@ -44,6 +44,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheSlidingDoorStaysOpenForAPlayerBackInsideBeforeItsCloseTimeEnds()
+        {
+            StartLevel();
+            var door = Object.FindObjectOfType<DoorOpenSlide>();
+            var inside = new Vector3(World.SouthOpenings[1], 0, -13);
+            Player.transform.position = inside;
+            Engine.Run(2);
+            Player.transform.position = inside + new Vector3(0, 0, 4);
+            Engine.Run(60);                      // out for a second: the 5 s close timer runs
+            Player.transform.position = inside;
+            Engine.Run(360);                     // back in past its end
+            Assert.True((bool)B.Get(door, "isOpen"));
+        }
+
+        [Fact]
         public void AnEnemyComingThroughPushesItsDoorOpenAndTheDoorsPollHearsIt()
         {
             StartLevel();
