@@ -117,9 +117,10 @@ public class Destruction : MonoBehaviour
             if (collider.GetComponent<Rigidbody>()) {
                 if (collider.GetComponent<Rigidbody>().velocity.magnitude > 1)
                 {
-                    // Each qualifying contact starts another coroutine; DestroyObject's flag keeps
-                    // the extra ones from spawning twice when destroyable is true.
-                    StartCoroutine("DoDestruction");
+                    // Each qualifying contact counts one hit against health; once it is below 1,
+                    // each starts another coroutine, and DestroyObject's flag keeps the extra ones
+                    // from spawning twice when destroyable is true.
+                    ApplyDamage(1, collider.transform.position);
                 }
             }
         }

@@ -144,6 +144,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AChairOfHealthTwoTakesTwoBodiesToBreak()
+        {
+            StartLevel();
+            var chair = Object.FindObjectOfType<Destruction>();
+            chair.health = 2;
+            StepIntoView(2);
+            Engine.Run(2);
+            FireAt(Enemy("Enemy3").transform.position);
+            Engine.Run(60);
+            Assert.NotNull(GameObject.Find("Chair"));
+            Assert.Equal(1, chair.health);
+            var hips = GameObject.Find("Hips").GetComponent<Rigidbody>();
+            hips.transform.position = chair.transform.position + new Vector3(0, 0, -1.5f);
+            hips.velocity = new Vector3(0, 0, 3);  // the body thrown at it again
+            Engine.Run(60);
+            Assert.Null(GameObject.Find("Chair"));
+            Assert.NotNull(GameObject.Find("ChairRemains(Clone)"));
+        }
+
+        [Fact]
         public void AfterLevel5sBarTalkTheCharactersWalkIntoTheDoorEndsTheCutscene()
         {
             Scenes.RegisterAll();
