@@ -51,6 +51,9 @@ namespace DORSARA
 				// half the screen size.
 				var screenCenter = new Vector3(Screen.width, Screen.height, 0) / 2;
 				screenPos -= screenCenter;
+				// A point behind the camera projects mirrored, so it is flipped about the centre.
+				if (screenPos.z < 0)
+					screenPos *= -1;
 
 				var angle = Mathf.Atan2(screenPos.y, screenPos.x);
 
