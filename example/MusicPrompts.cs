@@ -13,8 +13,9 @@ namespace Example
     // of the menu's own would keep playing into the next level, whose track could then never start. The first scene's
     // menu music is IntroManagerStory's two backdrops.
     // Prompts: in the first level, a DisplayInfoPromptTrigger south of the start, off the level's paths, on the
-    // Ignore Raycast layer: on load it shows the weapon buy prompt while a weapon is to be picked and the player has
-    // points but has bought no weapon or no upgrade; walking into it shows the tutorial prompt.
+    // Ignore Raycast layer: on load, while a weapon is to be picked and the player has points, it shows the weapon buy
+    // prompt if he has bought no weapon, else the upgrade buy prompt if he has bought no upgrade; walking into it shows
+    // the tutorial prompt.
     public static class MusicPrompts
     {
         const int IgnoreRaycast = 2;
@@ -53,7 +54,8 @@ namespace Example
             box.size = new Vector3(3, 2, 2);
             B.Add<DisplayInfoPromptTrigger>(trigger, "weaponInfo", true,
                 "PromptGameObject", Prompt("TutorialPrompt", "DIVE WITH FIRE 2, SLOW DOWN TIME WITH SLOW MOTION", 1),
-                "WeaponBuyPromptGameObject", Prompt("WeaponBuyPrompt", "YOU HAVE POINTS: BUY A WEAPON OR AN UPGRADE", 0));
+                "WeaponBuyPromptGameObject", Prompt("WeaponBuyPrompt", "YOU HAVE POINTS: BUY A WEAPON OR AN UPGRADE", 0),
+                "UpgradeBuyPromptGameObject", Prompt("UpgradeBuyPrompt", "YOU HAVE POINTS: BUY AN UPGRADE", 0));
         }
 
         // A prompt prefab: a canvas whose panel slides in, holds and slides back (TutorialIndex 1-4 shows once per save).

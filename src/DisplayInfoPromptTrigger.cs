@@ -56,9 +56,9 @@ public class DisplayInfoPromptTrigger : MonoBehaviour
                         //Choose Upgrade
                         if (!GlobalGameStatistics.Instance.IsAnyUpgradesUnlocked())
                         {
-                            // The same weapon buy prompt is shown when a weapon is unlocked but no
+                            // The upgrade buy prompt is shown when a weapon is unlocked but no
                             // upgrade is unlocked yet.
-                            _tmpObject = Instantiate(WeaponBuyPromptGameObject); //WeaponBuyPromptUI
+                            _tmpObject = Instantiate(UpgradeBuyPromptGameObject); //UpgradeBuyPromptUI
                         }
                     }
                 }

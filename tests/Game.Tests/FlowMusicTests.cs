@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The flow around the levels: the music each scene plays, the buy prompt of the first level and the level select's unlock point given once.
+    // The flow around the levels: the music each scene plays, the buy prompts of the first level and the level select's unlock point given once.
     public class FlowMusicTests : GameTest
     {
         // From the level select: the first level with the pistol, cleared, its end screen up.
@@ -82,6 +82,17 @@ namespace Game.Tests
             Engine.Run(2);
             Assert.Contains("prompts [TutorialPrompt]", MusicPrompts.State());
             Assert.True(Stats._playerData.HasShowedTutorial01);
+        }
+
+        [Fact]
+        public void WithAWeaponBoughtAndNoUpgradeTheNextLoadShowsTheUpgradeBuyPrompt()
+        {
+            LoadLevel(points: 5000);
+            Click("Shotgun");
+            Click("UnlockYes");
+            OpenLevel();
+            Engine.Run(2);
+            Assert.Contains("prompts [UpgradeBuyPrompt]", MusicPrompts.State());
         }
     }
 }
