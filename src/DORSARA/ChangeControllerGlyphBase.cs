@@ -25,9 +25,9 @@ namespace DORSARA
             {
                 BaseImage.sprite = PCOverRideSprite;
             }
-            // This runs after the override check, so Start always ends on the Windows joystick
-            // glyph.
-            BaseImage.sprite = GlobalGameEventsBase.Instance.GetJoystickGlyphWindows(Type);
+            // Without the override, Start shows the Windows joystick glyph.
+            else
+                BaseImage.sprite = GlobalGameEventsBase.Instance.GetJoystickGlyphWindows(Type);
         }
 
         // subscribe on enable
