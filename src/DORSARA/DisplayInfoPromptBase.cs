@@ -96,7 +96,7 @@ namespace DORSARA
             }
 
 			// Recorded so the prompt slides back to where it began.
-			startPos = _rect.localPosition.x;
+			startPos = _rect.anchoredPosition.x;
 
 			// SetUpdate(true) runs the tweens on unscaled time, so pause or slow motion does not
 			// stall the prompt.
