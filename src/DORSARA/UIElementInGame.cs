@@ -24,6 +24,7 @@ namespace DORSARA
                 _visible = value;
                 if (!value)
                 {
+                    StopCoroutine("OnFade");
                     _canvasGroup.alpha = 0;
 
                 }
@@ -37,8 +38,9 @@ namespace DORSARA
         }
 
         /// <summary>
-        /// Hiding is instant. Showing starts OnFade, which raises alpha by 0.2 per frame and
-        /// reaches 1 in five frames from zero. Setting true again starts another coroutine.
+        /// Hiding is instant and stops a running fade. Showing starts OnFade, which raises alpha
+        /// by 0.2 per frame and reaches 1 in five frames from zero. Setting true again starts
+        /// another coroutine.
         /// </summary>
         public bool FadeVisible
         {
@@ -48,6 +50,7 @@ namespace DORSARA
                 _visible = value;
                 if (!value)
                 {
+                    StopCoroutine("OnFade");
                     _canvasGroup.alpha = 0;
 
                 }
