@@ -392,8 +392,8 @@ namespace DORSARA
             {
                 hit1 = hitInfo.point;
                 _debug = hitInfo.point;
-                // Started by name so the coroutines run on this manager; both read _pos and
-                // targetForward, which a later call overwrites while they still run.
+                // Started by name so the coroutines run on this manager; both take _pos when they
+                // start, as a later call overwrites it while they still run.
                 StartCoroutine("DecalSpawnFloor", hit1);
                 StartCoroutine("DecalSpawnWalls", -direction1);
             }
@@ -467,6 +467,7 @@ namespace DORSARA
 
         IEnumerator DecalSpawnWalls(Vector3 direction)
         {
+            // The ray keeps this hit's position, which a later SpawnDecals overwrites in _pos.
             Ray tRay = new Ray(_pos, direction);
             // Adding a rotated copy to the vector turns the aim about 10 degrees and lengthens it;
             // direction only sets the raycast heading.
@@ -476,7 +477,7 @@ namespace DORSARA
             for (int i = 0; i < 10; i++)
             {
                 RaycastHit hit2;
-                if (Physics.Raycast(_pos, direction, out hit2, Mathf.Infinity, layermask.value))
+                if (Physics.Raycast(tRay.origin, direction, out hit2, Mathf.Infinity, layermask.value))
                 {
                     var random = UnityEngine.Random.Range(0, 2);
                     // Each hit fans the ray a bit further around Y and tips it by 0 or 1 degree
