@@ -23,9 +23,9 @@ public class PixelEffectTest : MonoBehaviour
     #endregion
 
 
-    [Range(0f, 100f)]
+    [Range(0f, 1920f)]
     public int ResolutionX = 320;
-    [Range(0f, 100f)]
+    [Range(0f, 1080f)]
     public int ResolutionY = 240;
     [Range(0f, 1f)]
     public float Blend = 1f;
@@ -41,6 +41,11 @@ public class PixelEffectTest : MonoBehaviour
             material = new Material(Shader.Find("PixelTEST"));
         }
         catch { }
+    }
+    void OnDestroy()
+    {
+        if (material != null)
+            DestroyImmediate(material);
     }
     void OnRenderImage(RenderTexture source, RenderTexture destination)
     {
