@@ -106,7 +106,7 @@ namespace Example
             B.Add<DestructionSystem>(crate, "health", 1, "remains", LevelPrefabs.Prefab(B.Go("CrateRemains")),
                 "effect", LevelPrefabs.Prefab(Particles("CrateDust", null).gameObject));
 
-            // an explosive barrel: its shards fly, its fire plays, its intact body goes
+            // an explosive barrel: its shards fly up and out from the blast at its foot, its fire plays, its intact body goes
             var barrel = Box("Barrel", null, new Vector3(-11, 1, -11), new Vector3(1, 2, 1), Layers.Obstacle);
             barrel.tag = "Explosive";
             var shards = new ShardsBase[3];
@@ -119,7 +119,7 @@ namespace Example
             }
             var intact = B.Go("BarrelBody", barrel.transform);
             var destruction = B.Add<DestructionBase>(barrel, "_base", new[] { B.Add<ShardsBase>(intact, "_meshRenderer", B.Add<MeshRenderer>(intact)) }, "_shards", shards,
-                "_addForce", true, "_force", 4f, "_radius", 3f, "_particleSystem", new[] { Particles("BarrelFire", barrel.transform) }, "OnDestruction", new UnityEngine.Events.UnityEvent());
+                "_addForce", true, "_force", 4f, "_radius", 3f, "_centerOffset", new Vector3(0, -1, 0), "_particleSystem", new[] { Particles("BarrelFire", barrel.transform) }, "OnDestruction", new UnityEngine.Events.UnityEvent());
             destruction.OnDestruction.AddListener(() => barrel.GetComponent<BoxCollider>().enabled = false);
 
             // a table with bottles, a lamp and a pile of boxes, under the shots: the weapon's 1 m destruction ray breaks them

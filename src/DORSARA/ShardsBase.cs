@@ -32,9 +32,7 @@ namespace DORSARA
         {
             _rb.isKinematic = false;
             _meshRenderer.enabled = true;
-            // The radius is also passed as the upwards modifier, so the upward parameter is
-            // ignored.
-            _rb.AddExplosionForce(force, center, radius ,radius,ForceMode.Impulse);
+            _rb.AddExplosionForce(force, center, radius ,upward,ForceMode.Impulse);
         }
 
         public void Deactivate()
