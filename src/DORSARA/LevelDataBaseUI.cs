@@ -209,12 +209,13 @@ namespace DORSARA
 		[Button]
 		public void ShowEndDataScreen()
 		{
-			// Every background group calls BackgroundUiFadeComplete when its fade ends, so stats
-			// and challenges are shown once for each group.
+			// Only the first background group calls BackgroundUiFadeComplete when its fade ends, so
+			// stats and challenges are shown once however many groups there are.
 			for (var i = 0; i < _canvasGroupsBackground.Length; i++)
 			{
 				var cg = _canvasGroupsBackground[i];
-				cg.DOFade(1, 0.2f).OnComplete(BackgroundUiFadeComplete).SetUpdate(true);
+				var fade = cg.DOFade(1, 0.2f).SetUpdate(true);
+				if (i == 0) fade.OnComplete(BackgroundUiFadeComplete);
 				_canvasGroupsBackground[i].interactable = true;
 				// Clearing the selection first makes the event system treat the button as newly
 				// selected.

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using DORSARA;
 using Example;
 using Facepunch.Steamworks;
+using _DORSARA.LevelEndScreen.Scripts;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -107,6 +108,31 @@ namespace Game.Tests
             Assert.Equal(3, Stats.PlayerGamePoints);
             Assert.True(stats.TimeComplete > best);
             Assert.Equal(best, stats.BestTime);
+        }
+
+        [Fact]
+        public void AnEndScreenWithTwoBackgroundsShowsTheChallengesOnceAndARowCompletedAgainGivesNoPoint()
+        {
+            StartLevel();
+            GlobalEnemyManager.Instance.KillAllEnemies();
+            for (int i = 0; i < 900 && Object.FindObjectOfType<LevelDataBaseUI>() == null; i++) Engine.Step();
+            var ui = Object.FindObjectOfType<LevelDataBaseUI>();
+            var backgrounds = (CanvasGroup[])B.Get(ui, "_canvasGroupsBackground");
+            B.Set(ui, "_canvasGroupsBackground", new[] { backgrounds[0], B.Add<CanvasGroup>(B.Ui("Background2", ui.transform)) });
+            var rows = (ChallengeSystemDisplayBase[])B.Get(ui, "_challengeSystemDisplay");
+            var alphas = new List<float>();
+            for (int i = 0; i < 200; i++)
+            {
+                Engine.Step();
+                foreach (var row in rows) alphas.Add(((CanvasGroup)B.Get(row, "_canvas")).alpha);
+            }
+            // met in this run, not shown dimmed as beaten in an earlier one; a point each
+            Assert.Equal((true, true, true), Challenges(Stats.Stats));
+            Assert.DoesNotContain(0.3f, alphas);
+            Assert.Equal(3, Stats.PlayerGamePoints);
+
+            rows[0].ChallengeCompleted();
+            Assert.Equal(3, Stats.PlayerGamePoints);
         }
 
         [Fact]

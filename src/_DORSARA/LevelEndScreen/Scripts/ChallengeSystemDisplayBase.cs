@@ -187,6 +187,7 @@ namespace _DORSARA.LevelEndScreen.Scripts
             {
                 return;
             }
+            _isAlreadyBeaten = true;
             _completeIcon.color = new Color(1, 0, 0, 1);
             _notCompleteIcon.color = new Color(0, 0, 0, 0f);
             ((Transform)_mainRect).DOShakePosition(duration, strenght, vibrato, randomness, true, true).SetUpdate(true);
