@@ -316,10 +316,8 @@ namespace DORSARA
         [Button]
         public void SaveData()
         {
-            // SaveData also folds the round into the totals. When a save is followed by a scene
-            // load, the same round is added a second time, because the load runs AddStatsToGlobal
-            // again before the reset.
-            AddStatsToGlobal();
+            // The round is folded into the totals by the next scene load (OnSceneLoaded), not here,
+            // so a save followed by a load adds it once.
             GlobalSaveSystemBase.Data = _playerData;
             GlobalSaveSystemBase.Save();
         }

@@ -15,7 +15,7 @@ namespace DORSARA
             {
                 return;
             }
-            _shootsFired += 1; _shootsFired += 1;
+            _shootsFired += 1;
         }
 
         

@@ -67,6 +67,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheShotsFiredCounterCountsOnceAFrameAsTheOtherLevelCounters()
+        {
+            var player = StartLevel();
+            var data = B.Add<PlayerDataBase>(player.gameObject);
+            B.Add<PlayerDataTypeShootsFired>(player.gameObject);
+            B.Add<PlayerDataTypeTimeReloaded>(player.gameObject);
+            Engine.Run(30);
+            data.LevelEnd();
+            Assert.True(LevelDataBase.Instance.PlayerTimesReloaded > 0);
+            Assert.Equal(LevelDataBase.Instance.PlayerTimesReloaded, LevelDataBase.Instance.PlayerShootsFired);
+        }
+
+        [Fact]
         public void AnEnemyAIMovesItAndFiresAtThePlayerWhenVisible()
         {
             var player = StartLevel();

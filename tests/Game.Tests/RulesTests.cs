@@ -136,6 +136,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASaveDuringALevelAndTheNextLoadAddTheRoundToTheTotalsOnce()
+        {
+            StartLevel();
+            GlobalEnemyManager.Instance.KillAllEnemies();
+            int kills = Stats.Stats.EnemiesKilled;
+            Assert.True(kills > 0);
+            Stats.SaveData();
+            SceneManager.LoadScene(Scene);
+            Assert.Equal(kills, Stats._playerData.GlobalEnemiesKilled);
+        }
+
+        [Fact]
         public void AReplayedLevelUnlocksNothingReturnsStraightToTheLevelSelectAndPostsToItsDifficultysBoard()
         {
             LoadLevel();
