@@ -20,18 +20,18 @@ namespace DORSARA {
         }
 
         public bool CheckForAchievmentFirst() {
-            bool CompleteAchievment = false;
+            bool CompleteAchievment = true;
             foreach (var VARIABLE in levelsClearedHardBoiled) {
-                CompleteAchievment = VARIABLE;
+                CompleteAchievment &= VARIABLE;
             }
 
             return CompleteAchievment;
         }
 
         public bool CheckForAchievmentSecond() {
-            bool CompleteAchievment = false;
+            bool CompleteAchievment = true;
             foreach (var VARIABLE in levelsClearedHardBoiled2) {
-                CompleteAchievment = VARIABLE;
+                CompleteAchievment &= VARIABLE;
             }
 
             return CompleteAchievment;

@@ -148,6 +148,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheNoDeathChapterRulesNeedEveryLevelOfTheChapterCleared()
+        {
+            var rule = new GameObject("HardBoiled").AddComponent<HardBoiledChallengeBase>();
+            rule.AddLevelCleared(6);
+            rule.AddLevelCleared(12);
+            Assert.False(rule.CheckForAchievmentFirst());
+            Assert.False(rule.CheckForAchievmentSecond());
+            for (int level = 0; level < 12; level++) rule.AddLevelCleared(level);
+            Assert.True(rule.CheckForAchievmentFirst());
+            Assert.True(rule.CheckForAchievmentSecond());
+        }
+
+        [Fact]
         public void AReplayedLevelUnlocksNothingReturnsStraightToTheLevelSelectAndPostsToItsDifficultysBoard()
         {
             LoadLevel();
