@@ -118,7 +118,7 @@ public sealed class LevelMenuHandlerBase : MonoBehaviour
             if (_levelIndex < i)
             {
                 _rectTransforms[i].DOLocalRotate(new Vector3(0f, Rotation, 0f), speed).SetEase(_ease);
-                _rectTransforms[i].DOLocalMoveZ(Offset, 1).SetEase(_ease);
+                _rectTransforms[i].DOLocalMoveZ(Offset, speed).SetEase(_ease);
             }
             else if (_levelIndex > i)
             {
@@ -219,10 +219,10 @@ public sealed class LevelMenuHandlerBase : MonoBehaviour
             
             currentX += 1700;
             increment++;
-            // After 7 cards the next row starts at X 0, not at the first row's starting X.
+            // After 7 cards the next row starts at the first row's starting X.
             if (increment > width)
             {
-                currentX = 0;
+                currentX = -fWidth;
                 currentY -= 1000;
                 increment = 1;
             }

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace DORSARA
 {
         /// <summary>
-        /// Scrolls content upward every frame by speed, starting at the top at position 1.
+        /// Scrolls content by speed per second, starting at the top at position 1.
         /// </summary>
         public class AutoScrollRectBase : MonoBehaviour
         {
@@ -27,9 +27,9 @@ namespace DORSARA
             void Update()
             {
 
-                // The step is added each frame with no deltaTime and no clamp, so the scroll speed
-                // depends on the frame rate.
-                myScrollRect.verticalNormalizedPosition += speed;
+                // speed is per second, so the scroll speed does not depend on the frame rate; the
+                // position stays within 0 (bottom) and 1 (top).
+                myScrollRect.verticalNormalizedPosition = Mathf.Clamp01(myScrollRect.verticalNormalizedPosition + speed * Time.deltaTime);
 
 
             }
