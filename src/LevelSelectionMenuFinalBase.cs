@@ -729,7 +729,7 @@ public sealed class LevelSelectionMenuFinalBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Cancel closes the layers in order: the leaderboard, then the info panel, then any menu
+    /// Each cancel closes one layer, in order: the leaderboard, then the info panel, then any menu
     /// window, and only after those does it return to the main menu.
     /// </summary>
     public void OnCancelClicked()
@@ -741,10 +741,11 @@ public sealed class LevelSelectionMenuFinalBase : MonoBehaviour
             EventSystem.current.SetSelectedGameObject(null);
         
             EventSystem.current.SetSelectedGameObject(_displayBase.gameObject);
-        }
-        
 
-        if (IsLevelInfoDisplayed)
+            _currentlyDisplayedLeaderBoard = CurrentlyDisplayedLeaderBoard.Top100;
+            _leftDisplayedLeaderBoard = CurrentlyDisplayedLeaderBoard.User;
+        }
+        else if (IsLevelInfoDisplayed)
         {
             HideLevelDisplayInfoClick();
         }

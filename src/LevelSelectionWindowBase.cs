@@ -38,6 +38,9 @@ public sealed class LevelSelectionWindowBase : MonoBehaviour {
     private void OnEnable() {
         GlobalEventsBase.Instance.OnControllerInputChanged += ControllerInputChanged;
     }
+    private void OnDisable() {
+        GlobalEventsBase.Instance.OnControllerInputChanged -= ControllerInputChanged;
+    }
     void ControllerInputChanged(Rewired.Controller controller, Rewired.Player player)
     {
     }

@@ -87,7 +87,7 @@ public class GlobalSaveSystemBase : MonoBehaviour {
                             + "/playerSaveEasy.dorsara")){
                 BinaryFormatter LocalFormatter = new BinaryFormatter();
 
-                FileStream LocalFileStream =
+                using FileStream LocalFileStream =
                     File.Open(Application.persistentDataPath
                               + "/playerSaveEasy.dorsara",
                         FileMode.Open);
@@ -107,7 +107,7 @@ public class GlobalSaveSystemBase : MonoBehaviour {
                             + "/playerSave.dorsara")) {
                 BinaryFormatter LocalFormatter = new BinaryFormatter();
 
-                FileStream LocalFileStream =
+                using FileStream LocalFileStream =
                     File.Open(Application.persistentDataPath
                               + "/playerSave.dorsara",
                         FileMode.Open);
@@ -127,7 +127,7 @@ public class GlobalSaveSystemBase : MonoBehaviour {
                             + "/playerSaveHard.dorsara")) {
                 BinaryFormatter LocalFormatter = new BinaryFormatter();
 
-                FileStream LocalFileStream =
+                using FileStream LocalFileStream =
                     File.Open(Application.persistentDataPath
                               + "/playerSaveHard.dorsara",
                         FileMode.Open);

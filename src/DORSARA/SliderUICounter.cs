@@ -23,7 +23,7 @@ namespace DORSARA
 
         /// <summary>
         /// The slider max grows to end when end exceeds maxValue, so the tween is never clamped
-        /// short. The tween length is fixed at 3 seconds.
+        /// short. The tween lasts time seconds.
         /// </summary>
         public virtual void CountSliderUp(float start, float end, float time, float maxValue)
         {
@@ -35,7 +35,7 @@ namespace DORSARA
             {
                 Slider.maxValue = maxValue;
             }
-            Slider.DOValue(end, 3.0f).OnComplete(SliderEnded);
+            Slider.DOValue(end, time).OnComplete(SliderEnded);
         }
 
         /// <summary>

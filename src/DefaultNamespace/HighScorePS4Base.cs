@@ -44,7 +44,7 @@ namespace DefaultNamespace
 
         public void SetNewTimeScore(float time)
         {
-            var newscore = (long)(time * 100000);
+            newscore = (long)(time * 10000);
 
           
         }

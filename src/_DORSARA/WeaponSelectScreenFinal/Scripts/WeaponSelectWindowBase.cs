@@ -71,7 +71,10 @@ namespace _DORSARA.WeaponSelectScreenFinal.Scripts
                                                 .WeaponObjectIsLocked[(int)WeaponItemData.Upgrade.PistolFirerate]
                         ? 100f - _weaponItemData.FireRateUpgraded * 100f
                         : 100f - _weaponItemData.FireRate * 100f;
-                    _sliderMovement.Value = _weaponItemData.MovementSpeed;
+                    _sliderMovement.Value = !GlobalGameStatistics.Instance._playerData
+                        .WeaponObjectIsLocked[(int)WeaponItemData.Upgrade.PistolMovementSpeed]
+                        ? _weaponItemData.MovementSpeedUpgraded
+                        : _weaponItemData.MovementSpeed;
                     _sliderClipSize.Value = !GlobalGameStatistics.Instance._playerData
                         .WeaponObjectIsLocked[(int)WeaponItemData.Upgrade.PistolClipsize]
                         ? _weaponItemData.ClipSizeUpgraded
