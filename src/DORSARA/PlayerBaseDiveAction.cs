@@ -131,7 +131,9 @@ namespace DORSARA
             }
             if (player.GetButtonUp("Fire02"))
             {
-                if (!_cover.IsValid || _playerBase.PlayerState == PlayerBase.State.Dead)
+                // As on the press: only an alive player out of the cooldown dives, so a release after
+                // the press's own dive starts no second one.
+                if (!_cover.IsValid || _playerBase.PlayerState != PlayerBase.State.Alive || _isCoolDown)
                     return;
 
                 // Covers shorter than one unit are ignored, so a wall right beside the player does

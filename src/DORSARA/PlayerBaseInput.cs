@@ -198,11 +198,11 @@ namespace DORSARA
 			}
 			else
 			{
-				// Recovery is faster than the slow down: 6 per second, so from 0.2 it is back near
-				// 1 in about 0.13 s.
+				// Recovery is faster than the slow down: 6 per second, so from 0.2 it is back at
+				// 1 in about 0.13 s; the last step stops at 1.
 				if (_player.TimeScale < 1)
 				{
-					_player.TimeScale += (6) * Time.deltaTime;
+					_player.TimeScale = Mathf.Min(_player.TimeScale + (6) * Time.deltaTime, 1);
 				}
 
 				if (!_playerController.GetButton("SlowMotion"))

@@ -21,8 +21,7 @@ namespace DORSARA
 		}
 
 		/// <summary>
-		/// The recovery steps can take the player's scale a little past 1; the engine runs at
-		/// most at normal speed.
+		/// The engine runs at most at normal speed.
 		/// </summary>
 		public void Update()
 		{

@@ -90,5 +90,24 @@ namespace Game.Tests
             Engine.Run(60);
             Assert.Equal(PlayerBase.State.Dead, player.PlayerState);
         }
+
+        [Fact]
+        public void ADiveInSlowMotionGoesOnceAlongTheStickAndReleasingSlowMotionEndsAtNormalSpeed()
+        {
+            var player = StartLevel();
+            Input.Press("SlowMotion");
+            Engine.Run(20);
+            Input.SetAxis("MoveX", -1f);
+            Tap("Fire02");
+            Input.SetAxis("MoveX", 0f);
+            Engine.Run(60);
+            // the press's dive runs straight west; the release starts no second one toward a scanned cover
+            Assert.True(player.transform.position.x < -1f, "at " + player.transform.position);
+            Assert.Equal(LevelScenes.PlayerStart.z, player.transform.position.z, 2);
+
+            Input.Release("SlowMotion");
+            Engine.Run(60);
+            Assert.Equal(1f, player.TimeScale);
+        }
     }
 }
