@@ -48,12 +48,12 @@ namespace DORSARA
             ExitLevelPromptBase closestDialogue = null;
             Vector3 closestItem = Vector3.zero;
             float targetClosest = float.MaxValue;
-            // No distance check is done: the last non-null collider wins, even if it has no
-            // ExitLevelPromptBase, and that gives null.
+            // No distance check is done: the last collider with an ExitLevelPromptBase wins;
+            // other colliders in range are passed over.
             for (int i = 0; i < itemsAround.Length; i++)
             {
                 var item = itemsAround[i];
-                if (item != null)
+                if (item != null && item.GetComponent<ExitLevelPromptBase>() != null)
                 {
                     closestDialogue = item.GetComponent<ExitLevelPromptBase>();
                 }

@@ -60,8 +60,8 @@ namespace DORSARA
         }
 
         /// <summary>
-        /// Checks up to three colliders within 1 unit, triggers included. The last non-null entry
-        /// decides the result, even when it has no DialogueBase and earlier ones did.
+        /// Checks up to three colliders within 1 unit, triggers included. The last entry with a
+        /// DialogueBase decides the result; other colliders in range are passed over.
         /// </summary>
         public DialogueBase RayForDialougePrompt()
         {
@@ -75,7 +75,7 @@ namespace DORSARA
             for (int i = 0; i < dia_HitColliders.Length; i++)
             {
                 var hitCollider = dia_HitColliders[i];
-                if (hitCollider != null)
+                if (hitCollider != null && hitCollider.GetComponent<DialogueBase>() != null)
                 {
                     dia = hitCollider.GetComponent<DialogueBase>();
                 }

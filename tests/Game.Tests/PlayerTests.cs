@@ -109,5 +109,24 @@ namespace Game.Tests
             Engine.Run(60);
             Assert.Equal(1f, player.TimeScale);
         }
+
+        [Fact]
+        public void UseAtTheInterRoomsExitLeavesWithTheCharacterAlsoInReach()
+        {
+            Scenes.RegisterAll();
+            Scenes.StartAt(InterRoom.Name);
+            Engine.Run(60); // the intro timeline hands the player control
+            Tap("Use");
+            Click("ContinueConversation"); // the talk's end opens the way on
+            // the character stands by the exit; back in the scene after the exit, its collider follows the exit's in the overlap
+            var character = GameObject.Find("Character");
+            character.transform.position = InterRoom.ExitPosition + new Vector3(1.2f, 0, -0.5f);
+            character.SetActive(false);
+            character.SetActive(true);
+            Player.transform.position = InterRoom.ExitPosition + new Vector3(0.6f, 0, -0.8f);
+            Tap("Use");
+            Engine.Run(2);
+            Assert.Equal(Scenes.MainMenu, Scene);
+        }
     }
 }
