@@ -32,6 +32,7 @@ namespace DORSARA
 
 			_playerBase.Events.OnWeaponIsFired += OnWeaponFired;
 			GlobalEventsBase.Instance.OnLevelExitPressed += OnLevelExitPressed;
+			GlobalEventsBase.Instance.OnPlayerDiedAndNeedRestart += OnPlayerDied;
 		}
 
 		/// <summary>
@@ -74,6 +75,7 @@ namespace DORSARA
 
 			_playerBase.Events.OnWeaponIsFired -= OnWeaponFired;
 			GlobalEventsBase.Instance.OnLevelExitPressed -= OnLevelExitPressed;
+			GlobalEventsBase.Instance.OnPlayerDiedAndNeedRestart -= OnPlayerDied;
 		}
 
 		public void OnBossReachedEndWaypoint()
