@@ -29,6 +29,7 @@ public class DoorOpponent : MonoBehaviour {
         // null, which is why each entry is null-checked.
         Collider[] hitColliders = new Collider[3];
         Physics.OverlapSphereNonAlloc(transform.position, 1.5f, hitColliders, _itemLayer,QueryTriggerInteraction.Collide);
+        bool hitEnemy = false;
 
         for (int i = 0; i < hitColliders.Length; i++)
         {
@@ -38,23 +39,23 @@ public class DoorOpponent : MonoBehaviour {
                 var hitMark = collider.GetComponent<EnemyHitBoxBroadcast>();
                 if (hitMark != null)
                 {
-                    // These checks return from the whole method. An enemy that cannot be killed,
-                    // or is already dead, stops the remaining colliders from being checked.
-                    if (hitMark.CanBeKilled == false) return;
-                    if (hitMark.IsAlive == false) return;
+                    // An enemy that cannot be killed, or is already dead, is passed over; the
+                    // remaining colliders are still checked.
+                    if (hitMark.CanBeKilled == false) continue;
+                    if (hitMark.IsAlive == false) continue;
                     
                     hitMark.Damage(bullethit.hit, bullethit.heading);
                     EffectPoolManager.Instance.EmittDecalBlood(hitMark.transform.position.OnlyXZHeight(), GlobalEnemyManager.Instance.PlayerBase.PlayerTransform.position.OnlyXZHeight());
 
                     // Setting Health to zero on a hit marks the door as broken by this shot.
                     GetComponent<DoorBehavior>().Health = 0;
-                    // The pistol counts a shot as missed when it does not hit a "HitBox". This
-                    // decrement cancels that count, because the shot did hit an enemy through the
-                    // door.
-                    GlobalGameStatistics.Instance.Stats.BulletsMissed--;
+                    hitEnemy = true;
                 }
             }
         }
+        // The pistol counts a shot as missed when it does not hit a "HitBox". This decrement
+        // cancels that count once per shot, because the shot did hit an enemy through the door.
+        if (hitEnemy) GlobalGameStatistics.Instance.Stats.BulletsMissed--;
     }
 }
 }
