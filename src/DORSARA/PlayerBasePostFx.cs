@@ -49,8 +49,10 @@ namespace DORSARA
 
 		void OnGameResumed()
 		{
-			// Gamma goes back to the saved brightness setting when the game resumes.
-			_gammaPostProcessVolume.weight = GlobalGameStatistics.Instance._playerData.SETTINGGammaBrightness;
+			// Gamma goes back to the saved brightness setting when the game resumes; two player
+			// mode has no gamma volume.
+			if (!_playerBase.IsTwoPlayer)
+				_gammaPostProcessVolume.weight = GlobalGameStatistics.Instance._playerData.SETTINGGammaBrightness;
 			Destroy(_pauseBlur);
 		}
 
