@@ -15,16 +15,18 @@ namespace DORSARA
         public CanvasGroup _CanvasGroup;
 
         /// <summary>
-        /// Visibility follows the latest collision event: entering shows the prompt, and exiting
-        /// hides it.
+        /// Visibility follows the latest collision event with an object on _LayerMask: entering
+        /// shows the prompt, and exiting hides it.
         /// </summary>
         private void OnCollisionEnter(Collision other)
         {
+            if ((_LayerMask.value & (1 << other.gameObject.layer)) == 0) return;
             _CanvasGroup.alpha = 1.0f;
         }
 
         private void OnCollisionExit(Collision other)
         {
+            if ((_LayerMask.value & (1 << other.gameObject.layer)) == 0) return;
             _CanvasGroup.alpha = 0.0f;
         }
     }

@@ -37,7 +37,11 @@ namespace UnityEngine
     }
 
 
-    public class Collision { }
+    // The other object of a contact: its body's object when it has one, as Unity gives it.
+    public class Collision
+    {
+        public GameObject gameObject { get; internal set; }
+    }
 
     public class ControllerColliderHit
     {
@@ -535,7 +539,7 @@ namespace UnityEngine
         static void Deliver(Collider self, Collider other, string message, bool collision)
         {
             if (self == null || other == null) return;
-            object arg = collision ? new Collision() : (object)other;
+            object arg = collision ? new Collision { gameObject = other.attachedRigidbody != null ? other.attachedRigidbody.gameObject : other.gameObject } : (object)other;
             self.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
             var rb = self.attachedRigidbody;
             if (rb != null && rb.gameObject != self.gameObject && rb.gameObject.activeInHierarchy)
