@@ -71,7 +71,7 @@ public class PlayerControl : MonoBehaviour {
             Vector3 velocity = desiredVelocity * 8;
             Debug.Log(_rigidBody.velocity);
             _animator.SetFloat("X", velocity.x);
-            _animator.SetFloat("Y", velocity.z);
+            _animator.SetFloat("Z", velocity.z);
 
             if (sqrMag > lastSqrMag) {
                 desiredVelocity = Vector3.zero;

@@ -8,14 +8,14 @@ namespace DORSARA
         [SerializeField]
         CanvasGroup[] _images;
 
-        readonly float _coverLength;
+        float _coverLength;
 
         float tmpFadeValue = 1.0f;
 
         public float CoverLength
         {
             get { return _coverLength; }
-            set { value = _coverLength; }
+            set { _coverLength = value; }
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace DORSARA
 
             int usedImages = 0;
 
-            for (int i = 0; i <= numberEntries; i++)
+            for (int i = 0; i <= numberEntries && i < _images.Length; i++)
             {
                 // A null slot stops placement here, and the later slots keep their previous alpha.
                 if(_images[i] == null)
