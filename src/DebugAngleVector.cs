@@ -54,7 +54,7 @@ public class DebugAngleVector : MonoBehaviour
     /// Rotates the stick direction by the camera yaw. Needs a camera tagged MainCamera, or
     /// Camera.main is null.
     /// </summary>
-    public static Vector3 UpdateMovementAnimation(Vector3 leftInputAxis, Vector3 forward, Vector3 lastLeftStickInputAxis)
+    public static Vector3 UpdateMovementAnimation(Vector3 leftInputAxis, Vector3 forward, ref Vector3 lastLeftStickInputAxis)
     {
         // Get the angle between the forward and the direction of the player
         float angle = SignedAngle(new Vector3(leftInputAxis.x, 0, leftInputAxis.z), forward);

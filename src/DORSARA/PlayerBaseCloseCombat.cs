@@ -67,8 +67,8 @@ namespace DORSARA
 		}
 
 		/// <summary>
-		/// This is the same nearest-hit loop, run at once without the delay; it returns whether the
-		/// last enemy it checked was hit.
+		/// This is the same nearest-hit loop, run at once without the delay; it returns whether any
+		/// enemy was hit.
 		/// </summary>
 		public bool RayForItems(Vector3 pos, float samplingRange)
 		{
@@ -95,7 +95,6 @@ namespace DORSARA
 						{
 							if (!enemy.IsAlive)
 							{
-								hitSomeOne = false;
 								continue;
 							}
 

@@ -380,9 +380,8 @@ namespace DORSARA
         {
             _collider.enabled = false;
             _rigidBody.useGravity = false;
-            // This sets the shared field permanently, so slides after the first vault also run at
-            // 6 rather than 5.
-            slideSpeed = 6.0f;
+            // The vault runs at 6; this local leaves the slides' own speed of 5 as it is.
+            float slideSpeed = 6.0f;
             var seq = DOTween.Sequence();
             seq.AppendCallback(ObstacleStartCallback);
             // Three linear legs: to the cover start, over the midpoint, and down to the landing

@@ -17,6 +17,11 @@ namespace DORSARA
             GlobalEventsBase.Instance.OnLevelGameStarted += new GlobalEventsBase.EventHandler(OnLevelGameStarted);
         }
 
+        void OnDisable()
+        {
+            GlobalEventsBase.Instance.OnLevelGameStarted -= new GlobalEventsBase.EventHandler(OnLevelGameStarted);
+        }
+
         private void OnLevelGameStarted()
         {
         }

@@ -75,10 +75,9 @@ namespace DORSARA
                     EnemyHitBoxBroadcast enemyHitBoxBroadcast = ray.hitObject.GetComponent<EnemyHitBoxBroadcast>();
                     if (enemyHitBoxBroadcast != null)
                     {
-                        // An unkillable HitBox ends the whole Fire call. Later pellets and the
-                        // miss counter are skipped too.
+                        // An unkillable HitBox ends only this pellet; the later pellets still fire.
                         if (!enemyHitBoxBroadcast.CanBeKilled)
-                            return;
+                            continue;
 
                         // The direction passed in is the pellet's fan direction, not the ray
                         // heading.
@@ -93,9 +92,9 @@ namespace DORSARA
                         var hasHealth = ray.hitObject.GetComponent<IHasHealth>();
                         if (hasHealth != null)
                         {
-                            // Returning here also drops the remaining pellets for this shot.
+                            // This too ends only this pellet.
                             if (!hasHealth.CanBeKilled())
-                                return;
+                                continue;
 
                             hasHealth.TakeDamage();
                             _enemyDeath.PlaySound(ray.hit);
