@@ -90,5 +90,43 @@ namespace Game.Tests
             Engine.Run(60);
             Assert.Equal(PlayerBase.State.Dead, player.PlayerState);
         }
+
+        [Fact]
+        public void ADiveInSlowMotionGoesOnceAlongTheStickAndReleasingSlowMotionEndsAtNormalSpeed()
+        {
+            var player = StartLevel();
+            Input.Press("SlowMotion");
+            Engine.Run(20);
+            Input.SetAxis("MoveX", -1f);
+            Tap("Fire02");
+            Input.SetAxis("MoveX", 0f);
+            Engine.Run(60);
+            // the press's dive runs straight west; the release starts no second one toward a scanned cover
+            Assert.True(player.transform.position.x < -1f, "at " + player.transform.position);
+            Assert.Equal(LevelScenes.PlayerStart.z, player.transform.position.z, 2);
+
+            Input.Release("SlowMotion");
+            Engine.Run(60);
+            Assert.Equal(1f, player.TimeScale);
+        }
+
+        [Fact]
+        public void UseAtTheInterRoomsExitLeavesWithTheCharacterAlsoInReach()
+        {
+            Scenes.RegisterAll();
+            Scenes.StartAt(InterRoom.Name);
+            Engine.Run(60); // the intro timeline hands the player control
+            Tap("Use");
+            Click("ContinueConversation"); // the talk's end opens the way on
+            // the character stands by the exit; back in the scene after the exit, its collider follows the exit's in the overlap
+            var character = GameObject.Find("Character");
+            character.transform.position = InterRoom.ExitPosition + new Vector3(1.2f, 0, -0.5f);
+            character.SetActive(false);
+            character.SetActive(true);
+            Player.transform.position = InterRoom.ExitPosition + new Vector3(0.6f, 0, -0.8f);
+            Tap("Use");
+            Engine.Run(2);
+            Assert.Equal(Scenes.MainMenu, Scene);
+        }
     }
 }
