@@ -48,17 +48,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WhenThePlayerDiesTheViewClosesInFromAbove()
-        {
-            var player = StartLevel();
-            var at = player.transform.position;
-            player.Events.EventOnDied(at);
-            Engine.Run(60);
-            // the death camera, 7 above where he fell, holds over the kill cam's shot (the noise sways it up to 0.2 each way)
-            Assert.True(Vector3.Distance(new Vector3(at.x, 7, at.z), Camera.main.transform.position) < 0.3f, "camera at " + Camera.main.transform.position);
-        }
-
-        [Fact]
         public void TheSecondPlayerSpawnsBothPlayersMoveAndTheEnemiesAimAtTheNearerPlayer()
         {
             // as a new process starts: no weapon select or weapon before

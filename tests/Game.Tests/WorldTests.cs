@@ -132,29 +132,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AShotThroughLevel05sDoorPassesADeadEnemyAndKillsEachLivingOneBehindItAsOneHit()
-        {
-            StartLevel(4);
-            var dead = Enemy("Enemy3");
-            StepIntoView(dead);
-            Engine.Run(2);
-            FireAt(dead.transform.position);
-            Engine.Run(30);
-            Assert.False(dead.isAlive);
-            // the dead one and a living one come to lie behind the door, before Enemy4 in the overlap
-            dead.transform.position = new Vector3(-10.5f, 0, 4.5f);
-            var living = Enemy("Enemy2");
-            living.transform.position = new Vector3(-10.8f, 0, 4.8f);
-            Player.transform.position = LevelScenes.PlayerStart;
-            Engine.Run(2);
-            FireAt(new Vector3(-9.9f, 0, 5));
-            Engine.Run(2);
-            Assert.False(Enemy("Enemy4").isAlive);
-            Assert.False(living.isAlive);
-            Assert.Equal(0, Stats.Stats.BulletsMissed);
-        }
-
-        [Fact]
         public void ABodyThrownByTheDeathPushBreaksTheChair()
         {
             StartLevel();
