@@ -71,11 +71,12 @@ namespace DORSARA
 
         /// <summary>
         /// While the assigned enemy stays inside, it is turned toward this point's rotation at 50
-        /// degrees per second, about 0.83 degrees per frame at 60 fps.
+        /// degrees per second, about 0.83 degrees per frame at 60 fps. Other colliders inside are
+        /// left alone.
         /// </summary>
         void OnTriggerStay(Collider other)
         {
-            if(_id != _context.GetInstanceID())
+            if(_context == null || other.gameObject != _context.gameObject || _id != _context.GetInstanceID())
             {
                 return;
             }
@@ -91,11 +92,14 @@ namespace DORSARA
 
         void OnTriggerEnter(Collider other)
         {
-            _context = other.gameObject.GetComponent<BasicContextProvider>();
-            if(_id != _context.GetInstanceID())
+            // Only the assigned enemy is kept; any other collider leaves the enemy this point
+            // holds as it is.
+            var context = other.gameObject.GetComponent<BasicContextProvider>();
+            if(context == null || _id != context.GetInstanceID())
             {
                 return;
             }
+            _context = context;
             if(_context.EnemyState != BasicContextProvider.State.Interaction)
             {
                 return;
@@ -103,7 +107,7 @@ namespace DORSARA
 
             _context._PlayableDirector.playableAsset = _PlayableAsset;
             // DelayTime is overwritten with the clip length, so the timer ends when the clip ends.
-            DelayTime =(float)_PlayableDirector.playableAsset.duration;
+            DelayTime =(float)_context._PlayableDirector.playableAsset.duration;
 
             // Binds every track to this enemy's Animator, so one asset can drive whichever enemy
             // was sent here.

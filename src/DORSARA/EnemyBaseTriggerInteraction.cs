@@ -71,6 +71,13 @@ namespace DORSARA
 
         void OnTriggerExit(Collider other)
         {
+            // While the claimed enemy is at its interaction, only its own exit frees the trigger.
+            if (_context != null && other.gameObject != _context.gameObject && randomShouldExecute <= value &&
+                _context.EnemyState == BasicContextProvider.State.Interaction &&
+                _EnemyBaseInteraction[randomInteraction]._id == _context.GetInstanceID())
+            {
+                return;
+            }
 
             IsOccupied = false;
 
@@ -81,7 +88,7 @@ namespace DORSARA
 
             
             // Only the enemy the point was claimed for resets it.
-            if(_EnemyBaseInteraction[randomInteraction]._id !=  _context.GetInstanceID())
+            if(_context == null || other.gameObject != _context.gameObject || _EnemyBaseInteraction[randomInteraction]._id !=  _context.GetInstanceID())
             {
                 return;
             }
