@@ -78,6 +78,13 @@ namespace DORSARA
                 // screen.
                 screenPos -= screenMid;
 
+                // Behind the camera (negative depth) the projection is mirrored through the
+                // centre, so the point is flipped back.
+                if (screenPos.z < 0)
+                {
+                    screenPos *= -1;
+                }
+
                 float angle = Mathf.Atan2(screenPos.y, screenPos.x);
                 // The shifted angle is also the arrow's z rotation below.
                 angle -= 90f * Mathf.Deg2Rad;
