@@ -41,8 +41,8 @@ namespace DORSARA
 			{
 				for (var z = -areaHalf; z < areaHalf; z += samplingDensity)
 				{
-					// y is set to 0, so only nav mesh near ground height is found.
-					var testPoint = new Vector3(context2.unit.position.x + x, 0, context2.unit.position.z + z);
+					// y is the unit's height, so only nav mesh near the unit's ground is found.
+					var testPoint = new Vector3(context2.unit.position.x + x, context2.unit.position.y, context2.unit.position.z + z);
 					NavMeshHit hit;
 					// A radius of half the density keeps each sample inside its own grid cell.
 					if (NavMesh.SamplePosition(testPoint, out hit, samplingDensity * 0.5f, context2.navMeshAgent.areaMask))

@@ -34,11 +34,11 @@ namespace DORSARA
             {
                 for (float z = -halfRange; z < halfRange; z += samplingDensity)
                 {
-                    Vector3 offsetPoint = new Vector3(_context.Position.x + x, 0.0f, _context.Position.z + z);
+                    Vector3 offsetPoint = new Vector3(_context.Position.x + x, _context.Position.y, _context.Position.z + z);
                     NavMeshHit hit;
 
-                    // Points are sampled at height 0, so navmesh more than half the density away,
-                    // 0.75 m by default, is missed. Only the agent's own areas count.
+                    // Points are sampled at the enemy's height, so navmesh more than half the
+                    // density away, 0.75 m by default, is missed. Only the agent's own areas count.
                     if (NavMesh.SamplePosition(offsetPoint, out hit, samplingDensity * 0.5f, _context.navMeshAgent.areaMask))
                     {
                         myContext.SampledPositions.Add(hit.position);

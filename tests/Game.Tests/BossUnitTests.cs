@@ -43,6 +43,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OnARaisedFloorTheUnitScansItAndPatrolsToAWaypointOnIt()
+        {
+            OpenLevel(levelOnly: true, level: Bosses.UnitLevel);
+            var unit = Unit("Unit");
+            // a stage 1 m high under the west half of the room: the unit and its first two waypoints stand on it
+            var stage = B.Go("Stage", null, new Vector3(-9, 0.5f, -5.5f));
+            stage.layer = Layers.Floor;
+            B.Add<BoxCollider>(stage).size = new Vector3(10, 1, 17);
+            unit.transform.position += Vector3.up;
+            foreach (var i in new[] { 0, 1 }) GameObject.Find("UnitWaypoint" + i).transform.position += Vector3.up;
+            Engine.Run(2);
+            Pick("Pistol");
+            var scanned = ((EnemyUnitContext)unit.GetContext(Guid.Empty)).sampledPositions;
+            Assert.Contains(scanned, p => Mathf.Abs(p.y - 1f) < 0.001f);
+            var waypoint = Bosses.UnitWaypoints[1];
+            for (int i = 0; i < 60 * 40 && !Near(unit.position, waypoint); i++) Engine.Step();
+            Assert.True(Near(unit.position, waypoint), "unit at " + unit.position + ", not by " + waypoint);
+        }
+
+        [Fact]
         public void TheBossTurnsToThePlayerAgainAfterARoll()
         {
             var player = StartLevel(6);

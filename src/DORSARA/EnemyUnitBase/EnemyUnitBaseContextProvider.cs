@@ -344,14 +344,14 @@ namespace DORSARA.EnemyUnitBase
             patrolSampledPositions.Clear();
 
             // With range 5 and density 0.5, each axis runs from -2.5 to 2.0, giving 10 steps and
-            // up to 100 points. The +2.5 edge is excluded. Points sit at y = 0 and are searched
-            // within 0.25, so only ground near height 0 produces hits.
+            // up to 100 points. The +2.5 edge is excluded. Points sit at the waypoint's height and
+            // are searched within 0.25, so only ground near that height produces hits.
             float halfRange = samplingRange * 0.5f;
             for (float x = -halfRange; x < halfRange; x += samplingDensity)
             {
                 for (float z = -halfRange; z < halfRange; z += samplingDensity)
                 {
-                    Vector3 point = new Vector3(patrolPos.x + x, 0.0f, patrolPos.z + z);
+                    Vector3 point = new Vector3(patrolPos.x + x, patrolPos.y, patrolPos.z + z);
 
                     NavMeshHit navMeshHit;
                     if (NavMesh.SamplePosition(point, out navMeshHit, samplingDensity * 0.5f,

@@ -31,9 +31,9 @@ namespace DORSARA.EnemyUnitBase.Scanners
             {
                 for (float z = -halfRange; z < halfRange; z += samplingDensity)
                 {
-                    // Grid points are at y = 0 and searched within half the spacing, so ground
-                    // well above or below zero yields nothing.
-                    Vector3 point = new Vector3(enemy.unit.position.x + x, 0.0f, enemy.unit.position.z + z);
+                    // Grid points are at the unit's height and searched within half the spacing,
+                    // so ground well above or below the unit yields nothing.
+                    Vector3 point = new Vector3(enemy.unit.position.x + x, enemy.unit.position.y, enemy.unit.position.z + z);
                     NavMeshHit navMeshHit;
                     if (NavMesh.SamplePosition(point, out navMeshHit, samplingDensity * 0.5f, enemy.navMeshAgent.areaMask))
                         enemy.sampledPositions.Add(navMeshHit.position);
