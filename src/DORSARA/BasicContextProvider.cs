@@ -1197,6 +1197,11 @@ namespace DORSARA
 
         public int currentPatrolIndex { get; set; }
 
+        /// <summary>
+        /// Ping-pong patrol direction (StartPatrolling), kept per enemy.
+        /// </summary>
+        public bool isPatrolReversed { get; set; }
+
         public float closeDistance = 15;
 
         private Color _color = Color.red;

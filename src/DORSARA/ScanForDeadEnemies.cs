@@ -31,9 +31,11 @@ namespace DORSARA
                 if (col != null)
                 {
                     BasicContextProvider _context = col.gameObject.GetComponent<BasicContextProvider>();
-                    if (_context.isAlive == false)
+                    // Only a resting enemy is alerted; one already fighting keeps its state.
+                    if (_context.isAlive == false && (myContext.Enemy.EnemyState == BasicContextProvider.State.Idle ||
+                        myContext.Enemy.EnemyState == BasicContextProvider.State.Interaction))
                     {
-                        if (Physics.Linecast(myContext.Enemy.Position.OnlyXZHeight(), col.transform.position.OnlyXZHeight(), SingletonMonoBehaviour<LayersHelper>.instance.obstacleLayer))
+                        if (!Physics.Linecast(myContext.Enemy.Position.OnlyXZHeight(), col.transform.position.OnlyXZHeight(), SingletonMonoBehaviour<LayersHelper>.instance.obstacleLayer))
                         {
                             myContext.Enemy.EnemyState = BasicContextProvider.State.Alert;
                         }

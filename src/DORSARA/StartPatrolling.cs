@@ -13,11 +13,6 @@ namespace DORSARA
 	{
 		#region Fields
 
-		/// <summary>
-		/// Ping-pong direction is kept on this action object, not on the enemy.
-		/// </summary>
-		bool isReversed;
-
 		[FriendlyName("Issue Move", "Set to true to also issue an actual move command to the entity")]
 		[Apex.Serialization.ApexSerialization]
 		public bool issueMove = false;
@@ -50,7 +45,7 @@ namespace DORSARA
 				enemy.currentPatrolIndex = 0;
 				enemy.isPatrolling = true;
 				enemy.PatrolCoolDown = true;
-				isReversed = false;
+				enemy.isPatrolReversed = false;
 			}
 			else
 			{
@@ -58,25 +53,26 @@ namespace DORSARA
 
 				if (enemy.PatrolPingPong)
 				{
-					if (!isReversed)
+					if (!enemy.isPatrolReversed)
 					{
 						enemy.currentPatrolIndex++;
 					}
-					else if (isReversed)
+					else if (enemy.isPatrolReversed)
 					{
 						enemy.currentPatrolIndex--;
 					}
 
 					// With three points the index runs 0, 1, 2, 1, 0, 1, 2: stepping past the end
-					// goes back two and reverses, and reaching 0 turns forward again.
+					// goes back two (not below 0, so a single point stays on 0) and reverses, and
+					// reaching 0 turns forward again.
 					if (enemy.currentPatrolIndex >= pointCount)
 					{
-						enemy.currentPatrolIndex = enemy.currentPatrolIndex - 2;
-						isReversed = true;
+						enemy.currentPatrolIndex = Mathf.Max(enemy.currentPatrolIndex - 2, 0);
+						enemy.isPatrolReversed = true;
 					}
-					else if (enemy.currentPatrolIndex <= 0 && isReversed)
+					else if (enemy.currentPatrolIndex <= 0 && enemy.isPatrolReversed)
 					{
-						isReversed = false;
+						enemy.isPatrolReversed = false;
 						enemy.currentPatrolIndex = 0;
 					}
 				}

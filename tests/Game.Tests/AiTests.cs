@@ -56,6 +56,58 @@ namespace Game.Tests
             Assert.Equal(-500f, reloading.Score(Context(enemy)));
         }
 
+        [Fact]
+        public void ADeadAllyInPlainViewAlertsAnEnemyButNotOneBehindAWall()
+        {
+            // Level02: Enemy4 shares the west room with Enemy1; Enemy3 stands in the middle room, 7 m from Enemy1, a wall between
+            StartLevel(1);
+            foreach (var e in Object.FindObjectsOfType<BasicContextProvider>()) PauseAI(e);
+            var mate = Enemy("Enemy4");
+            var behindWall = Enemy("Enemy3");
+            behindWall.transform.position = new Vector3(-2, 0, 10);
+            Enemy("Enemy1").isAlive = false;
+            // the room's alert makes the mate attack, which the body in view leaves as it is
+            var scan = new ScanForDeadEnemies();
+            Assert.Equal(BasicContextProvider.State.Attack, mate.EnemyState);
+            scan.Execute(Context(mate));
+            Assert.Equal(BasicContextProvider.State.Attack, mate.EnemyState);
+            // resting again, the mate is alerted by the body it sees; the enemy behind the wall is not
+            mate.EnemyState = BasicContextProvider.State.Idle;
+            scan.Execute(Context(mate));
+            scan.Execute(Context(behindWall));
+            Assert.Equal(BasicContextProvider.State.Alert, mate.EnemyState);
+            Assert.Equal(BasicContextProvider.State.Idle, behindWall.EnemyState);
+        }
+
+        [Fact]
+        public void OnePingPongPatrolActionKeepsEachEnemysDirectionAndASinglePointStaysPut()
+        {
+            StartLevel();
+            var enemies = new[] { Enemy("Enemy1"), Enemy("Enemy2"), Enemy("Enemy3") };
+            foreach (var e in enemies)
+            {
+                PauseAI(e);
+                B.Set(e, "_patrolPingPong", true);
+                e.patrolPoints.Clear();
+                e.patrolPoints.Add(e.Position);
+            }
+            // Enemy1 and Enemy2 walk three points each, Enemy3 has one; the AI's patrol action serves them all
+            foreach (var e in enemies.Take(2)) { e.patrolPoints.Add(e.Position + Vector3.right); e.patrolPoints.Add(e.Position + 2 * Vector3.right); }
+            var patrol = new StartPatrolling();
+            var first = new List<int>();
+            var second = new List<int>();
+            var single = new List<int>();
+            for (int run = 0; run < 6; run++)
+            {
+                patrol.Execute(Context(enemies[0])); first.Add(enemies[0].currentPatrolIndex);
+                if (run >= 2) { patrol.Execute(Context(enemies[1])); second.Add(enemies[1].currentPatrolIndex); }
+                patrol.Execute(Context(enemies[2])); single.Add(enemies[2].currentPatrolIndex);
+            }
+            Assert.Equal(new[] { 0, 1, 2, 1, 0, 1 }, first);
+            Assert.Equal(new[] { 0, 1, 2, 1 }, second);
+            Assert.Equal(new[] { 0, 0, 0, 0, 0, 0 }, single);
+        }
+
         // --- The missing classes: CooldownTimer, EvadeNewDodge, EvadeDone, EvadeDoneBoss ---
 
         [Fact]
