@@ -80,7 +80,7 @@ public sealed class PositionScoreVisualizerDebugComponent : ActionWithOptionsVis
             {
                 maxScore = score;
             }
-            else if (score < minScore)
+            if (score < minScore)
             {
                 minScore = score;
             }

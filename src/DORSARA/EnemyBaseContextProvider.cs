@@ -26,7 +26,7 @@ public class EnemyBaseContextProvider : MonoBehaviour, IUnit, IHasMovement, ICon
     public Quaternion rotation { get; private set; }
     public bool active { get; set; }
     public IUnit unit { get; private set; }
-    public Vector3 forward { get; private set; }
+    public Vector3 forward => transform.forward;
     public int health { get; private set; }
     
     private UnitBaseContext _context;
