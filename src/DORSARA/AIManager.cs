@@ -75,7 +75,7 @@ namespace DORSARA
         {
             // Needs at least one AddTargetObservation call; on an empty list the indexer throws.
             get { return _targetObservations[0]; }
-            set { _playerLastPosition = value; }
+            set { AddTargetObservation(value); }
         }
     }
 }

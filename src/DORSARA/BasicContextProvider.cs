@@ -1094,9 +1094,9 @@ namespace DORSARA
 
             if (_weapon.WeaponItemData.WeaponType == WeaponItemData.Type.Pistol)
             {
-                // Integer Random.Range(0, 1) always returns 0, so these branches always dodge
-                // left.
-                random = UnityEngine.Random.Range(0, 1);
+                // Integer Random.Range excludes its upper bound, so (0, 2) gives 0 or 1: left or
+                // right.
+                random = UnityEngine.Random.Range(0, 2);
 
                 if (random == 0)
                 {
@@ -1116,7 +1116,7 @@ namespace DORSARA
 
                 // rotate towards evade target
 
-                var dir = navMeshAgent.destination - this.transform.position;
+                var dir = dodgePos - this.transform.position;
 
                 Quaternion rot = Quaternion.LookRotation(dir);
 
@@ -1124,7 +1124,7 @@ namespace DORSARA
             }
             else if (_weapon.WeaponItemData.WeaponType == WeaponItemData.Type.Rifle)
             {
-                random = UnityEngine.Random.Range(0, 1);
+                random = UnityEngine.Random.Range(0, 2);
 
                 if (random == 0)
                 {
@@ -1139,7 +1139,7 @@ namespace DORSARA
             }
             else if (_weapon.WeaponItemData.WeaponType == WeaponItemData.Type.SMG)
             {
-                random = UnityEngine.Random.Range(0, 1);
+                random = UnityEngine.Random.Range(0, 2);
 
                 if (random == 0)
                 {

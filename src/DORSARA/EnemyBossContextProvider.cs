@@ -164,11 +164,11 @@ namespace DORSARA
         }
 
         /// <summary>
-        /// Waypoints are enqueued again on every enable, so disabling and re-enabling the unit adds
-        /// duplicates to the queue.
+        /// The queue is refilled on every enable, so re-enabling the unit starts its route again.
         /// </summary>
         private void OnEnable()
         {
+            _waypointsQueue.Clear();
             for (var i = 0; i < _waypoints.Count; i++)
             {
                 _waypointsQueue.Enqueue(_waypoints[i]);

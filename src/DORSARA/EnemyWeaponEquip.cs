@@ -64,7 +64,7 @@ namespace DORSARA
         {
             if (_weaponType == Type.SMG)
             {
-                Gizmos.DrawIcon(transform.position, "/DORSARA/Gizmo_WeaponSMG");
+                Gizmos.DrawIcon(transform.position, "/DORSARA/Gizmo_WeaponSMG.png");
             }
             else if (_weaponType == Type.Pistol)
             {
