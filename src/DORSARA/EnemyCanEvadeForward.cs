@@ -10,9 +10,9 @@ namespace DORSARA
     {
         public override float Score(IAIContext context)
         {
-            var context2 = (UnitBaseContext) context;
-            var attck = (ICanEvade) context2.unit;
-            if (attck.CheckIfForwardRollCanBeMade())
+            var aiContext = (UnitBaseContext) context;
+            var evader = (ICanEvade) aiContext.unit;
+            if (evader.CheckIfForwardRollCanBeMade())
             {
                 return score;
             }

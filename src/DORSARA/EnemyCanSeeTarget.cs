@@ -7,10 +7,10 @@ namespace DORSARA
     {
         public override float Score(IAIContext context)
         {
-            var context2 = (UnitBaseContext) context;
+            var aiContext = (UnitBaseContext) context;
 
-            var attck = (ICanAttack) context2.unit;
-            if (attck.CanSeeTarget())
+            var attacker = (ICanAttack) aiContext.unit;
+            if (attacker.CanSeeTarget())
             {
                 return score;
             }

@@ -20,15 +20,15 @@ namespace DORSARA
 
         public override float Score(IAIContext context, Vector3 option)
         {
-            var context2 = (UnitBaseContext) context;
+            var aiContext = (UnitBaseContext) context;
 
-            var player = (ICanAttack) context2.unit;
+            var attacker = (ICanAttack) aiContext.unit;
 
-            var distance = (player.targetTransform.position - option).magnitude;
+            var distance = (attacker.targetTransform.position - option).magnitude;
             // Both vectors are the same, so their dot product is never negative and only the
             // minimum distance check matters.
-            var relativeDir = (player.targetTransform.position - context2.Position).OnlyXZ();
-            var forward = (player.targetTransform.position - context2.Position).OnlyXZ();
+            var relativeDir = (attacker.targetTransform.position - aiContext.Position).OnlyXZ();
+            var forward = (attacker.targetTransform.position - aiContext.Position).OnlyXZ();
             if (Vector3.Dot(relativeDir, forward) < 0 || distance < minDistance)
             {
                 return 0;
