@@ -23,9 +23,9 @@ namespace DORSARA
 		/// </summary>
 		public override float Score(IAIContext context, Vector3 pos)
 		{
-			var context2 = (UnitBaseContext)context;
+			var aiContext = (UnitBaseContext)context;
 
-			if (Physics.Linecast(new Vector3(context2.unit.position.x, 1.5f, context2.unit.position.z),
+			if (Physics.Linecast(new Vector3(aiContext.unit.position.x, 1.5f, aiContext.unit.position.z),
                 new Vector3(pos.x, 1.5f, pos.z),
                 LayersHelper.instance.obstacleLayer | LayersHelper.instance.enemyLayer))
 			{

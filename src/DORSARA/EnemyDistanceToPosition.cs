@@ -18,8 +18,8 @@ namespace DORSARA
 		/// </summary>
 		public override float Score(IAIContext context, Vector3 option)
 		{
-			var context2 = (UnitBaseContext) context;
-			var distance = (context2.unit.position - option).magnitude;
+			var aiContext = (UnitBaseContext) context;
+			var distance = (aiContext.unit.position - option).magnitude;
 
 			return score + distance;
 		}

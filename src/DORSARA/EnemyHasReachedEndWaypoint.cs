@@ -7,9 +7,9 @@ namespace DORSARA
     {
         public override float Score(IAIContext context)
         {
-            var context2 = (UnitBaseContext) context;
+            var aiContext = (UnitBaseContext) context;
 
-            var waypointObject = (IHasWaypoint) context2.unit;
+            var waypointObject = (IHasWaypoint) aiContext.unit;
             if (waypointObject.HasReachedEndWaypoints)
                 return score;
             return 0;

@@ -24,8 +24,8 @@ namespace DORSARA
 		/// </summary>
 		public override float Score(IAIContext context, Vector3 option)
 		{
-			var context2 = (BasicContext) context;
-			var distance = (context2.PlayerAI.Position - option).magnitude;
+			var aiContext = (BasicContext) context;
+			var distance = (aiContext.PlayerAI.Position - option).magnitude;
 
 			return Mathf.Max(0f, score - distance);
 		}

@@ -20,10 +20,10 @@ namespace DORSARA
 
 		public override float Score(IAIContext context)
 		{
-			var context2 = (UnitBaseContext) context;
+			var aiContext = (UnitBaseContext) context;
 
 			// Compares the squared speed, so a threshold of 4 means a speed of 2.
-			if (context2.navMeshAgent.velocity.sqrMagnitude > threshold)
+			if (aiContext.navMeshAgent.velocity.sqrMagnitude > threshold)
 			{
 				return not ? score : 0;
 			}

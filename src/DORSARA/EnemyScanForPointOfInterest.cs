@@ -29,17 +29,17 @@ namespace DORSARA
 		{
 			// Only works with a UnitBaseContext; other context types throw an
 			// InvalidCastException.
-			var context2 = (UnitBaseContext)context;
+			var aiContext = (UnitBaseContext)context;
 
-			foreach (var c in Physics.OverlapSphere(context2.unit.position, scanRange, observationsLayer))
+			foreach (var c in Physics.OverlapSphere(aiContext.unit.position, scanRange, observationsLayer))
 			{
 				// Skips the agent's own collider, which also lies inside the sphere.
-				if (object.ReferenceEquals(c.gameObject, context2.Self.gameObject))
+				if (object.ReferenceEquals(c.gameObject, aiContext.Self.gameObject))
 					continue;
 				// Each game object is listed once; entries are never removed here.
-				if (!context2.POIObservations.Contains(c.gameObject))
+				if (!aiContext.POIObservations.Contains(c.gameObject))
 				{
-					context2.POIObservations.Add(c.gameObject);
+					aiContext.POIObservations.Add(c.gameObject);
 					Debug.Log("NEW POI FOUND AT: " + c.gameObject.transform.position + " POSITION, WITH NAME: " + c.gameObject.name);
 				}
 			}

@@ -29,9 +29,9 @@ namespace DORSARA
 		public override void Execute(IAIContext context)
 		{
 			// Results from the previous scan are dropped before resampling.
-			var context2 = (UnitBaseContext)context;
+			var aiContext = (UnitBaseContext)context;
         
-			context2.sampledPositions.Clear();
+			aiContext.sampledPositions.Clear();
         
 			var areaHalf = samplingRange * 0.5f;
         
@@ -42,11 +42,11 @@ namespace DORSARA
 				for (var z = -areaHalf; z < areaHalf; z += samplingDensity)
 				{
 					// y is the unit's height, so only nav mesh near the unit's ground is found.
-					var testPoint = new Vector3(context2.unit.position.x + x, context2.unit.position.y, context2.unit.position.z + z);
+					var testPoint = new Vector3(aiContext.unit.position.x + x, aiContext.unit.position.y, aiContext.unit.position.z + z);
 					NavMeshHit hit;
 					// A radius of half the density keeps each sample inside its own grid cell.
-					if (NavMesh.SamplePosition(testPoint, out hit, samplingDensity * 0.5f, context2.navMeshAgent.areaMask))
-						context2.sampledPositions.Add(hit.position);
+					if (NavMesh.SamplePosition(testPoint, out hit, samplingDensity * 0.5f, aiContext.navMeshAgent.areaMask))
+						aiContext.sampledPositions.Add(hit.position);
 				}
 			}
 		}

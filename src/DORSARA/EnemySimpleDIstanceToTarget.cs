@@ -11,16 +11,16 @@ namespace DORSARA
     {
         public override float Score(IAIContext context)
         {
-            var context2 = (UnitBaseContext) context;
+            var aiContext = (UnitBaseContext) context;
 
             // Target ahead on z scores fully; a unit past the target scores only when within
             // minDistance along z.
-            if (context2.unit.position.z < ((ICanAttack) context2.unit).targetTransform.position.z)
+            if (aiContext.unit.position.z < ((ICanAttack) aiContext.unit).targetTransform.position.z)
             {
                 return score;
             }
 
-            var distance = (context2.unit.position.OnlyZ() - ((ICanAttack) context2.unit).targetTransform.position.OnlyZ()).magnitude;
+            var distance = (aiContext.unit.position.OnlyZ() - ((ICanAttack) aiContext.unit).targetTransform.position.OnlyZ()).magnitude;
             return distance < minDistance ? score : 0;
         }
 

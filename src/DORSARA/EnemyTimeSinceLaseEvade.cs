@@ -14,14 +14,14 @@ namespace DORSARA
 
         public override float Score(IAIContext context)
         {
-            var context2 = (UnitBaseContext) context;
+            var aiContext = (UnitBaseContext) context;
             // timeSinceLastEvade is read as the time since level load of the last evade, not as a
             // duration.
             var currentTime = Time.timeSinceLevelLoad;
 
             // Example: threshold 5, evade at 10, now 13 means the window is still open and the
             // scorer returns score.
-            if (currentTime - ((ICanEvade) context2.unit).timeSinceLastEvade < threshold)
+            if (currentTime - ((ICanEvade) aiContext.unit).timeSinceLastEvade < threshold)
             {
                 return not ? 0 : score;
             }
