@@ -105,7 +105,7 @@ namespace DORSARA
 
         List<PoolEffect> _poolList = new List<PoolEffect>();
         List<PoolEffect> _poolListImpact = new List<PoolEffect>();
-        private Vector3 direction1;
+        private Vector3 toShotOrigin;
         private Vector3 targetForward;
         private Vector3 _debug;
         private Vector3 _pos;
@@ -378,28 +378,28 @@ namespace DORSARA
             }
         }
 
-        public void SpawnDecals(Vector3 vector, Vector3 start)
+        public void SpawnDecals(Vector3 position, Vector3 start)
         {
-            _pos = vector;
+            _pos = position;
             // Only the horizontal direction between the shot origin and the hit is used, so the
             // ray and trail stay level.
             targetForward = ExtensionMethods.OnlyXZHeight(start) - ExtensionMethods.OnlyXZHeight(_pos);
             RaycastHit hitInfo;
-            Vector3 hit1 = new Vector3(0, 0, 0);
-            direction1 = targetForward;
+            Vector3 hitPoint = new Vector3(0, 0, 0);
+            toShotOrigin = targetForward;
             // With no hit on layermaskHit no decals spawn at all.
             if (Physics.Raycast(_pos, -targetForward, out hitInfo, Mathf.Infinity, layermaskHit.value))
             {
-                hit1 = hitInfo.point;
+                hitPoint = hitInfo.point;
                 _debug = hitInfo.point;
                 // Started by name so the coroutines run on this manager; both take _pos when they
                 // start, as a later call overwrites it while they still run.
-                StartCoroutine("DecalSpawnFloor", hit1);
-                StartCoroutine("DecalSpawnWalls", -direction1);
+                StartCoroutine("DecalSpawnFloor", hitPoint);
+                StartCoroutine("DecalSpawnWalls", -toShotOrigin);
             }
         }
 
-        IEnumerator DecalSpawnFloor(Vector3 hit1)
+        IEnumerator DecalSpawnFloor(Vector3 hitPoint)
         {
             Ray tRay = new Ray(targetForward, -Vector3.up);
             Vector3 _tempPos = _pos;
@@ -413,7 +413,7 @@ namespace DORSARA
             // so the trail spans at least 41 frames.
             for (int i = 0; i <= 40; i++)
             {
-                float distance = Vector3.Distance(_tempPos, hit1);
+                float distance = Vector3.Distance(_tempPos, hitPoint);
                 RaycastHit hitInfo;
                 if (Physics.Raycast(_tempPos, -Vector3.up, out hitInfo, Mathf.Infinity, layermask.value))
                 {
@@ -432,7 +432,7 @@ namespace DORSARA
                 // Jitter of up to 0.3 units on X and Z each step makes the trail wander before
                 // moving toward the hit.
                 Vector3 _randomOffset = new Vector3(_tempPos.x + UnityEngine.Random.Range(-0.3f, 0.3f), _tempPos.y, _tempPos.z + UnityEngine.Random.Range(-0.3f, 0.3f));//Move around on XZ at random value.
-                _tempPos = Vector3.MoveTowards(_randomOffset, hit1, step);
+                _tempPos = Vector3.MoveTowards(_randomOffset, hitPoint, step);
                 yield return new WaitForSeconds(.005f);
             }
             yield return null;
@@ -447,8 +447,7 @@ namespace DORSARA
             var randomScale = UnityEngine.Random.Range(2f, 3.5f);
             // The Y scale stays at 0.08 so the decal stays flat, while X and Z scale together from
             // 2 to 3.5.
-            var finalScale = new Vector3(randomScale, 0.08f, randomScale);
-            decalBlood.transform.localScale = finalScale;
+            decalBlood.transform.localScale = new Vector3(randomScale, 0.08f, randomScale);
         }
 
         private void SpawnNewDecal(RaycastHit hit)
@@ -476,8 +475,8 @@ namespace DORSARA
             int decalStep = 4;
             for (int i = 0; i < 10; i++)
             {
-                RaycastHit hit2;
-                if (Physics.Raycast(tRay.origin, direction, out hit2, Mathf.Infinity, layermask.value))
+                RaycastHit wallHit;
+                if (Physics.Raycast(tRay.origin, direction, out wallHit, Mathf.Infinity, layermask.value))
                 {
                     var random = UnityEngine.Random.Range(0, 2);
                     // Each hit fans the ray a bit further around Y and tips it by 0 or 1 degree
@@ -487,7 +486,7 @@ namespace DORSARA
                     decalStep++;
                     if (decalStep == 5)
                     {
-                        SpawnNewDecalWall(hit2);
+                        SpawnNewDecalWall(wallHit);
                         decalStep = 0;
                     }
                 }
