@@ -471,7 +471,7 @@ namespace DORSARA
         {
             return !Physics.Linecast(transform.position.OnlyXZHeight(),
                 targetTransform.position.OnlyXZHeight(),
-                (int) LayersHelper.instance.obstacleLayer);
+                LayersHelper.instance.obstacleLayer);
         }
 
         private void ChangeState(state state)

@@ -111,9 +111,9 @@ namespace DORSARA
             }
         }
 
-        public void RegisterInteraction(EnemyInteractionBase obj)
+        public void RegisterInteraction(EnemyInteractionBase interaction)
         {
-            _interactions.Add(obj);
+            _interactions.Add(interaction);
         }
     }
 }
