@@ -189,13 +189,13 @@ public sealed class LevelMenuHandlerBase : MonoBehaviour
         int count = _rectTransforms.Count;
         // Integer division, so 15 cards give a height of 2 and the partial last row is not counted
         // in the vertical centring.
-        int height = (int)(count / width);
-        int offsetX = (int)(_widht * (width - 1));
-        int fWidth = (int)(offsetX / 2 + _offsetX);
-        int offsetY = (int)(_height * (height - 1));
-        int fHeight = (int)(offsetY / 2);
-        int currentX = (int)(-fWidth);
-        int currentY = (int)(fHeight);
+        int height = count / width;
+        int offsetX = _widht * (width - 1);
+        int fWidth = offsetX / 2 + _offsetX;
+        int offsetY = _height * (height - 1);
+        int fHeight = offsetY / 2;
+        int currentX = -fWidth;
+        int currentY = fHeight;
         int increment = 1;
 
         Camera.main.transform.DOMove(new Vector3(926, -360, -2621), speed).OnComplete(CameraMoveComplete); ;
@@ -295,7 +295,7 @@ public sealed class LevelMenuHandlerBase : MonoBehaviour
             pointerEnterMouse.callback.AddListener(delegate (BaseEventData data) { OnPointerEnterMouse(data, level, prefab); });
             trigger.triggers.Add(pointerEnterMouse);
 
-            var button = prefab.GetComponent<Button>() as Button;
+            var button = prefab.GetComponent<Button>();
             button.onClick.AddListener(() => { OnPointerClick(button); });
 
             _rowPositions.Add(rectTransform.transform.position);
@@ -345,7 +345,7 @@ public sealed class LevelMenuHandlerBase : MonoBehaviour
     /// Cancel steps back one level: grid goes to row, focused card returns to the row, and row
     /// opens the grid.
     /// </summary>
-    private void OnPointerCancel(BaseEventData arg0, int i2)
+    private void OnPointerCancel(BaseEventData arg0, int i)
     {
         if(!_isCameraMoveComplete)
             return;
