@@ -5,17 +5,17 @@ public class EnableGameObjects : MonoBehaviour
 
     public void EnableObjects()
     {
-        CheckLevelIndex();
+        EnableAllObjects();
     }
 
     /// <summary>
     /// Every listed object is activated. The current level is not consulted.
     /// </summary>
-    private void CheckLevelIndex()
+    private void EnableAllObjects()
     {
-        foreach (var gameObject in GameObjects)
+        foreach (var listedObject in GameObjects)
         {
-            gameObject.SetActive(true);
+            listedObject.SetActive(true);
         }
     }
 }
