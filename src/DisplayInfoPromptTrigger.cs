@@ -9,7 +9,7 @@ public class DisplayInfoPromptTrigger : MonoBehaviour
     public GameObject UpgradeBuyPromptGameObject;
     public GameObject WeaponUpgradeBuyPromptGameObject;
 
-    private GameObject _tmpObject;
+    private GameObject _buyPrompt;
 
     private void OnTriggerEnter(Collider other)
     {
@@ -48,7 +48,7 @@ public class DisplayInfoPromptTrigger : MonoBehaviour
                     {
                         // The early return keeps the upgrade check below from running. Only one
                         // prompt is created from Start.
-                        _tmpObject = Instantiate(WeaponBuyPromptGameObject); //WeaponBuyPromptUI
+                        _buyPrompt = Instantiate(WeaponBuyPromptGameObject); //WeaponBuyPromptUI
                         return;
                     }
                     else
@@ -58,7 +58,7 @@ public class DisplayInfoPromptTrigger : MonoBehaviour
                         {
                             // The upgrade buy prompt is shown when a weapon is unlocked but no
                             // upgrade is unlocked yet.
-                            _tmpObject = Instantiate(UpgradeBuyPromptGameObject); //UpgradeBuyPromptUI
+                            _buyPrompt = Instantiate(UpgradeBuyPromptGameObject); //UpgradeBuyPromptUI
                         }
                     }
                 }

@@ -9,11 +9,11 @@ public class LevelMusicStop : MonoBehaviour {
 	void Start ()
 	{
 		// Removes the persistent music player if one exists, and does nothing otherwise.
-		LevelMusic _levelMusic = (LevelMusic)FindObjectOfType (typeof(LevelMusic));
+		LevelMusic levelMusic = (LevelMusic)FindObjectOfType (typeof(LevelMusic));
 
-		if (_levelMusic)
+		if (levelMusic)
 		{
-			Destroy (_levelMusic.gameObject);
+			Destroy (levelMusic.gameObject);
 			Debug.Log ("Levelmusic found");
 		}
 		else 
