@@ -23,10 +23,10 @@ namespace DORSARA
         public override float Score(IAIContext context, Vector3 position)
         {
             BasicContext aiContext = (BasicContext)context;
-            BasicContextProvider c = aiContext.Enemy;
+            BasicContextProvider enemy = aiContext.Enemy;
             
             // Measured to the last observed player position, not the live one.
-            var distance = (position - c.LastPlayerObservation).magnitude;
+            var distance = (position - enemy.LastPlayerObservation).magnitude;
             // Drops linearly to zero at a distance equal to score. For example, score 8 gives 5 at
             // distance 3.
             return Mathf.Max(0f, score - distance);

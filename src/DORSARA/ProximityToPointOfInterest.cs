@@ -23,9 +23,9 @@ namespace DORSARA
         public override float Score(IAIContext context, Vector3 position)
         {
             BasicContext aiContext = (BasicContext)context;
-            BasicContextProvider c = aiContext.Enemy;
+            BasicContextProvider enemy = aiContext.Enemy;
 
-            var POIs = c.PointOfInterest;
+            var POIs = enemy.PointOfInterest;
             var count = POIs.Length;
             // With no points of interest the score is zero.
             if (count == 0)

@@ -30,9 +30,9 @@ namespace DORSARA
                 Collider col = CollidedObjects[i];
                 if (col != null)
                 {
-                    BasicContextProvider _context = col.gameObject.GetComponent<BasicContextProvider>();
+                    BasicContextProvider otherEnemy = col.gameObject.GetComponent<BasicContextProvider>();
                     // Only a resting enemy is alerted; one already fighting keeps its state.
-                    if (_context.isAlive == false && (myContext.Enemy.EnemyState == BasicContextProvider.State.Idle ||
+                    if (otherEnemy.isAlive == false && (myContext.Enemy.EnemyState == BasicContextProvider.State.Idle ||
                         myContext.Enemy.EnemyState == BasicContextProvider.State.Interaction))
                     {
                         if (!Physics.Linecast(myContext.Enemy.Position.OnlyXZHeight(), col.transform.position.OnlyXZHeight(), SingletonMonoBehaviour<LayersHelper>.instance.obstacleLayer))

@@ -19,10 +19,10 @@ namespace DORSARA
         {
             BasicContext myContext = (BasicContext)context;
             PlayerAI player = myContext.PlayerAI;
-            BasicContextProvider _context = myContext.Enemy;
+            BasicContextProvider enemy = myContext.Enemy;
 
             
-            if (Physics.Linecast(_context.Position.OnlyXZHeight(), player.GetPosition(_context.Position), SingletonMonoBehaviour<LayersHelper>.instance.obstacleLayer))
+            if (Physics.Linecast(enemy.Position.OnlyXZHeight(), player.GetPosition(enemy.Position), SingletonMonoBehaviour<LayersHelper>.instance.obstacleLayer))
             {
                 myContext.Enemy.canSeePlayer = false;
             }
@@ -30,7 +30,7 @@ namespace DORSARA
             {
                 myContext.Enemy.canSeePlayer = true;
                 // Drawn only in the Scene view.
-                Debug.DrawLine(_context.Position, player.Position, Color.red);
+                Debug.DrawLine(enemy.Position, player.Position, Color.red);
             }
         }
     }

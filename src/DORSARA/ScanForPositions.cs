@@ -18,9 +18,9 @@ namespace DORSARA
         public override void Execute(IAIContext context)
         {
             BasicContext myContext = (BasicContext)context;
-            BasicContextProvider _context = myContext.Enemy;
+            BasicContextProvider enemy = myContext.Enemy;
             // While walking in Idle, the previous samples are kept and not rebuilt.
-            if (myContext.Enemy.IsWalking && _context.EnemyState == BasicContextProvider.State.Idle)
+            if (myContext.Enemy.IsWalking && enemy.EnemyState == BasicContextProvider.State.Idle)
             {
                 return;
             }
@@ -34,12 +34,12 @@ namespace DORSARA
             {
                 for (float z = -halfRange; z < halfRange; z += samplingDensity)
                 {
-                    Vector3 offsetPoint = new Vector3(_context.Position.x + x, _context.Position.y, _context.Position.z + z);
+                    Vector3 offsetPoint = new Vector3(enemy.Position.x + x, enemy.Position.y, enemy.Position.z + z);
                     NavMeshHit hit;
 
                     // Points are sampled at the enemy's height, so navmesh more than half the
                     // density away, 0.75 m by default, is missed. Only the agent's own areas count.
-                    if (NavMesh.SamplePosition(offsetPoint, out hit, samplingDensity * 0.5f, _context.navMeshAgent.areaMask))
+                    if (NavMesh.SamplePosition(offsetPoint, out hit, samplingDensity * 0.5f, enemy.navMeshAgent.areaMask))
                     {
                         myContext.SampledPositions.Add(hit.position);
                     }
