@@ -16,8 +16,6 @@ namespace DORSARA
 			var simpleAIContext = (BasicContext)context;
 			var enemy = simpleAIContext.Enemy;
 
-			var playerAI = simpleAIContext.PlayerAI;
-
 			// Skips while a reload is running, so ReloadWeapon is not called again mid-reload.
 			if (enemy.EnemyWeaponState == BasicContextProvider.WeaponState.Reload)
 				return;
