@@ -45,10 +45,10 @@ namespace DORSARA
             // This sweep starts at the player position flattened to height one and runs along
             // transform.forward, not toward the target. It reaches 2 units past the hit point, so
             // props just behind the hit surface also break.
-            RaycastHit[] dia_Hits = Physics.RaycastAll(this.transform.position.OnlyXZHeightOne(), transform.forward, Vector3.Distance(this.transform.position, ray.hit) + 2f, (int)layerMaskDestruction);
+            RaycastHit[] hits = Physics.RaycastAll(this.transform.position.OnlyXZHeightOne(), transform.forward, Vector3.Distance(this.transform.position, ray.hit) + 2f, layerMaskDestruction);
             _particleWeaponProjectile.FireTracer(ray.hit);
 
-            foreach (RaycastHit hit in dia_Hits)
+            foreach (RaycastHit hit in hits)
             {
                 DestructionImpact _destructionObject = hit.transform.GetComponent<DestructionImpact>();
                 if (_destructionObject)

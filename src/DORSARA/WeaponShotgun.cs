@@ -52,10 +52,10 @@ namespace DORSARA
                 _particleWeaponProjectile.FireTracer(ray.hit);
                 // The destruction sweep follows each pellet's own direction, from the flattened
                 // player position, and reaches 2 units past that pellet's hit.
-                RaycastHit[] dia_Hits = Physics.RaycastAll(this.transform.position.OnlyXZHeightOne(), dir, Vector3.Distance(this.transform.position, ray.hit) + 2f, (int)layerMaskDestruction);
+                RaycastHit[] hits = Physics.RaycastAll(this.transform.position.OnlyXZHeightOne(), dir, Vector3.Distance(this.transform.position, ray.hit) + 2f, layerMaskDestruction);
                 // The tracer is fired again here, so each pellet emits two tracers.
                 _particleWeaponProjectile.FireTracer(ray.hit);
-                foreach (RaycastHit hit in dia_Hits)
+                foreach (RaycastHit hit in hits)
                 {
                     DestructionImpact _destructionObject = hit.transform.GetComponent<DestructionImpact>();
                     if (_destructionObject)
