@@ -37,7 +37,7 @@ namespace DORSARA
 			}
 		}
 
-		private void UnlockAch(string obj)
+		private void UnlockAch(string achievementName)
 		{
 			if (this.client == null)
 			{
@@ -47,7 +47,7 @@ namespace DORSARA
 			{
 				return;
 			}
-			this.client.Achievements.Trigger(obj, true);
+			this.client.Achievements.Trigger(achievementName, true);
 		}
 
 		public void UnlockByNumbers(int number)
