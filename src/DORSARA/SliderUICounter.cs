@@ -76,8 +76,7 @@ namespace DORSARA
            if (ValueType == LevelObjectiveBase.Type.OverInt ||
                 ValueType == LevelObjectiveBase.Type.UnderInt)
             {
-                int value = System.Convert.ToInt32(Slider.value);
-                SliderValueText.text = value.ToString();
+                SliderValueText.text = System.Convert.ToInt32(Slider.value).ToString();
             }
             else
            if (ValueType == LevelObjectiveBase.Type.UnderTimer)
@@ -94,9 +93,7 @@ namespace DORSARA
         {
             int minutes = Mathf.FloorToInt(time / 60);
             int seconds = Mathf.FloorToInt(time - minutes * 60);
-            string niceTime = string.Format("{0:00}:{1:00}", minutes, seconds);
-
-            return niceTime;
+            return string.Format("{0:00}:{1:00}", minutes, seconds);
         }
 
 
