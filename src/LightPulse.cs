@@ -17,7 +17,6 @@ public class LightPulse : MonoBehaviour
     void Update()
     {
         // Rises from minValue to maxValue and back; pulseTime scales the speed, not the period.
-        float _val = minValue + Mathf.PingPong(Time.time * pulseTime, (maxValue - minValue));
-        _light.intensity = _val;
+        _light.intensity = minValue + Mathf.PingPong(Time.time * pulseTime, (maxValue - minValue));
     }
 }

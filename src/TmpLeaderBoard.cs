@@ -39,8 +39,7 @@ public class TmpLeaderBoard : MonoBehaviour
         for (int i = 0; i < Leaderboard.Count; i++)
         {
             ranksorted++;
-            var range = Leaderboard[i];
-            range.Rank = ranksorted;
+            Leaderboard[i].Rank = ranksorted;
 
         }
 
