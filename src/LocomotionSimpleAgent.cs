@@ -38,14 +38,14 @@ public class LocomotionSimpleAgent : MonoBehaviour
     void Update()
     {
         Vector3 worldDeltaPosition = agent.nextPosition - transform.position;
-        float velx = Vector3.Dot(transform.right, worldDeltaPosition);
-        float _velz = Vector3.Dot(transform.forward, worldDeltaPosition);
-        Vector2 _velocity = new Vector2(velx, _velz);
+        float dx = Vector3.Dot(transform.right, worldDeltaPosition);
+        float dy = Vector3.Dot(transform.forward, worldDeltaPosition);
+        Vector2 deltaPosition = new Vector2(dx, dy);
 
         // Low-pass filter with a 0.15 s time constant. At 60 fps the blend factor is about 0.11.
         // Long frames are capped at 1, which snaps straight to the new value.
         float smooth = Mathf.Min(1.0f, Time.deltaTime / 0.15f);
-        smoothDeltaPosition = Vector2.Lerp(smoothDeltaPosition, _velocity, smooth);
+        smoothDeltaPosition = Vector2.Lerp(smoothDeltaPosition, deltaPosition, smooth);
 
         // Skips the divide on near-zero frame times, such as while paused.
         if (Time.deltaTime > 1e-5f)

@@ -22,9 +22,9 @@ public sealed class PositionScoreVisualizerDebugComponent : ActionWithOptionsVis
             return;
         }
 
-        var s_VizCamera = Camera.main;
+        var vizCamera = Camera.main;
 
-        if (s_VizCamera == null)
+        if (vizCamera == null)
         {
             return;
         }
@@ -35,7 +35,7 @@ public sealed class PositionScoreVisualizerDebugComponent : ActionWithOptionsVis
             Vector3 position = scoredOptions[i].option;
             float score     = scoredOptions[i].score;
 
-            var screenPos = s_VizCamera.WorldToScreenPoint(position);
+            var screenPos = vizCamera.WorldToScreenPoint(position);
             // WorldToScreenPoint measures y from the bottom, GUI measures it from the top, so y is
             // flipped before drawing the label.
             screenPos.y = Screen.height - screenPos.y;

@@ -573,9 +573,9 @@ public class TrophyPS4Base : MonoBehaviour
     public void SetHighScorePoint(float score, uint board)
     {
         float scoreRounded = (float)Math.Round(score, 4);
-       long scoreTimea =  (long)(scoreRounded * 10000);
+       long scaledScore =  (long)(scoreRounded * 10000);
         // Convert.ToInt32 throws OverflowException when the board is above int.MaxValue or the
         // scaled score is outside the int range.
-        SetScoreSteam(Convert.ToInt32(board), Convert.ToInt32(scoreTimea));
+        SetScoreSteam(Convert.ToInt32(board), Convert.ToInt32(scaledScore));
     }
 }
