@@ -690,11 +690,11 @@ public sealed class LevelSelectionMenuFinalBase : MonoBehaviour
             EventTrigger trigger = button.GetComponent<EventTrigger>();
 
             // Cancel on any level button sends the player back to the main menu.
-            EventTrigger.Entry onDrag = new EventTrigger.Entry();
-            onDrag.eventID = EventTriggerType.Cancel;
-            onDrag.callback.AddListener((data => { OnCancelDownDelegate((BaseEventData)data); }));
+            EventTrigger.Entry onCancel = new EventTrigger.Entry();
+            onCancel.eventID = EventTriggerType.Cancel;
+            onCancel.callback.AddListener((data => { OnCancelDownDelegate(data); }));
 
-            trigger.triggers.Add(onDrag);
+            trigger.triggers.Add(onCancel);
            
 
             x++;
@@ -717,9 +717,9 @@ public sealed class LevelSelectionMenuFinalBase : MonoBehaviour
         Deactiveate();
     }
     
-    public void SetShowMenuWindow(EventTrigger obj)
+    public void SetShowMenuWindow(EventTrigger menuWindowTrigger)
     {
-        _menuShowEvent = obj;
+        _menuShowEvent = menuWindowTrigger;
         IsAnyMenuWindowShow = true;
     }
 

@@ -206,7 +206,7 @@ public sealed class MainMenuManagerBase : MonoBehaviour {
     /// oldDiff must be read before SetDiffuculty so that cancelling can restore the previous
     /// difficulty.
     /// </summary>
-    public void StartFirstLevel(GameObject obj)
+    public void StartFirstLevel(GameObject lastSelected)
     {
         ConfirmNewDifficulty.Hide();
         oldDiff = GlobalGameStatistics.Instance.GetDiffuculty();
@@ -216,7 +216,7 @@ public sealed class MainMenuManagerBase : MonoBehaviour {
         // menu buttons stay disabled until a dialog button re-enables them.
         if (GlobalGameStatistics.Instance.CheckIfSaveExistWithInt(_difficulty))
         {
-            ConfirmNewGame.Show(obj);
+            ConfirmNewGame.Show(lastSelected);
             for (int i = 0; i <= _rectButtons.Count - 1; i++)
             {
                 _rectButtons[i].GetComponent<Button>().interactable = false;
@@ -229,11 +229,11 @@ public sealed class MainMenuManagerBase : MonoBehaviour {
         }
     }
 
-    public void ContinueGameAfterDifficulty(GameObject obj)
+    public void ContinueGameAfterDifficulty(GameObject lastSelected)
     {
        
         
-        ContinueNewDifficulty.Show(obj);
+        ContinueNewDifficulty.Show(lastSelected);
         for (int i = 0; i <= _rectButtons.Count - 1; i++)
         {
             _rectButtons[i].GetComponent<Button>().interactable = false;
@@ -255,10 +255,10 @@ public sealed class MainMenuManagerBase : MonoBehaviour {
             HardBtn.gameObject.SetActive(true);
         }
     }
-    public void StartFirstLevelWithDifficulty(GameObject obj)
+    public void StartFirstLevelWithDifficulty(GameObject lastSelected)
     {
 
-        ConfirmNewDifficulty.Show(obj);
+        ConfirmNewDifficulty.Show(lastSelected);
         for (int i = 0; i <= _rectButtons.Count - 1; i++)
         {
             _rectButtons[i].GetComponent<Button>().interactable = false;
