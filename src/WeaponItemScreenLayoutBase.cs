@@ -95,7 +95,6 @@ public class WeaponItemScreenLayoutBase : MonoBehaviour
         // Walks every slot, so a weapon data array shorter than 20 would throw here.
         for (var i = 0; i < _weaponDisplay.Length; i++)
         {
-            var w = _weaponDisplay[i];
             _weaponDisplay[i].SetDisplayImage(!inventoryBase.WeaponObject[i].IsLocked? _WeaponItemData[i].UiDisplay : _lockedSprite);
         }
     }
@@ -132,14 +131,14 @@ public class WeaponItemScreenLayoutBase : MonoBehaviour
             // Copied into a local so each listener keeps its own slot number instead of the shared
             // loop variable.
             int index = k;
-            pointerEnterEntry.callback.AddListener((data) => OnPointerEnterDelegate((BaseEventData)data, index));
+            pointerEnterEntry.callback.AddListener((data) => OnPointerEnterDelegate(data, index));
             trigger.triggers.Add(pointerEnterEntry);
             
             //add event to trigger for mouse over
             var pointerEnterEntryMouse = new EventTrigger.Entry();
             pointerEnterEntryMouse.eventID = EventTriggerType.PointerEnter;
             // Mouse hover clears the selection and then updates the panel.
-            pointerEnterEntryMouse.callback.AddListener((data) => OnPointerEnterMouse((BaseEventData)data, index, prefab));
+            pointerEnterEntryMouse.callback.AddListener((data) => OnPointerEnterMouse(data, index, prefab));
             trigger.triggers.Add(pointerEnterEntryMouse);
             
             // add event to button for selecting item
@@ -192,7 +191,7 @@ public class WeaponItemScreenLayoutBase : MonoBehaviour
             _displayInfoBase.UpdateDisplay( _WeaponItemData[index],index);
     }
         
-    private void OnPointerClick(Button obj, int index)
+    private void OnPointerClick(Button button, int index)
     {
         // Navigation is a struct, so it must be copied, edited and assigned back before the change
         // takes effect.
@@ -204,15 +203,15 @@ public class WeaponItemScreenLayoutBase : MonoBehaviour
         // Mode None is overwritten below; only the explicit copy is assigned.
         nav.mode = Navigation.Mode.None;
         // Every direction from the start button leads back to the clicked weapon.
-        nav.selectOnLeft = obj;
-        nav.selectOnDown = obj;
-        nav.selectOnUp = obj;
-        nav.selectOnRight = obj;
+        nav.selectOnLeft = button;
+        nav.selectOnDown = button;
+        nav.selectOnUp = button;
+        nav.selectOnRight = button;
 
         Navigation temp = nav;
         temp.mode = Navigation.Mode.Explicit;
         _displayInfoBase.StartButton.GetComponent<Button>().navigation = temp;  
-        _displayInfoBase.SelectButton(obj.gameObject, index);
+        _displayInfoBase.SelectButton(button.gameObject, index);
     }
     
 }

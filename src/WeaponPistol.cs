@@ -202,7 +202,6 @@ public class WeaponPistol : WeaponBase
         var _bulletStartPos = new Vector3(_bulletTransform.position.x, 1.3f, _bulletTransform.position.z);
         RayWeapon hit = Utilities.FireWeaponSingle(_bulletStartPos, target, layerMask);
 
-        Vector3 bulletRotation = _bulletTransform.rotation.eulerAngles;
         // Adding a rotated copy nearly doubles the heading's length. LookRotation ignores length,
         // so only the direction changes. Integer Random.Range excludes the upper bound, so the
         // spread is -4 to 3 degrees.
