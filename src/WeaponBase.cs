@@ -287,9 +287,8 @@ public abstract class WeaponBase : MonoBehaviour
     /// </summary>
     public Transform SpawnProjectile(Vector3 from, Quaternion rotation)
     {
-        Transform _tmpFX = PathologicalGames.PoolManager.Pools["BulletProjectile" + _uID]
-            .Spawn(BulletProjectile[UnityEngine.Random.Range(0, BulletProjectile.Length)], @from, rotation);
-        return _tmpFX;
+        return PathologicalGames.PoolManager.Pools["BulletProjectile" + _uID]
+            .Spawn(BulletProjectile[UnityEngine.Random.Range(0, BulletProjectile.Length)], from, rotation);
     }
 
     /// <summary>
@@ -358,9 +357,9 @@ public abstract class WeaponBase : MonoBehaviour
                 SoundManagerExtensionMethods.PlaySound(_sfxReload, transform.position);
                 if (_ejectClip)
                 {
-                    Rigidbody _turmClip;
-                    _turmClip = Instantiate(_clipPrefab, transform.position, transform.rotation) as Rigidbody;
-                    _turmClip.AddRelativeTorque(new Vector3(2.0f, 20.0f, 2.0f), ForceMode.Impulse);
+                    Rigidbody ejectedClip;
+                    ejectedClip = Instantiate(_clipPrefab, transform.position, transform.rotation);
+                    ejectedClip.AddRelativeTorque(new Vector3(2.0f, 20.0f, 2.0f), ForceMode.Impulse);
                 }
 
                 _clip = _clipSize;
@@ -378,9 +377,9 @@ public abstract class WeaponBase : MonoBehaviour
                 SoundManagerExtensionMethods.PlaySound(_sfxReload, transform.position);
                 if (_ejectClip)
                 {
-                    Rigidbody _turmClip;
-                    _turmClip = Instantiate(_clipPrefab, transform.position, transform.rotation) as Rigidbody;
-                    _turmClip.AddRelativeTorque(new Vector3(2.0f, 20.0f, 2.0f), ForceMode.Impulse);
+                    Rigidbody ejectedClip;
+                    ejectedClip = Instantiate(_clipPrefab, transform.position, transform.rotation);
+                    ejectedClip.AddRelativeTorque(new Vector3(2.0f, 20.0f, 2.0f), ForceMode.Impulse);
                 }
 
 
@@ -444,14 +443,14 @@ public abstract class WeaponBase : MonoBehaviour
     #endregion
 
     #region -> Resource Generating
-    private void CreateFXPool(string name, Transform[] prefab, int amount)
+    private void CreateFXPool(string name, Transform[] prefabs, int amount)
     {
         // The pool must be created before prefabs are added to it under the same name.
         Utilities.CreateSpawnPool(name + _uID); //POOL SYSTEM NAME + ID
 
-        foreach (Transform prefabs in prefab)
+        foreach (Transform prefab in prefabs)
         {
-            Utilities.AddPrefabPool(name + _uID, prefabs, amount);
+            Utilities.AddPrefabPool(name + _uID, prefab, amount);
         }
     }
     #endregion
