@@ -23,9 +23,7 @@ namespace DORSARA
             BasicContext aiContext = (BasicContext)context;
             // Returns the raw distance in world units, so farther options always score higher.
             // Score and distance are ignored.
-            float dist = (aiContext.Enemy.Position - option).magnitude;
-            
-            return dist;
+            return (aiContext.Enemy.Position - option).magnitude;
         }
     }
 }

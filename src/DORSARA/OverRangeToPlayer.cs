@@ -19,18 +19,18 @@ namespace DORSARA
         public override float Score(IAIContext context, Vector3 position)
         {
             BasicContext aiContext = (BasicContext)context;
-            BasicContextProvider c = aiContext.Enemy;
+            BasicContextProvider enemy = aiContext.Enemy;
             var player = aiContext.PlayerAI;
 
-            float maxRangeSqr = desiredRange * desiredRange;
+            float desiredRangeSqr = desiredRange * desiredRange;
 
             // Both vectors are flattened to XZ so height differences do not count.
-            Vector3 toPlayer = (player.Position - c.Position).OnlyXZ();
+            Vector3 toPlayer = (player.Position - enemy.Position).OnlyXZ();
             Vector3 toPosition = (player.Position - position).OnlyXZ();
 
             // Positions behind the player relative to this enemy give zero, as do positions within
             // desiredRange. For example, with range 14 a point 10 units away gives zero.
-            if (Vector3.Dot(toPlayer, toPosition) < 0f || toPosition.sqrMagnitude < maxRangeSqr)
+            if (Vector3.Dot(toPlayer, toPosition) < 0f || toPosition.sqrMagnitude < desiredRangeSqr)
                 return 0;
             
             // Scaled by bravery over ten, so BraveScore 10 yields the full score.

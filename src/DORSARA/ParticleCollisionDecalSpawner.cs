@@ -46,8 +46,7 @@ namespace DORSARA
                     var randomScale = UnityEngine.Random.Range(1.3f, 2f);
                     // X and Z scale together from 1.3 to 2, with Y kept at 0.08 so the decal stays
                     // flat.
-                    var finalScale = new Vector3(randomScale, 0.08f, randomScale);
-                    decal.transform.localScale = finalScale;
+                    decal.transform.localScale = new Vector3(randomScale, 0.08f, randomScale);
                     _toggle = !_toggle;
                 }
                 i++;
