@@ -182,7 +182,7 @@ namespace DORSARA
 		[Range(0.2f, 2f)]
 		public float Difficulty = 1;
 
-		private string _sfxFire = "SFX_SlowMotion";
+		private string _sfxSlowMotion = "SFX_SlowMotion";
 
 
 		/// <summary>
@@ -282,7 +282,7 @@ namespace DORSARA
 		/// Each kill adds 0.3 power while it is below 0.7, so it peaks at 1.0 (0.4 + 0.3), never
 		/// higher.
 		/// </summary>
-		private void EnemyKilled(Transform transform1)
+		private void EnemyKilled(Transform enemy)
 		{
 			GlobalGameStatistics.Instance.Stats.EnemiesKilled += 1;
 			GlobalGameStatistics.Instance.TrophyCheckTotalEnemiesKilled();
@@ -378,7 +378,7 @@ namespace DORSARA
 			if (Time.timeScale < 0.8f)
 			{
 				if (_enterSlowmotion) return;
-				_sfxFire.PlaySound();
+				_sfxSlowMotion.PlaySound();
 				_enterSlowmotion = true;
 			}
 			else

@@ -35,9 +35,9 @@ namespace DORSARA
 		/// <summary>
 		/// Keeps the last enemy that died; OnAllEnemiesDead relies on this being set.
 		/// </summary>
-		void OnEnemyDied(Transform transform1)
+		void OnEnemyDied(Transform enemy)
 		{
-			_lastEnemy = transform1;
+			_lastEnemy = enemy;
 		}
 
 		void OnDisable()
