@@ -20,9 +20,7 @@ namespace DORSARA
 		{
 			_playerBase = GetComponent<PlayerBase>();
 
-			var targetRotation = LookAtCrosshair(transform.position + transform.forward);
-
-			transform.rotation = targetRotation;
+			transform.rotation = LookAtCrosshair(transform.position + transform.forward);
 		}
 
 		/// <summary>

@@ -10,14 +10,14 @@ namespace DORSARA
         // Use this for initialization
         void Awake()
         {
-            CheckForInputManager();
+            CheckForEffectPoolManager();
         }
 
-        void CheckForInputManager()
+        void CheckForEffectPoolManager()
         {
-            var inputManager = (EffectPoolManager) FindObjectOfType(typeof(EffectPoolManager));
+            var effectPoolManager = (EffectPoolManager) FindObjectOfType(typeof(EffectPoolManager));
 
-            if (inputManager)
+            if (effectPoolManager)
             {
                 Debug.Log("Found Effect Manager");
             }

@@ -36,7 +36,7 @@ namespace DORSARA
         {
             // The prefab must have a Rigidbody and a WeaponBase. It is spawned at the origin and
             // made kinematic, and the handler receiving the event is left to attach it.
-            _weapon = (GameObject)Instantiate(weapon.PrefabObject, Vector3.zero, Quaternion.Euler(0, 0, 0));
+            _weapon = Instantiate(weapon.PrefabObject, Vector3.zero, Quaternion.Euler(0, 0, 0));
             _weapon.GetComponent<Rigidbody>().isKinematic = true;
             _weaponBase = _weapon.GetComponent<WeaponBase>();
             // Remembering the choice is what lets the next level re-equip it in Start.
