@@ -155,15 +155,15 @@ namespace DORSARA
 		/// </summary>
 		void MoveFixed()
 		{
-			Vector3 localVelocity = new Vector3(
+			Vector3 smoothedMove = new Vector3(
 			Mathf.SmoothDamp(_smoothVelocityLastFrame.x, _movementDirection.x, ref _xVelocitySpeed, _smoothTimeVelocity), 0, Mathf.SmoothDamp(_smoothVelocityLastFrame.z, _movementDirection.z, ref _yVelocitySpeed, _smoothTimeVelocity));
 
-			Vector3 velocity = localVelocity * _moveSpeed;
+			Vector3 velocity = smoothedMove * _moveSpeed;
 
 			if (_canMove)
 			{
 				_rigidBody.velocity = velocity;
-				_smoothVelocityLastFrame = localVelocity;
+				_smoothVelocityLastFrame = smoothedMove;
 			}
 			else
 			{
@@ -192,8 +192,7 @@ namespace DORSARA
 			var normalCrosshairPosition = (crosshairPostiion - playerPosition).normalized;
 			var angleHor = Vector3.Dot(playerUp, Vector3.Cross(normalCrosshairPosition, playerForward));
 			var angleVer = Vector3.Dot(playerUp, Vector3.Cross(normalCrosshairPosition, playerRight));
-			Vector2 ret = new Vector2(angleHor, angleVer).normalized;
-			return ret;
+			return new Vector2(angleHor, angleVer).normalized;
 		}
 	}
 }

@@ -11,7 +11,7 @@ namespace DORSARA
 		[SerializeField] GameObject _pauseMenuPrefab;
 		private PlayerBase.State _playerState;
 		private GameObject _pauseMenu;
-		private float _time;
+		private float _savedTimeScale;
 		public bool dontShowPauseMenu;
 
 		void OnEnable()
@@ -35,9 +35,9 @@ namespace DORSARA
 		}
 
 		/// <summary>
-		/// The menu is made only when show is false, so the name reads the other way round.
+		/// The menu is made only when dontShowMenu is false.
 		/// </summary>
-		public void PauseGame(bool show)
+		public void PauseGame(bool dontShowMenu)
 		{
 			if (!GlobalEnemyManager.Instance.PlayerBase.isPlaying)
 				return;
@@ -47,22 +47,22 @@ namespace DORSARA
 			// resume can restore them.
 			if (GlobalEnemyManager.Instance.PlayerBase.PlayerState == PlayerBase.State.Action || GlobalEnemyManager.Instance.PlayerBase.PlayerState == PlayerBase.State.Alive)
 			{
-				if (!show)
+				if (!dontShowMenu)
 					_pauseMenu = Instantiate(_pauseMenuPrefab);
 				_playerState = GlobalEnemyManager.Instance.PlayerBase.PlayerState;
 				GlobalEnemyManager.Instance.PlayerBase.PlayerState = DORSARA.PlayerBase.State.Freeze;
-				_time = GlobalEnemyManager.Instance.PlayerBase.TimeScale;
+				_savedTimeScale = GlobalEnemyManager.Instance.PlayerBase.TimeScale;
 				GlobalEnemyManager.Instance.PlayerBase.TimeScale = 0;
 				Time.timeScale = 0;
 				GlobalEventsBase.Instance.EventOnOnGamePaused();
 			}
 			else if (GlobalEnemyManager.Instance.PlayerBase.PlayerState == PlayerBase.State.Freeze)
 			{
-				if (!show)
+				if (!dontShowMenu)
 					Destroy(_pauseMenu);
 				GlobalEnemyManager.Instance.PlayerBase.PlayerState = _playerState;
-				GlobalEnemyManager.Instance.PlayerBase.TimeScale = _time;
-				Time.timeScale = _time;
+				GlobalEnemyManager.Instance.PlayerBase.TimeScale = _savedTimeScale;
+				Time.timeScale = _savedTimeScale;
 				GlobalEventsBase.Instance.EventOnGameResumed();
 			}
 		}
