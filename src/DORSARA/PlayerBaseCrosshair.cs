@@ -99,8 +99,8 @@ namespace DORSARA
             Vector3 distancePosition = DistanceKepp(accuratePosition, transform.position, _crosshairDistance);
             // Weak stick input makes the lerp a little faster. At magnitude 0.5 or less this adds
             // 0.2 to the rate, and at magnitude 1 it adds 0.1.
-            float crosshairDistance = 0.1f / Mathf.Max(0.5f, _aimDirection.magnitude);
-            _crosshairPosition = Vector3.Lerp(_crosshairPosition, distancePosition, Mathf.Min(1f, Time.deltaTime * (GlobalGameStatistics.Instance._playerData.SETTINGAimSensitivity + crosshairDistance)));
+            float weakInputBoost = 0.1f / Mathf.Max(0.5f, _aimDirection.magnitude);
+            _crosshairPosition = Vector3.Lerp(_crosshairPosition, distancePosition, Mathf.Min(1f, Time.deltaTime * (GlobalGameStatistics.Instance._playerData.SETTINGAimSensitivity + weakInputBoost)));
 
             _playerBase.CrosshairPosition = _crosshairPosition;
         }
@@ -153,17 +153,17 @@ namespace DORSARA
         void UpdateCrossHairControllerNew()
         {
 
-            var v = new Vector2(_playerBase.InputAim.x, _playerBase.InputAim.z);
+            var stick = new Vector2(_playerBase.InputAim.x, _playerBase.InputAim.z);
             // Radial dead zone with rescaling. With the 0.6 setting, magnitude 0.8 becomes
             // (0.8-0.6)/0.4 = 0.5. A stick inside the dead zone leaves aimInput as it was.
-            if (v.magnitude < PLAYERSETTING_deadzone)
+            if (stick.magnitude < PLAYERSETTING_deadzone)
             {
-                v = Vector2.zero;
+                stick = Vector2.zero;
             }
             else
             {
-                v = v.normalized * ((v.magnitude - PLAYERSETTING_deadzone) / (1 - PLAYERSETTING_deadzone));
-                aimInput = new Vector3(v.x, 0, v.y);
+                stick = stick.normalized * ((stick.magnitude - PLAYERSETTING_deadzone) / (1 - PLAYERSETTING_deadzone));
+                aimInput = new Vector3(stick.x, 0, stick.y);
             }
 
 
@@ -199,15 +199,15 @@ namespace DORSARA
             // near plane. The target is set halfway between the player and that point.
             if (_playerBase.IsHardwareMouse == true)
             {
-                Vector2 mp = Vector3.zero;
+                Vector2 mousePosition = Vector3.zero;
 
-                mp.x = Input.mousePosition.x;
-                mp.y = Input.mousePosition.y;
-                Vector3 v3 = cam.ScreenToWorldPoint(new Vector3(mp.x, mp.y, cam.nearClipPlane + 20f));
+                mousePosition.x = Input.mousePosition.x;
+                mousePosition.y = Input.mousePosition.y;
+                Vector3 mouseWorldPosition = cam.ScreenToWorldPoint(new Vector3(mousePosition.x, mousePosition.y, cam.nearClipPlane + 20f));
 
-                _playerBase.CrosshairPosition = v3;
+                _playerBase.CrosshairPosition = mouseWorldPosition;
 
-                _playerBase.CrossHairPositionTarget = Vector3.Lerp(transform.position, v3, 0.5f);
+                _playerBase.CrossHairPositionTarget = Vector3.Lerp(transform.position, mouseWorldPosition, 0.5f);
 
             }
             else if (OldMouse == true)
@@ -297,7 +297,7 @@ namespace DORSARA
         /// </summary>
         private void SetLegacyMouse()
         {
-            int temp = PlayerPrefs.GetInt("LegacyMouseAim", 0);
+            int legacyMouseAim = PlayerPrefs.GetInt("LegacyMouseAim", 0);
             int mouseMode = PlayerPrefs.GetInt("MouseMode", 1);
 
             if (mouseMode == 0)
@@ -316,7 +316,7 @@ namespace DORSARA
                 _playerBase.IsHardwareMouse = true;
             }
 
-            if (temp == 0)
+            if (legacyMouseAim == 0)
             {
                 _isLegacyMouse = false;
             }
