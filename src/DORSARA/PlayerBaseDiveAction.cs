@@ -108,8 +108,7 @@ namespace DORSARA
 
         Quaternion LookAtCrosshair(Vector3 target)
         {
-            Vector3 lookDir = (target - transform.position).normalized;
-            return Quaternion.LookRotation(lookDir);
+            return Quaternion.LookRotation((target - transform.position).normalized);
         }
         #region UnityMethods
 
@@ -345,7 +344,7 @@ namespace DORSARA
             var look = CrosshairAngleDot(transform.position, target, transform.forward, transform.right, transform.up);
             _animator.SetFloat("JumpDirectionX", look.x);
             _animator.SetFloat("JumpDirectionY", look.y);
-            _animator.SetFloat("HorAimAngle", SignedAgain(target));
+            _animator.SetFloat("HorAimAngle", SignedAngle(target));
         }
         void MoveSlide(Vector3 pos)
         {
@@ -462,15 +461,14 @@ namespace DORSARA
             // axes. The result is normalized, so a zero direction gives (0,0).
             float upValue = Vector3.Dot(playerUp, Vector3.Cross(direction, playerForward));
             float rightvalue = Vector3.Dot(playerUp, Vector3.Cross(direction, playerRight));
-            var result = new Vector2(upValue, rightvalue).normalized;
-            return result;
+            return new Vector2(upValue, rightvalue).normalized;
         }
 
         float CalculateTime(Vector3 start, Vector3 end, float speed)
         {
             return Vector3.Distance(start, end) / speed;
         }
-        float SignedAgain(Vector3 target)
+        float SignedAngle(Vector3 target)
         {
             float angle = Vector3.Angle(this.transform.position.OnlyXZHeightOne(), target.OnlyXZHeightOne());
             Vector3 aDir = this.transform.rotation * Vector3.forward;
@@ -504,13 +502,12 @@ namespace DORSARA
 
         Vector3 OffsetDirection(Vector3 direction, float offset)
         {
-            Vector3 directionOut = direction;
-            return directionOut = Quaternion.Euler(0, offset, 0) * directionOut;
+            return Quaternion.Euler(0, offset, 0) * direction;
         }
 
         void CheckForCoverDirection(Vector3 moveDirection, float moveDistance)
         {
-            float hitRay = 0;
+            float hitDistance = 0;
             var targetPosition = transform.position + moveDirection;
             var playerPosition = transform.position;
             // First sweep is at chest height, 1.5. If nothing is hit there, a second sweep runs at
@@ -526,7 +523,7 @@ namespace DORSARA
             {
                 outPut = SphereOrCapsuleCastCenterOnCollision(this.transform.position.OnlyXZHeight(), dir, hit.distance);
                 Debug.DrawLine(playerPosition, outPut, Color.blue);
-                hitRay = hit.distance;
+                hitDistance = hit.distance;
             }
             else
             {
@@ -536,7 +533,7 @@ namespace DORSARA
                 {
                     outPut = SphereOrCapsuleCastCenterOnCollision(this.transform.position.OnlyXZHeight(), dir, hit.distance);
                     Debug.DrawLine(playerPosition, outPut, Color.blue);
-                    hitRay = hit.distance;
+                    hitDistance = hit.distance;
                 }
             }
 
@@ -598,7 +595,7 @@ namespace DORSARA
                 _cover.Length = distance;
                 // Stop once the probe passes the first hit distance or the two-unit limit. Length
                 // keeps the last floor distance.
-                if (distance > hitRay)
+                if (distance > hitDistance)
                 {
                     reachedLedge = true;
                 }

@@ -245,14 +245,14 @@ namespace DORSARA
             {
                 aim.solver.transform = _rightHandTransform;
             }
-            else if (GlobalGameStatistics.Instance._playerData.WeaponObjectIsLocked[15] && weapon.WeaponItemData.WeaponType == WeaponItemData.Type.SMG)
+            else if (GlobalGameStatistics.Instance._playerData.WeaponObjectIsLocked[(int)WeaponItemData.Upgrade.SMGReload] && weapon.WeaponItemData.WeaponType == WeaponItemData.Type.SMG)
             {
                 // This flag switches both the bone chain and the LateUpdate path.
                 _isLeftHandOnlyWeapon = true;
                 aim.solver.bones = _leftHandBones;
                 aim.solver.transform = _leftHandTransform;
             }
-            else if (!GlobalGameStatistics.Instance._playerData.WeaponObjectIsLocked[15] && weapon.WeaponItemData.WeaponType == WeaponItemData.Type.SMG)
+            else if (!GlobalGameStatistics.Instance._playerData.WeaponObjectIsLocked[(int)WeaponItemData.Upgrade.SMGReload] && weapon.WeaponItemData.WeaponType == WeaponItemData.Type.SMG)
             {
                 aim.solver.transform = _rightHandTransform;
             }
@@ -279,7 +279,7 @@ namespace DORSARA
         float _resultNegativeAngle;
 
         Vector3 newTarget;
-        float SignedAgain(Vector3 target)
+        float SignedAngle(Vector3 target)
         {
             Vector3 vectorSource = transform.position.OnlyXZHeightOne();
             Vector3 vectorTarget = target.OnlyXZHeightOne();
@@ -312,7 +312,7 @@ namespace DORSARA
         {
             // newTarget is still last frame's value here, so the animator angle lags the aim by
             // one frame.
-            animator.SetFloat("HorAimAngle", SignedAgain(newTarget) + horAngleOffset);
+            animator.SetFloat("HorAimAngle", SignedAngle(newTarget) + horAngleOffset);
 
             Vector3 ikTarget = _playerBase.CrosshairPosition.OnlyXZHeight();
             Vector3 source = transform.position;
