@@ -192,7 +192,7 @@ namespace DORSARA
         /// and then zeroes them. If the order were swapped, the round would be lost before it was
         /// added.
         /// </summary>
-        private void OnSceneLoaded(Scene arg0, LoadSceneMode arg1)
+        private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
         {
             AddStatsToGlobal();
             ResetRoundLevels();
@@ -370,10 +370,10 @@ namespace DORSARA
         {
             // The four player settings are saved here and restored at the end, so starting a new
             // game keeps the player's volume, aim and gamma choices.
-            var temp1 = _playerData.SETTINGAimSensitivity;
-            var temp2 = _playerData.SETTINGMusicVolume;
-            var temp3 = _playerData.SETTINGSoundVolume;
-            var temp4 = _playerData.SETTINGGammaBrightness;
+            var aimSensitivity = _playerData.SETTINGAimSensitivity;
+            var musicVolume = _playerData.SETTINGMusicVolume;
+            var soundVolume = _playerData.SETTINGSoundVolume;
+            var gammaBrightness = _playerData.SETTINGGammaBrightness;
 
             _playerData.SETTINGDifficulty = 1;
             _playerData.HasShowedTutorial01 = false;
@@ -453,10 +453,10 @@ namespace DORSARA
 
             //Reset
             _playerData.LevelsUnlocked = 0;
-            _playerData.SETTINGAimSensitivity = temp1;
-            _playerData.SETTINGMusicVolume = temp2;
-            _playerData.SETTINGSoundVolume = temp3;
-            _playerData.SETTINGGammaBrightness = temp4;
+            _playerData.SETTINGAimSensitivity = aimSensitivity;
+            _playerData.SETTINGMusicVolume = musicVolume;
+            _playerData.SETTINGSoundVolume = soundVolume;
+            _playerData.SETTINGGammaBrightness = gammaBrightness;
             _playerData.PlayerGamePoints = 0;
 
         }
