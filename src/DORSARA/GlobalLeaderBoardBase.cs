@@ -839,13 +839,13 @@ public class GlobalLeaderBoardBase : MonoBehaviour {
     }
 
     void ColorList(int ammount) {
-        bool ised = false;
+        bool isShadedRow = false;
         for (int i = 0; i < ammount; i++) {
-            if (ised) {
+            if (isShadedRow) {
                 _scoreboardLines[i].SetLOwTrans();
-                ised = false;
+                isShadedRow = false;
             } else {
-                ised = true;
+                isShadedRow = true;
             }
         }
     }

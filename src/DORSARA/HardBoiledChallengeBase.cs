@@ -21,8 +21,8 @@ namespace DORSARA {
 
         public bool CheckForAchievmentFirst() {
             bool CompleteAchievment = true;
-            foreach (var VARIABLE in levelsClearedHardBoiled) {
-                CompleteAchievment &= VARIABLE;
+            foreach (var levelCleared in levelsClearedHardBoiled) {
+                CompleteAchievment &= levelCleared;
             }
 
             return CompleteAchievment;
@@ -30,8 +30,8 @@ namespace DORSARA {
 
         public bool CheckForAchievmentSecond() {
             bool CompleteAchievment = true;
-            foreach (var VARIABLE in levelsClearedHardBoiled2) {
-                CompleteAchievment &= VARIABLE;
+            foreach (var levelCleared in levelsClearedHardBoiled2) {
+                CompleteAchievment &= levelCleared;
             }
 
             return CompleteAchievment;
