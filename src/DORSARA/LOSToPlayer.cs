@@ -17,7 +17,6 @@ namespace DORSARA
         public override float Score(IAIContext context, Vector3 pos)
         {
             BasicContext aiContext = (BasicContext)context;
-            BasicContextProvider c = aiContext.Enemy;
             var player = aiContext.PlayerAI;
 
             // Both ends are flattened to the XZ plane at a fixed height. Obstacles and other

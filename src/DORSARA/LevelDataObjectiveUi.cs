@@ -22,9 +22,9 @@ namespace DORSARA
 			_objectiveDescriptionText.text = text;
 		}
 
-		public void SetObjectiveValue(float text)
+		public void SetObjectiveValue(float value)
 		{
-			ValueText.text = text.ToString();
+			ValueText.text = value.ToString();
 		}
 
 		public void SetObjectiveValueDescription(string text)
