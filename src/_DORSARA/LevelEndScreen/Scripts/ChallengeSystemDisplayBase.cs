@@ -64,9 +64,9 @@ namespace _DORSARA.LevelEndScreen.Scripts
             
             if (Type == ChallengeType.Time)
             {
-                string text = Mathf.Floor(time / 60).ToString("00");
-                string text2 = Mathf.Floor(time % 60).ToString("00");
-                _nameText.text = "TIME: "+text+":"+text2;
+                string minutes = Mathf.Floor(time / 60).ToString("00");
+                string seconds = Mathf.Floor(time % 60).ToString("00");
+                _nameText.text = "TIME: "+minutes+":"+seconds;
             }
         }
 
@@ -190,7 +190,7 @@ namespace _DORSARA.LevelEndScreen.Scripts
             _isAlreadyBeaten = true;
             _completeIcon.color = new Color(1, 0, 0, 1);
             _notCompleteIcon.color = new Color(0, 0, 0, 0f);
-            ((Transform)_mainRect).DOShakePosition(duration, strenght, vibrato, randomness, true, true).SetUpdate(true);
+            _mainRect.DOShakePosition(duration, strenght, vibrato, randomness, true, true).SetUpdate(true);
             switch (Type)
             {
                 case ChallengeType.Time:
