@@ -84,17 +84,17 @@ public class HUDShowPlayerPoints : HeadsUpDisplayBase
 
                 // Rotate slot 2 to the front so the shown score ends at index 1 and the parked
                 // slot enters from above next time.
-                var temp = _textText01[2];
-                var temp1 = _text01[2];
-                var temp2 = _text01Canvas[2];
+                var slotText = _textText01[2];
+                var slotRect = _text01[2];
+                var slotCanvas = _text01Canvas[2];
 
                 _textText01.RemoveAt(2);
                 _text01.RemoveAt(2);
                 _text01Canvas.RemoveAt(2);
 
-                _textText01.Insert(0, temp);
-                _text01.Insert(0, temp1);
-                _text01Canvas.Insert(0, temp2);
+                _textText01.Insert(0, slotText);
+                _text01.Insert(0, slotRect);
+                _text01Canvas.Insert(0, slotCanvas);
 
                 _points.RemoveAt(0);
             }
@@ -118,17 +118,17 @@ public class HUDShowPlayerPoints : HeadsUpDisplayBase
 
             // Rotate slot 0, now hidden at -75, to the end so the shown score sits at index 1
             // again.
-            var temp = _textText01[0];
-            var temp1 = _text01[0];
-            var temp2 = _text01Canvas[0];
+            var slotText = _textText01[0];
+            var slotRect = _text01[0];
+            var slotCanvas = _text01Canvas[0];
 
             _textText01.RemoveAt(0);
             _text01.RemoveAt(0);
             _text01Canvas.RemoveAt(0);
 
-            _textText01.Insert(2, temp);
-            _text01.Insert(2, temp1);
-            _text01Canvas.Insert(2, temp2);
+            _textText01.Insert(2, slotText);
+            _text01.Insert(2, slotRect);
+            _text01Canvas.Insert(2, slotCanvas);
 
             _points.RemoveAt(0);
         }
