@@ -54,9 +54,9 @@ namespace InventoryBase
 
         private void ClearPoints()
         {
-            foreach (var i in _pointsObjects)
+            foreach (var point in _pointsObjects)
             {
-                i.GetComponent<Image>().color = new Color(0f, 0f, 0f, 0f);
+                point.GetComponent<Image>().color = new Color(0f, 0f, 0f, 0f);
             }
         }
 
@@ -65,28 +65,28 @@ namespace InventoryBase
             float rectWidth = Mathf.Abs(GetComponent<RectTransform>().rect.width);
             // Each cell's width is the rect width minus Points+1 gaps, divided by Points. For
             // example, width 230, SpaceBetween 10 and Points 10 give (230-110)/10 = 12.
-            float widthWithoutSpacingStar = (Mathf.Abs(rectWidth) - SpaceBetween * (Points + 1)) / Points;
+            float cellWidth = (Mathf.Abs(rectWidth) - SpaceBetween * (Points + 1)) / Points;
 
             float rectHeight = Mathf.Abs(GetComponent<RectTransform>().rect.height) - SpaceBetween * 2;
 
             // The first cell's centre sits half a cell plus one gap to the right of StartPoint;
             // each later cell moves one cell width plus one gap further right.
-            float widthWithoutSpacing = StartPoint.transform.localPosition.x + widthWithoutSpacingStar / 2f;
-            widthWithoutSpacing += SpaceBetween;
+            float cellX = StartPoint.transform.localPosition.x + cellWidth / 2f;
+            cellX += SpaceBetween;
 
             for (var i = 0; i < value; i++)
             {
-                var newTest = Instantiate(pointPrefab.gameObject, Vector3.zero, Quaternion.Euler(0, 0, 0));
-                var newTestRect = newTest.GetComponent<RectTransform>();
-                _pointsObjects.Add(newTest);
+                var cell = Instantiate(pointPrefab.gameObject, Vector3.zero, Quaternion.Euler(0, 0, 0));
+                var cellRect = cell.GetComponent<RectTransform>();
+                _pointsObjects.Add(cell);
                 // This starting tint is replaced at once by ClearPoints in Start.
                 var darkness = i * 0.01f + 0.2f;
-                newTest.GetComponent<Image>().color = new Color(0f, 0f, 0f, darkness);
-                newTestRect.sizeDelta = new Vector2(widthWithoutSpacingStar, rectHeight);
-                newTest.transform.SetParent(_RectTransform, false);
-                newTestRect.localPosition =
-                    new Vector2(widthWithoutSpacing, StartPoint.localPosition.y);
-                widthWithoutSpacing = widthWithoutSpacing + widthWithoutSpacingStar + SpaceBetween;
+                cell.GetComponent<Image>().color = new Color(0f, 0f, 0f, darkness);
+                cellRect.sizeDelta = new Vector2(cellWidth, rectHeight);
+                cell.transform.SetParent(_RectTransform, false);
+                cellRect.localPosition =
+                    new Vector2(cellX, StartPoint.localPosition.y);
+                cellX = cellX + cellWidth + SpaceBetween;
             }
         }
 
