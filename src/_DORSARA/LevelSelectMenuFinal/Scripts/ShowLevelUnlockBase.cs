@@ -31,7 +31,7 @@ namespace _DORSARA.LevelSelectMenuFinal.Scripts {
 
 		public Ease _ease;
 
-		List<string> intList = new List<string>();
+		List<string> _messages = new List<string>();
 
 		/// <summary>
 		/// Only the first queued message starts the animation; later ones wait until Done removes
@@ -39,11 +39,11 @@ namespace _DORSARA.LevelSelectMenuFinal.Scripts {
 		/// </summary>
 		public void ShowUnlock(string text)
 		{
-			intList.Add(text);
+			_messages.Add(text);
 
 			_audioSourceConfirm.Play();
 
-			if(intList.Count == 1)
+			if(_messages.Count == 1)
 			{
 				AddShowUnlock();
 			}
@@ -56,7 +56,7 @@ namespace _DORSARA.LevelSelectMenuFinal.Scripts {
 
 
 			_canvasGroup.alpha = 1;
-			_text.text = intList[0];
+			_text.text = _messages[0];
 
 
 			_audioSource.Play();
@@ -80,9 +80,9 @@ namespace _DORSARA.LevelSelectMenuFinal.Scripts {
 
 			// Removing the head only after the animation finishes keeps ShowUnlock from starting a
 			// second overlapping sequence.
-			intList.RemoveAt(0);
+			_messages.RemoveAt(0);
 
-			if(intList.Count > 0)
+			if(_messages.Count > 0)
 			{
 				AddShowUnlock();
 			}
