@@ -94,9 +94,9 @@ namespace DefaultNamespace
         {
             var line = Instantiate(_scoreboardLinePrefab);
 
-            var comp = line.GetComponent<ScoreboardLine>();
+            var scoreLine = line.GetComponent<ScoreboardLine>();
 
-            _scoreboardLines.Add(comp);
+            _scoreboardLines.Add(scoreLine);
             line.transform.localPosition = new Vector3(0.0f, 0f, -813.0f);
             // Passing false keeps the local position and scale rather than the world ones.
             line.transform.SetParent(ScrollList.transform, false);
@@ -146,9 +146,9 @@ namespace DefaultNamespace
                 var line = Instantiate(_scoreboardLinePrefab);
 
                 
-                var comp = line.GetComponent<ScoreboardLine>();
+                var scoreLine = line.GetComponent<ScoreboardLine>();
 
-                _scoreboardLines.Add(comp);
+                _scoreboardLines.Add(scoreLine);
                 // Without false the world transform is kept, so the local values shift with
                 // ScrollList.
                 line.transform.SetParent(ScrollList.transform);

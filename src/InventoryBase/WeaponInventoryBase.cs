@@ -26,10 +26,10 @@ namespace InventoryBase
             
             for (var i = 0; i < WeaponObject.Length; i++)
             {
-                WeaponInventoryObject w = WeaponObject[i];
+                WeaponInventoryObject weapon = WeaponObject[i];
                 // Lock state comes from the global statistics by index, so that array must be at
                 // least as long as WeaponObject.
-                w.IsLocked = GlobalGameStatistics.Instance.WeaponObjectIsLocked[i];
+                weapon.IsLocked = GlobalGameStatistics.Instance.WeaponObjectIsLocked[i];
             }
         }
 

@@ -48,8 +48,8 @@ namespace InventoryBase
             }
 
             // Spawns the points HUD for this screen; it moves out again when a weapon is equipped.
-            var obj = Instantiate(PlayerPointsPrefab);
-            _HudShowPlayerPoints = obj.transform.GetComponentInChildren<HUDShowPlayerPoints>();
+            var pointsHud = Instantiate(PlayerPointsPrefab);
+            _HudShowPlayerPoints = pointsHud.transform.GetComponentInChildren<HUDShowPlayerPoints>();
             _HudShowPlayerPoints.MoveIn();
         }
 
