@@ -34,7 +34,7 @@ namespace InventoryBase
         public AudioSource _enableSoundNoPoints;
 
         public void Show(EventSystem eventSystem, GameObject lastSelected, WeaponItemData data, int index,
-            WeaponSelectWindowBase infobase)
+            WeaponSelectWindowBase weaponWindow)
         {
             // Moving to the last sibling draws this dialog above every other child of the same
             // parent.
@@ -53,7 +53,7 @@ namespace InventoryBase
             _Text.text = "UNLOCK " + data.ItemName + "?";
             weaponIndex = index;
             _weaponItemData = data;
-            _displayInfoBase = infobase;
+            _displayInfoBase = weaponWindow;
             // The blur volume is fully on while the dialog is open and is turned off again in Hide
             // and HideUpgrades.
             _BlurPostProcessVolume.weight = 1f;
@@ -80,7 +80,7 @@ namespace InventoryBase
         /// data.
         /// </summary>
         public void ShowUpGrades(EventSystem eventSystem, GameObject lastSelected, int index,
-            WeaponSelectWindowUpgrade infobase, int cost)
+            WeaponSelectWindowUpgrade upgradeWindow, int cost)
         {
             _rectTransform.SetAsLastSibling();
             CanvasGroup.alpha = 1f;
@@ -93,7 +93,7 @@ namespace InventoryBase
             _unlockCost = cost;
             _Text.text = "UNLOCK UPGRADE?";
             weaponIndex = index;
-            _upgrades = infobase;
+            _upgrades = upgradeWindow;
             _BlurPostProcessVolume.weight = 1f;
             _enableSound.Play();
         }

@@ -104,9 +104,9 @@ namespace Assets.LevelSelectMenu.Scripts
             _selectionButtonCanvas.interactable = active;
         }
 
-        public void SetGridView(bool isTrue)
+        public void SetGridView(bool visible)
         {
-            _canvasGroupGridView.DOFade(isTrue ? 1 : 0f, .5f);
+            _canvasGroupGridView.DOFade(visible ? 1 : 0f, .5f);
         }
 
         /// <summary>

@@ -13,9 +13,9 @@ namespace _DORSARA.PauseMenuFinal.Scripts {
 		public SelectMainMenuBase _SelectMainMenu;
 		public SelectMainMenuBase _SelectMainMenuBack;
 
-		public void SetOptionBack(OptionSettingBase obj)
+		public void SetOptionBack(OptionSettingBase optionSetting)
 		{
-			_OptionSettingBase = obj;
+			_OptionSettingBase = optionSetting;
 		}
 		public void OnClickBack()
 		{
