@@ -20,9 +20,9 @@ namespace DORSARA
         {
             BasicContext myContext = (BasicContext)context;
             PlayerAI player = myContext.PlayerAI;
-            BasicContextProvider _context = myContext.Enemy;
+            BasicContextProvider enemy = myContext.Enemy;
             float distance = (player.Position - position).magnitude;
-            Vector3 toPlayer = (player.Position - _context.Position).OnlyXZ();
+            Vector3 toPlayer = (player.Position - enemy.Position).OnlyXZ();
             Vector3 toPosition = (player.Position - position).OnlyXZ();
 
             // Rejects positions on the far side of the player from this enemy, and those nearer
@@ -35,7 +35,7 @@ namespace DORSARA
             // Preferred distance. Aggressiveness 0 gives 18, 0.5 gives 10.5 and 1 gives 3 with the
             // defaults. Each metre off the preferred distance costs 1, so 8 m against 10.5 scores
             // 17.5.
-            float distMapped = maxDistance + minDistance - maxDistance * _context.Aggressiveness;
+            float distMapped = maxDistance + minDistance - maxDistance * enemy.Aggressiveness;
 
             return Mathf.Max(0, score - Mathf.Abs(distMapped - distance));
         }

@@ -18,14 +18,14 @@ namespace DORSARA
         public override float Score(IAIContext context)
         {
             BasicContext myContext = (BasicContext)context;
-            BasicContextProvider _context = myContext.Enemy;
+            BasicContextProvider enemy = myContext.Enemy;
             // Never fires while already evading, or within 2 m of the player.
             if(myContext.Enemy.EnemyState == BasicContextProvider.State.Evade)
             {
                 return 0;
             }
 
-            if(UnityEngine.Vector3.Distance(_context.Position, myContext.PlayerAI.Position) < 2f)
+            if(UnityEngine.Vector3.Distance(enemy.Position, myContext.PlayerAI.Position) < 2f)
             {
                 return 0;
             }

@@ -18,11 +18,11 @@ namespace DORSARA
         public override float Score(IAIContext context, Vector3 pos)
         {
             BasicContext myContext = (BasicContext)context;
-            BasicContextProvider _context = myContext.Enemy;
+            BasicContextProvider enemy = myContext.Enemy;
 
             // Cast at a fixed world height of 1.5, not relative to the enemy. Both obstacles and
             // enemies block it.
-            if (Physics.Linecast(new Vector3(_context.Position.x, 1.5f, _context.Position.z),
+            if (Physics.Linecast(new Vector3(enemy.Position.x, 1.5f, enemy.Position.z),
                 new Vector3(pos.x, 1.5f, pos.z),
                 SingletonMonoBehaviour<LayersHelper>.instance.obstacleLayer
                 | SingletonMonoBehaviour<LayersHelper>.instance.enemyLayer))

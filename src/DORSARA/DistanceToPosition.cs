@@ -15,9 +15,9 @@ namespace DORSARA
         public override float Score(IAIContext context, Vector3 option)
         {
             BasicContext myContext = (BasicContext)context;  
-            BasicContextProvider _context = myContext.Enemy;
+            BasicContextProvider enemy = myContext.Enemy;
 
-            float distance = (_context.Position - option).magnitude;
+            float distance = (enemy.Position - option).magnitude;
 
             // Nearer positions score higher, losing 1 per metre and reaching 0 at score metres.
             return Mathf.Max(0, score - distance);
