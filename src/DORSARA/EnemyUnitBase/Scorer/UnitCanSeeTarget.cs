@@ -7,10 +7,10 @@ namespace DORSARA.EnemyUnitBase.Scorer
     {
         public override float Score(IAIContext context)
         {
-            var unit = (EnemyUnitContext) context;
+            var enemy = (EnemyUnitContext) context;
             // All or nothing: the full score when the unit reports it can see the target,
             // otherwise 0.
-            return unit.unit.CanSeeTarget ? base.score : 0f;
+            return enemy.unit.CanSeeTarget ? base.score : 0f;
         }
     }
 }

@@ -11,15 +11,15 @@ namespace DORSARA.EnemyUnitBase.Scorer
         {
             // The cast requires an EnemyUnitContext; any other context throws
             // InvalidCastException.
-            var unit = (EnemyUnitContext) context;
+            var enemy = (EnemyUnitContext) context;
 
-            var bestPosition = GetBest(context, unit.sampledPositions);
+            var bestPosition = GetBest(context, enemy.sampledPositions);
             // A zero vector means no position, so a candidate exactly at the world origin is never
             // used.
             if (bestPosition.sqrMagnitude == 0)
                 return;
 
-            unit.unit.MoveToPosition(bestPosition);
+            enemy.unit.MoveToPosition(bestPosition);
         }
     }
 }

@@ -15,8 +15,8 @@ namespace DORSARA.NewStuff.Scorer
             int maxAmmo = myContext.Enemy.MaxAmmo;
             // Fraction of MaxAmmo clamped to 0..1, so 15 of 30 gives 0.5. If MaxAmmo is 0,
             // InverseLerp returns 0.
-            float angle = Mathf.Lerp(0, 1, Mathf.InverseLerp(0, maxAmmo, ammo));
-            return GetCurveScore(angle) * score;
+            float normalized = Mathf.Lerp(0, 1, Mathf.InverseLerp(0, maxAmmo, ammo));
+            return GetCurveScore(normalized) * score;
         }
     }
 }

@@ -20,10 +20,10 @@ namespace DORSARA.NewStuff.Scorer
         {
             BasicContext myContext = (BasicContext)context;
             Vector3 direction = myContext.Enemy.Position - myContext.PlayerAI.Position;
-            float dist = direction.sqrMagnitude;
+            float sqrDistance = direction.sqrMagnitude;
             // Works on squared distances, so the input is not linear in distance. With min 0 and
             // max 10, a distance of 5 maps to 0.25. Values outside the range clamp.
-            float normalized = Mathf.Lerp(0, 1, Mathf.InverseLerp(minDistance * minDistance, maxDistance * maxDistance, dist));
+            float normalized = Mathf.Lerp(0, 1, Mathf.InverseLerp(minDistance * minDistance, maxDistance * maxDistance, sqrDistance));
             return GetCurveScore(normalized) * score;
         }
     }

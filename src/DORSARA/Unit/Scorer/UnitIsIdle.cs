@@ -18,9 +18,9 @@ namespace DORSARA.Unit.Scorer
 
 		public override float Score(IAIContext context)
 		{
-			var context2 = (UnitBaseContext) context;
+			var aiContext = (UnitBaseContext) context;
 			// Compares the squared speed against the threshold.
-			if (context2.navMeshAgent.velocity.sqrMagnitude > threshold)
+			if (aiContext.navMeshAgent.velocity.sqrMagnitude > threshold)
 			{
 				return not ? score : 0;
 			}

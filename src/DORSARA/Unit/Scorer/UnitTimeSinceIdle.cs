@@ -19,10 +19,10 @@ namespace DORSARA.Unit.Scorer
 
 		public override float Score(IAIContext context)
 		{
-			var context2 = (UnitBaseContext) context;
+			var aiContext = (UnitBaseContext) context;
 			// Measures current speed the same way UnitIsIdle does; it keeps no record of how long
 			// the unit has been idle.
-			if (context2.navMeshAgent.velocity.sqrMagnitude > threshold)
+			if (aiContext.navMeshAgent.velocity.sqrMagnitude > threshold)
 			{
 				return not ? score : 0;
 			}
