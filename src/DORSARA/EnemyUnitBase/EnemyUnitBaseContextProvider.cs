@@ -123,7 +123,7 @@ namespace DORSARA.EnemyUnitBase
             
             // The patrol cooldown is created with 2 seconds. Each SamplePatrolPoints call passes a
             // new random time to it.
-            _idleCooldownTimer = new CooldownTimer(2.0f);
+            _patrolCooldownTimer = new CooldownTimer(2.0f);
         }
 
         private void Start()
@@ -285,24 +285,24 @@ namespace DORSARA.EnemyUnitBase
             _lastIdleTime = Time.time;
         }
 
-        private CooldownTimer _idleCooldownTimer;
-        public bool IsPatrolCoolDownDone => _idleCooldownTimer.CanWeDoAction();
+        private CooldownTimer _patrolCooldownTimer;
+        public bool IsPatrolCoolDownDone => _patrolCooldownTimer.CanWeDoAction();
 
         public void StartPatrolCoolDown()
         {
             // The integer overload of Random.Range excludes the upper bound, so the result is 5 to
             // 19 whole seconds.
             var randomTime = UnityEngine.Random.Range(5, 20);
-            _idleCooldownTimer.UpdateActionTime(randomTime);
+            _patrolCooldownTimer.UpdateActionTime(randomTime);
         }
 
-        private float _timeSinceLastPatrol;
+        private float _lastPatrolTime;
 
         /// <summary>
         /// Seconds since the last SamplePatrolPoints call, or since startup if it has never been
         /// called.
         /// </summary>
-        public float TimeSinceLastPatrol => Time.time - _timeSinceLastPatrol;
+        public float TimeSinceLastPatrol => Time.time - _lastPatrolTime;
         private int _patrolIndex = 0;
         private bool isReversed = false;
         public List<Vector3> patrolSampledPositions = new List<Vector3>();
@@ -318,7 +318,7 @@ namespace DORSARA.EnemyUnitBase
         public void SamplePatrolPoints()
         {
             var patrolPos = _waypoints[_patrolIndex].position;
-            _timeSinceLastPatrol = Time.time;
+            _lastPatrolTime = Time.time;
             StartPatrolCoolDown();
             if (!isReversed)
             {
