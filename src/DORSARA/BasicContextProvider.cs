@@ -468,7 +468,7 @@ namespace DORSARA
         public GameObject _headHair;
 
 
-        private EnemyWeaponEquip.Type weapon;
+        private EnemyWeaponEquip.Type weaponType;
         public EnemyWeaponEquip _weaponEquio;
         public AimController _aimController;
 
@@ -480,8 +480,8 @@ namespace DORSARA
             }
 
             // Integer Random.Range excludes 2, so hair is shown about half the time.
-            int Random = UnityEngine.Random.Range(0, 2);
-            if (Random == 0)
+            int random = UnityEngine.Random.Range(0, 2);
+            if (random == 0)
             {
                 _headHair.SetActive(true);
             }
@@ -503,7 +503,7 @@ namespace DORSARA
             // The ragdoll stays inactive until Kill switches it on.
             _puppetMaster.gameObject.SetActive(false);
 
-            weapon = _weaponEquio._weaponType;
+            weaponType = _weaponEquio._weaponType;
 
             RandomHeadStuff();
 
@@ -806,9 +806,7 @@ namespace DORSARA
         {
             var positionVector = this.PlayerAI.GetPosition(transform.position) - transform.position;
 
-            float angle = Vector3.Angle(positionVector, transform.forward);
-
-            return angle;
+            return Vector3.Angle(positionVector, transform.forward);
         }
 
         public void SetWeaponIdle(bool TwoHanded)
@@ -1026,8 +1024,7 @@ namespace DORSARA
             float t = Mathf.InverseLerp(50, 400, sqrDistance);
             float angle = Mathf.Lerp(0, newRandomAngle, t);
             Vector3 vectorToTarget = Quaternion.Euler(0, angle, 0) * distance;
-            Vector3 PredPosition = target + vectorToTarget;
-            return PredPosition;
+            return target + vectorToTarget;
         }
 
 
@@ -1118,9 +1115,7 @@ namespace DORSARA
 
                 var dir = dodgePos - this.transform.position;
 
-                Quaternion rot = Quaternion.LookRotation(dir);
-
-                this.transform.rotation = rot;
+                this.transform.rotation = Quaternion.LookRotation(dir);
             }
             else if (_weapon.WeaponItemData.WeaponType == WeaponItemData.Type.Rifle)
             {
