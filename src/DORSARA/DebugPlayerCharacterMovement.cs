@@ -165,8 +165,7 @@ public class DebugPlayerCharacterMovement : MonoBehaviour {
 
 
 	private Quaternion LookAtCrosshair(Vector3 target) {
-		var lookPosition = (target - transform.position).normalized;
-		return Quaternion.LookRotation(lookPosition);
+		return Quaternion.LookRotation((target - transform.position).normalized);
 	}
 	
 	/// <summary>
@@ -207,13 +206,13 @@ public class DebugPlayerCharacterMovement : MonoBehaviour {
 					return;
 				}
 
-				NavMeshHit hit2;
-				bool hit3 = NavMesh.Raycast(end, start, out hit2, NavMesh.AllAreas);
-				if (hit3) {
+				NavMeshHit lastHit;
+				bool foundLast = NavMesh.Raycast(end, start, out lastHit, NavMesh.AllAreas);
+				if (foundLast) {
 					changedEnd = true;
-					Debug.DrawRay(hit2.position, Vector3.up, Color.blue);
-					_cover.DistanceBetween = Vector3.Distance(firstHit.position, hit2.position);
-					_cover.DistanceToLast = Vector3.Distance(transform.position, hit2.position);
+					Debug.DrawRay(lastHit.position, Vector3.up, Color.blue);
+					_cover.DistanceBetween = Vector3.Distance(firstHit.position, lastHit.position);
+					_cover.DistanceToLast = Vector3.Distance(transform.position, lastHit.position);
 					_cover.HasJump = true;
 				}
 
@@ -285,12 +284,12 @@ public class DebugPlayerCharacterMovement : MonoBehaviour {
 		}
 	}
 	
-	void CheckForJumpEnd(Vector3 start, Vector3 direction) {
+	void CheckForJumpEnd(Vector3 start, Vector3 target) {
 		
 		RaycastHit hit;
 		// The parameter is used as a target point: the ray runs from the player toward it.
-		Vector3 _direction = direction - transform.position;
-		if (Physics.Raycast(start, _direction, out hit, Mathf.Infinity, (int)_layermask)) {
+		Vector3 direction = target - transform.position;
+		if (Physics.Raycast(start, direction, out hit, Mathf.Infinity, (int)_layermask)) {
 			hitFirst.position = hit.point.OnlyXZHeight();
 			NavMeshHit secondHit;
 			bool hit2 = NavMesh.Raycast(start, hit.point, out secondHit, NavMesh.AllAreas);
