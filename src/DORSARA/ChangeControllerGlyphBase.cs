@@ -39,11 +39,11 @@ namespace DORSARA
             ReInput.ControllerConnectedEvent += OnControllerConnected;
         }
 
-        void OnControllerConnected(ControllerStatusChangedEventArgs obj)
+        void OnControllerConnected(ControllerStatusChangedEventArgs args)
         {
             // Only joystick connections swap the sprite. Keyboard and mouse connections are
             // ignored.
-            if (obj.controllerType == ControllerType.Joystick)
+            if (args.controllerType == ControllerType.Joystick)
             {
                 BaseImage.sprite = GlobalGameEventsBase.Instance.GetJoystickGlyphWinController(Type);
             }

@@ -50,16 +50,16 @@ namespace DORSARA
         {
             // The first entry whose LevelUnlockedActivate matches the current level wins. If none
             // match, the current setting stays null and ConverstationEnded will throw.
-            foreach (ConversationSettingBase _cons in _ConversationsSetting)
+            foreach (ConversationSettingBase setting in _ConversationsSetting)
             {
-                if (_cons.LevelUnlockedActivate == GlobalGameStatistics.Instance.CurrentLevel)
+                if (setting.LevelUnlockedActivate == GlobalGameStatistics.Instance.CurrentLevel)
                 {
-                    _cons.PlayableDirectors.SetActive(true);
-                    _dateTimeText.text = _cons.TimeDate;
+                    setting.PlayableDirectors.SetActive(true);
+                    _dateTimeText.text = setting.TimeDate;
 
-                    _currentConversationSettingBase = _cons;
+                    _currentConversationSettingBase = setting;
 
-                    if (_cons.firtsCamera)
+                    if (setting.firtsCamera)
                     {
                         CameraOne.gameObject.SetActive(false);
                         _currentConversationSettingBase.PartTwoCamera.SetActive(true);

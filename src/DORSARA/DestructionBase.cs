@@ -44,13 +44,13 @@ namespace DORSARA
             // position plus _centerOffset, within _radius.
             for (int i = 0; i < _shards.Length; i++)
             {
-                var obj = _shards[i];
+                var shard = _shards[i];
                 if (_addForce)
                 {
-                    obj.ActivateWithForce(_force, transform.position + _centerOffset, _radius ,0);
+                    shard.ActivateWithForce(_force, transform.position + _centerOffset, _radius ,0);
                     continue;
                 }
-                obj.Activate();
+                shard.Activate();
             }
 
             foreach (var v in _particleSystem)
