@@ -60,7 +60,7 @@ namespace Example
             else if (device != null) return "controller gamepad|mouse";
             var last = ReInput.players.GetPlayer(0).controllers.GetLastActiveController();
             var events = GlobalGameEventsBase.Instance;
-            var s = "last active controller " + (last == null ? "none" : last.type.ToString()) + ", game reads " + events.DDDDastController;
+            var s = "last active controller " + (last == null ? "none" : last.type.ToString()) + ", game reads " + events.LastUsedController;
             var glyphs = Object.FindObjectsOfType<ChangeControllerGlyphBase>()
                 .Select(g => g.name + " " + SpriteName(g.BaseImage.sprite) + (g.BaseImage.color.a == 0 ? " hidden" : ""));
             s += ", glyphs [" + string.Join(", ", glyphs) + "]";

@@ -66,7 +66,7 @@ namespace Example
             for (int i = 0; i < data.LevelData.Length; i++) data.LevelData[i] = new GlobalGameStatistics.LevelStats { LevelIndex = i };
             B.Add<GlobalGameStatistics>(root, "LevelPlayerListBase", GameData.Levels, "audioMixerMusic", new AudioMixer(),
                 "_playerData", data, "_TrophyPs4Base", trophies);
-            var events = B.Add<GlobalGameEventsBase>(root, "DDDDastController", GlobalGameEventsBase.LastController.MouseKeyBoard);
+            var events = B.Add<GlobalGameEventsBase>(root, "LastUsedController", GlobalGameEventsBase.LastController.MouseKeyBoard);
             foreach (var f in new[] { "ButtonCross", "ButtonCircle", "ButtonSquare", "ButtonTriangle", "ButtonL1", "ButtonL2", "ButtonR1", "ButtonR2", "AxisLeft", "AxisRight" })
                 B.Set(events, f, new GlobalGameEventsBase.GlyphSpriteBase { SpriteXbox360 = new Sprite(), SpriteXboxOne = new Sprite(), SpritePS4 = new Sprite(), KeyBoard = new Sprite() });
             events.ControllerDisconnectAlertPrefab = Engine.MakePrefab(B.Ui("ControllerDisconnectAlert"));

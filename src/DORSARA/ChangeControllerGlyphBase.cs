@@ -51,9 +51,9 @@ namespace DORSARA
 
         void OnControllerChanged(Controller controller, Player player)
         {
-            // The override applies only with UseOverrideSprite on and DDDDastController
+            // The override applies only with UseOverrideSprite on and LastUsedController
             // MouseKeyBoard. In this branch, a joystick change leaves the sprite as it is.
-            if (UseOverrideSprite && GlobalGameEventsBase.Instance.DDDDastController == GlobalGameEventsBase.LastController.MouseKeyBoard)
+            if (UseOverrideSprite && GlobalGameEventsBase.Instance.LastUsedController == GlobalGameEventsBase.LastController.MouseKeyBoard)
             {
                 if (controller.type == ControllerType.Keyboard || controller.type == ControllerType.Mouse)
                 {

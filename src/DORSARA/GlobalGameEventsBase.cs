@@ -31,7 +31,7 @@ namespace DORSARA
         public GlyphSpriteBase AxisLeft;
         public GlyphSpriteBase AxisRight;
 
-        public LastController DDDDastController;
+        public LastController LastUsedController;
 
 
         private Guid xbox360 = new Guid("d74a350e-fe8b-4e9e-bbcd-efff16d34115");
@@ -379,15 +379,15 @@ namespace DORSARA
                 switch (controller.type)
                 {
                     case ControllerType.Keyboard:
-                        DDDDastController = LastController.MouseKeyBoard;
+                        LastUsedController = LastController.MouseKeyBoard;
                         break;
                     case ControllerType.Joystick:
-                        DDDDastController = LastController.Controller;
+                        LastUsedController = LastController.Controller;
                         break;
                     case ControllerType.Mouse:
-                        DDDDastController = LastController.MouseKeyBoard;
+                        LastUsedController = LastController.MouseKeyBoard;
                         break;
-                    // Custom controllers leave DDDDastController at its previous value, but the
+                    // Custom controllers leave LastUsedController at its previous value, but the
                     // event below is still raised.
                     case ControllerType.Custom:
                         break;

@@ -358,7 +358,7 @@ namespace DORSARA
 
             // The gamepad uses the capsule-rotation path and hides the cursor. Every other device
             // uses the mouse path.
-            if (GlobalGameEventsBase.Instance.DDDDastController == GlobalGameEventsBase.LastController.Controller)
+            if (GlobalGameEventsBase.Instance.LastUsedController == GlobalGameEventsBase.LastController.Controller)
             {
                 UpdateCrossharControllerLASTONEFORCYRINGOUTLOUD();
                 Cursor.lockState = CursorLockMode.Locked;

@@ -33,7 +33,7 @@ namespace DORSARA
 		void OnWeaponIsFired()
 		{
 			// Vibration is sent only when the last input came from a controller.
-			if (GlobalGameEventsBase.Instance.DDDDastController == GlobalGameEventsBase.LastController.Controller)
+			if (GlobalGameEventsBase.Instance.LastUsedController == GlobalGameEventsBase.LastController.Controller)
 			{
 				_playerController.SetVibration(motorIndex, motorLevel, duration);
 			}

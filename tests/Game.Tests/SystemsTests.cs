@@ -23,13 +23,13 @@ namespace Game.Tests
             LoadLevel();
             ReInput.SetLastActiveController(ControllerType.Joystick);
             Engine.Step();
-            Assert.Equal(GlobalGameEventsBase.LastController.Controller, GlobalGameEventsBase.Instance.DDDDastController);
+            Assert.Equal(GlobalGameEventsBase.LastController.Controller, GlobalGameEventsBase.Instance.LastUsedController);
             Assert.False(Cursor.visible);
             Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
 
             ReInput.SetLastActiveController(ControllerType.Mouse);
             Engine.Step();
-            Assert.Equal(GlobalGameEventsBase.LastController.MouseKeyBoard, GlobalGameEventsBase.Instance.DDDDastController);
+            Assert.Equal(GlobalGameEventsBase.LastController.MouseKeyBoard, GlobalGameEventsBase.Instance.LastUsedController);
             Assert.True(Cursor.visible);
             Assert.Equal(CursorLockMode.Confined, Cursor.lockState);
         }

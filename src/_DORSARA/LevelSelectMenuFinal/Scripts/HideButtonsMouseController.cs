@@ -19,7 +19,7 @@ namespace _DORSARA.LevelSelectMenuFinal.Scripts
         /// </summary>
         private void Update()
         {
-            if (GlobalGameEventsBase.Instance.DDDDastController == GlobalGameEventsBase.LastController.MouseKeyBoard)
+            if (GlobalGameEventsBase.Instance.LastUsedController == GlobalGameEventsBase.LastController.MouseKeyBoard)
                 _image.color = hideen;
             else
                 _image.color = Shoed;

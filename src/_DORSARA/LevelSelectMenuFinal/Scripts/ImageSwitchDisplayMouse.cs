@@ -13,7 +13,7 @@ namespace _DORSARA.LevelSelectMenuFinal.Scripts
         /// </summary>
         private void Update()
         {
-            if (GlobalGameEventsBase.Instance.DDDDastController == GlobalGameEventsBase.LastController.MouseKeyBoard)
+            if (GlobalGameEventsBase.Instance.LastUsedController == GlobalGameEventsBase.LastController.MouseKeyBoard)
             {
                 _mouse.alpha = 1;
                 _controller.alpha = 0;

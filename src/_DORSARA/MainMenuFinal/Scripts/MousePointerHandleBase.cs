@@ -20,7 +20,7 @@ namespace _DORSARA.MainMenuFinal.Scripts {
 		}
 
 		void Update () {
-			if(GlobalGameEventsBase.Instance.DDDDastController == GlobalGameEventsBase.LastController.Controller)
+			if(GlobalGameEventsBase.Instance.LastUsedController == GlobalGameEventsBase.LastController.Controller)
 			{
 				EventSystem.current.GetComponent<RewiredStandaloneInputModule>().allowMouseInput = false;
 				Cursor.visible = false;

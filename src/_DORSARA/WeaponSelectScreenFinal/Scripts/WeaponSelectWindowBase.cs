@@ -255,7 +255,7 @@ namespace _DORSARA.WeaponSelectScreenFinal.Scripts
             _canvasGroup.DOFade(1f, 0.5f).SetUpdate(true);
             // Focus is moved to this card only when the last input came from a controller, so a
             // mouse user's current selection is left alone.
-            if (GlobalGameEventsBase.Instance.DDDDastController == GlobalGameEventsBase.LastController.Controller)
+            if (GlobalGameEventsBase.Instance.LastUsedController == GlobalGameEventsBase.LastController.Controller)
             {
                 EventSystem.current.SetSelectedGameObject(null);
                 EventSystem.current.SetSelectedGameObject(gameObject);
