@@ -619,7 +619,7 @@ namespace DORSARA
                 // The ray starts at ground level and any hit on the obstacle layer counts as
                 // blocked line of sight.
                 if (Physics.Linecast(this.transform.position.OnlyXZHeight(), PlayerAI.GetPosition(this.transform.position),
-                    (int) LayersHelper.instance.obstacleLayer))
+                    LayersHelper.instance.obstacleLayer))
                 {
                     _canSeePlayer = false;
                 }
@@ -657,7 +657,7 @@ namespace DORSARA
                                 float sqrDistance = delta.sqrMagnitude;
                                 bool hitsObstacle =
                                     Physics.Linecast(this.transform.position.OnlyXZHeight(),
-                                        path.corners[i].OnlyXZHeight(), (int) LayersHelper.instance.obstacleLayer);
+                                        path.corners[i].OnlyXZHeight(), LayersHelper.instance.obstacleLayer);
                                 if (hitsObstacle)
                                     continue;
 

@@ -62,21 +62,21 @@ public class DebugPlayerCharacterMovement : MonoBehaviour {
 
 	/// <summary>
 	/// Speed is the item's movement value divided by 10, so 60 gives 6. Pistol, Shotgun and Rifle
-	/// use the upgraded value when their WeaponObjectIsLocked flag (7, 9, 18) is false. SMG always
+	/// use the upgraded value when their movement-speed upgrade is not locked. SMG always
 	/// uses the base value, and any other type leaves speed unchanged.
 	/// </summary>
 	private void OnChangedWeapon(WeaponBase weapon) {
 		if (weapon.WeaponItemData.WeaponType == WeaponItemData.Type.Pistol) {
-			speed = !GlobalGameStatistics.Instance._playerData.WeaponObjectIsLocked[7] ? weapon.WeaponItemData.MovementSpeedUpgraded / 10 : weapon.WeaponItemData.MovementSpeed / 10;
+			speed = !GlobalGameStatistics.Instance._playerData.WeaponObjectIsLocked[(int)WeaponItemData.Upgrade.PistolMovementSpeed] ? weapon.WeaponItemData.MovementSpeedUpgraded / 10 : weapon.WeaponItemData.MovementSpeed / 10;
 		}
 		else if (weapon.WeaponItemData.WeaponType == WeaponItemData.Type.Shotgun) {
-			speed = !GlobalGameStatistics.Instance._playerData.WeaponObjectIsLocked[9] ? weapon.WeaponItemData.MovementSpeedUpgraded / 10 : weapon.WeaponItemData.MovementSpeed / 10;
+			speed = !GlobalGameStatistics.Instance._playerData.WeaponObjectIsLocked[(int)WeaponItemData.Upgrade.ShotgunMovementspeed] ? weapon.WeaponItemData.MovementSpeedUpgraded / 10 : weapon.WeaponItemData.MovementSpeed / 10;
 		}
 		else if (weapon.WeaponItemData.WeaponType == WeaponItemData.Type.SMG) {
 			speed = weapon.WeaponItemData.MovementSpeed / 10;
 		}
 		else if (weapon.WeaponItemData.WeaponType == WeaponItemData.Type.Rifle) {
-			speed = !GlobalGameStatistics.Instance._playerData.WeaponObjectIsLocked[18] ? weapon.WeaponItemData.MovementSpeedUpgraded / 10 : weapon.WeaponItemData.MovementSpeed / 10;
+			speed = !GlobalGameStatistics.Instance._playerData.WeaponObjectIsLocked[(int)WeaponItemData.Upgrade.RifleMovementSpeed] ? weapon.WeaponItemData.MovementSpeedUpgraded / 10 : weapon.WeaponItemData.MovementSpeed / 10;
 		}
 	}
 
@@ -289,7 +289,7 @@ public class DebugPlayerCharacterMovement : MonoBehaviour {
 		RaycastHit hit;
 		// The parameter is used as a target point: the ray runs from the player toward it.
 		Vector3 direction = target - transform.position;
-		if (Physics.Raycast(start, direction, out hit, Mathf.Infinity, (int)_layermask)) {
+		if (Physics.Raycast(start, direction, out hit, Mathf.Infinity, _layermask)) {
 			hitFirst.position = hit.point.OnlyXZHeight();
 			NavMeshHit secondHit;
 			bool hit2 = NavMesh.Raycast(start, hit.point, out secondHit, NavMesh.AllAreas);

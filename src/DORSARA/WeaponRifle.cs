@@ -23,12 +23,13 @@ namespace DORSARA
             base.OnPickupNew();
             if (HasBeenPickedUp)
                 return;
-            // When lock flag 17 is set the clip uses the base size, otherwise the upgraded size.
-            _clip = GlobalGameStatistics.Instance._playerData.WeaponObjectIsLocked[17] ? WeaponItemData.ClipSize : WeaponItemData.ClipSizeUpgraded;
-            // When lock flag 19 is set the weapon starts with no ammo and a clip size of zero,
-            // otherwise both take the clip value.
-            _ammo = GlobalGameStatistics.Instance._playerData.WeaponObjectIsLocked[19] ? 0 : _clip;
-            _clipSize = GlobalGameStatistics.Instance._playerData.WeaponObjectIsLocked[19] ? 0 : _clip;
+            // When the RifleClipsize upgrade is locked the clip uses the base size, otherwise the
+            // upgraded size.
+            _clip = GlobalGameStatistics.Instance._playerData.WeaponObjectIsLocked[(int)WeaponItemData.Upgrade.RifleClipsize] ? WeaponItemData.ClipSize : WeaponItemData.ClipSizeUpgraded;
+            // When the RifleReload upgrade is locked the weapon starts with no ammo and a clip size
+            // of zero, otherwise both take the clip value.
+            _ammo = GlobalGameStatistics.Instance._playerData.WeaponObjectIsLocked[(int)WeaponItemData.Upgrade.RifleReload] ? 0 : _clip;
+            _clipSize = GlobalGameStatistics.Instance._playerData.WeaponObjectIsLocked[(int)WeaponItemData.Upgrade.RifleReload] ? 0 : _clip;
             HasBeenPickedUp = true;
         }
 

@@ -23,9 +23,9 @@ namespace DORSARA
             base.OnPickupNew();
             if (HasBeenPickedUp)
                 return;
-            _clip = GlobalGameStatistics.Instance._playerData.WeaponObjectIsLocked[8] ? WeaponItemData.ClipSize : WeaponItemData.ClipSizeUpgraded;
-            _ammo = GlobalGameStatistics.Instance._playerData.WeaponObjectIsLocked[11] ? 0 : _clip;
-            _clipSize = GlobalGameStatistics.Instance._playerData.WeaponObjectIsLocked[11] ? 0 : _clip;
+            _clip = GlobalGameStatistics.Instance._playerData.WeaponObjectIsLocked[(int)WeaponItemData.Upgrade.ShotgunClipsize] ? WeaponItemData.ClipSize : WeaponItemData.ClipSizeUpgraded;
+            _ammo = GlobalGameStatistics.Instance._playerData.WeaponObjectIsLocked[(int)WeaponItemData.Upgrade.ShotgunReload] ? 0 : _clip;
+            _clipSize = GlobalGameStatistics.Instance._playerData.WeaponObjectIsLocked[(int)WeaponItemData.Upgrade.ShotgunReload] ? 0 : _clip;
             HasBeenPickedUp = true;
         }
 
